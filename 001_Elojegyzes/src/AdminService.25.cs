@@ -1,0 +1,382 @@
+using Elojegyzes.Models;
+using Elojegyzes.Data;
+using Elojegyzes.Data.Entities;
+using Microsoft.AspNetCore.Mvc.Rendering;
+using Microsoft.EntityFrameworkCore;
+using Newtonsoft.Json;
+using System.Net.Mail;
+using Colum = Elojegyzes.Data.Entities.EGYSKEZEL;
+using Colum2 = Elojegyzes.Data.Entities._PARAMETER; 
+using Colum3 = Elojegyzes.Data.Entities.EGYSPARAM;
+using Colum4 = Elojegyzes.Data.Entities.UJ_SZAKMAPAR;
+using Colum5 = Elojegyzes.Data.Entities.szakma;
+
+using BEZ = Elojegyzes.Prgs.Bezs;
+using NOE = Elojegyzes.Prgs.Noes;
+using Utilities = Elojegyzes.Prgs.Utilities;
+
+namespace Elojegyzes
+{
+    public partial class AdminService
+    {
+        // Egység karbantartó kezelői tábla
+        public List<EgysKarbKezeloRec> EgyKezeloList(decimal Id_Egyseg)
+        {
+            try
+            {
+                return (from e in db.EGYSKEZEL
+                        join k in db.KEZELO on e.IF_KEZELO equals k.ID_KEZELO
+                        where e.IF_EGYSEG == Id_Egyseg
+                        select new EgysKarbKezeloRec { Id_Kezelo = k.ID_KEZELO, Belepo = k.BELEPOKOD, Kezelonev = k.KEZELONEV }).ToList();
+            }
+            catch (DbUpdateException e)
+            {
+                // The inner exception usually carries the database provider's own message, so it
+                // is preferred.
+                LogTableInsert("EgyKezeloList", "select", e.InnerException?.Message ?? e.Message, GetKezelo());
+            }
+            catch (Exception ex)
+            {
+                LogTableInsert("EgyKezeloList", "select", ex.InnerException?.Message ?? ex.Message, GetKezelo());
+            }
+            // On any error the caller gets null, not an empty list.
+            return null;
+        }
+
+        // Egység karbantartó paraméter tábla adatok kiolvasása
+        public async Task<List<EgysKarbParamRec>> EgyParamListAsync(decimal idEgyseg)
+        {
+            var egyseg = await db.EGYSEG.FindAsync(idEgyseg);
+
+            var alosrend = (from e in db.EGYSPARAM
+                            join p in db._PARAMETER on e.IF_PARAM equals p.ID_PARAM
+                            where e.IF_EGYSEG == idEgyseg && p.PARAMCSOP == "ALOSREND"
+                            orderby e.ID
+                            select new EgysKarbParamRec
+                            {
+                                Id = e.ID,
+                                If_Egyseg = e.IF_EGYSEG,
+                                EgyNev = egyseg.EGYSEGNEV,
+                                If_Param = e.IF_PARAM,
+                                ParamNev = p.PARAMNEV,
+                                Egysparam = e.Egysparam,
+                                Hparam = e.hparam,
+                                DD = new List<SelectListItem>
+                                {
+                                    new SelectListItem{ Value = "1", Text = "1" },
+                                    new SelectListItem{ Value = "0", Text = "0" }
+                                }
+                            }).ToList();
+
+            var iktat = (from e in db.EGYSPARAM
+                         join p in db._PARAMETER on e.IF_PARAM equals p.ID_PARAM
+                         where e.IF_EGYSEG == idEgyseg && p.PARAMCSOP == "IKT_MOD" && p.PARAMSZO == "VALASZTO"
+                         orderby e.ID
+                         select new EgysKarbParamRec
+                         {
+                             Id = e.ID,
+                             If_Egyseg = e.IF_EGYSEG,
+                             EgyNev = egyseg.EGYSEGNEV,
+                             If_Param = e.IF_PARAM,
+                             ParamNev = p.PARAMNEV,
+                             Egysparam = e.Egysparam,
+                             Hparam = e.hparam,
+                             DD = new List<SelectListItem>
+                             {
+                                new SelectListItem{ Value = "SZ1", Text = "SZ1" },
+                                new SelectListItem{ Value = "SZ2", Text = "SZ2" },
+                                new SelectListItem{ Value = "ESZ", Text = "ESZ" },
+                                new SelectListItem{ Value = "rovid", Text = "ROVID" },
+                                new SelectListItem{ Value = "telj", Text = "TELJES" }
+                             }
+                         }).ToList();
+
+            var egyeb = (from e in db.EGYSPARAM
+                         join p in db._PARAMETER on e.IF_PARAM equals p.ID_PARAM
+                         where e.IF_EGYSEG == idEgyseg && p.PARAMCSOP != "ALOSREND" && p.PARAMCSOP != "IKT_MOD"
+                         orderby e.ID
+                         select new EgysKarbParamRec
+                         {
+                             Id = e.ID,
+                             If_Egyseg = e.IF_EGYSEG,
+                             EgyNev = egyseg.EGYSEGNEV,
+                             If_Param = e.IF_PARAM,
+                             ParamNev = p.PARAMNEV,
+                             Egysparam = e.Egysparam,
+                             Hparam = e.hparam,
+                             DD = DD_EgysParam()
+                         }).ToList();
+
+            // Groups come in a fixed order: ALOSREND rows, then IKT_MOD selector rows, then the
+            // rest. Each group keeps its own ID order.
+            var rendez = alosrend.Concat(iktat).Concat(egyeb).ToList();
+            return rendez;
+        }
+
+        // Egység karbantartó paraméter tábla sor törlése (async)
+        public async Task<string> EgysParamDelAsync(GetNNSRec getNNSRec)
+        {
+            var rec = await db.EGYSPARAM.FindAsync(getNNSRec.Value);
+            if (rec == null)
+                return Cc("Hibás kulcs: '{0}' (EGYSPARAM)", getNNSRec.Value);
+            // Remove only marks the row. The delete happens at SaveChangesAsync, so a failed save
+            // leaves it in the database.
+            db.EGYSPARAM.Remove(rec);
+            try
+            {
+                DbLog("EGYSPARAM|" + rec.ID.ToString(), "DEL", JsonConvert.SerializeObject(rec), "EgysParamDelAsync");
+                await db.SaveChangesAsync();
+            }
+            catch (DbUpdateException e)
+            {
+                LogTableInsert("EgysParamDelAsync", "select", e.InnerException?.Message ?? e.Message, GetKezelo());
+                return Cc("Nem sikerült a törlés.");
+            }
+            catch (Exception ex)
+            {
+                LogTableInsert("EgysParamDelAsync", "select", ex.InnerException?.Message ?? ex.Message, GetKezelo());
+                return Cc("Nem sikerült a törlés.");
+            }
+            // An empty string means success. Any other text is a message for the user.
+            return "";
+        }
+
+        // Egység karbantartó paraméter tábla rekord mentése
+        public string EgyParamSave(List<EgysKarbParamRec> list, decimal Id_Kezelo)
+        {
+            Colum3 e = new Colum3();
+            foreach (var attr in list)
+            {
+                // Entries with no parameter selected are ignored.
+                if (attr.If_Param != null && attr.If_Param != "")
+                {
+                    // An entry is skipped entirely, with no update and no insert, when this query
+                    // finds any matching row.
+                    if (db.EGYSPARAM.Where(p => p.IF_EGYSEG == Id_Kezelo && p.IF_PARAM == attr.If_Param).Select(p => p.IF_PARAM).Count() == 0)
+                    {
+                        e = db.EGYSPARAM.Find(attr.Id);
+                        if (e == null) { e = new Colum3(); }
+
+                        e.IF_EGYSEG = attr.If_Egyseg;
+                        e.IF_PARAM = attr.If_Param;
+                        e.Egysparam = attr.Egysparam;
+                        e.FI_KEZELO = Id_Kezelo;
+                        e.MODDATUM = DateTime.Now;
+                        // An empty string is stored as null. Any other value is stored unchanged.
+                        e.hparam = attr.Hparam == "" ? null : attr.Hparam;
+
+                        // ID 0 means Find returned nothing and the record is new, so it must be
+                        // attached with Add; found records are already tracked and are updated on
+                        // save.
+                        if (e.ID == 0)
+                        {
+                            db.EGYSPARAM.Add(e);
+                        }
+
+                        try
+                        {
+                            DbLog("EGYSPARAM|" + attr.Id.ToString(), "SAVE", JsonConvert.SerializeObject(e), "EgyParamSave");
+                            // Each entry is saved on its own, so entries saved before a failing
+                            // one stay in the database.
+                            db.SaveChanges();
+                        }
+                        catch (DbUpdateException ex)
+                        {
+                            LogTableInsert("EgyParamSave", "select", ex.InnerException?.Message ?? ex.Message, GetKezelo());
+                            return Cc("Nem sikerült a mentés.");
+                        }
+                        catch (Exception exx)
+                        {
+                            LogTableInsert("EgyParamSave", "select", exx.InnerException?.Message ?? exx.Message, GetKezelo());
+                            return Cc("Nem sikerült a mentés.");
+                        }
+
+                    }
+                }
+            }
+            return "";
+        }
+
+        // Dropdown lista Paraméter változóból
+        public List<SelectListItem> DD_EgysParam()
+        {
+            List<SelectListItem> items = new List<SelectListItem>();
+            var param = (from p in db._PARAMETER
+                         orderby p.ID_PARAM
+                         select new EgysParDDRec(p.ID_PARAM, p.PARAMNEV)).ToList();
+
+            for (int i = 0; i < param.Count; i++)
+            {
+                // Text joins ID and name, e.g. ID "A1" with name "Foo" shows as "A1 - Foo".
+                items.Add(new SelectListItem { Value = param[i].ID_PARAM, Text = param[i].ID_PARAM + " - " + param[i].PARAMNEV });
+            }
+            // The blank choice has a single space as its value, not an empty string, and always
+            // comes first.
+            items.Insert(0, new SelectListItem { Value = " ", Text = "-- Üres adat --" });
+            return items;
+        }
+
+        // Egység karbantartó UJ_SZAKMAPAR tábla update 
+        public async Task<string> EgysegEgyuttSave(int[] Fi_Egyseg_Egyutt, decimal Fi_Egyseg)
+        {
+            #region Validálás
+            // Only null is rejected. An empty array passes and produces an empty log list.
+            if (Fi_Egyseg_Egyutt == null)
+            {
+                return Cc("Nem lett megadva együtt működő szakmai terület!");
+            }
+            #endregion
+            #region Kimenet
+            var egyseg = await db.EGYSEG.FindAsync(Fi_Egyseg);
+            if (egyseg == null)
+                return Cc("Hibás kulcs: '{0}' (EGYSEG)", Fi_Egyseg);
+
+            var logLista = new List<string>();
+
+            foreach (var id in Fi_Egyseg_Egyutt)
+            {
+                var afterImage = new
+                {
+                    EGYSEG_ID = egyseg.ID,
+                    EGYSEGKOD = egyseg.EGYSEGKOD,
+                    EGYSEGNEV = egyseg.EGYSEGNEV,
+                    SZAKMA_ID = id
+                };
+
+                // Each selected ID adds one entry under the EGYSEGEGYUTT tag. The whole list goes
+                // into a single DbLog record.
+                logLista.Add(Elojegyzes.Data.Extensions.JsonParseExtGeneric<object>.AddItemToList(
+                    egyseg.NIP,
+                    Fi_Egyseg.ToString(),
+                    "EGYSEGEGYUTT",
+                    id.ToString(),
+                    "SAVE",
+                    afterImage));
+            }
+            DbLog("EGYSEG|" + Fi_Egyseg.ToString(), "SAVE", JsonConvert.SerializeObject(logLista), "EgysegEgyuttSave");
+            // Find returns the entity already tracked from the FindAsync call above without
+            // querying again, so hist is the same object as egyseg.
+            var hist = db.EGYSEG.Find(Fi_Egyseg);
+            var param = db.PARAMETER.Find(43);
+            // PARAMETER row 43 supplies the value and name passed to the shared utility. Its
+            // result text is returned as the message.
+            var kimenet = Utilities.EgysegEgyuttsSave(hist.EGYSEGKOD, Fi_Egyseg, Fi_Egyseg_Egyutt, param.PARAMERTEK, param.PARAMNEV);
+            return Cc("{0}", kimenet);
+            #endregion
+        }
+
+        /// <summary>
+        /// Same flow as EgysegEgyuttSave, except the log tag is EGYSEGKART. It calls the same
+        /// utility.
+        /// </summary>
+        public async Task<string> EgysegKartSave(int[] Fi_Egyseg_Egyutt, decimal Fi_Egyseg)
+        {
+            #region Validálás
+            if (Fi_Egyseg_Egyutt == null)
+            {
+                return Cc("Nem lett megadva együtt működő szakmai terület!");
+            }
+            #endregion
+            #region Kimenet
+            var egyseg = await db.EGYSEG.FindAsync(Fi_Egyseg);
+            if (egyseg == null)
+                return Cc("Hibás kulcs: '{0}' (EGYSEG)", Fi_Egyseg);
+
+            var logLista = new List<string>();
+
+            foreach (var id in Fi_Egyseg_Egyutt)
+            {
+                var afterImage = new
+                {
+                    EGYSEG_ID = egyseg.ID,
+                    EGYSEGKOD = egyseg.EGYSEGKOD,
+                    EGYSEGNEV = egyseg.EGYSEGNEV,
+                    SZAKMA_ID = id
+                };
+
+                logLista.Add(Elojegyzes.Data.Extensions.JsonParseExtGeneric<object>.AddItemToList(
+                    egyseg.NIP,
+                    Fi_Egyseg.ToString(),
+                    "EGYSEGKART",
+                    id.ToString(),
+                    "SAVE",
+                    afterImage));
+            }
+            DbLog("EGYSEG|" + Fi_Egyseg.ToString(), "SAVE", JsonConvert.SerializeObject(logLista), "EgysegKartSave");
+            var hist = db.EGYSEG.Find(Fi_Egyseg);
+            var param = db.PARAMETER.Find(43);
+            var kimenet = Utilities.EgysegEgyuttsSave(hist.EGYSEGKOD, Fi_Egyseg, Fi_Egyseg_Egyutt, param.PARAMERTEK, param.PARAMNEV);
+            return Cc("{0}", kimenet);
+            #endregion
+        }
+
+
+        // Egység karbantartó szakma lista
+        public List<EgyKarbSzakmaRec> SzakmaList(decimal Id_Egyseg)
+        {
+            try
+            {
+                return (from s in db.SZAKMA
+                        select new EgyKarbSzakmaRec
+                        {
+                            // ID_Egyseg receives the profession's ID_SZAKMA.
+                            ID_Egyseg = s.ID_SZAKMA,
+                            MegNev = s.MEGNEV,
+                            Szakma = s.SZAKMA,
+                            Jelento = s.JELENTO,
+                            Chk = (db.UJ_SZAKMAPAR.Any(w => w.IF_EGYSEG == Id_Egyseg && w.IF_SZAKMA == s.ID_SZAKMA))
+
+                        }).ToList();
+
+            }
+            catch (DbUpdateException e)
+            {
+                LogTableInsert("SzakmaList", "select", e.InnerException?.Message ?? e.Message, GetKezelo());
+            }
+            catch (Exception ex)
+            {
+                LogTableInsert("SzakmaList", "select", ex.InnerException?.Message ?? ex.Message, GetKezelo());
+            }
+            return null;
+        }
+
+        // Egység karbantartó szakma tábla mentés
+        public string EgysegSzakmaSave(int[] szakmaIds, decimal Fi_Egyseg)
+        {
+            Colum4 r = new Colum4();
+            // Rows are only added here. Existing pairs for the unit are not removed, and a failure
+            // returns at once, keeping rows saved earlier.
+            foreach (int id in szakmaIds)
+            {
+                r.IF_EGYSEG = Fi_Egyseg;
+                r.IF_SZAKMA = id;
+                r.MOD_SOR = "N";
+
+
+                db.UJ_SZAKMAPAR.Add(r);
+                try
+                {
+                    // Each iteration logs the whole ID array, not just the current ID.
+                    DbLog("UJ_SZAKMAPAR|" + Fi_Egyseg.ToString(), "SAVE", JsonConvert.SerializeObject(szakmaIds), "EgysegSzakmaSave");
+
+                    db.SaveChanges();
+                    // The entity just saved is still tracked by the context, so a fresh instance
+                    // is needed before the next Add; re-adding the same one would not insert a
+                    // second row.
+                    r = new Colum4();
+                }
+                catch (DbUpdateException e)
+                {
+                    LogTableInsert("EgysegSzakmaSave", "select", e.InnerException?.Message ?? e.Message, GetKezelo());
+                    return Cc("Nem sikerült a mentés.");
+                }
+                catch (Exception ex)
+                {
+                    LogTableInsert("EgysegSzakmaSave", "select", ex.InnerException?.Message ?? ex.Message, GetKezelo());
+                    return Cc("Nem sikerült a mentés.");
+                }
+            }
+            return "";
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace Elojegyzes.Bll;
+
+/// <summary>
+/// Holds a single document id; equality compares only that value.
+/// </summary>
+public record HistdokumentumId
+    (decimal id);

@@ -1,0 +1,8 @@
+using static Elojegyzes.Bll.TwinCat.HistDoksClass;
+
+namespace Elojegyzes.Bll.TwinCat;
+
+/// <summary>
+/// EloDb comes before EsemDb here, the reverse of EntryCount; every field may be null.
+/// </summary>
+public record EtryCountRec(decimal? Id_egyseg, int? EloDb, int? EsemDb);

@@ -1,0 +1,1 @@
+public record ErrorRec(int Id, string? Value,DateTimeOffset?  Created);

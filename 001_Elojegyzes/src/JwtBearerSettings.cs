@@ -1,0 +1,6 @@
+public class JwtBearerSettings
+{
+    public string Issuer { get; set; }
+    public string Audience { get; set; }
+    public string SigningKey { get; set; }
+}

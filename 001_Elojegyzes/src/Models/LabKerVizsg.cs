@@ -1,0 +1,10 @@
+namespace Elojegyzes.Models
+{
+    /// <summary>
+    /// Value-equal record, so identical Megnevezes and RovNev pairs collapse under Distinct.
+    /// </summary>
+    public record LabKerVizsg(
+        string Megnevezes,
+        string RovNev
+    );
+}

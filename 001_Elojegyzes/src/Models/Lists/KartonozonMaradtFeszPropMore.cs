@@ -1,0 +1,17 @@
+namespace Elojegyzes.Models.Lists
+{
+    /// <summary>
+    /// A kartonozós extended paraméterlekérdezéshez szükséges típus
+    /// </summary>
+    /// <param name="Id_egyseg">id_egyseg</param>
+    /// <param name="Kezd">kezd</param>
+    /// <param name="Vege">vege</param>
+    public record KartonozonMaradtFeszPropMore(
+       string Id_egyseg,
+       DateTime Kezd,
+       DateTime Vege
+        )
+    {
+
+    }
+}

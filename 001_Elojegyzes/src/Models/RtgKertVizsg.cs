@@ -1,0 +1,12 @@
+namespace Elojegyzes.Models
+{
+    /// <summary>
+    /// Equality uses Egyedi and Megnevezes together, not Egyedi alone.
+    /// </summary>
+    public record RtgKertVizsg
+    (
+       string Egyedi,
+       string Megnevezes
+    );
+
+}

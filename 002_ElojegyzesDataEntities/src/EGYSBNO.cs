@@ -1,0 +1,28 @@
+using Microsoft.EntityFrameworkCore;
+using System.ComponentModel.DataAnnotations;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+
+namespace Elojegyzes.Data.Entities
+{
+    public class EGYSBNO : IEntityTypeConfiguration<EGYSBNO>
+  {
+        [Key]
+        public decimal IF_EGYSEG { get; set; }
+        [Key]
+        public decimal IF_BNO { get; set; }
+    /// <summary>
+    /// Unlike the other strings this is declared non-nullable, so with nullable reference types on,
+    /// EF maps it as a required column.
+    /// </summary>
+    public string LATIN { get; set; }
+    /// <summary>
+    /// No precision is configured, so EF falls back to its decimal(18,2) default for this column.
+    /// </summary>
+    public decimal? AR { get; set; }
+    public string? IF_AFA { get; set; }
+
+    public void Configure(EntityTypeBuilder<EGYSBNO> builder)
+    {
+    }
+  }
+}

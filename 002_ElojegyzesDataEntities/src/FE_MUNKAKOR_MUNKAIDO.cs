@@ -1,0 +1,20 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+
+namespace Elojegyzes.Data.Entities
+{
+    public class FE_MUNKAKOR_MUNKAIDO : IEntityTypeConfiguration<FE_MUNKAKOR_MUNKAIDO>
+    {
+        [Key]
+        public string ID_MUNKAIDO { get; set; }
+        public string NEV { get; set; }
+        public string ARCHIV { get; set; }
+
+        public void Configure(EntityTypeBuilder<FE_MUNKAKOR_MUNKAIDO> builder)
+        {
+
+        }
+    }
+}

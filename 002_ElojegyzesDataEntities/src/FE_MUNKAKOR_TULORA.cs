@@ -1,0 +1,17 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using System.ComponentModel.DataAnnotations;
+using System.ComponentModel.DataAnnotations.Schema;
+namespace Elojegyzes.Data.Entities
+{
+    public class FE_MUNKAKOR_TULORA : IEntityTypeConfiguration<FE_MUNKAKOR_TULORA>
+    {
+        [Key]
+        public string ID_TULORA { get; set; }
+        public string NEV { get; set; }
+        public string ARCHIV { get; set; }
+        public void Configure(EntityTypeBuilder<FE_MUNKAKOR_TULORA> builder)
+        {
+        }
+    }
+}

@@ -1,0 +1,17 @@
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+using System.ComponentModel.DataAnnotations;
+
+namespace Elojegyzes.Data.Entities
+{
+    public class FE_SZEM_KODTABLA_KOZEL : IEntityTypeConfiguration<FE_SZEM_KODTABLA_KOZEL>
+    {
+        [Key]
+        public string KOD { get; set; }
+        public string ARCHIV { get; set; }
+
+        public void Configure(EntityTypeBuilder<FE_SZEM_KODTABLA_KOZEL> builder)
+        {
+        }
+    }
+}

@@ -1,0 +1,26 @@
+using Microsoft.EntityFrameworkCore;
+using System.ComponentModel.DataAnnotations;
+using Microsoft.EntityFrameworkCore.Metadata.Builders;
+
+namespace Elojegyzes.Data.Entities;
+
+public class KER_IDO :IEntityTypeConfiguration<KER_IDO>
+{
+[Key]
+public decimal ID_KERIDO { get; set; }
+/// <summary>
+/// FI_VIZSKER, FI_EGYEDI and KERIDO are required value types, and if unset they save 0, 0 and
+/// DateTime.MinValue.
+/// </summary>
+public decimal FI_VIZSKER { get; set; }
+public decimal FI_EGYEDI { get; set; }
+public DateTime KERIDO { get; set; }
+public string EGYEDI { get; set; }
+public string MOD_SOR { get; set; }
+public string TOLT_SOR { get; set; }
+public string TOLT_SZOV { get; set; }
+public void Configure(EntityTypeBuilder<KER_IDO> builder) 
+{
+builder.Property(t => t.ID_KERIDO).UseIdentityColumn(1 ,1);
+}
+}

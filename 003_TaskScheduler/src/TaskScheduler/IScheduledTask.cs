@@ -1,0 +1,6 @@
+namespace TaskScheduler;
+
+public interface IScheduledTask
+{
+    Task ExecuteAsync(CancellationToken cancellationToken);
+}

@@ -1,0 +1,118 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.Mvc.RazorPages;
+using LinqToDB;
+using Elojegyzes.Data;
+
+namespace Elojegyzes.Web.Pages.FESZ.Dolgozo;
+
+public class MunkavallaloModel : PageModel
+{
+    private readonly AppDataConnection _context;
+
+    public MunkavallaloModel(AppDataConnection context)
+    {
+        _context = context;
+    }
+
+    public FeszDolgozo? Dolgozo { get; set; }
+    public FeszDolgozoMisc? Misc { get; set; }
+    
+    // Input properties for the form
+    [BindProperty]
+    public string? Megjegyzes { get; set; }
+    [BindProperty]
+    public string? Intezet { get; set; }
+    [BindProperty]
+    public int? Stand { get; set; }
+    [BindProperty]
+    public int? Felmeroit { get; set; }
+
+    public async Task OnGetAsync()
+    {
+        var iid_str = Request.Cookies["Iid"];
+        if (!String.IsNullOrEmpty(iid_str))
+        {
+            await FindDolgozo(iid_str);
+        }
+    }
+
+    public async Task<IActionResult> OnPostSaveAsync()
+    {
+        var iid_str = Request.Cookies["Iid"];
+        
+        if (!string.IsNullOrEmpty(iid_str))
+        {
+            await FindDolgozo(iid_str);
+        }
+
+        Console.WriteLine(Misc);
+        if (Dolgozo == null)
+        {
+            return BadRequest();
+        }
+
+        var tran = _context.BeginTransaction();
+
+        if (Misc == null)
+        {
+            FeszDolgozoMisc newMisc = new FeszDolgozoMisc()
+            {
+                Dolgozoiid = Dolgozo.Id
+            };
+
+            var id = _context.InsertWithInt64Identity(newMisc);
+            Misc = newMisc;
+            Misc.Id = (int)id;
+        }
+
+        if (Misc != null)
+        {
+            Misc.Felado = "1";
+            Misc.Felmeroit = Felmeroit;
+            Misc.Standszam = Stand;
+            Misc.Intezet = Intezet;
+            await _context.UpdateAsync(Misc);
+        }
+
+        await tran.CommitAsync();
+        
+        return RedirectToPage();
+    }
+    
+    public async Task<IActionResult> OnPostDeleteAsync()
+    {
+        var iid_str = Request.Cookies["Iid"];
+        
+        if (!string.IsNullOrEmpty(iid_str))
+        {
+            await FindDolgozo(iid_str);
+        }
+
+        if (Dolgozo == null)
+        {
+            return BadRequest();
+        }
+        
+        await _context.GetTable<FeszDolgozo>().DeleteAsync(u => u.Id == Dolgozo.Id);
+        return RedirectToPage();
+    }
+
+    private async Task FindDolgozo(string? iid_str)
+    {
+        if (!int.TryParse(iid_str, out var iid))
+        {
+            return;
+        }
+
+        Dolgozo = await _context.GetTable<FeszDolgozo>().FirstOrDefaultAsync(u => u.Id == iid);
+        if (Dolgozo == null)
+        {
+            return;
+        }
+
+        Misc = await _context.GetTable<FeszDolgozoMisc>().FirstOrDefaultAsync(u => u.Dolgozoiid == Dolgozo.Id);
+    }
+}

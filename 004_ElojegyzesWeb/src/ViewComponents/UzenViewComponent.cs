@@ -1,0 +1,23 @@
+using System.Threading.Tasks;
+using Microsoft.AspNetCore.Mvc;
+
+namespace Elojegyzes.Web.ViewComponents
+{
+    public class UzenViewComponent : ViewComponent
+    {
+        public class Uzenet
+        {
+            public string Title { get; set; }
+            public string Message { get; set; }
+        }
+        public async Task<IViewComponentResult> InvokeAsync(string title, string message)
+        {
+            var model = new Uzenet
+            {
+                Title = title,
+                Message= message
+            };
+            return View(model);
+        }
+    }
+}
