@@ -1,4 +1,3 @@
-using Elojegyzes.Data.Entities.DTO;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 using System.ComponentModel.DataAnnotations;

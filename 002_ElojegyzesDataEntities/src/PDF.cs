@@ -1,5 +1,4 @@
 using System.ComponentModel.DataAnnotations;
-using Elojegyzes.Data.Interfaces.HIS;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Metadata.Builders;
 
