@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using System.Linq;
 using Elojegyzes.Models;
 using Elojegyzes.Data.Entities;

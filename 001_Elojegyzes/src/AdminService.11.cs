@@ -6,7 +6,7 @@ using System.Linq;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes

@@ -4,7 +4,6 @@ using Barcoder.Renderer;
 using Barcoder.Renderer.Svg;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.ExternalModel;
 using Elojegyzes.Models;
 using HtmlAgilityPack;
 using Microsoft.Data.SqlClient;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Elojegyzes.Data.Entities.tulajgepMapping;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using System.Web;

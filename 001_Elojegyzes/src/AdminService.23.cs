@@ -15,20 +15,6 @@ using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 
-using static Elojegyzes.ACL;
-using static Elojegyzes.EDBDatabase;
-using static Elojegyzes.EDBEngine;
-using static Elojegyzes.EDBInstructTableAndCondition;
-using static Elojegyzes.EDBPrimDataType;
-using static Elojegyzes.EDBPrimDataType.EDBDatumIdo;
-using static Elojegyzes.EDBPrimDataType.EDBInteger;
-using static Elojegyzes.EDBPrimDataType.EDBVarChar;
-using static Elojegyzes.EDBSqlBuilder;
-using static Elojegyzes.ELogTableUtil;
-using static Elojegyzes.ErrorHandling;
-using static Elojegyzes.EventLog;
-using static Elojegyzes.Globals;
-using static Elojegyzes.HttpHeaderUtil;
 
 namespace Elojegyzes
 {

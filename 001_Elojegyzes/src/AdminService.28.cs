@@ -11,7 +11,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using static Elojegyzes.LogService;
 
 namespace Elojegyzes
 {

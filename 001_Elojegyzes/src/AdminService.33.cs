@@ -4,7 +4,7 @@ using System.Linq;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.EntityFrameworkCore;
 

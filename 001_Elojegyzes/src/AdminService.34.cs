@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 
 
 namespace Elojegyzes

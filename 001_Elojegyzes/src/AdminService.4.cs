@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Entities.Dictionary;
 using Elojegyzes;
 using Elojegyzes.Models;
 using Microsoft.AspNetCore.Mvc;

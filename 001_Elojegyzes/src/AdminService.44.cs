@@ -1,4 +1,3 @@
-using Elojegyzes.Classes;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
@@ -11,7 +10,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Xml.Linq;
-using static Elojegyzes.Models.Enums;
 
 namespace Elojegyzes;
 public partial class AdminService

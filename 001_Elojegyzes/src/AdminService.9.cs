@@ -1,9 +1,6 @@
 using Elojegyzes.Data;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Account;
 using Elojegyzes.Models.Beteg;
-using Elojegyzes.Models.Config;
-using Elojegyzes.Nphp;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;

@@ -1,8 +1,7 @@
-using Elojegyzes.Bll.Interfaces;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc.Rendering;

@@ -1,6 +1,5 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Entities.Dictionary;
 using Elojegyzes.Models;
 using Elojegyzes.Services;
 using Microsoft.AspNetCore.Hosting;

@@ -11,7 +11,6 @@ using Newtonsoft.Json;
 using QRCoder;
 using System.Text;
 using System.Text.Json;
-using static Elojegyzes.Data.Entities.ALAPADATOK_EXP;
 
 namespace Elojegyzes
 {

@@ -3,7 +3,6 @@ using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models.Beteg;
 using Elojegyzes.Models.Fesz;
-using Elojegyzes.Models.Munkavallalo;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Primitives;
 using Newtonsoft.Json;

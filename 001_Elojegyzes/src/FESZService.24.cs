@@ -1,6 +1,5 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Query;
 using Elojegyzes.Models.Fesz;
 using LinqToDB;
 using LinqToDB.EntityFrameworkCore;
@@ -21,7 +20,6 @@ using System.ServiceModel;
 using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
-using static Elojegyzes.LSZService;
 using System.Collections.Generic;
 using Microsoft.EntityFrameworkCore.ChangeTracking.Internal;
 

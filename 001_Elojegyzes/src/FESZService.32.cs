@@ -1,8 +1,5 @@
-using Elojegyzes.Bll.Classes;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using FTPLeker.Services.FteszUt;
-using FTPLeker.Services.InternalService;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;

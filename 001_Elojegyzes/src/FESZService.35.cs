@@ -1,7 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using LinqToDB.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore;
 using System.Text.RegularExpressions;
@@ -10,10 +10,8 @@ using System.Collections.Generic;
 
 namespace Elojegyzes
 {
-    public class FESZService
+    public partial class FESZService
     {
-        private readonly EloDbContext Db;
-        public readonly AdminService As;
         public List<BetegMkhelyKeres_MkkorRec> BetegMkKeres_MkKorList(decimal Id_Ceg, decimal kezelo)
         {
             try

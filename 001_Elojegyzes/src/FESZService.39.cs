@@ -5,18 +5,12 @@ using System.Linq;
 using System.Text;
 using System.Threading.Tasks;
 using System.Xml.Serialization;
-using BillNg;
 using Elojegyzes.Bll;
-using Elojegyzes.Bll.Enums;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Migrations;
 using Elojegyzes.Models;
 using Elojegyzes.Models.Beteg;
 using Elojegyzes.Models.Fesz;
-using Elojegyzes.Models.RegForm;
-using Elojegyzes.Models.Smartformconf;
-using linq2db;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Identity;
@@ -24,9 +18,6 @@ using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json;
-using SvgExport;
-using SvgExport.Rec;
-using eu.x_integration;
 
 namespace Elojegyzes
 {

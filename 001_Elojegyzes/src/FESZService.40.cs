@@ -1,7 +1,6 @@
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Integration;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System;

@@ -6,7 +6,6 @@ using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
 using Elojegyzes.Models.Fesz;
-using Elojegyzes.Models.PdfModels;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;

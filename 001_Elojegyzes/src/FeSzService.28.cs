@@ -1,16 +1,7 @@
-using allomasok.Bll.Authentication;
 using Elojegyzes.Bll;
-using Elojegyzes.Bll.Auth;
-using Elojegyzes.Bll.Cache;
-using Elojegyzes.Bll.Mail;
-using Elojegyzes.Bll.ViewRenderer;
 using Elojegyzes.Data;
-using Elojegyzes.Data.DataContext;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Entities.ConfigValues;
-using Elojegyzes.Data.Entities.Dictionary;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Authentication;
 using HtmlAgilityPack;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc;

@@ -2,7 +2,7 @@ using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Data.Entities.Proforma;
 using Elojegyzes.Models;
-using Elojegyzes.Models.ProformaModels;
+using static Elojegyzes.Models.ProformaModels;
 using HtmlAgilityPack;
 using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.EntityFrameworkCore;

@@ -1,7 +1,6 @@
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
 using static System.Net.Mime.MediaTypeNames;
-using Elojegyzes.Data.Models;
 using Elojegyzes.Data;
 using System.Linq.Expressions;
 using Microsoft.EntityFrameworkCore;

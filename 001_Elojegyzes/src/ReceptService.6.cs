@@ -7,7 +7,6 @@ using Newtonsoft.Json;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Common;
 
 namespace Elojegyzes
 {

@@ -1,7 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Services;
 using System;
 using System.Linq;
 using System.Threading.Tasks;

@@ -1,14 +1,10 @@
 namespace Elojegyzes;
 
-using Elojegyzes.Common;
 
 using Elojegyzes.Data;
-using Elojegyzes.Data.DbConnection;
 using Elojegyzes.Data.Entities;
 
 using Elojegyzes.Models;
-using Elojegyzes.Models.Puphax;
-using Elojegyzes.Parameters;
 
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Caching.Memory;
@@ -18,7 +14,6 @@ using Newtonsoft.Json;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 
-using static BlLibrary.RawSql.QuerryFactory;
 
 public partial class ReceptService
 {
@@ -104,31 +99,6 @@ public partial class ReceptService
         return receptData;
     }
 
-    public async Task<MagiReceptRec> GetMagiReceptUpd(decimal id)
-    {
-        MagiReceptRec s = new MagiReceptRec();
-        // An empty record comes back when the ID is zero or less, or when no drug is found.
-        if (id > 0) if (db.PUPHA_GYOGYSZ.SingleOrDefault(w => w.ID_GYOGYSZ == id) is { } bi)
-            {
-                s.Id_Gyogysz = id;
-                s.GyogyszNev = bi.OEP_NEV ?? "";
-                s.EesztKuld = bi.EESZT_KULDES;
-                if (db.PUPHA_PLUSZ.SingleOrDefault(w => w.IF_GYOGYSZ == bi.ID_GYOGYSZ) is { } bp)
-                {
-                    // The description is stored in three parts and joined back here.
-                    s.MagiLeiras = (bp.MAGI1 ?? "") + (bp.MAGI2 ?? "") + (bp.MAGI3 ?? "");
-                }
-                else
-                {
-                    return s;
-                }
-            }
-            else
-            {
-                return s;
-            }
-        return s;
-    }
     public string SaveMagi(MagiReceptRec s, decimal Id_kezelo)
     {
         int Lepes = 1;

@@ -1,4 +1,3 @@
-using Elojegyzes.Data.Data;
 using Elojegyzes.Data.Entities;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;

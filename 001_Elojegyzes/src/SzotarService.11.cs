@@ -2,9 +2,9 @@ using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
 using Elojegyzes.Models.Lists;
-using Elojegyzes.Models.Model;
-using Elojegyzes.Models.SzotarModel;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.Model;
+using static Elojegyzes.Models.SzotarModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;
 using Microsoft.EntityFrameworkCore;
 using System;
@@ -20,10 +20,8 @@ namespace Elojegyzes
     /// catches its own errors, logs them through As and reports failure by its return value instead
     /// of throwing.
     /// </summary>
-    public class SzotarService
+    public partial class SzotarService
     {
-        private readonly AdminService As;
-        public EloDbContext Db { get; }
 
         public List<ForgalmiTipus> GetFeszTipusValaszt()
         {

@@ -1,14 +1,12 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.SzotarModel;
-using Elojegyzes.Models.UjraEloj;
+using static Elojegyzes.Models.SzotarModel;
 using LinqToDB;
 using LinqToDB.EntityFrameworkCore;
 using LinqToDB.SqlQuery;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json.Linq;
 using System.Linq.Expressions;
-using static Elojegyzes.Models.SzotarModel.SzemelyekModels;
 
 namespace Elojegyzes
 {

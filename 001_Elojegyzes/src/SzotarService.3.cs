@@ -1,6 +1,6 @@
 using Microsoft.EntityFrameworkCore;
 using Elojegyzes.Data;
-using Elojegyzes.Models.SzotarModel;
+using static Elojegyzes.Models.SzotarModel;
 using Elojegyzes.Data.Entities;
 
 namespace Elojegyzes

@@ -1,9 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Mapping;
 using Elojegyzes.Models;
-using Elojegyzes.Models.ApiKapcs;
-using Elojegyzes.Models.SzotarModel;
+using static Elojegyzes.Models.SzotarModel;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Data;

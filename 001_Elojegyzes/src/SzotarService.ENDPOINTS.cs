@@ -1,8 +1,7 @@
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.Messages;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
-using Elojegyzes.Models.SzotarModel;
+using static Elojegyzes.Models.Model;
+using static Elojegyzes.Models.SzotarModel;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes

@@ -1,7 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Tarolo;
-using Elojegyzes.Models.SzotarModel;
+using static Elojegyzes.Data.Tarolo;
+using static Elojegyzes.Models.SzotarModel;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;

@@ -6,7 +6,6 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Http.Extensions;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
-using RepositoryPatternUnitOfWork.AppCode;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Immutable;
@@ -15,7 +14,6 @@ using System.Reflection.Metadata;
 using System.Security.Claims;
 using System.Security.Cryptography;
 using System.Threading.Tasks;
-using static Elojegyzes.Models.Extensions;
 using static Elojegyzes.Models.UserModel;
 using static Microsoft.EntityFrameworkCore.DbLoggerCategory.Database;
 

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes
@@ -13,38 +13,6 @@ namespace Elojegyzes
     {
 
 
-        /// <summary>
-        /// Lists only the units joined to this user whose AKTIVEGYSEG is "I". On any failure the
-        /// error is logged and an empty list is returned, so callers see the same result for a
-        /// failed lookup as for a user with no active units.
-        /// </summary>
-        public async Task<List<EgysKezelRec>> GetEgysKezel(decimal Id)
-        {
-            try
-            {
-                return await db.EGYSKEZEL
-                    .Join(db.EGYSEG, k => k.IF_EGYSEG, e => e.ID_EGYSEG,
-                          (k, e) => new { k, e })
-                    .Where(x => x.k.IF_KEZELO == Id && x.e.AKTIVEGYSEG == "I")
-                    .Select(x => new EgysKezelRec(
-                        x.k.IF_KEZELO,
-                        x.k.IF_EGYSEG,
-                        x.e.EGYSEGNEV))
-                    .ToListAsync();
-            }
-            catch (DbUpdateException e)
-            {
-                // Logs the inner message when present, because it usually carries the database
-                // error.
-                await As.LogTableInsertAsync("GetEgysKezel", "select", e.InnerException?.Message ?? e.Message, As.GetKezelo());
-                return new List<EgysKezelRec>();
-            }
-            catch (Exception e)
-            {
-                await As.LogTableInsertAsync("GetEgysKezel", "select", e.InnerException?.Message ?? e.Message, As.GetKezelo());
-                return new List<EgysKezelRec>();
-            }
-        }
         public async Task<decimal> KezeloOldalAvb(string username)
         {
 

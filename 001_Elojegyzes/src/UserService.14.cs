@@ -1,6 +1,6 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.EntityFrameworkCore;
 using System;
 using System.Collections.Generic;
@@ -49,39 +49,6 @@ namespace Elojegyzes
 
         }
 
-        /// <summary>
-        /// Returns null both for an unknown or inactive operator and on any error.
-        /// </summary>
-        public async Task<KezeloFullRec?> GetKezeloAsync(decimal Id)
-        {
-
-            try
-            {
-                // SingleOrDefaultAsync throws if more than one active row has this Id; the catch
-                // below turns that into a logged null.
-                KezeloFullRec kezelo = await db.KEZELO
-	                .Where(k => k.ID_KEZELO == Id && k.AKTIVKEZELO == "I")
-	                .Select(k => new KezeloFullRec(k.ID_KEZELO,k.BELEPOKOD, k.KEZELONEV, k.PWD, k.AKTIVKEZELO, k.KEZELOTIP, k.KEZELOBEOSZT, k.MODDATUM, k.AVBJOG, k.AVBKOD, k.AVBJELSZO, k.AVBJOGCIM, k.PWD_KELL, k.ANTSZ, k.IKIR_HASH,
-                                                            k.BEKULDO_ORVOS, k.OLD_ID, k.IDEGEN_KOD, k.ALIAS_, k.EESZT_USER, k.EESZT_PASS, k.EESZT_PASS_MENT, k.EESZT_TOKEN_ID, k.VALID_TIME, k.OBR, k.EMAIL, k.SZAKTERULET, k.sm_user, k.sm_pwd,
-                                                            k.sap_kod, k.SZLATIP, k.SZLA_PWD, k.SZLA_PWD_KELL,k.SSO_ID, k.SSO_ADMIN, k.KEZELOBEOSZT_EN, k.AGAZAT, k.ELOJEGYZES_SMS, k.ELOJEGYZES_EMAIL, k.OJOTE_USER, k.OJOTE_PASSW,
-                                                            k.IDOTARTAM, k.ELOJEGYZES, k.orvos_azon_tip))
-	                .SingleOrDefaultAsync();
-
-                return kezelo;
-                
-            }
-            catch (DbUpdateException ex)
-            {
-                await As.LogTableInsertAsync("GetKezelo", "select", ex.InnerException?.Message ?? ex.Message, As.GetKezelo());
-                return null;
-            }
-            catch (Exception ex)
-            {
-                await As.LogTableInsertAsync("GetKezelo", "select", ex.InnerException?.Message ?? ex.Message, As.GetKezelo());
-                return null;
-            }
-
-        }
 
         /// <summary>
         /// Returns null when the query fails and an empty list when the level has no items, so

@@ -1,6 +1,5 @@
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.Common.Base;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.EntityFrameworkCore;
 using System.Security.Claims;
 

@@ -1,10 +1,7 @@
-using Elojegyzes.Bll.Security;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Alap;
-using Elojegyzes.Models.Felhaszn;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Win32;
 using Newtonsoft.Json;

@@ -8,7 +8,7 @@ using Microsoft.EntityFrameworkCore;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Mvc.Rendering;
 
 namespace Elojegyzes

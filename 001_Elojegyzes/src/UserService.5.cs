@@ -7,7 +7,7 @@ using Elojegyzes.Models;
 using System.Threading.Tasks;
 using Microsoft.EntityFrameworkCore;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Newtonsoft.Json;
 
 namespace Elojegyzes

@@ -1,6 +1,5 @@
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Helpers;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Authentication;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;

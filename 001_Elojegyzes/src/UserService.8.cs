@@ -4,7 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes

@@ -4,39 +4,14 @@ using System.Linq;
 using System.Threading.Tasks;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Entities.Dictionary;
-using Elojegyzes.Data.Tarolo;
-using Elojegyzes.Models.AdminModel;
-using Elojegyzes.Models.OtherModel;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Data.Tarolo;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes
 {
     public partial class SzotarService
     {
-        /// <summary>
-        /// Returns null both when no procedure has this id and when the query fails, so callers
-        /// cannot tell them apart.
-        /// </summary>
-        public async Task<BeavKodRec?> BeavEdit(decimal Id_Beav)
-        {
-            try
-            {
-                return await Db._BEAV.Where(b => b.ID_BEAV == Id_Beav).Select(b => new BeavKodRec(b.ID_BEAV, b.BEAVKOD, b.BEAVNEV, b.NEMETPONT, b.BEAVERV, b.FEKVOKOD, b.JELENTHETO)).FirstOrDefaultAsync();
-            }
-            catch (DbUpdateException ex)
-            {
-                // Logs the inner exception's message when there is one, under the current kezelo.
-                As.LogTableInsert("BeavEdit", "select", ex.InnerException?.Message ?? ex.Message, As.GetKezelo());
-            }
-            catch (Exception ex)
-            {
-                As.LogTableInsert("BeavEdit", "select", ex.InnerException?.Message ?? ex.Message, As.GetKezelo());
-            }
-
-            return null;
-        }
 
         public async Task<IReadOnlyCollection<GetBekorvRec>> FilterBekorvByKodNev(string kod)
         {

@@ -2,8 +2,7 @@ using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
 using Elojegyzes.Models.Fesz;
-using Elojegyzes.Models.Model;
-using Elojegyzes.StaticFunctions;
+using static Elojegyzes.Models.Model;
 using LinqToDB.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore;
 

@@ -1,10 +1,7 @@
 using Elojegyzes.Data;
-using Elojegyzes.Models.Helpers;
 using Elojegyzes.Models.Lists;
-using Elojegyzes.Services.Sap;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
-using sap = Elojegyzes.Models.Sap.ZMOB_47_KARTONOZAS_MOB;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;
@@ -15,7 +12,6 @@ using LinqToDB.EntityFrameworkCore;
 using LinqToDB.Common;
 using Newtonsoft.Json.Linq;
 using Elojegyzes.Bll;
-using Elojegyzes.Models.Public;
 
 namespace Elojegyzes.AsyncServices
 {

@@ -1,7 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Models;
 using Elojegyzes.Models.Fesz;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using LinqToDB;
 
 namespace Elojegyzes.Bll

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 
 namespace Elojegyzes.Bll
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Elojegyzes.Data;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Elojegyzes.Data.Entities;
 using Microsoft.EntityFrameworkCore;
 using HtmlAgilityPack;

@@ -3,7 +3,7 @@ using Elojegyzes.Data.Entities;
 using Microsoft.EntityFrameworkCore;
 using Elojegyzes.Models;
 using System.Data;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using System.IO.Compression;
 using System;
 using System.Data.Common;

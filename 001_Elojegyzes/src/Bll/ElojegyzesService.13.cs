@@ -1,7 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using LinqToDB;
 using LinqToDB.EntityFrameworkCore;
 using Microsoft.AspNetCore.Mvc.ViewFeatures;

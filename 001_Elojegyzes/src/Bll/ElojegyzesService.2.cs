@@ -1,5 +1,5 @@
 using Elojegyzes.Data;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes.Bll

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes.Bll

@@ -1,8 +1,6 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Models.Helper;
-using Elojegyzes.Models.Model;
-using Elojegyzes.Models.ViewModels;
+using static Elojegyzes.Models.Model;
 using HtmlAgilityPack;
 using LinqToDB;
 using LinqToDB.EntityFrameworkCore;

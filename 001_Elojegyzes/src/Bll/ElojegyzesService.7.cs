@@ -1,12 +1,8 @@
 #region Using dirs・Névterek
 
-using Elojegyzes.Bll.Helpers;
-using Elojegyzes.Bll.IService;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Lib;
-using Elojegyzes.Models.Lib;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.DataAnnotations;
@@ -39,10 +35,8 @@ using Newtonsoft.Json;
 using QRCoder;
 using HtmlAgilityPack;
 using System.Xml.Serialization;
-using Elojegyzes.Models.Model.Egeszseguegy;
 using System.Text.Encodings.Web;
 using System.ServiceModel;
-using Elojegyzes.Models.Model.EUI;
 using System.ComponentModel.Design;
 #endregion
 

@@ -1,7 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using HtmlAgilityPack;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.EntityFrameworkCore;
@@ -11,7 +11,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using System.Net.Http.Formatting;
 using System.Security.Claims;
 using System.Security.Cryptography;
 using static System.Net.Mime.MediaTypeNames;

@@ -2,7 +2,7 @@ using Microsoft.EntityFrameworkCore;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,8 +1,7 @@
 #nullable disable
-using Elojegyzes.Bll.Properties;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using LinqToDB;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.Configuration;

@@ -1,6 +1,6 @@
 using System.Runtime.CompilerServices;
 using Elojegyzes.Data;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
 using System.Data;

@@ -1,7 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
-using Elojegyzes.Data.Tarolo;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Data.Tarolo;
+using static Elojegyzes.Models.Model;
 using Microsoft.AspNetCore.Http;
 using Microsoft.EntityFrameworkCore;
 using System.Linq.Expressions;

@@ -3,11 +3,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Elojegyzes.Data;
-using Elojegyzes.Models.Base;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Elojegyzes.Data.Entities;
 using System.Linq.Expressions;
-using Elojegyzes.Models.Kezelo;
 
 namespace Elojegyzes.Bll
 {

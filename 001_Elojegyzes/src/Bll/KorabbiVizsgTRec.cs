@@ -1,8 +1,6 @@
-using Common;
 using Elojegyzes.Data;
 using LinqToDB;
 using Microsoft.AspNetCore.DataProtection.XmlEncryption;
-using static Elojegyzes.Data.AllDataModel;
 
 namespace Elojegyzes.Bll
 {

@@ -1,6 +1,5 @@
 using Elojegyzes.Models;
 using Elojegyzes.Models.Beteg;
-using Elojegyzes.Models.EgyebDolok;
 using Elojegyzes.Models.Fesz;
 using System;
 using System.Collections.Generic;

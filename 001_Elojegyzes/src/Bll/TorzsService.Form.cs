@@ -6,8 +6,6 @@ using Elojegyzes.Data;
 using Elojegyzes.Bll;
 
 using Task = System.Threading.Tasks.Task;
-using FormDbo = Elojegyzes.Data.Form;
-using EgysegDbo = Elojegyzes.Data.Egyseg;
 
 namespace Elojegyzes.Bll
 {

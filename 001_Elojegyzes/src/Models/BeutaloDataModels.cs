@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Elojegyzes.Data.Models;
 
 namespace Elojegyzes.Models;
 

@@ -1,6 +1,5 @@
 using System;
 using LinqToDB.Mapping;
-using static LinqToDB.Reflection.Methods.LinqToDB;
 
 namespace Elojegyzes.Models
 {

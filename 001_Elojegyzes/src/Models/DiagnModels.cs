@@ -1,6 +1,5 @@
 namespace Elojegyzes.Models
 {
-    using Elojegyzes.Model;
 
     /// <summary>
     /// Only Id_Vizsker is required; the other keys and the sample date are nullable, so listing and

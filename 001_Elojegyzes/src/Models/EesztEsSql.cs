@@ -1,4 +1,3 @@
-using Elojegyzes.Containers;
 using Elojegyzes.Data;
 using Microsoft.EntityFrameworkCore;
 

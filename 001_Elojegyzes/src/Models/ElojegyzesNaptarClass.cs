@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Security.Principal;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 
 namespace Elojegyzes.Models
 {

@@ -1,4 +1,3 @@
-using Elojegyzes.Data.Models;
 
 namespace Elojegyzes.Models
 {

@@ -4,8 +4,6 @@ namespace Elojegyzes.Models
 {
     public partial class Model
     {
-        public partial record UjBetegFelvRec(decimal Id, string SzulNev, string Nev, string AnyjaNeve, DateTime SzulDat, string Taj, string Lakcim, string Tel, string Email, decimal? Fi_Irsz, string Cim, string SzulHely, string Fi_Allamp, string LakcimTip, string Fi_Vercsop, string HozzaTart,
-string HozzaTartCim, string Mas_Taj, string Irsz, decimal? Csalal, string BetegNeme, decimal Fi_Felvivo, decimal Fi_Kezelo, DateTime Moddatum, string Az_Kod);
 
         /// <summary>
         /// Positional record: immutable, with value equality. ElojegyzClass repeats these 13 fields
@@ -79,6 +77,5 @@ string HozzaTartCim, string Mas_Taj, string Irsz, decimal? Csalal, string BetegN
         /// </summary>
         public record Rendelesi_NapRec(int Id, DateTime Kezd, DateTime Vege, int Foglalt, int Szabad, int DolgozoId, int nap, string Idopont, DateTime StartDatum, DateTime StopDatum, int? Szoba, int? EgysegId);
 
-        public partial record DailyNewElojegyz(int Idrendido, int Idbeteg, string Megnev, string Tipus, string Megerkezett, string Sorszamosztas, DateTime Kezd);
     }
 }

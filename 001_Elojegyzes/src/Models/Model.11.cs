@@ -1,4 +1,3 @@
-using Elojegyzes.Data.Models;
 
 namespace Elojegyzes.Models
 {
@@ -156,7 +155,6 @@ namespace Elojegyzes.Models
         /// Perc is nullable, so a duration must be checked before it is added to a start time.
         /// </summary>
         public record ElvegezhetoTipusRec(decimal Id, string Megnev, int? Perc);
-        public record KezeloElojegyzKerRec(decimal Id, string BelepoKod, string Nev, string Elojegyz, bool Jel);
 
 
     }

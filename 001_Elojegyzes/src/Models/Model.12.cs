@@ -2,7 +2,7 @@ namespace Elojegyzes.Models;
 /// <summary>
 /// Egyszerű adat-rekordok a szerver-oldali modellhez (háttér és middleware)
 /// </summary>
-public class Model
+public partial class Model
 {
     /// <summary>
     /// Kezelő nevének és esetleges előjegyzésének lekérdezése a bejelentő azonosító alapján

@@ -322,7 +322,7 @@ public partial class Model
 	/// while Id_BNO and Bnokod do not; name-based mapping or serialisation sees them as written.
 	/// Id_BNO is decimal, unlike the long ID_BEAVFOG, so joining the two needs a conversion.
 	/// </summary>
-	public record FogBNORec(decimal Id_BNO, string Bnokod, string bnoNev)
+	public partial record FogBNORec(decimal Id_BNO, string Bnokod, string bnoNev)
 	{
 
 	}

@@ -7,7 +7,7 @@ namespace Elojegyzes.Models;
 /// <summary>
 /// Dedikált osztály az adatbázis tábláival megegyező eredményű lekérdezésekhez, attribútumozott neveouszlopbeazonosítláásokkal, és a rekordok tárolására, módosítására alkalmas tartománynevekkel, ahol szükséges.
 /// </summary>
-public class Model
+public partial class Model
 {
     /// <summary>
     /// Vizsgálat típusokat (T_VIZSGTIP) szóló rekord

@@ -1,4 +1,3 @@
-using Elojegyzes.Data.Tables;
 using Microsoft.Win32;
 using System;
 using System.Collections.Generic;

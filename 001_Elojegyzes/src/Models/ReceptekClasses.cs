@@ -1,6 +1,3 @@
-using Elojegyzes.Bll.Receptek;
-using Elojegyzes.Data.DTO.Receptek;
-using Elojegyzes.Models.ReceptekModel;
 
 namespace Elojegyzes.Models
 {

@@ -1,4 +1,3 @@
-using Elojegyzes.Entities;
 
 namespace Elojegyzes.Models;
 

@@ -1,6 +1,4 @@
 using Elojegyzes;
-using Elojegyzes.dataModell;
-using Elojegyzes.GeneratedModels;
 using Elojegyzes.Models;
 using LinqToDB;
 using LinqToDB.Async;

@@ -4,10 +4,10 @@ using Elojegyzes.Data;
 using Elojegyzes.Models;
 using Elojegyzes.Models.Fesz;
 using Elojegyzes.Models.Lists;
-using Elojegyzes.Models.Model;
-using Elojegyzes.Models.ProformaModels;
+using static Elojegyzes.Models.Model;
+using static Elojegyzes.Models.ProformaModels;
 using Elojegyzes.Models.Reports;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Mvc;
 using System.Text.Json;
 

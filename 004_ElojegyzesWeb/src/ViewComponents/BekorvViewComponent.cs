@@ -1,4 +1,4 @@
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Elojegyzes.Web;
 using Microsoft.AspNetCore.Mvc;
 

@@ -2,8 +2,8 @@ using Microsoft.AspNetCore.Mvc;
 using System.ComponentModel.DataAnnotations;
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
-using Elojegyzes.Models.Model;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.Model;
+using static Elojegyzes.Models.UserModel;
 using System.Threading.Tasks;
 using Elojegyzes.Models.Fesz;
 

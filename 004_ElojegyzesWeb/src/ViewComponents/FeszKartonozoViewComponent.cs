@@ -3,9 +3,9 @@ using System.ComponentModel.DataAnnotations;
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using Elojegyzes.Models;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using System.Threading.Tasks;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Elojegyzes.Models.Fesz;
 
 namespace Elojegyzes.Web.ViewComponents

@@ -3,7 +3,7 @@ using System.ComponentModel.DataAnnotations;
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using Elojegyzes.Models;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using System.Threading.Tasks;
 
 namespace Elojegyzes.Web.ViewComponents

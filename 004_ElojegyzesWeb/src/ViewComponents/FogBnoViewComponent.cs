@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Elojegyzes.Bll;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 
 namespace Elojegyzes.Web.ViewComponents
 {

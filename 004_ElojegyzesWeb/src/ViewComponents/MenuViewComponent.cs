@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 
 namespace Elojegyzes.Web.ViewComponents
 {

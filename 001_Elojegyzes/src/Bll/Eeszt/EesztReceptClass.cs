@@ -1,4 +1,3 @@
-using Elojegyzes.Classes;
 using HtmlAgilityPack;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.EntityFrameworkCore.Update.Internal;
@@ -12,7 +11,6 @@ using System.Numerics;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
 using System.Text.Json;
-using Elojegyzes.Classes.Emailszolgaltatas.Mail;
 using Elojegyzes.Data;
 using QRCoder;
 using Microsoft.EntityFrameworkCore;
@@ -20,7 +18,6 @@ using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.Data.SqlClient;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Authorization;
-using Elojegyzes.Bll.Basic;
 using Microsoft.Extensions.Configuration;
 
 namespace Elojegyzes.Bll.Eeszt

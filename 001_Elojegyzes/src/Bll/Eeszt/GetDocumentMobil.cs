@@ -1,4 +1,3 @@
-using Elojegyzes.Classes;
 using HtmlAgilityPack;
 using Microsoft.AspNetCore.Mvc;
 using Newtonsoft.Json;

@@ -1,6 +1,5 @@
 namespace Elojegyzes.BLL.RP;
 
-using Elojegyzes.Data.RP;
 
 /// <summary>
 /// Equality compares all three members, so a differing jel makes records unequal.

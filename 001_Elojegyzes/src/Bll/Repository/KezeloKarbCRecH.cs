@@ -1,5 +1,3 @@
-using Elojegyzes.Bll.Integration;
-using Elojegyzes.Bll.Model;
 using Elojegyzes.Data;
 using HtmlAgilityPack;
 using LinqToDB;

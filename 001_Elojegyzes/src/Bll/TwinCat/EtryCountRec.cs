@@ -1,4 +1,3 @@
-using static Elojegyzes.Bll.TwinCat.HistDoksClass;
 
 namespace Elojegyzes.Bll.TwinCat;
 

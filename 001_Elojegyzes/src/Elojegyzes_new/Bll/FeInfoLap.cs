@@ -1,4 +1,3 @@
-using Frontend.Models.Torzs;
 
 namespace Elojegyzes_new.Bll;
 

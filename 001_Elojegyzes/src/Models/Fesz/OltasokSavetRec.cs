@@ -1,4 +1,3 @@
-using Elojegyzes.Data.Models.Oltasok;
 
 namespace Elojegyzes.Models.Fesz
 {

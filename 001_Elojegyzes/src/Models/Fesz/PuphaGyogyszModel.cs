@@ -1,4 +1,3 @@
-using Elojegyzes.Data.Models.Fesz;
 
 namespace Elojegyzes.Models.Fesz
 {

@@ -1,8 +1,8 @@
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.Model;
+using static Elojegyzes.Models.UserModel;
 using Elojegyzes.Web.Areas.Identity.Data;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;

@@ -1,6 +1,6 @@
 using ClosedXML.Excel;
 using Elojegyzes.Models;
-using Elojegyzes.Models.SzotarModel;
+using static Elojegyzes.Models.SzotarModel;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using System.Data.Common;

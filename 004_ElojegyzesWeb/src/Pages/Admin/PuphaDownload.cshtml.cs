@@ -2,7 +2,7 @@ using Elojegyzes.AsyncInterfaces;
 using Elojegyzes.AsyncServices;
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.UserModel;
 using Elojegyzes.Web.Areas.Identity.Data;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;

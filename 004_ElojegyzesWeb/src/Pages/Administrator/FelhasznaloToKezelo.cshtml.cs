@@ -1,7 +1,7 @@
 using Elojegyzes.Bll;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Model;
-using Elojegyzes.Models.UserModel;
+using static Elojegyzes.Models.Model;
+using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;

@@ -1,6 +1,6 @@
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
-using Elojegyzes.Models.Model;
+using static Elojegyzes.Models.Model;
 using Elojegyzes.Web.Pages.Jogosults;
 using LinqToDB;
 using Microsoft.AspNetCore.Authorization;

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Elojegyzes.Models;
-using Elojegyzes.Models.SzotarModel;
+using static Elojegyzes.Models.SzotarModel;
 using Elojegyzes.Services;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using Microsoft.AspNetCore.Mvc;

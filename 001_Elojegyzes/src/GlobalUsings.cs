@@ -1,0 +1,27 @@
+// The pieces of this part use each other's types across namespaces without a using line of their own.
+global using Elojegyzes.AsyncServices;
+global using Elojegyzes.BLL.RP;
+global using Elojegyzes.Bll;
+global using Elojegyzes.Bll.DTO;
+global using Elojegyzes.Bll.Data;
+global using Elojegyzes.Bll.DataClasses.BejelentesReact.Beutalok;
+global using Elojegyzes.Bll.Data_Class;
+global using Elojegyzes.Bll.Dto;
+global using Elojegyzes.Bll.Eeszt;
+global using Elojegyzes.Bll.Repository;
+global using Elojegyzes.Bll.ServiceRegistration;
+global using Elojegyzes.Bll.Services.Common;
+global using Elojegyzes.Bll.SessionValidationMiddleware;
+global using Elojegyzes.Bll.TwinCat;
+global using Elojegyzes.Bll.VwKezeloKarbC;
+global using Elojegyzes.Data;
+global using Elojegyzes.Data.Entities;
+global using Elojegyzes.Dto;
+global using Elojegyzes.Models;
+global using Elojegyzes.Models.Beteg;
+global using Elojegyzes.Models.Fesz;
+global using Elojegyzes.Models.Lists;
+global using Elojegyzes.Services;
+global using Elojegyzes.SessionSetting;
+global using Elojegyzes.SimplePay;
+global using Elojegyzes.ViewModels;
