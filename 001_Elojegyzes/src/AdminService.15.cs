@@ -1,7 +1,3 @@
-using Barcoder;
-using Barcoder.Code128;
-using Barcoder.Renderer;
-using Barcoder.Renderer.Svg;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;

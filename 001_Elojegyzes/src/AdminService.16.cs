@@ -4,7 +4,6 @@ using System.Linq;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using System.Web;
-using Barcoder.Renderer.Svg;
 using System.Resources;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.AspNetCore.Identity.UI.Services;

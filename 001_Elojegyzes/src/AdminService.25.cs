@@ -11,9 +11,6 @@ using Colum3 = Elojegyzes.Data.Entities.EGYSPARAM;
 using Colum4 = Elojegyzes.Data.Entities.UJ_SZAKMAPAR;
 using Colum5 = Elojegyzes.Data.Entities.szakma;
 
-using BEZ = Elojegyzes.Prgs.Bezs;
-using NOE = Elojegyzes.Prgs.Noes;
-using Utilities = Elojegyzes.Prgs.Utilities;
 
 namespace Elojegyzes
 {
@@ -166,7 +163,7 @@ namespace Elojegyzes
             var param = db.PARAMETER.Find(43);
             // PARAMETER row 43 supplies the value and name passed to the shared utility. Its
             // result text is returned as the message.
-            var kimenet = Utilities.EgysegEgyuttsSave(hist.EGYSEGKOD, Fi_Egyseg, Fi_Egyseg_Egyutt, param.PARAMERTEK, param.PARAMNEV);
+            var kimenet = await EgysegEgyuttSave(Fi_Egyseg, Fi_Egyseg_Egyutt);
             return Cc("{0}", kimenet);
             #endregion
         }
@@ -211,7 +208,7 @@ namespace Elojegyzes
             DbLog("EGYSEG|" + Fi_Egyseg.ToString(), "SAVE", JsonConvert.SerializeObject(logLista), "EgysegKartSave");
             var hist = db.EGYSEG.Find(Fi_Egyseg);
             var param = db.PARAMETER.Find(43);
-            var kimenet = Utilities.EgysegEgyuttsSave(hist.EGYSEGKOD, Fi_Egyseg, Fi_Egyseg_Egyutt, param.PARAMERTEK, param.PARAMNEV);
+            var kimenet = await EgysegEgyuttSave(Fi_Egyseg, Fi_Egyseg_Egyutt);
             return Cc("{0}", kimenet);
             #endregion
         }

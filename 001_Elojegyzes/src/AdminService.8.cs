@@ -1,7 +1,4 @@
 using System.Data;
-using Barcoder;
-using Barcoder.Code128;
-using Barcoder.Qr;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;

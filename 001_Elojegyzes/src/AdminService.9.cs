@@ -13,8 +13,6 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text.Json;
 using System.Web;
-using Barcoder.Renderer.Svg;
-using Barcoder.Code128;
 using System.Xml.Serialization;
 using System.Net.NetworkInformation;
 

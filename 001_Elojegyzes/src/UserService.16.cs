@@ -10,7 +10,6 @@ using System.Threading.Tasks;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Payment;
 using Elojegyzes.Services;
 using Microsoft.EntityFrameworkCore;
 using static Elojegyzes.Models.UserModel;

@@ -1,5 +1,6 @@
 namespace Elojegyzes.Models
 {
+    using static Elojegyzes.Models.Model;
 
     /// <summary>
     /// Only Id_Vizsker is required; the other keys and the sample date are nullable, so listing and
