@@ -238,13 +238,7 @@ namespace Elojegyzes
                     Szures = n.SZURES,
                     Id = n.ID
                 }).ToList();
-                return ta.Select(u => new NyomtatvanyTipus
-                {
-                    Szoveg = u.Szoveg,
-                    Tipus = u.Tipus,
-                    Szures = u.Szures,
-                    Id = u.Id
-                }).ToList();
+                return ta.Select(u => new NyomtatvanyTipus(u.Szoveg, u.Tipus, u.Szures, u.Id)).ToList();
             }
             catch (DbUpdateException ex)
             {

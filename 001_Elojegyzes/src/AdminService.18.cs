@@ -80,12 +80,7 @@ namespace Elojegyzes
         {
             var q = db.Error
                 .OrderByDescending(t => t.Created)
-                .Select(t => new ErrorRec
-                {
-                    Id = t.Id,
-                    Values = t.Values,
-                    Created = t.Created
-                });
+                .Select(t => new ErrorRec(t.Id, t.Values, t.Created));
 
             return q.ToList();
         }
@@ -104,16 +99,7 @@ namespace Elojegyzes
                 q = q.Where(t =>t.l.DATUM < datumig.Value.Date.AddDays(1));
             // Ordering before Take keeps the newest 500 matching rows, not an arbitrary 500.
             q = q.OrderByDescending(t => t.l.DATUM).Take(500);
-            return q.Select(t => new LogTableRec
-            {
-                Id = t.l.ID,
-                Datum = t.l.DATUM,
-                Action = t.l.ACTION,
-                Info = t.l.INFO,
-                Error = t.l.ERROR,
-                Kezelo = t.l.KEZELO,
-                KezeloName = t.k != null ? t.k.KEZELONEV : null
-            })
+            return q.Select(t => new LogTableRec(t.l.ID, t.l.DATUM, t.l.ACTION, t.l.INFO, t.l.ERROR, t.l.KEZELO, t.k != null ? t.k.KEZELONEV : null))
                 .ToList();
         }
     }

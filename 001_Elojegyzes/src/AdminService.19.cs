@@ -16,7 +16,7 @@ public partial class AdminService
         // query.
         var list = db.MenuSzerk.OrderBy(m => m.Tipus).ThenBy(m => m.Sorrend).Select(m => new MenuszerkRec(
             Id: m.Id, ParentId: m.ParentId, MenuName: m.MenuName.Trim(), MenuType: m.MenuType, MenuIcon: m.MenuIcon, Action: m.Action, Sorrend: m.Sorrend, Tipus: m.Tipus, Modul: m.Modul,
-            KezeloCount: (int?)db.EgysegMenuSzerk.Where(k => k.If_menu == m.Id).Count())).ToList();
+            db: (int?)db.EgysegMenuSzerk.Where(k => k.If_menu == m.Id).Count())).ToList();
         return list;
     }
 
@@ -96,7 +96,7 @@ public partial class AdminService
             {
                 Id_szoveg = s.ID_SZOVEG, Fi_Egyseg = s.FI_EGYSEG, Megnev = s.MEGNEV, S_Tipus = s.S_TIPUS
             }).Select(t => new SzovegSablonRec(
-                Id_szoveg: t.Id_szoveg, Fi_Egyseg: t.Fi_Egyseg, Megnev: t.Megnev, S_Tipus: t.S_Tipus
+                Id_Szoveg: t.Id_szoveg, Fi_Egyseg: t.Fi_Egyseg, Megnev: t.Megnev, S_Tipus: t.S_Tipus
             )).ToList();
             return list;
         }
@@ -125,7 +125,7 @@ public partial class AdminService
             }).FirstOrDefault();
             string doksi = GetDoksi(el.Szoveg_New, el.Crypt);
             return new SzovegSablonSingleRec(
-                Id_Szoveg: el.Id_Szoveg, Fi_Egyseg: el.Fi_Egyseg, Megnev: doksi, S_Tipus: el.S_Tipus, Crypt: el.Crypt
+                Id_Szoveg: el.Id_Szoveg, Fi_Egyseg: el.Fi_Egyseg, Szoveg_New: doksi, S_Tipus: el.S_Tipus, Crypt: el.Crypt
             );
         }
         catch (DbUpdateException ex)

@@ -91,7 +91,7 @@ namespace Elojegyzes
                           e.RENDSZERTIPUS,
                           e.JELENTOKOD,
                           e.KOTET,
-
+                          e.FI_HISTMINTA,
                       });
 
             return qry.Select(t => new EgysegKarbListRecJel(
@@ -101,7 +101,11 @@ namespace Elojegyzes
                 t.AKTIVEGYSEG,
                 t.RENDSZERTIPUS,
                 t.JELENTOKOD,
-                t.KOTET
+                t.KOTET,
+                t.FI_HISTMINTA,
+                null,
+                null,
+                false
             )).ToList();
         }
         public List<SelectListItem> DD_EgysegTipus()

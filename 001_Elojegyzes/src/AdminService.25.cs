@@ -24,7 +24,7 @@ namespace Elojegyzes
                 return (from e in db.EGYSKEZEL
                         join k in db.KEZELO on e.IF_KEZELO equals k.ID_KEZELO
                         where e.IF_EGYSEG == Id_Egyseg
-                        select new EgysKarbKezeloRec { Id_Kezelo = k.ID_KEZELO, Belepo = k.BELEPOKOD, Kezelonev = k.KEZELONEV }).ToList();
+                        select new EgysKarbKezeloRec(k.ID_KEZELO, k.BELEPOKOD, k.KEZELONEV)).ToList();
             }
             catch (DbUpdateException e)
             {
@@ -140,8 +140,8 @@ namespace Elojegyzes
             {
                 var afterImage = new
                 {
-                    EGYSEG_ID = egyseg.ID,
-                    EGYSEGKOD = egyseg.EGYSEGKOD,
+                    EGYSEG_ID = egyseg.ID_EGYSEG,
+                    EGYSEGKOD = egyseg.BELSOKOD,
                     EGYSEGNEV = egyseg.EGYSEGNEV,
                     SZAKMA_ID = id
                 };
@@ -149,7 +149,7 @@ namespace Elojegyzes
                 // Each selected ID adds one entry under the EGYSEGEGYUTT tag. The whole list goes
                 // into a single DbLog record.
                 logLista.Add(Elojegyzes.Data.Extensions.JsonParseExtGeneric<object>.AddItemToList(
-                    egyseg.NIP,
+                    egyseg.JELENTOKOD,
                     Fi_Egyseg.ToString(),
                     "EGYSEGEGYUTT",
                     id.ToString(),
@@ -157,12 +157,8 @@ namespace Elojegyzes
                     afterImage));
             }
             DbLog("EGYSEG|" + Fi_Egyseg.ToString(), "SAVE", JsonConvert.SerializeObject(logLista), "EgysegEgyuttSave");
-            // Find returns the entity already tracked from the FindAsync call above without
-            // querying again, so hist is the same object as egyseg.
-            var hist = db.EGYSEG.Find(Fi_Egyseg);
-            var param = db.PARAMETER.Find(43);
-            // PARAMETER row 43 supplies the value and name passed to the shared utility. Its
-            // result text is returned as the message.
+            // The links themselves are saved by EgysegEgyuttSave(decimal, int[]); its result text
+            // (empty on success) is returned as the message.
             var kimenet = await EgysegEgyuttSave(Fi_Egyseg, Fi_Egyseg_Egyutt);
             return Cc("{0}", kimenet);
             #endregion
@@ -191,14 +187,14 @@ namespace Elojegyzes
             {
                 var afterImage = new
                 {
-                    EGYSEG_ID = egyseg.ID,
-                    EGYSEGKOD = egyseg.EGYSEGKOD,
+                    EGYSEG_ID = egyseg.ID_EGYSEG,
+                    EGYSEGKOD = egyseg.BELSOKOD,
                     EGYSEGNEV = egyseg.EGYSEGNEV,
                     SZAKMA_ID = id
                 };
 
                 logLista.Add(Elojegyzes.Data.Extensions.JsonParseExtGeneric<object>.AddItemToList(
-                    egyseg.NIP,
+                    egyseg.JELENTOKOD,
                     Fi_Egyseg.ToString(),
                     "EGYSEGKART",
                     id.ToString(),
@@ -206,8 +202,6 @@ namespace Elojegyzes
                     afterImage));
             }
             DbLog("EGYSEG|" + Fi_Egyseg.ToString(), "SAVE", JsonConvert.SerializeObject(logLista), "EgysegKartSave");
-            var hist = db.EGYSEG.Find(Fi_Egyseg);
-            var param = db.PARAMETER.Find(43);
             var kimenet = await EgysegEgyuttSave(Fi_Egyseg, Fi_Egyseg_Egyutt);
             return Cc("{0}", kimenet);
             #endregion
@@ -220,16 +214,13 @@ namespace Elojegyzes
             try
             {
                 return (from s in db.SZAKMA
-                        select new EgyKarbSzakmaRec
-                        {
-                            // ID_Egyseg receives the profession's ID_SZAKMA.
-                            ID_Egyseg = s.ID_SZAKMA,
-                            MegNev = s.MEGNEV,
-                            Szakma = s.SZAKMA,
-                            Jelento = s.JELENTO,
-                            Chk = (db.UJ_SZAKMAPAR.Any(w => w.IF_EGYSEG == Id_Egyseg && w.IF_SZAKMA == s.ID_SZAKMA))
-
-                        }).ToList();
+                        select new EgyKarbSzakmaRec(
+                            s.ID_SZAKMA,
+                            s.MEGNEV,
+                            s.SZAKMA,
+                            s.JELENTO,
+                            (db.UJ_SZAKMAPAR.Any(w => w.IF_EGYSEG == Id_Egyseg && w.IF_SZAKMA == s.ID_SZAKMA))
+                        )).ToList();
 
             }
             catch (DbUpdateException e)

@@ -42,7 +42,7 @@ namespace Elojegyzes
                                     r.KEZD >= startDate && r.KEZD < endDate &&
                                     r.ID_RENDIDO != deletedRow.Id_Rendido)
                         .ToList()
-                        .Where(r => targetDays.Contains((int)r.KEZD.DayOfWeek) &&
+                        .Where(r => targetDays.Contains(r.KEZD.DayOfWeek) &&
                                     r.KEZD.TimeOfDay == kezdTime &&
                                     r.VEGE.TimeOfDay == vegeTime &&
                                     (!everyOtherWeek || (r.KEZD.Date - sourceDate).Days / 7 % weekIncrement == 0))
@@ -98,7 +98,7 @@ namespace Elojegyzes
             var query = (from a in db.RENDELESI_IDOK
                          where a.FI_EGYSEG == Id_Egyseg && a.KEZD >= date1 && a.KEZD < date2
                          orderby a.KEZD
-                         select new RendIdoMegtekintRec(a.ID_RENDIDO, a.KEZD, a.VEGE, 0, 0, a.MEGJEGYZES, false)).ToList();
+                         select new RendIdoMegtekintRec(a.KEZD, a.VEGE, a.FI_ELOMOD, a.BETEG, a.NET == "I")).ToList();
 
             return query;
         }

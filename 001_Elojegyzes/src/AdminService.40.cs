@@ -48,36 +48,14 @@ namespace Elojegyzes
 
                     selectedRendidoak = db.RENDELESI_IDOK
                         .Where(r => rIds.Contains(r.ID_RENDIDO))
-                        .Select(r => new GetRendidoVizsgTempRec
-                        {
-                            ID_RENDIDO = r.ID_RENDIDO,
-                            KEZD = r.KEZD,
-                            VEGE = r.VEGE,
-                            OSZTAS = (decimal)r.OSZTAS,
-                            FI_ELOMOD = r.FI_ELOMOD,
-                            FI_EGYSEG = (decimal)r.FI_EGYSEG!,
-                            KIIRAS = r.KIIRAS,
-                            BETEG = r.BETEG,
-                            NET = r.NET,
-                        })
+                        .Select(r => new GetRendidoVizsgTempRec(r.ID_RENDIDO, r.KEZD, r.VEGE, (decimal)r.OSZTAS, r.FI_ELOMOD, (decimal)r.FI_EGYSEG!, r.KIIRAS, r.BETEG, r.NET))
                         .ToList();
                 }
                 else
                 {
                     selectedRendidoak = db.RENDELESI_IDOK
                         .Where(r => r.ID_RENDIDO == -1)
-                        .Select(r => new GetRendidoVizsgTempRec
-                        {
-                            ID_RENDIDO = r.ID_RENDIDO,
-                            KEZD = r.KEZD,
-                            VEGE = r.VEGE,
-                            OSZTAS = (decimal)r.OSZTAS,
-                            FI_ELOMOD = r.FI_ELOMOD,
-                            FI_EGYSEG = (decimal)r.FI_EGYSEG!,
-                            KIIRAS = r.KIIRAS,
-                            BETEG = r.BETEG,
-                            NET = r.NET,
-                        })
+                        .Select(r => new GetRendidoVizsgTempRec(r.ID_RENDIDO, r.KEZD, r.VEGE, (decimal)r.OSZTAS, r.FI_ELOMOD, (decimal)r.FI_EGYSEG!, r.KIIRAS, r.BETEG, r.NET))
                         .ToList();
                 }
 

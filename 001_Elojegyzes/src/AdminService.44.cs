@@ -99,7 +99,7 @@ public partial class AdminService
                 var ujKapcsolatok = Fi_Egyseg_Egyutt.Select(fiEgyseg => new EGYSEG_EGYUTT
                 {
                     FI_EGYSEG = Fi_Egyseg,
-                    FI_REC = fiEgyseg
+                    FI_EGYSEG_EGYUTT = fiEgyseg
                 }).ToList();
 
                 await db.EGYSEG_EGYUTT.AddRangeAsync(ujKapcsolatok);

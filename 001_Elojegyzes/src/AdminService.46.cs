@@ -33,19 +33,29 @@ namespace Elojegyzes
         /// <summary>
         /// Records a change for the change log (DbLog table of LogDbContext). The values are put into
         /// the session, and DbCommandInterceptorToDb writes the DbLog row when the next command of
-        /// this request runs (the caller's SaveChanges): key "TABLE|id" gives Marker and LogValue,
-        /// action gives Esemeny, json gives ResultsJson and source gives CommandText.
+        /// this request runs (the caller's SaveChanges): tablak ("TABLE|id") gives Marker and
+        /// LogValue, funkcio gives Esemeny, tip (the JSON image) gives ResultsJson and honnan (the
+        /// calling function) gives CommandText.
         /// Without a request (no session) nothing is recorded.
         /// </summary>
-        public void DbLog(string key, string action, string json, string source)
+        public void DbLog(string tablak, string funkcio, string tip, string honnan)
         {
             var session = httpContextAccessor?.HttpContext?.Session;
             if (session == null)
                 return;
-            session.SetString("LogValue", key ?? "");
-            session.SetString("jelzo", action ?? "");
-            session.SetString("additionalInfo", json ?? "");
-            session.SetString("fuggveny", source ?? "");
+            session.SetString("LogValue", tablak ?? "");
+            session.SetString("jelzo", funkcio ?? "");
+            session.SetString("additionalInfo", tip ?? "");
+            session.SetString("fuggveny", honnan ?? "");
+        }
+
+        /// <summary>
+        /// Translated message with values: the text is translated first (see N), then the values
+        /// fill its {0}, {1}... places.
+        /// </summary>
+        public string Cc(string ertek, params object[] ertekek)
+        {
+            return string.Format(N(ertek), ertekek);
         }
 
         /// <summary>

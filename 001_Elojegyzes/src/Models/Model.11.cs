@@ -136,7 +136,15 @@ namespace Elojegyzes.Models
         /// Positional record parameters become property names, so this property is the lowercase
         /// vege. Renaming it changes every caller and any serialized field name.
         /// </summary>
-        public record AktivRendidoRec(DateTime Kezd, DateTime vege, int Nap, string Napnev);
+        public record AktivRendidoRec(DateTime Kezd, DateTime vege, int Nap, string Napnev)
+        {
+            /// <summary>The calendar reads the range as KezdTol..KezdIg and the day as "yyyy.MM.dd".</summary>
+            public DateTime KezdTol => Kezd;
+            public DateTime KezdIg => vege;
+            public string id_nap => Kezd.ToString("yyyy.MM.dd");
+            /// <summary>The unit of the range, when the list is made for a unit.</summary>
+            public decimal? IF_EGYSEG { get; init; }
+        }
 
         /// <summary>
         /// Sorszámosztáshoz
