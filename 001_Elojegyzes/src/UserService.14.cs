@@ -64,8 +64,10 @@ namespace Elojegyzes
 				List<MenuRec> menu = await db.SMENURECORD
 										.Where(s => s.PARENT == parentid && s.FI_EGYSEG == egyseg)
 										.OrderBy(o => o.VOLN)
-										.Select(s => new MenuRec(s.UNID, s.PARENT, s.LEIRAS, s.LINK_, s.VOLN,
-											db.SMENURECORD.Count(x => x.PARENT == s.UNID && x.FI_EGYSEG == egyseg))).ToListAsync();
+										.Select(s => new MenuRec(s.UNID, s.PARENT, s.LEIRAS, "", "", s.LINK_, Convert.ToInt32(s.VOLN), "", "", egyseg, null)
+										{
+											Gyerekek = db.SMENURECORD.Count(x => x.PARENT == s.UNID && x.FI_EGYSEG == egyseg)
+										}).ToListAsync();
 
 				
 				

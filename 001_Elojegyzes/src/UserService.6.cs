@@ -25,7 +25,7 @@ namespace Elojegyzes
         {
             try
             {
-                var rt = db.JOGTETELEK.Where(s => s.FI_JOGCSOPORT == id).Select(s => new GetJogtetelek { Id = s.ID_JOGTETELEK, Pid = s.FI_JOGCSOPORT, stype = s.FI_MODUL, kulcs = s.FI_JOGPAR, name = db._JOGPAR.Where(p => p.ID_JOGPAR == s.FI_JOGPAR).Select(p => p.JOGPARNEV).FirstOrDefault() }).ToList();
+                var rt = db.JOGTETELEK.Where(s => s.FI_JOGCSOPORT == id).Select(s => new GetJogtetelek(s.ID_JOGTETELEK, s.FI_JOGCSOPORT, s.FI_MODUL, s.FI_JOGPAR, db._JOGPAR.Where(p => p.ID_JOGPAR == s.FI_JOGPAR).Select(p => p.JOGPARNEV).FirstOrDefault())).ToList();
                 return rt;
             }
             catch (DbUpdateException ex)
@@ -52,7 +52,7 @@ namespace Elojegyzes
             {
                 // szabad is false only when exactly one matching row exists. With 0 rows it is
                 // true, and 2 duplicate rows also give true.
-                var rt = db._JOGPAR.Where(s => s.AKTIV == "I").Select(s => new GetJogtetel { Id = s.ID_JOGPAR, name = s.JOGPARNEV, types = s.IF_MODUL, szabad = db.JOGTETELEK.Where(t => t.FI_JOGCSOPORT == id && t.FI_JOGPAR == s.ID_JOGPAR).Count() == 1 ? false : true });
+                var rt = db._JOGPAR.Where(s => s.AKTIV == "I").Select(s => new GetJogtetel(s.ID_JOGPAR, s.JOGPARNEV, s.IF_MODUL, db.JOGTETELEK.Where(t => t.FI_JOGCSOPORT == id && t.FI_JOGPAR == s.ID_JOGPAR).Count() == 1 ? false : true));
                 return rt.ToList();
             }
             catch (DbUpdateException ex)

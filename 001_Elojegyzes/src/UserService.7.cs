@@ -78,7 +78,7 @@ namespace Elojegyzes
             return db.JOGTETELEK.Where(k => k.FI_JOGCSOPORT == db.KEZELOSZEREPKOROK.Where(s => s.FI_KEZELO == kezelo).Select(s => s.FI_JOGCSOPORT).FirstOrDefault())
                 .Join(db.MODULOK, k => new { k.EGYSEGMODUL, k.MODULNEV }, m => new { EGYSEGMODUL = m.EGYSEGID, MODULNEV = m.MODULNEV }, (k, m) => new { k, m })
                 .Join(db.JOGOK, l => new { JOGKOD = l.k.JOGKOD }, j => new { JOGKOD = j.JOGKOD }, (l, j) => new { l, j })
-                .Select(s => new GetJogtetelAct { jogkod = s.j.JOGKOD, kod = $"{s.l.m.MODULKOD}:{s.l.m.MODULNEV}:{s.j.JOGKOD}", modul = $"{s.l.m.MODULNEVMEG} alapú {s.j.JOGNEV}" })
+                .Select(s => new GetJogtetelAct($"{s.l.m.MODULKOD}:{s.l.m.MODULNEV}:{s.j.JOGKOD}", s.j.JOGNEV, $"{s.l.m.MODULNEVMEG} alapú {s.j.JOGNEV}", true, "") { jogkod = s.j.JOGKOD })
                 .Distinct().OrderBy(t => t.kod).ToList();
         }
         public async Task<List<GetJogtetelAct>> GetJogtetelActualAsync(int kezelo, int egyseg)
@@ -88,7 +88,7 @@ namespace Elojegyzes
                     join m in db.MODULOK on new { k.EGYSEGMODUL, k.MODULNEV } equals new { EGYSEGMODUL = m.EGYSEGID, MODULNEV = m.MODULNEV }
                     join j in db.JOGOK on new { JOGKOD = k.JOGKOD } equals new { JOGKOD = j.JOGKOD }
                     where k.FI_JOGCSOPORT == db.KEZELOSZEREPKOROK.Where(s => s.FI_KEZELO == kezelo).Select(s => s.FI_JOGCSOPORT).FirstOrDefault()
-                    select new GetJogtetelAct { jogkod = j.JOGKOD, kod = $"{m.MODULKOD}:{m.MODULNEV}:{j.JOGKOD}", modul = $"{m.MODULNEVMEG} alapú {j.JOGNEV}" })
+                    select new GetJogtetelAct($"{m.MODULKOD}:{m.MODULNEV}:{j.JOGKOD}", j.JOGNEV, $"{m.MODULNEVMEG} alapú {j.JOGNEV}", true, "") { jogkod = j.JOGKOD })
                     .Distinct()
                     .OrderBy(t => t.kod)
                     .ToList();
@@ -103,7 +103,7 @@ namespace Elojegyzes
                 return db.KEZELOSZEREPKOROK
                     .Join(db.JOGCSOPORT, s => s.FI_JOGCSOPORT, j => j.ID_JOGCSOPORT, (s, j) => new { s, j })
                     .Where(t => t.s.FI_KEZELO == kezelo && t.s.FI_EGYSEG == egyseg)
-                    .Select(t => new GetKezeloSzerepkor { jogcsoport = t.j.ID_JOGCSOPORT, megnev = t.j.MEGNEV }).ToList();
+                    .Select(t => new GetKezeloSzerepkor(t.j.ID_JOGCSOPORT, t.j.MEGNEV)).ToList();
             }
             catch (DbUpdateException ex)
             {
@@ -127,7 +127,7 @@ namespace Elojegyzes
                 return await db.KEZELOSZEREPKOROK
                     .Join(db.JOGCSOPORT, s => s.FI_JOGCSOPORT, j => j.ID_JOGCSOPORT, (s, j) => new { s, j })
                     .Where(t => t.s.FI_KEZELO == kezelo && t.s.FI_EGYSEG == egyseg)
-                    .Select(t => new GetKezeloSzerepkor { jogcsoport = t.j.ID_JOGCSOPORT, megnev = t.j.MEGNEV }).ToListAsync();
+                    .Select(t => new GetKezeloSzerepkor(t.j.ID_JOGCSOPORT, t.j.MEGNEV)).ToListAsync();
             }
             catch (DbUpdateException ex)
             {

@@ -29,7 +29,20 @@ namespace Elojegyzes.Models
         public record EgysKezelRec(decimal IF_KEZELO, decimal IF_EGYSEG,string EGYSEGNEV);
 
 
-        public record MenuRec(string Id, string ParentId, string MenuName, string MenuType, string MenuIcon,string Action, int Sorrend, string Tipus, string Modul, int? Egyseg,string If_param);
+        public record MenuRec(string Id, string ParentId, string MenuName, string MenuType, string MenuIcon,string Action, int Sorrend, string Tipus, string Modul, int? Egyseg = null,string If_param = null)
+        {
+            /// <summary>Number of entries under this one (0 marks a leaf), where the query counts them.</summary>
+            public int Gyerekek { get; init; }
+
+            /// <summary>
+            /// An entry without a required right (If_param) is always shown; otherwise only to a
+            /// user whose rights (kod values) include it.
+            /// </summary>
+            public bool ShouldBeDisplayedWith(ISet<string> ids)
+            {
+                return string.IsNullOrWhiteSpace(If_param) || (ids != null && ids.Contains(If_param.Trim()));
+            }
+        }
         /// <summary>
         /// BelsoMenu is null until assigned. Egyseg is a non-nullable int here, although
         /// MenuRec.Egyseg allows null.
@@ -198,7 +211,13 @@ namespace Elojegyzes.Models
 
 	public record GetJogtetel(string kod, string nev,string modul,bool jel);
 
-	public record GetJogtetelAct( string kod, string nev,string modul,bool jel, string tipus);
+	public record GetJogtetelAct( string kod, string nev,string modul,bool jel, string tipus)
+	{
+		/// <summary>The right's id (_JOGPAR.ID_JOGPAR) is held in kod.</summary>
+		public string ID_JOGPAR => kod;
+		/// <summary>The right's code in the module-based rights (JOGOK.JOGKOD).</summary>
+		public string jogkod { get; init; }
+	}
 
 
 
