@@ -453,6 +453,18 @@ namespace Elojegyzes
         }
 
         /// <summary>
+        /// One LOGTABLE entry with the operator's name (the log viewer's detail); null when unknown.
+        /// </summary>
+        public LogTableRec GetLogTableById(int id)
+        {
+            return (from l in db.LOGTABLE
+                    from k in db.KEZELO.Where(k => (decimal?)k.ID_KEZELO == l.KEZELO).DefaultIfEmpty()
+                    where l.ID == id
+                    select new LogTableRec(l.ID, l.DATUM, l.ACTION, l.INFO, l.ERROR, l.KEZELO, k != null ? k.KEZELONEV : null))
+                   .FirstOrDefault();
+        }
+
+        /// <summary>
         /// The EESZT origins this installation answers (configuration section "EeszOrigins"); null
         /// when none are configured.
         /// </summary>
