@@ -5,6 +5,7 @@ using Elojegyzes.Models.Fesz;
 using static Elojegyzes.Models.Model;
 using LinqToDB.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore;
+using Elojegyzes.StaticFunctions;
 
 namespace Elojegyzes.AsyncServices;
 
@@ -214,7 +215,7 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
     /// Goes through linq2db rather than an EF DbSet. Rows come from whatever linq2db maps
     /// MunkavallaloMunkakorokViewRec to.
     /// </summary>
-    public async Task<List<MunkavallaloMunkakorokViewRec>> DolgozoMunkakorViewAsync(int id) => await LinqToDB.AsyncExtensions
+    public async Task<List<MunkavallaloMunkakorokViewRec>> DolgozoMunkakorViewAsync(int id) => await LinqToDB.Async.AsyncExtensions
         .ToListAsync(LinqToDB.DataExtensions.GetTable<MunkavallaloMunkakorokViewRec>(Db.CreateLinqToDBContext())
             .Where(our => our.ID_MUNKAVALLALO == id));
 

@@ -53,7 +53,7 @@ namespace Elojegyzes.Bll
                     {
                         try
                         {
-                            Db.BETEG_ALLERGIA.Add(new Data.Entities.BETEG_ALLERGIA
+                            Db.BETEG_ALLERGIA.Add(new Elojegyzes.Data.Entities.BETEG_ALLERGIA
                             {
                                 IF_BETEG = if_beteg,
                                 IF_ALLERGIA = if_allergia,
@@ -102,7 +102,7 @@ namespace Elojegyzes.Bll
                     {
                         add = true;
                     }
-                    Data.Entities.ALLERGIA_SZOVEG record = new Data.Entities.ALLERGIA_SZOVEG();
+                    Elojegyzes.Data.Entities.ALLERGIA_SZOVEG record = new Elojegyzes.Data.Entities.ALLERGIA_SZOVEG();
                     if (!add)
                     {
                         // Find needs a key of the entity's key type, hence the cast to decimal.

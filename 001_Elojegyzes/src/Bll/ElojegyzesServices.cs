@@ -104,7 +104,7 @@ namespace Elojegyzes.Bll
             try
             {
                 // A missing id makes Remove throw, which ends in the failure message.
-                Data.Entities.ELVEGEZHETO_VIZSGALAT_TIPUSOK del =
+                Elojegyzes.Data.Entities.ELVEGEZHETO_VIZSGALAT_TIPUSOK del =
                 Db.ELVEGEZHETO_VIZSGALAT_TIPUSOK.Find(id);
                 Db.ELVEGEZHETO_VIZSGALAT_TIPUSOK.Remove(del);
                 Db.SaveChanges();
@@ -144,7 +144,7 @@ namespace Elojegyzes.Bll
         }
         public void UjBetegSave(UjBetegFelvRec beteg, decimal Id)
         {
-            Data.Entities.BETEG uj = new Data.Entities.BETEG();
+            Elojegyzes.Data.Entities.BETEG uj = new Elojegyzes.Data.Entities.BETEG();
             if (Id != 0)
             {
                 uj = Db.BETEG.Find(Id);

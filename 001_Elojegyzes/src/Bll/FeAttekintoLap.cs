@@ -29,9 +29,9 @@ public record FeAttekintoLap(decimal History, DateTime Erkezesido, string Jelleg
 
 
     public List<FeAttekintoLap> GetAttekintoLap { get; set; }
-    public List<Frontend.Models.Torzs.MunkavallaloListaTorzsadatMunkakorok> Fe_ListaTorzsadatMunkakorok { get; set; }
-    public List<Bll.Fesz.FeszVizsgalatClassLista> GetFeszVizsgalatLista { get; set; }
-    public List<Bll.Fesz.FeHallasgorbeClass> GetHallasgorbe { get; set; }
+    public List<MunkavallaloListaTorzsadatMunkakorok> Fe_ListaTorzsadatMunkakorok { get; set; }
+    public List<FeszVizsgalatClassLista> GetFeszVizsgalatLista { get; set; }
+    public List<FeHallasgorbeClass> GetHallasgorbe { get; set; }
 
     public List<Elojegyzes.Models.DiagnozisRec> GetDiagnozis { get; set; }   
     public List<Elojegyzes.Models.BeavatkRec> GetBeavatkKorabbiakAll { get; set; }
