@@ -21,18 +21,7 @@ namespace Elojegyzes
                 // Matches on both the worker and the row id, so an id that belongs to another
                 // worker yields null, the same as a missing row.
                 return Db.FE_ELOZO_DATAOK.Where(t => t.FI_MUNKAVALLALO == Fi_munkavallalo && t.ID_FE_ELOZO == Id_Fe_Elozo).
-                    Select(t => new ElozoAdatokRec
-                    {
-                        Id_Fe_Elozo = t.ID_FE_ELOZO,
-                        Fi_Munkavallalo = t.FI_MUNKAVALLALO,
-                        Ceg = t.CEG,
-                        Telep = t.TELEP,
-                        Uzem = t.UZEM,
-                        Munkakor = t.MUNKAKOR,
-                        Kezd = t.KEZD,
-                        Vege = t.VEGE,
-                        Fi_Kezelo = t.FI_KEZELO
-                    }).FirstOrDefault();
+                    Select(t => new ElozoAdatokRec(t.ID_FE_ELOZO, t.FI_MUNKAVALLALO, t.CEG, t.TELEP, t.UZEM, t.MUNKAKOR, t.KEZD, t.VEGE, t.FI_KEZELO)).FirstOrDefault();
             }
             catch (DbUpdateException e)
             {

@@ -94,7 +94,7 @@ namespace Elojegyzes
                 for (int i = 0; i < ListMenu.Count; i++)
                 {
                     var (dokSzoveg, sablon, formatum) = As.GetHistdokumentum(history, ListMenu[i].ID_LEIRAS);
-                    listDoksiClass.Add(new DoksikClass(ListMenu[i].ID_LEIRAS, history, dokSzoveg, ListMenu[i].LEIRASNEV, ListMenu[i].FORMATUM, sablon));
+                    listDoksiClass.Add(new DoksikClass(ListMenu[i].ID_LEIRAS, history, dokSzoveg, ListMenu[i].LEIRASNEV, ListMenu[i].FORMATUM, sablon, 0, "", ""));
 
                     szoveg += "<div></div><div><strong><u>" + ListMenu[i].LEIRASNEV + "</u></strong></div><div>" + TextareaToHtml(dokSzoveg) + "</div><br>";
                 }

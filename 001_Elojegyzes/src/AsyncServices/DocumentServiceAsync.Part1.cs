@@ -145,7 +145,7 @@ namespace Elojegyzes.AsyncServices
 
             return taroltNyomt;
         }
-        public async Task<GetNumberStringRec> GetJogsiNyomtHtml(decimal id)
+        public async Task<JogsiNyomtHtmlRec> GetJogsiNyomtHtml(decimal id)
         {
             var taroltNyomt = await db.TAROLT_NYOMT.Where(t => t.ID == id).Select(t => t.HTML).FirstOrDefaultAsync();
             var vp = await db.TAROLT_NYOMT.Where(t => t.ID == id).Select(t => t.FI_VIZSKER).FirstOrDefaultAsync();
@@ -155,7 +155,7 @@ namespace Elojegyzes.AsyncServices
             // itself.
             var kep = As.readTableField((decimal)id_p, "ID_PAPIR:KEP", false);
 
-            return new GetNumberStringRec(taroltNyomt ?? "", (byte[])kep);
+            return new JogsiNyomtHtmlRec(taroltNyomt ?? "", (byte[])kep);
         }
        
 

@@ -105,7 +105,7 @@ namespace Elojegyzes.Bll
                 catch (Exception ex)
                 {
                     As.LogTableInsert("GetRendidoOrvosOld", "select", ex.InnerException == null ? ex.Message : ex.InnerException.Message, As.GetKezelo());
-                    As.AltMessage = As.Cc(new string[] { "Nem sikerült a rendeleési idő mentése!" });
+                    As.AltMessage = As.Cc("Nem sikerült a rendeleési idő mentése!");
                 }
             }
         }
@@ -173,7 +173,7 @@ namespace Elojegyzes.Bll
                 catch (Exception ex)
                 {
                     As.LogTableInsert("RendidoAddOrUpd", "select", ex.InnerException == null ? ex.Message : ex.InnerException.Message, As.GetKezelo());
-                    As.AltMessage = As.Cc(new string[] { "Nem sikerült a rendeleési idő mentése!" });
+                    As.AltMessage = As.Cc("Nem sikerült a rendeleési idő mentése!");
                 }
                 
             }
@@ -214,7 +214,7 @@ namespace Elojegyzes.Bll
             catch (Exception ex)
             {
                 As.LogTableInsert("RendidoOrvosAktivalas", "folyamat 1", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                vv += As.Cc(new string[] { "Nem sikerült a mentés." });
+                vv += As.Cc("Nem sikerült a mentés.");
             }
             #endregion
             // If step 1's save failed after the query, rd may still hold rows, and the steps below
@@ -254,7 +254,7 @@ namespace Elojegyzes.Bll
                 catch (Exception ex)
                 {
                     As.LogTableInsert("RendidoOrvosAktivalas", "folyamat 2", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                    vv += As.Cc(new string[] { "Nem sikerült a mentés." });
+                    vv += As.Cc("Nem sikerült a mentés.");
                 }
                 #endregion
                 #region folyamat3
@@ -282,7 +282,7 @@ namespace Elojegyzes.Bll
                 catch (Exception ex)
                 {
                     As.LogTableInsert("RendidoOrvosAktivalas", "folyamat 3", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                    vv += As.Cc(new string[] { "Nem sikerült a mentés." });
+                    vv += As.Cc("Nem sikerült a mentés.");
                 } 
                 #endregion
                 #region folyamat4
@@ -310,14 +310,14 @@ namespace Elojegyzes.Bll
                 catch (Exception ex)
                 {
                     As.LogTableInsert("RendidoOrvosAktivalas", "folyamat 4", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                    vv += As.Cc(new string[] { "Nem sikerült a mentés." });
+                    vv += As.Cc("Nem sikerült a mentés.");
                 } 
                 #endregion
-                vv += As.Cc(new string[] { "Aktiválás sikeres!" });
+                vv += As.Cc("Aktiválás sikeres!");
             }
             else
             {
-                vv += As.Cc(new string[] { "Nincs mit aktiválni!" });
+                vv += As.Cc("Nincs mit aktiválni!");
             }
         }
         #endregion
