@@ -64,23 +64,23 @@ namespace Elojegyzes
             }
             // Each text filter is applied only when its value is non-empty, so an all-empty search
             // returns every remaining row.
-            if (szures.nev != "")
+            if (szures.Nev != "")
             {
-                q = q.Where(k => k.BETEGNEV.StartsWith(szures.nev) && k.BETEGNEV.EndsWith(szures.nev));
+                q = q.Where(k => k.BETEGNEV.StartsWith(szures.Nev) && k.BETEGNEV.EndsWith(szures.Nev));
             }
-            if (szures.taj != "")
+            if (szures.Taj != "")
             {
                 // The stored TAJ has spaces and dashes removed before comparison; the input has
                 // only spaces removed.
-                q = q.Where(k => k.TAJ.Replace(" ", "").Replace("-", "") == szures.taj.Replace(" ", ""));
+                q = q.Where(k => k.TAJ.Replace(" ", "").Replace("-", "") == szures.Taj.Replace(" ", ""));
             }
-            if (szures.telefon != "")
+            if (szures.Tel != "")
             {
                 // A phone matches if any of the three numbers, with spaces and dashes removed,
                 // contains the input.
-                q = q.Where(k => k.TELEFON1!=null && k.TELEFON1.Replace(" ", "").Replace("-", "").Contains( szures.telefon.Replace(" ", ""))
-                || k.TELEFON2 != null && k.TELEFON2.Replace(" ", "").Replace("-", "").Contains(szures.telefon.Replace(" ", ""))
-                || k.TELEFON3 != null && k.TELEFON3.Replace(" ", "").Replace("-", "").Contains(szures.telefon.Replace(" ", ""))
+                q = q.Where(k => k.TELEFON1!=null && k.TELEFON1.Replace(" ", "").Replace("-", "").Contains( szures.Tel.Replace(" ", ""))
+                || k.TELEFON2 != null && k.TELEFON2.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
+                || k.TELEFON3 != null && k.TELEFON3.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
                 );
             }
             if (szures.cim != "")
@@ -106,11 +106,12 @@ namespace Elojegyzes
         public async Task<string> GetMunkakorByBetegIdAsync(decimal Id_Beteg)
         {
             // Takes the newest (highest id) "M" row for the patient and returns its dictionary
-            // text. Returns null when there is none.
+            // text (the occupation name of the FEOR code). Returns null when there is none.
             string ret = await (from a in Db.SZEMELY_ADAT
+                                join szotar in Db._FEOR on a.CERTEK_KOD equals szotar.ID_FEOR
                                 where a.CTIPUS == "M" && a.CERTEK_NUM == Id_Beteg
                                 orderby a.ID_SZEMELY_ADAT descending
-                                select a.CERTEK_KOD).SelectMany(a => a.SZOTAR, (tetel, szotar) => szotar.SZOV).FirstOrDefaultAsync();
+                                select szotar.FOGLALKOZAS).FirstOrDefaultAsync();
             return ret;
         }
         /// <summary>
@@ -140,19 +141,19 @@ namespace Elojegyzes
             {
                 q = q.Where(k => k.MEGHALT != "I");
             }
-            if (szures.nev != "")
+            if (szures.Nev != "")
             {
-                q = q.Where(k => k.BETEGNEV.StartsWith(szures.nev) && k.BETEGNEV.EndsWith(szures.nev));
+                q = q.Where(k => k.BETEGNEV.StartsWith(szures.Nev) && k.BETEGNEV.EndsWith(szures.Nev));
             }
-            if (szures.taj != "")
+            if (szures.Taj != "")
             {
-                q = q.Where(k => k.TAJ.Replace(" ", "").Replace("-", "") == szures.taj.Replace(" ", ""));
+                q = q.Where(k => k.TAJ.Replace(" ", "").Replace("-", "") == szures.Taj.Replace(" ", ""));
             }
-            if (szures.telefon != "")
+            if (szures.Tel != "")
             {
-                q = q.Where(k => k.TELEFON1 != null && k.TELEFON1.Replace(" ", "").Replace("-", "").Contains(szures.telefon.Replace(" ", ""))
-                || k.TELEFON2 != null && k.TELEFON2.Replace(" ", "").Replace("-", "").Contains(szures.telefon.Replace(" ", ""))
-                || k.TELEFON3 != null && k.TELEFON3.Replace(" ", "").Replace("-", "").Contains(szures.telefon.Replace(" ", ""))
+                q = q.Where(k => k.TELEFON1 != null && k.TELEFON1.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
+                || k.TELEFON2 != null && k.TELEFON2.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
+                || k.TELEFON3 != null && k.TELEFON3.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
                 );
             }
             if (szures.cim != "")

@@ -7,12 +7,6 @@ using Elojegyzes.Models;
 
 namespace Elojegyzes
 {
-    /// <summary>
-    /// A procedure rule of a specialty (AMB_KOMP row): the code the specialty may report and the
-    /// most pieces allowed per visit (null: no limit).
-    /// </summary>
-    public record AmbkompSzakmaRec(string BEAVKOD, decimal? DARAB);
-
     public partial class EllenorzesService
     {
         /// <summary>
@@ -51,23 +45,26 @@ namespace Elojegyzes
         }
 
         /// <summary>
-        /// The valid procedure rules (AMB_KOMP, ERV "I") of the specialty of the unit.
+        /// The valid procedure rules (AMB_KOMP, ERV "I") of the specialty of the unit: the code the
+        /// specialty may report, the most pieces allowed per visit (null: no limit) and the days of
+        /// the rule, with the procedure's id and name when the code is in _BEAV.
         /// </summary>
-        public List<AmbkompSzakmaRec> GetAmbkompSzakma(decimal? egyseg)
+        public List<AmbkompSzakma> GetAmbkompSzakma(decimal? egyseg)
         {
             try
             {
                 return (from eg in db.EGYSEG
                         join sz in db.SZAKMA on eg.FI_SZAKMA equals sz.ID_SZAKMA
-                        join k in db.AMB_KOMP on sz.SZAKMA equals k.SZAKMA
+                        join k in db.Set<AMB_KOMP>() on sz.SZAKMA equals k.SZAKMA
+                        from b in db._BEAV.Where(b => b.BEAVKOD == k.KOD).DefaultIfEmpty()
                         where eg.ID_EGYSEG == egyseg && k.ERV == "I"
-                        select new AmbkompSzakmaRec(k.KOD, k.DARAB))
+                        select new AmbkompSzakma((decimal?)k.ID, k.DARAB, k.KOD, b.BEAVNEV, (decimal?)b.ID_BEAV, k.NAPOK))
                        .ToList();
             }
             catch (Exception e)
             {
                 fe.As.LogTableInsert("GetAmbkompSzakma", "select", e.InnerException != null ? e.InnerException.Message : e.Message, fe.As.GetKezelo());
-                return new List<AmbkompSzakmaRec>();
+                return new List<AmbkompSzakma>();
             }
         }
     }

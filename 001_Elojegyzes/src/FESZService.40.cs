@@ -49,7 +49,7 @@ namespace Elojegyzes
             List<KorlatozasokRec> result = new List<KorlatozasokRec>();
             try
             {
-                result = await Db.KORLATOZASOK.Where(e => e.H_TYPE == hist).ToListAsyncSafe();
+                result = await Db.KORLATOZASOK.Where(e => e.H_TYPE == hist).Select(e => new KorlatozasokRec(e.ID_KORLATOZAS, e.FI_KORL_TIPUS, e.FI_VIZSGALAT, e.JELLEG, e.SZOVEG, e.TIPUSNEV, e.JELLEGNEV)).ToListAsyncSafe();
             }
             catch (System.Exception ex)
             {
@@ -70,7 +70,7 @@ namespace Elojegyzes
             {
                 // Only postponed ("Elodobott") examinations with Open set to "N" for the given
                 // tech and plant; on any error the empty list is returned.
-                result = await Db.KORABBIVIZSGT.Where(a => a.TECH == s.TECH).Where(e => e.PLANT == s.PLANT).Where(e => e.Postponated == "Elodobott").Where(e => e.Open == "N").ToListAsyncL();
+                result = await Db.KORABBIVIZSGT.Where(a => a.TECH == s.TECH).Where(e => e.PLANT == s.PLANT).Where(e => e.Postponated == "Elodobott").Where(e => e.Open == "N").Select(e => new KorabbiVizsgTRec(e.ID_VIZSG, null, e.TECH, e.PLANT)).ToListAsyncL();
             }
             catch (Exception ex)
             {
@@ -83,7 +83,7 @@ namespace Elojegyzes
         {
             // Null when no examination has this ID.
             var result = await Db.KORABBIVIZSGT.Where(a => a.ID_VIZSG==Id_Vizsg).FirstOrDefaultAsync();
-            return result;
+            return result == null ? null : await GetKorabbiVizsgText(result.ID_VIZSG);
         }
 
     }

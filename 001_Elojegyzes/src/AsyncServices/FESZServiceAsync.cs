@@ -146,7 +146,7 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
                 })
             .SelectMany(x => x.hl.DefaultIfEmpty(), (y, hl) => new { y.hist, y.orvos, y.intezet, y.histvq, y.dg, hl })
             .GroupJoin(Db.FE_DEFINICIO,
-                x => new { TABLE = "HISTORY", COL = "BIZALMAS", VALUE = (int?)x.hist.BIZALMAS },
+                x => new { TABLE = "HISTORY", COL = "BIZALMAS", VALUE = x.hist.BIZALMAS },
                 hl => new { TABLE = hl.DEFTABLE, COL = hl.DEFCOL, VALUE = hl.VALUE },
                 (x, bizalmas) => new
                 {
@@ -198,7 +198,7 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
                 idvizsgala = o.itm.itm.HistVizsgalat!.ID_VIZSGALAT,
                 kat = o.itm.itm.hist.FI_BIZTIPUS,
                 histtip = o.itm.itm.Lejart!.MEGNEVEZES,
-                bizalmas = o.itm.itm.Bizalmas != null && o.itm.itm.Bizalmas.VALUE == 1 ? "I" : "N"
+                bizalmas = o.itm.itm.Bizalmas != null && o.itm.itm.Bizalmas.VALUE == "1" ? "I" : "N"
             })
             .OrderByDescending(itm => itm.erkezesido)
             .ThenByDescending(itm => itm.id_history)
@@ -253,7 +253,7 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
                     item.FI_KARTONOZO)
                 .CountAsync();
         // The count is wrapped as a decimal id for the caller.
-        return new IdClass((decimal?)kartonozo);
+        return new IdClass { Id = kartonozo };
     }
 
     /// <summary>

@@ -7,5 +7,5 @@ namespace Elojegyzes.Bll
     /// <summary>
     /// VizsgDat is nullable, so consumers must handle examinations without a date.
     /// </summary>
-    public record KorabbiVizsgTRec(decimal Id_Vizsgalat, DateTime? VizsgDat, string VizsgNev, string VizsgTipNev);
+    public partial record KorabbiVizsgTRec(decimal Id_Vizsgalat, DateTime? VizsgDat, string VizsgNev, string VizsgTipNev);
 }

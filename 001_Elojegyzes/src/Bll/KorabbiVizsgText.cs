@@ -5,7 +5,7 @@ namespace Elojegyzes.Bll;
 /// parameter order, so reordering or inserting parameters shifts callers' deconstruction positions
 /// and the ToString output.
 /// </summary>
-public record KorabbiVizsgText(
+public partial record KorabbiVizsgText(
     string panasz,
     string bor,
     string mirigy,

@@ -5,7 +5,7 @@ namespace Elojegyzes.Models;
 /// same-typed neighbours still compiles, but every positional caller then silently fills the wrong
 /// fields.
 /// </summary>
-public record BetegSearch_Lista(
+public partial record BetegSearch_Lista(
     decimal Id_beteg, 
     decimal? Fi_irsz, 
     decimal? Fi_csalall, 

@@ -29,7 +29,7 @@ namespace Elojegyzes.Models
     /// <summary>
     /// Every criterion is nullable, so any subset can be left unset.
     /// </summary>
-    public class SearchPropFesz
+    public partial class SearchPropFesz
     {
         public string? Taj { get; set; }
         public string? Nev { get; set; }

@@ -19,6 +19,6 @@ public record GetNumberNumberStringRecH(string Ertek1, string Ertek2, string Ert
 /// </summary>
 public record Get3Number1StringRec(decimal? Ertek1, decimal? Ertek2, decimal Ertek3, string Ertek4) { }
 
-public record GetNNSRec(decimal? Ertek1, decimal? Ertek2, string Ertek3) { }
+public partial record GetNNSRec(decimal? Ertek1, decimal? Ertek2, string Ertek3) { }
 
 public record GetNNSRecH(string Ertek1, string Ertek2, string Ertek3) { }

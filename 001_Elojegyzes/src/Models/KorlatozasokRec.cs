@@ -5,7 +5,7 @@ namespace Elojegyzes.Models;
 /// <summary>
 /// All three decimal fields are non-nullable; records compare equal when every field matches.
 /// </summary>
-public record KorlatozasokRec(decimal ID_KORLATOZAS,
+public partial record KorlatozasokRec(decimal ID_KORLATOZAS,
     decimal FI_KORL_TIPUS,
     decimal FI_VIZSGALAT,
     string JELLEG,

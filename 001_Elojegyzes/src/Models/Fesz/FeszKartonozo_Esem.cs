@@ -6,7 +6,7 @@ namespace Elojegyzes.Models.Fesz
     /// Patient-card row for the event view. The fields match FeszKartonozo_Q and FeszKartonozo_Elo,
     /// except that c_count is decimal? here.
     /// </summary>
-    public class FeszKartonozo_Esem
+    public partial class FeszKartonozo_Esem
     {
         /// <summary>
         /// All values are positional in property order. Many adjacent parameters share a type, so a

@@ -7,7 +7,7 @@ namespace Elojegyzes.Models.Fesz
     /// Employee details. The DataAnnotations attributes take effect only where a validator or model
     /// binder runs them; plain assignment checks nothing.
     /// </summary>
-    public class FeszMunkavallaloRec
+    public partial class FeszMunkavallaloRec
     {
         /// <summary>
         /// Required never fails on a non-nullable decimal, because it cannot be null; 0 passes.

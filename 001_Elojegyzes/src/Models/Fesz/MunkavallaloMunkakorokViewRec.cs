@@ -6,7 +6,7 @@ namespace Elojegyzes.Models.Fesz
     /// Most columns are nullable. ID_MUNKAKOR, Nap and Jel are not, so unset rows read as 0,
     /// DateTime.MinValue and false.
     /// </summary>
-    public class MunkavallaloMunkakorokViewRec
+    public partial class MunkavallaloMunkakorokViewRec
     {
         public string? MUNKAKOR_NEV { get; set; }
      public string? MunkaadoNev { get; set; }

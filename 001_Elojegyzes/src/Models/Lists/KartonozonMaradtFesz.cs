@@ -12,7 +12,7 @@ namespace Elojegyzes.Models.Lists
     /// <param name="Munkaadone">Munkáadó</param>
     /// <param name="Kezelonev">Kezelő neve</param>
     /// <param name="Felvett">Ki vitte fel</param>
-    public record KartonozonMaradtFesz(
+    public partial record KartonozonMaradtFesz(
         string Taj, 
         string Betegnev, 
         DateTime? Szuldat, 

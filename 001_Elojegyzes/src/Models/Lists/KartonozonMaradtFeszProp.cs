@@ -6,7 +6,7 @@ namespace Elojegyzes.Models.Lists
     /// <param name="Id_egyseg">id_egyseg</param>
     /// <param name="Kezd">kezd</param>
     /// <param name="Vege">vege</param>
-    public record KartonozonMaradtFeszProp(
+    public partial record KartonozonMaradtFeszProp(
        decimal Id_egyseg,
        DateTime Kezd,
        DateTime Vege
