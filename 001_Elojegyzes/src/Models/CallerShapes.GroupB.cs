@@ -144,7 +144,8 @@ namespace Elojegyzes.Models.Fesz
 
     /// <summary>
     /// The short card row of FESZServiceAsync.GetFeszKartonozoEsemAsync / GetFeszKartonozoEloAsync: a
-    /// worker starting in the time window, with his code, name, position and serial number.
+    /// worker starting in the time window, with his code, name, position and serial number. The
+    /// worker id is the row id (Id_beteg) and Dolgozo; the serial number goes to Sorszam.
     /// </summary>
     public partial class FeszKartonozo_Esem
     {
