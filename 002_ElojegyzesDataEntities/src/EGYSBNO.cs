@@ -6,6 +6,7 @@ namespace Elojegyzes.Data.Entities
 {
     public class EGYSBNO : IEntityTypeConfiguration<EGYSBNO>
   {
+        public string FELH_BEJELENT { get; set; }
         [Key]
         public decimal IF_EGYSEG { get; set; }
         [Key]

@@ -383,6 +383,10 @@ public class SessionLog
 
     public class SZEMELY : IEntityTypeConfiguration<SZEMELY>
     {
+        public decimal ID_BETEG { get; set; }
+        public decimal? FI_PARTNER { get; set; }
+        public string EMAIL { get; set; }
+        public string Position { get; set; }
         [Key]
         public Guid ID_SZEMELY { get; set; }
         public decimal? FI_IRSZ { get; set; }

@@ -6,6 +6,8 @@ namespace Elojegyzes.Data.Entities
 {
     public class FE_FESZ : IEntityTypeConfiguration<FE_FESZ>
     {
+        public decimal IF_MUNKAVALLALO { get; set; }
+        public string HRSZ_NEM_ISMERET { get; set; }
         /// <summary>
         /// Caller-assigned decimal key. Every other column is nullable, so a row can be saved with
         /// the key alone.

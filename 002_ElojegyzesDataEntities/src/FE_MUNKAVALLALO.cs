@@ -7,6 +7,12 @@ namespace Elojegyzes.Data.Entities
 {
     public class FE_MUNKAVALLALO : IEntityTypeConfiguration<FE_MUNKAVALLALO>
     {
+        public string MUNKAHELY { get; set; }
+        public string MUNKAHELY_TIPUS { get; set; }
+        public string HRSZ { get; set; }
+        public string IRSZ { get; set; }
+        public string VAROS { get; set; }
+        public string TERUL_KARTONOZ { get; set; }
         [Key]
         public decimal ID_MUNKAVALLALO { get; set; }
         public string TAJ { get; set; }

@@ -10,6 +10,7 @@ namespace Elojegyzes.Data.Entities;
 /// </summary>
 public class HISTORY :IEntityTypeConfiguration<HISTORY>
 {
+public string FI_BIZTIPUS { get; set; }
 [Key]
 public decimal ID_HISTORY { get; set; }
 public decimal FI_BETEG { get; set; }

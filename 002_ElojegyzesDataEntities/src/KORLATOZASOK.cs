@@ -9,6 +9,13 @@ namespace Elojegyzes.Data.Entities;
 /// </summary>
 public class KORLATOZASOK : IEntityTypeConfiguration<KORLATOZASOK>
 {
+    public decimal ID_KORLATOZAS { get; set; }
+    public decimal FI_KORL_TIPUS { get; set; }
+    public decimal FI_VIZSGALAT { get; set; }
+    public string JELLEG { get; set; }
+    public string SZOVEG { get; set; }
+    public string TIPUSNEV { get; set; }
+    public string JELLEGNEV { get; set; }
     public decimal? H_TYPE { get; set; }
     public void Configure(EntityTypeBuilder<KORLATOZASOK> builder)
     {

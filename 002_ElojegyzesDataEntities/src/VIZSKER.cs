@@ -17,6 +17,7 @@ namespace Elojegyzes.Data.Entities
     /// </summary>
     public class VIZSKER : IEntityTypeConfiguration<VIZSKER>
     {
+        public decimal? ID_PAPIR { get; set; }
         [Key]
         public decimal ID_VIZSKER { get; set; }
         /// <summary>
