@@ -2,6 +2,7 @@ using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
 using static Elojegyzes.Models.Model;
 using static Elojegyzes.Models.SzotarModel;
+using MunkaadoRec = Elojegyzes.Models.SzotarModel.MunkaadoRec;
 using Microsoft.EntityFrameworkCore;
 
 namespace Elojegyzes
