@@ -43,10 +43,10 @@ namespace Elojegyzes
                                  where k.FI_VEN == Id_Ven.Value
                                  select new EesztJogsiKorlKodRec
                                  (
-                                     Id_Korlkod: kk.ID_VEN_KORLKOD,
+                                     Id_Ven_Korlkod: kk.ID_VEN_KORLKOD,
                                      Kod: kk.KOD,
                                      Megnevezes: kk.MEGNEVEZES,
-                                     Ellatasra: false
+                                     selectedKorl: false
                                  ))
                             .ToList();
 

@@ -172,7 +172,7 @@ namespace Elojegyzes
 
 				// Null when no row has this id. Errors are logged and also give null.
 				return await db.KARTONOZO.Where(k => k.id_kart == id)
-                                         .Select(k => new IdopontCsereInfo(k.ID_KARTONOZVA, k.IF_BETEG, k.FI_KEZELO, k.IF_EGYSEG, k.FI_RENDIDO, k.TIPUS,"", megjInfo, k.MEGJ ?? ""))
+                                         .Join(db.BETEG, k => k.IF_BETEG, b => b.ID_BETEG, (k, b) => new IdopontCsereInfo(k.ID_KARTONOZVA, b.BETEGNEV, b.TAJ, "", megjInfo, b.TELEFON1))
                                          .FirstOrDefaultAsync();
                                          
             }

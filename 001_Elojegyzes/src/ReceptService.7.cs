@@ -405,7 +405,7 @@ namespace Elojegyzes
                 // there is no match. gyfel_oepID is filled from FI_BETEG.
                 return db.GYFEL_OEP.Join(db.PUPHA_GYOGYSZ, g => g.FI_GYOGYSZ, p => p.ID_GYOGYSZ, (g, p) => new { g, p })
                 .Where(x => x.g.ID_GYFEL_OEP == gyfel_oepId)
-                .Select(x => new ReceptEESZTClass { gyfel_oepID = x.g.FI_BETEG, bnoFI_HISTORY = x.g.FI_HISTORY, ttt = x.p.TIPUS, kod = x.p.PATIKA, click = x.p.EESZT_KULDES, gyogyszerFI_GYOGYSZ = x.g.FI_GYOGYSZ }).FirstOrDefault();
+                .Select(x => new ReceptEESZTClass(x.g.FI_HISTORY, x.p.TIPUS, x.p.PATIKA, x.p.EESZT_KULDES, x.g.FI_GYOGYSZ, x.g.FI_BETEG)).FirstOrDefault();
             }
             catch (DbUpdateException ex)
             {

@@ -29,16 +29,16 @@ public partial class SzotarService
                     (f, t) => new { f, NEV = t.NEV }
                 )
                 .Select(ft => new SzotarModel.VedofelszRec
-                {
-                    Id_vedofelsz = ft.f.ID_VEDOFELSZ,
-                    Fi_ved_felsz_tip = ft.f.FI_VED_FELSZ_TIP,
-                    Fi_uzem = ft.f.FI_UZEM,
-                    Fi_munkakor = ft.f.FI_MUNKAKOR,
-                    Kotelezo = ft.f.KOTELEZO,
-                    Idoszak_e = ft.f.idoszak_e,
-                    Idoszak_v = ft.f.idoszak_v,
-                    Nev = ft.NEV,
-                })
+                (
+                    Id_vedofelsz: ft.f.ID_VEDOFELSZ,
+                    Fi_ved_felsz_tip: ft.f.FI_VED_FELSZ_TIP,
+                    Fi_uzem: ft.f.FI_UZEM,
+                    Fi_munkakor: ft.f.FI_MUNKAKOR,
+                    Kotelezo: ft.f.KOTELEZO,
+                    Idoszak_e: ft.f.idoszak_e,
+                    Idoszak_v: ft.f.idoszak_v,
+                    VedofelszNev: ft.NEV
+                ))
                 .FirstOrDefault();
         }
         catch (DbUpdateException ex)
