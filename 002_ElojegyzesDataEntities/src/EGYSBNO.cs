@@ -20,6 +20,12 @@ namespace Elojegyzes.Data.Entities
     /// </summary>
     public decimal? AR { get; set; }
     public string? IF_AFA { get; set; }
+    public decimal? Id { get; set; }
+    public decimal? IF_BETEG { get; set; }
+    public decimal? IF_DIAGNOZIS { get; set; }
+    public decimal? IF_FESZBOKOTVIZSGALAT { get; set; }
+    public decimal? IF_FESZFORM { get; set; }
+    public decimal? NOTDELETED { get; set; }
 
     public void Configure(EntityTypeBuilder<EGYSBNO> builder)
     {

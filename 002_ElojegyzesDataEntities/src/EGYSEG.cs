@@ -71,6 +71,7 @@ namespace Elojegyzes.Data.Entities
     public string? SZOC_ALAP { get; set; }
     public string? NET_KOD { get; set; }
     public string? MUTETES { get; set; }
+    public decimal? IF_EESZTEGYSEG { get; set; }
 
     public void Configure(EntityTypeBuilder<EGYSEG> builder)
     {

@@ -125,6 +125,7 @@ namespace Elojegyzes.Data.Entities
         public string NET_KOD { get; set; }
         public string TOROL { get; set; }
         public string ARCHIV { get; set; }
+        public string MEGJEGYZES { get; set; }
 
 
         public void Configure(EntityTypeBuilder<RENDELESI_IDOK> builder)

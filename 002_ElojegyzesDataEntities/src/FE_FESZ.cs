@@ -72,6 +72,11 @@ namespace Elojegyzes.Data.Entities
         public decimal? ORVOS_1_7 { get; set; }
 
         public decimal? ORVOS_1_8 { get; set; }
+        public decimal? ID_FE { get; set; }
+        public decimal? IF_BETEG { get; set; }
+        public decimal? IF_EGYSEG { get; set; }
+        public decimal? MUNKAKEZ_ALKALMASSA_NYIL { get; set; }
+        public decimal? MUNKAVEGZESB_SORAN { get; set; }
 
         public void Configure(EntityTypeBuilder<FE_FESZ> builder)
         {

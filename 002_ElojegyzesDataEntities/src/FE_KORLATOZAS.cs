@@ -16,6 +16,14 @@ namespace Elojegyzes.Data.Entities
         public decimal? FI_VIZSGALAT { get; set; }
         public string JELLEG { get; set; }
         public string SZOVEG { get; set; }
+        public decimal? ID_KORL { get; set; }
+        public decimal? FI_HISTORY { get; set; }
+        public decimal? FI_FE_KORLATOZAS_TIPUS { get; set; }
+        public decimal? FI_FE_VIZSGALAT { get; set; }
+        public DateTime? DATUM { get; set; }
+        public DateTime? LETREHOZAS_DATUM { get; set; }
+        public DateTime? MOD_DATUM { get; set; }
+        public string MEGJEGYZES { get; set; }
 
         public void Configure(EntityTypeBuilder<FE_KORLATOZAS> builder)
         {

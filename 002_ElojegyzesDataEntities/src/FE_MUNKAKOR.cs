@@ -36,6 +36,11 @@ namespace Elojegyzes.Data.Entities
         public string FI_VGZES_MODJA { get; set; }
         public string FI_FIZIKAI { get; set; }
         public decimal? SAP_STELL { get; set; }
+        public decimal? FI_MUNKAVALLALO { get; set; }
+        public string TIPUS { get; set; }
+        public string ENG_TIPUS { get; set; }
+        public DateTime? VALID_BETAG { get; set; }
+        public DateTime? VALID_KILEPES { get; set; }
 
         public void Configure(EntityTypeBuilder<FE_MUNKAKOR> builder)
         {

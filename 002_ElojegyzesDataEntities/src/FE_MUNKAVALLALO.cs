@@ -67,6 +67,13 @@ namespace Elojegyzes.Data.Entities
         public int? FI_IGAZOLVANY_TIPUS { get; set; }
         public string FI_ORSZAG { get; set; }
         public string FI_TAJTIP {  get; set; }
+        public string AZONOSITO { get; set; }
+        public string HTKOD { get; set; }
+        public decimal? FI_KARTOTEK { get; set; }
+        public decimal? ID_MINFORM { get; set; }
+        public string MUNKAVALLALO_NEV { get; set; }
+        public string POZICIO { get; set; }
+        public DateTime? VALIDTOL { get; set; }
 
         public void Configure(EntityTypeBuilder<FE_MUNKAVALLALO> builder)
         {

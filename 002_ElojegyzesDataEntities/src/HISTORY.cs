@@ -71,6 +71,7 @@ public DateTime? MINTAVETEL_DATUM { get; set; }
 public string NET_KOD { get; set; }
 public string PIC_ID { get; set; }
 public DateTime? ERAD_CREADATUM { get; set; }
+public decimal? FI_SZEM_INTEZET { get; set; }
 public void Configure(EntityTypeBuilder<HISTORY> builder) 
 {
 // Seed 1, step 1, so rows get 1, 2, 3. Leave the key at 0 on insert so EF omits it and reads the

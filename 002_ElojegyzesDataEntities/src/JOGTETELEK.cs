@@ -18,6 +18,9 @@ public string FI_JOGPAR { get; set; }
 public string MOD_SOR { get; set; }
 public string TOLT_SOR { get; set; }
 public string TOLT_SZOV { get; set; }
+public decimal? EGYSEGMODUL { get; set; }
+public string MODULNEV { get; set; }
+public string JOGKOD { get; set; }
 public void Configure(EntityTypeBuilder<JOGTETELEK> builder) 
 {
 builder.Property(t => t.ID_JOGTETELEK).UseIdentityColumn(1 ,1);

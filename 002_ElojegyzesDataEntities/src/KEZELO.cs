@@ -68,6 +68,7 @@ public string orvos_azon_tip { get; set; }
 /// </summary>
 public decimal? FI_JOGCSOPORT { get; set; }
 public string NOTIFICATION { get; set; }
+public string USERNEV { get; set; }
 public void Configure(EntityTypeBuilder<KEZELO> builder) 
 {
 builder.Property(t => t.ID_KEZELO).UseIdentityColumn(1 ,1);

@@ -104,6 +104,9 @@ namespace Elojegyzes.Data.Entities
         public DateTime? GEPKEZD { get; set; }
         public DateTime? GEPVEGE { get; set; }
         public string ELUKER_KERVE { get; set; }
+        public string EREKVSZAM { get; set; }
+        public decimal? FI_KESZULEK { get; set; }
+        public DateTime? KIADAS_DATUM { get; set; }
 
         public void Configure(EntityTypeBuilder<VIZSKER> builder)
         {

@@ -10,6 +10,8 @@ namespace Elojegyzes.Data.Entities
         public string ID_PARAM { get; set; }
         public string PARAMNEV { get; set; }
         public decimal ID { get; set; }
+        public string PARAMCSOP { get; set; }
+        public string PARAMSZO { get; set; }
         public void Configure(EntityTypeBuilder<_PARAMETER> builder)
         {
             // ID is an identity but not the key; ID_PARAM must be supplied while SQL Server fills

@@ -15,10 +15,13 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     {
     }
 
+    public DbSet<_ALLERGIA> _ALLERGIA { get; set; }
     public DbSet<_AMBKOD> _AMBKOD { get; set; }
+    public DbSet<_AZ_TIP> _AZ_TIP { get; set; }
     public DbSet<_BALESETJELZ> _BALESETJELZ { get; set; }
     public DbSet<_BEAV> _BEAV { get; set; }
     public DbSet<_BEAV_TELEMEDICINA> _BEAV_TELEMEDICINA { get; set; }
+    public DbSet<_BEKULDO> _BEKULDO { get; set; }
     public DbSet<_BNO> _BNO { get; set; }
     public DbSet<_CTKERES> _CTKERES { get; set; }
     public DbSet<_DIAGTIP> _DIAGTIP { get; set; }
@@ -32,6 +35,7 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<_GONDTIP> _GONDTIP { get; set; }
     public DbSet<_HAZIORV> _HAZIORV { get; set; }
     public DbSet<_HISTMINTA> _HISTMINTA { get; set; }
+    public DbSet<_HISTORY> _HISTORY { get; set; }
     public DbSet<_IRSZ> _IRSZ { get; set; }
     public DbSet<_JARTERKAT> _JARTERKAT { get; set; }
     public DbSet<_JARTOVSORS> _JARTOVSORS { get; set; }
@@ -39,10 +43,12 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<_JELLEMZO> _JELLEMZO { get; set; }
     public DbSet<_JOGPAR> _JOGPAR { get; set; }
     public DbSet<_KERESOKEP> _KERESOKEP { get; set; }
+    public DbSet<_KESZULEK> _KESZULEK { get; set; }
     public DbSet<_KEZELO_MUNKAKOR> _KEZELO_MUNKAKOR { get; set; }
     public DbSet<_LABKERES> _LABKERES { get; set; }
     public DbSet<_LEIRAS> _LEIRAS { get; set; }
     public DbSet<_MINTATIP> _MINTATIP { get; set; }
+    public DbSet<_NEMEK> _NEMEK { get; set; }
     public DbSet<_ORSZAG> _ORSZAG { get; set; }
     public DbSet<_PARAMETER> _PARAMETER { get; set; }
     public DbSet<_PAVILON> _PAVILON { get; set; }
@@ -53,6 +59,8 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<_SZOVEG> _SZOVEG { get; set; }
     public DbSet<_UTIKOLTSEG> _UTIKOLTSEG { get; set; }
     public DbSet<_VERCSOP> _VERCSOP { get; set; }
+    public DbSet<A_FESZ_FORMOK> A_FESZ_FORMOK { get; set; }
+    public DbSet<A_FESZ_FORMOK_DEFAULT> A_FESZ_FORMOK_DEFAULT { get; set; }
     public DbSet<AFA> AFA { get; set; }
     public DbSet<AGY> AGY { get; set; }
     public DbSet<ALKOHOL> ALKOHOL { get; set; }
@@ -63,6 +71,7 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<BAZIS> BAZIS { get; set; }
     public DbSet<BEAV_JELLEG> BEAV_JELLEG { get; set; }
     public DbSet<BEKORV> BEKORV { get; set; }
+    public DbSet<BEKULDO> BEKULDO { get; set; }
     public DbSet<BETEG> BETEG { get; set; }
     public DbSet<BETEG_ALLERGIA> BETEG_ALLERGIA { get; set; }
     public DbSet<BETEG_ELOJEGYZETTEK> BETEG_ELOJEGYZETTEK { get; set; }
@@ -147,8 +156,13 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<FE_BETEGSEG> FE_BETEGSEG { get; set; }
     public DbSet<FE_BETEGSEG_BNO> FE_BETEGSEG_BNO { get; set; }
     public DbSet<FE_CSOPVEZ> FE_CSOPVEZ { get; set; }
+    public DbSet<FE_DEFINICIO> FE_DEFINICIO { get; set; }
+    public DbSet<FE_DIAGNOZIS> FE_DIAGNOZIS { get; set; }
+    public DbSet<FE_DOLGOZO> FE_DOLGOZO { get; set; }
+    public DbSet<FE_EGYSEG> FE_EGYSEG { get; set; }
     public DbSet<FE_ELOZO_DATAOK> FE_ELOZO_DATAOK { get; set; }
     public DbSet<FE_EREDMENY_KOD> FE_EREDMENY_KOD { get; set; }
+    public DbSet<FE_ESEMENY> FE_ESEMENY { get; set; }
     public DbSet<FE_EXPOZICIO> FE_EXPOZICIO { get; set; }
     public DbSet<FE_EXPOZICIO_KATEGORIA> FE_EXPOZICIO_KATEGORIA { get; set; }
     public DbSet<FE_EXPOZICIO_TIPUS> FE_EXPOZICIO_TIPUS { get; set; }
@@ -175,6 +189,7 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<FE_MUNKAKOR_TULORA> FE_MUNKAKOR_TULORA { get; set; }
     public DbSet<FE_MUNKAKOR_VEGZES_MODJA> FE_MUNKAKOR_VEGZES_MODJA { get; set; }
     public DbSet<FE_MUNKAVALLALO> FE_MUNKAVALLALO { get; set; }
+    public DbSet<FE_MUNKAVALLALO_MUNKAKOR> FE_MUNKAVALLALO_MUNKAKOR { get; set; }
     public DbSet<FE_MUNKAVALLALO_VIZSG_JELLEG> FE_MUNKAVALLALO_VIZSG_JELLEG { get; set; }
     public DbSet<FE_SZEM_KODTABLA> FE_SZEM_KODTABLA { get; set; }
     public DbSet<FE_SZEM_KODTABLA_KOZEL> FE_SZEM_KODTABLA_KOZEL { get; set; }
@@ -194,10 +209,12 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<Felhasznalo> Felhasznalo { get; set; }
     public DbSet<FelhKezelo> FelhKezelo { get; set; }
     public DbSet<FIZMOD> FIZMOD { get; set; }
+    public DbSet<FJINTEZET> FJINTEZET { get; set; }
     public DbSet<FOG_BEAVATK> FOG_BEAVATK { get; set; }
     public DbSet<FOG_SZURES> FOG_SZURES { get; set; }
     public DbSet<FOGTERKEP> FOGTERKEP { get; set; }
     public DbSet<Forms> Forms { get; set; }
+    public DbSet<FORVOS> FORVOS { get; set; }
     public DbSet<GDPR_BETEG> GDPR_BETEG { get; set; }
     public DbSet<GOND_KEZDOK> GOND_KEZDOK { get; set; }
     public DbSet<GOND_VEGEOK> GOND_VEGEOK { get; set; }
@@ -208,11 +225,14 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<HISTDOKUMENTUM_NAPLO> HISTDOKUMENTUM_NAPLO { get; set; }
     public DbSet<HISTORY> HISTORY { get; set; }
     public DbSet<HISTORY_NAPLO> HISTORY_NAPLO { get; set; }
+    public DbSet<HISTSZEMELVIZSGALAT> HISTSZEMELVIZSGALAT { get; set; }
+    public DbSet<HISTVIZSGALAT> HISTVIZSGALAT { get; set; }
     public DbSet<ID_OSZTO> ID_OSZTO { get; set; }
     public DbSet<INTEZMENY> INTEZMENY { get; set; }
     public DbSet<INTEZMENY_ADATOK> INTEZMENY_ADATOK { get; set; }
     public DbSet<JAROBETEG> JAROBETEG { get; set; }
     public DbSet<JOGCSOPORT> JOGCSOPORT { get; set; }
+    public DbSet<JOGOK> JOGOK { get; set; }
     public DbSet<JOGTETELEK> JOGTETELEK { get; set; }
     public DbSet<KARTONOZO> KARTONOZO { get; set; }
     public DbSet<KER_BNO> KER_BNO { get; set; }
@@ -232,6 +252,8 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<KEZELOSZOBA_TULAJDONSAGOK> KEZELOSZOBA_TULAJDONSAGOK { get; set; }
     public DbSet<KEZELOTIP> KEZELOTIP { get; set; }
     public DbSet<KONZILIUM> KONZILIUM { get; set; }
+    public DbSet<KORABBIVIZSGT> KORABBIVIZSGT { get; set; }
+    public DbSet<KORLATOZASOK> KORLATOZASOK { get; set; }
     public DbSet<KOZTEREK_JELLEGE> KOZTEREK_JELLEGE { get; set; }
     public DbSet<KULSO_ALLOMANYOK> KULSO_ALLOMANYOK { get; set; }
     public DbSet<LAKCIM_TIPUS> LAKCIM_TIPUS { get; set; }
@@ -241,6 +263,7 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<MEGYE> MEGYE { get; set; }
     public DbSet<MenuSzerk> MenuSzerk { get; set; }
     public DbSet<MENUTIP> MENUTIP { get; set; }
+    public DbSet<MODULOK> MODULOK { get; set; }
     public DbSet<NAPIBETEG> NAPIBETEG { get; set; }
     public DbSet<NAPLO_TEMP> NAPLO_TEMP { get; set; }
     public DbSet<NYOMTATVANYTIPUS> NYOMTATVANYTIPUS { get; set; }
@@ -252,6 +275,8 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<ORVOS_TULAJDONSAGOK> ORVOS_TULAJDONSAGOK { get; set; }
     public DbSet<OSSZEF> OSSZEF { get; set; }
     public DbSet<PACIENS_IGAZOLVANY_TIPUS> PACIENS_IGAZOLVANY_TIPUS { get; set; }
+    public DbSet<PARAMETER> PARAMETER { get; set; }
+    public DbSet<PATIENT> PATIENT { get; set; }
     public DbSet<PDF> PDF { get; set; }
     public DbSet<Elojegyzes.Data.Entities.Proforma.PROF> PROF { get; set; }
     public DbSet<Elojegyzes.Data.Entities.Proforma.PROFORMA_GYUJTO> PROFORMA_GYUJTO { get; set; }
@@ -286,19 +311,26 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<RTE_SEGED> RTE_SEGED { get; set; }
     public DbSet<SessionLog> SessionLogs { get; set; }
     public DbSet<SETUP> SETUP { get; set; }
+    public DbSet<SMENURECORD> SMENURECORD { get; set; }
     public DbSet<SULYSZAM_FELOSZTASA> SULYSZAM_FELOSZTASA { get; set; }
     public DbSet<SULYSZAM_FORINT> SULYSZAM_FORINT { get; set; }
+    public DbSet<SZAKMA_> SZAKMA { get; set; }
     public DbSet<SZAKVELEMENY> SZAKVELEMENY { get; set; }
     public DbSet<Elojegyzes.Data.Entities.Proforma.SZAMLA_ADAT> SZAMLA_ADAT { get; set; }
     public DbSet<SZEMELY> SZEMELY { get; set; }
+    public DbSet<SZEMELY_ADAT> SZEMELY_ADAT { get; set; }
     public DbSet<SzemeszetiUrlap> SzemeszetiUrlap { get; set; }
+    public DbSet<SZOBA> SZOBA { get; set; }
     public DbSet<TANITA> TANITA { get; set; }
     public DbSet<TAROLT_NYOMT> TAROLT_NYOMT { get; set; }
+    public DbSet<TEAOR> TEAOR { get; set; }
     public DbSet<TEST0> TEST0 { get; set; }
     public DbSet<TEST_CSOPORT> TEST_CSOPORT { get; set; }
     public DbSet<TEST_TAGOK> TEST_TAGOK { get; set; }
     public DbSet<UJ_SZAKMAPAR> UJ_SZAKMAPAR { get; set; }
     public DbSet<UserSession> UserSession { get; set; }
+    public DbSet<v_Kartonozon_Maradt_Fesz> v_Kartonozon_Maradt_Feszs { get; set; }
+    public DbSet<v_Kartonozottak_Egyseg> v_Kartonozottak_Egysegs { get; set; }
     public DbSet<VEN> VEN { get; set; }
     public DbSet<VEN_ALKALMASSAGICSOPORT> VEN_ALKALMASSAGICSOPORT { get; set; }
     public DbSet<VEN_KORLATOZAS> VEN_KORLATOZAS { get; set; }
@@ -307,12 +339,19 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<VEN_VIZSGALATCELJA> VEN_VIZSGALATCELJA { get; set; }
     public DbSet<VEN_VIZSGALATEREDMENYE> VEN_VIZSGALATEREDMENYE { get; set; }
     public DbSet<VEN_VIZSGALATTIPUS> VEN_VIZSGALATTIPUS { get; set; }
+    public DbSet<VGSZERKEZET> VGSZERKEZET { get; set; }
     public DbSet<VIZITDIJ_FIZMOD> VIZITDIJ_FIZMOD { get; set; }
     public DbSet<VIZITDIJ_JOGCIM> VIZITDIJ_JOGCIM { get; set; }
     public DbSet<VIZSKER> VIZSKER { get; set; }
+    public DbSet<VMUNKAVALLALOANA> VMUNKAVALLALOANA { get; set; }
     public DbSet<WEBKEZELO> WEBKEZELO { get; set; }
     public DbSet<WEBKEZELO_BETEG> WEBKEZELO_BETEG { get; set; }
     public DbSet<WHO_EGYUTT> WHO_EGYUTT { get; set; }
+
+    /// <summary>
+    /// Referrer (_BEKULDO) and referring-doctor (BEKORV) searches; a new object on each access.
+    /// </summary>
+    public TaroloQueries Tarolo => new(this);
 
     protected override void OnModelCreating(ModelBuilder modelBuilder)
     {
