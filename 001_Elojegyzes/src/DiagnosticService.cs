@@ -1428,7 +1428,7 @@ namespace Elojegyzes
                 {
                     // SZOVEG_NEW is preferred, and SZOVEG is used when SZOVEG_NEW is null or
                     // empty. The value is returned as stored.
-                    kerelm_szov = !String.IsNullOrEmpty(kerelm_szov2.SZOVEG_NEW) ? kerelm_szov2.SZOVEG_NEW : kerelm_szov2.SZOVEG;
+                    kerelm_szov = kerelm_szov2.SZOVEG_NEW?.Length > 0 ? As.GetDoksi(kerelm_szov2.SZOVEG_NEW, kerelm_szov2.CRYPT) : As.GetDoksi(kerelm_szov2.SZOVEG, "");
                 }
 
                 var kezelonev = await (
@@ -1600,7 +1600,7 @@ namespace Elojegyzes
                 string kerelm_szov = "";
                 if (kerelm_szov2 != null)
                 {
-                    kerelm_szov = !String.IsNullOrEmpty(kerelm_szov2.SZOVEG_NEW) ? kerelm_szov2.SZOVEG_NEW : kerelm_szov2.SZOVEG;
+                    kerelm_szov = kerelm_szov2.SZOVEG_NEW?.Length > 0 ? As.GetDoksi(kerelm_szov2.SZOVEG_NEW, kerelm_szov2.CRYPT) : As.GetDoksi(kerelm_szov2.SZOVEG, "");
                 }
                 var kezelonev = await (
                 from vizs in db.VIZSKER
@@ -1720,7 +1720,7 @@ namespace Elojegyzes
                 // last argument here is the group id as text, where GetLaborKeroLapAsync passes
                 // the group name.
                 var Vizsgalatok = await (from vizs in db.VIZSKER
-                                         join nb in db.NAPIBETEG on new { HREQUID = vizs.ID_VIZSKER } equals new { HREQUID = nb.HREQUID.Value }
+                                         join nb in db.NAPIBETEG on new { HREQUID = vizs.ID_VIZSKER } equals new { HREQUID = nb.HREQUID }
                                          join r in db.REQUEST on nb.NBID equals r.NBID
                                          join tcs in db.TEST_CSOPORT on vizs.ID_HISTORY_KERT equals tcs.ID_CSOPORT into TEST_CSOPORTGroup
                                          from tcs in TEST_CSOPORTGroup.DefaultIfEmpty()

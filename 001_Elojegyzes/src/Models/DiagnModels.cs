@@ -6,7 +6,7 @@ namespace Elojegyzes.Models
     /// Only Id_Vizsker is required; the other keys and the sample date are nullable, so listing and
     /// printing must cope with missing values.
     /// </summary>
-    public record KorabbiVizskerVizsgk(
+    public partial record KorabbiVizskerVizsgk(
       decimal Id_Vizsker,
       decimal? Id_History,
       decimal? Id_Egyseg,

@@ -1,8 +1,8 @@
 namespace Elojegyzes.Models;
 
-public record RtgKerBnokVizsg(string BnoKod, string BnoNev);
+public partial record RtgKerBnokVizsg(string BnoKod, string BnoNev);
 
-public class RtgKerModel
+public partial class RtgKerModel
 {
     public RtgKerBeteg Beteg { get; set; }
     public DateTime KerDatum { get; set; }

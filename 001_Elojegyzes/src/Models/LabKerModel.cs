@@ -1,6 +1,6 @@
 namespace Elojegyzes.Models
 {
-    public class LabKerModel
+    public partial class LabKerModel
     {
         public LabKerBeteg Beteg { get; set; }
         public string KerBno { get; set; }

@@ -3,7 +3,7 @@ namespace Elojegyzes.Models
     /// <summary>
     /// Value-equal record, so identical Megnevezes and RovNev pairs collapse under Distinct.
     /// </summary>
-    public record LabKerVizsg(
+    public partial record LabKerVizsg(
         string Megnevezes,
         string RovNev
     );

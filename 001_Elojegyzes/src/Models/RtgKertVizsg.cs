@@ -3,7 +3,7 @@ namespace Elojegyzes.Models
     /// <summary>
     /// Equality uses Egyedi and Megnevezes together, not Egyedi alone.
     /// </summary>
-    public record RtgKertVizsg
+    public partial record RtgKertVizsg
     (
        string Egyedi,
        string Megnevezes
