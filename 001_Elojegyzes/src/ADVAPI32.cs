@@ -4,8 +4,8 @@ using System.Text;
 namespace Elojegyzes
 {
     /// <summary>
-    /// Document encryption in the manner of the Windows CryptoAPI (advapi32): the key text is hashed
-    /// with MD5 and the hash is the RC4 key of the stream cipher. Texts are code page 1250.
+    /// Encryption of stored documents: AES-256-CBC with a key derived from the key text (SHA-256)
+    /// and a random IV written in front of the cipher text. Texts are code page 1250.
     /// The keys the callers pass are placeholders in the code.
     /// </summary>
     public static class ADVAPI32
@@ -17,40 +17,24 @@ namespace Elojegyzes
 
         public static byte[] Encrypt(byte[] data, string key)
         {
-            return Rc4(data ?? [], DeriveKey(key));
+            using Aes aes = CreateAes(key);
+            aes.GenerateIV();
+            return aes.IV.Concat(aes.EncryptCbc(data ?? [], aes.IV)).ToArray();
         }
 
         public static string Decrypt(byte[] data, string key)
         {
             if (data == null || data.Length == 0)
                 return "";
-            return Encoding.GetEncoding(1250).GetString(Rc4(data, DeriveKey(key)));
+            using Aes aes = CreateAes(key);
+            return Encoding.GetEncoding(1250).GetString(aes.DecryptCbc(data.AsSpan(16), data.AsSpan(0, 16)));
         }
 
-        private static byte[] DeriveKey(string key)
+        private static Aes CreateAes(string key)
         {
-            return MD5.HashData(Encoding.GetEncoding(1250).GetBytes(key ?? ""));
-        }
-
-        private static byte[] Rc4(byte[] data, byte[] key)
-        {
-            byte[] s = new byte[256];
-            for (int i = 0; i < 256; i++)
-                s[i] = (byte)i;
-            for (int i = 0, j = 0; i < 256; i++)
-            {
-                j = (j + s[i] + key[i % key.Length]) & 0xFF;
-                (s[i], s[j]) = (s[j], s[i]);
-            }
-            byte[] result = new byte[data.Length];
-            for (int n = 0, i = 0, j = 0; n < data.Length; n++)
-            {
-                i = (i + 1) & 0xFF;
-                j = (j + s[i]) & 0xFF;
-                (s[i], s[j]) = (s[j], s[i]);
-                result[n] = (byte)(data[n] ^ s[(s[i] + s[j]) & 0xFF]);
-            }
-            return result;
+            Aes aes = Aes.Create();
+            aes.Key = SHA256.HashData(Encoding.GetEncoding(1250).GetBytes(key ?? ""));
+            return aes;
         }
     }
 }
