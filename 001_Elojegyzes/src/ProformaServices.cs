@@ -21,7 +21,7 @@ namespace Elojegyzes
     /// Business operations for pro forma invoices. Most read methods return null on failure after
     /// showing a message and logging; every save method returns "" on success.
     /// </summary>
-    public class ProformaServices
+    public partial class ProformaServices
     {
 
         private readonly EloDbContext db;
