@@ -12,7 +12,7 @@ namespace Elojegyzes;
     /// <summary>
     /// Holds the injected services; only As is used by the member shown here.
     /// </summary>
-    public class KimutatasService
+    public partial class KimutatasService
 {
     private readonly EloDbContext db;
     public readonly AdminService As;
