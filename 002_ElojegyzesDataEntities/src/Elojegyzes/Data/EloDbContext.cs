@@ -314,13 +314,13 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
     public DbSet<SMENURECORD> SMENURECORD { get; set; }
     public DbSet<SULYSZAM_FELOSZTASA> SULYSZAM_FELOSZTASA { get; set; }
     public DbSet<SULYSZAM_FORINT> SULYSZAM_FORINT { get; set; }
-    public DbSet<SZAKMA_> SZAKMA { get; set; }
+    public DbSet<szakma> SZAKMA { get; set; }
     public DbSet<SZAKVELEMENY> SZAKVELEMENY { get; set; }
     public DbSet<Elojegyzes.Data.Entities.Proforma.SZAMLA_ADAT> SZAMLA_ADAT { get; set; }
     public DbSet<SZEMELY> SZEMELY { get; set; }
     public DbSet<SZEMELY_ADAT> SZEMELY_ADAT { get; set; }
     public DbSet<SzemeszetiUrlap> SzemeszetiUrlap { get; set; }
-    public DbSet<SZOBA> SZOBA { get; set; }
+    public DbSet<szoba> SZOBA { get; set; }
     public DbSet<TANITA> TANITA { get; set; }
     public DbSet<TAROLT_NYOMT> TAROLT_NYOMT { get; set; }
     public DbSet<TEAOR> TEAOR { get; set; }
