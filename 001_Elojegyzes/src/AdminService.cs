@@ -343,8 +343,7 @@ namespace Elojegyzes
 						{
 							if (!dbDataReader.IsDBNull(0))
 							{
-								dbDataReader.GetString(0);
-								continue;
+								return dbDataReader.GetString(0);
 							}
 						}
 					}
