@@ -6,6 +6,7 @@ namespace Elojegyzes.Data.Entities
 {
     public class EGYSBNO : IEntityTypeConfiguration<EGYSBNO>
   {
+        public string FELH_BEJELENT { get; set; }
         [Key]
         public decimal IF_EGYSEG { get; set; }
         [Key]
@@ -20,6 +21,12 @@ namespace Elojegyzes.Data.Entities
     /// </summary>
     public decimal? AR { get; set; }
     public string? IF_AFA { get; set; }
+    public decimal? Id { get; set; }
+    public decimal? IF_BETEG { get; set; }
+    public decimal? IF_DIAGNOZIS { get; set; }
+    public decimal? IF_FESZBOKOTVIZSGALAT { get; set; }
+    public decimal? IF_FESZFORM { get; set; }
+    public decimal? NOTDELETED { get; set; }
 
     public void Configure(EntityTypeBuilder<EGYSBNO> builder)
     {

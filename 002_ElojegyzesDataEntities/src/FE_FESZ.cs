@@ -6,6 +6,8 @@ namespace Elojegyzes.Data.Entities
 {
     public class FE_FESZ : IEntityTypeConfiguration<FE_FESZ>
     {
+        public decimal IF_MUNKAVALLALO { get; set; }
+        public string HRSZ_NEM_ISMERET { get; set; }
         /// <summary>
         /// Caller-assigned decimal key. Every other column is nullable, so a row can be saved with
         /// the key alone.
@@ -72,6 +74,11 @@ namespace Elojegyzes.Data.Entities
         public decimal? ORVOS_1_7 { get; set; }
 
         public decimal? ORVOS_1_8 { get; set; }
+        public decimal? ID_FE { get; set; }
+        public decimal? IF_BETEG { get; set; }
+        public decimal? IF_EGYSEG { get; set; }
+        public decimal? MUNKAKEZ_ALKALMASSA_NYIL { get; set; }
+        public decimal? MUNKAVEGZESB_SORAN { get; set; }
 
         public void Configure(EntityTypeBuilder<FE_FESZ> builder)
         {

@@ -7,6 +7,12 @@ namespace Elojegyzes.Data.Entities
 {
     public class FE_MUNKAVALLALO : IEntityTypeConfiguration<FE_MUNKAVALLALO>
     {
+        public string MUNKAHELY { get; set; }
+        public string MUNKAHELY_TIPUS { get; set; }
+        public string HRSZ { get; set; }
+        public string IRSZ { get; set; }
+        public string VAROS { get; set; }
+        public string TERUL_KARTONOZ { get; set; }
         [Key]
         public decimal ID_MUNKAVALLALO { get; set; }
         public string TAJ { get; set; }
@@ -67,6 +73,13 @@ namespace Elojegyzes.Data.Entities
         public int? FI_IGAZOLVANY_TIPUS { get; set; }
         public string FI_ORSZAG { get; set; }
         public string FI_TAJTIP {  get; set; }
+        public string AZONOSITO { get; set; }
+        public string HTKOD { get; set; }
+        public decimal? FI_KARTOTEK { get; set; }
+        public decimal? ID_MINFORM { get; set; }
+        public string MUNKAVALLALO_NEV { get; set; }
+        public string POZICIO { get; set; }
+        public DateTime? VALIDTOL { get; set; }
 
         public void Configure(EntityTypeBuilder<FE_MUNKAVALLALO> builder)
         {

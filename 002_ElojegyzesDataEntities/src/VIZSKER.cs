@@ -17,6 +17,7 @@ namespace Elojegyzes.Data.Entities
     /// </summary>
     public class VIZSKER : IEntityTypeConfiguration<VIZSKER>
     {
+        public decimal? ID_PAPIR { get; set; }
         [Key]
         public decimal ID_VIZSKER { get; set; }
         /// <summary>
@@ -104,6 +105,9 @@ namespace Elojegyzes.Data.Entities
         public DateTime? GEPKEZD { get; set; }
         public DateTime? GEPVEGE { get; set; }
         public string ELUKER_KERVE { get; set; }
+        public string EREKVSZAM { get; set; }
+        public decimal? FI_KESZULEK { get; set; }
+        public DateTime? KIADAS_DATUM { get; set; }
 
         public void Configure(EntityTypeBuilder<VIZSKER> builder)
         {
