@@ -119,7 +119,7 @@ namespace Elojegyzes.Models
         public class FelhesznaloKezeloRec
         {
             public FelhesznaloKezeloRec(int Id, string Nev, string Username, decimal? Id_kezelo, string Belepokod,
-		    string Kezelonev, string Aktivkezelo, int? Admin)
+		    string Kezelonev = "", string Aktivkezelo = "", int? Admin = 0)
             {
                 // Parameters share the property names, so "this." is what makes these assignments
                 // reach the properties; without it each parameter would be assigned to itself and

@@ -1,6 +1,4 @@
 using Elojegyzes.Bll;
-using Elojegyzes.Bll.Extensions;
-using Elojegyzes.Bll.Services.Output.Zip;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
 using static Elojegyzes.Models.Model;

@@ -1,4 +1,3 @@
-using Elojegyzes.Bll.HIRKUZ;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Elojegyzes.Data;
-using Elojegyzes.Web1.Services;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;

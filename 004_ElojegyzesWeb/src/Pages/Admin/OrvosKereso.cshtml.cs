@@ -2,7 +2,6 @@ using Elojegyzes.Bll;
 using Elojegyzes.Models;
 using static Elojegyzes.Models.Model;
 using static Elojegyzes.Models.UserModel;
-using Elojegyzes.Web.Areas.Identity.Data;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using System.Diagnostics.Metrics;

@@ -1,9 +1,7 @@
-using Elojegyzes.AsyncInterfaces;
 using Elojegyzes.AsyncServices;
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using static Elojegyzes.Models.UserModel;
-using Elojegyzes.Web.Areas.Identity.Data;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 

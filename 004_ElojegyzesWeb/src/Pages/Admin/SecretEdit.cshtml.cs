@@ -2,8 +2,6 @@ using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using static Elojegyzes.Models.Model;
 using static Elojegyzes.Models.UserModel;
-using Elojegyzes.Web.Areas.Identity.Data;
-using Elojegyzes.Web.Pages.Rendido.Naptar;
 using Microsoft.AspNetCore.Http.HttpResults;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;

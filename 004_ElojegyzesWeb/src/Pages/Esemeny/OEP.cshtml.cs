@@ -1,13 +1,10 @@
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using static Elojegyzes.Models.Model;
-using Elojegyzes.Web.Pages.Ralsarix.Torzsadat.Diagnozisok;
-using DortaFen.DAL;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using Microsoft.AspNetCore.Mvc.Rendering;
-using Microsoft.AspNetCore.Razor.Language;
 using Microsoft.AspNetCore.RateLimiting;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.EntityFrameworkCore.Query.Internal;

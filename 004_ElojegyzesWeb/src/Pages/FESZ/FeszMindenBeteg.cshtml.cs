@@ -4,7 +4,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
-using Elojegyzes.Bll.Logic;
 using Elojegyzes.Models;
 using Elojegyzes.Services;
 using Elojegyzes.Models.Fesz;

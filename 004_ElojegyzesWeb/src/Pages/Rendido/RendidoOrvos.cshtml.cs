@@ -1,7 +1,6 @@
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using static Elojegyzes.Models.Model;
-using Elojegyzes.Web.Pages.Jogosults;
 using LinqToDB;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Http;

@@ -1,6 +1,5 @@
 using Elojegyzes.Bll;
 using Elojegyzes.Data;
-using Elojegyzes.Db;
 using Elojegyzes.Models;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;

@@ -1,4 +1,3 @@
-using AspNetCore;
 using Elojegyzes.Web;
 using Elojegyzes.Bll;
 using Elojegyzes.Data;

@@ -1,10 +1,4 @@
 using Elojegyzes.Bll;
-using Elojegyzes.Bll.Adatbazis;
-using Elojegyzes.Bll.Models.Etlap;
-using Elojegyzes.Bll.Models.Szótar;
-using Elojegyzes.Bll.Models.Tablak;
-using Elojegyzes.Bll.Option;
-using Elojegyzes.Bll.Segedletek;
 using Elojegyzes.Data;
 using Microsoft.AspNetCore.Http;
 using Microsoft.AspNetCore.Mvc;
@@ -19,7 +13,6 @@ using System.Linq;
 using System.Text.Json;
 using System.Threading.Tasks;
 using static Elojegyzes.Bll.AppAll;
-using static Elojegyzes.Bll.Models.Tablak.Ingredie;
 
 namespace Elojegyzes.Web.Pages.Admin.DbCpmpare
 {

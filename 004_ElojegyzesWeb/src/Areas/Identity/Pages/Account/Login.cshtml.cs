@@ -461,7 +461,7 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 if (response.IsSuccessStatusCode)
                 {
                     var tokenResponse = await response.Content.ReadFromJsonAsync<JsonElement>();
-                    return Ok(tokenResponse);
+                    return new OkObjectResult(tokenResponse);
                 }
                 else
                 {
