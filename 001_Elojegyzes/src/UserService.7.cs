@@ -73,13 +73,20 @@ namespace Elojegyzes
         {
 
             // Only one group is used: FirstOrDefault takes a single role row of the operator
-            // across all units. Distinct drops duplicate rows from the joins. kod reads
-            // MODULKOD:MODULNEV:JOGKOD, e.g. "M1:Naptar:OLV".
-            return db.JOGTETELEK.Where(k => k.FI_JOGCSOPORT == db.KEZELOSZEREPKOROK.Where(s => s.FI_KEZELO == kezelo).Select(s => s.FI_JOGCSOPORT).FirstOrDefault())
+            // across all units. kod is the right's code as the pages ask for it (AdminService.GetJogok,
+            // the menu's IF_PARAM): JOGOK.JOGKOD for module-based rights (MODULOK/JOGOK), and
+            // _JOGPAR.ID_JOGPAR for the rights the role editor (SaveJogtetel) keeps in FI_JOGPAR.
+            var tetelek = db.JOGTETELEK.Where(k => k.FI_JOGCSOPORT == db.KEZELOSZEREPKOROK.Where(s => s.FI_KEZELO == kezelo).Select(s => s.FI_JOGCSOPORT).FirstOrDefault());
+            var modulJogok = await tetelek
                 .Join(db.MODULOK, k => new { k.EGYSEGMODUL, k.MODULNEV }, m => new { EGYSEGMODUL = m.EGYSEGID, MODULNEV = m.MODULNEV }, (k, m) => new { k, m })
                 .Join(db.JOGOK, l => new { JOGKOD = l.k.JOGKOD }, j => new { JOGKOD = j.JOGKOD }, (l, j) => new { l, j })
-                .Select(s => new GetJogtetelAct($"{s.l.m.MODULKOD}:{s.l.m.MODULNEV}:{s.j.JOGKOD}", s.j.JOGNEV, $"{s.l.m.MODULNEVMEG} alapú {s.j.JOGNEV}", true, "") { jogkod = s.j.JOGKOD })
-                .Distinct().OrderBy(t => t.kod).ToList();
+                .Select(s => new { s.j.JOGKOD, s.j.JOGNEV, s.l.m.MODULNEVMEG }).Distinct().ToListAsync();
+            var jogparok = await tetelek
+                .Join(db._JOGPAR, k => new { k.FI_MODUL, k.FI_JOGPAR }, h => new { FI_MODUL = h.IF_MODUL, FI_JOGPAR = h.ID_JOGPAR }, (k, h) => new { h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL })
+                .Distinct().ToListAsync();
+            return modulJogok.Select(s => new GetJogtetelAct(s.JOGKOD, s.JOGNEV, $"{s.MODULNEVMEG} alapú {s.JOGNEV}", true, "") { jogkod = s.JOGKOD })
+                .Concat(jogparok.Select(h => new GetJogtetelAct(h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL, true, "")))
+                .DistinctBy(t => t.kod).OrderBy(t => t.kod).ToList();
         }
         public async Task<List<GetJogtetelAct>> GetJogtetelActualAsync(int kezelo, int egyseg)
         {

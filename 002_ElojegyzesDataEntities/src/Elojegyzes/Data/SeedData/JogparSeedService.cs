@@ -21,7 +21,9 @@ public class JogparSeedService
             {
                 // A record counts as present only when both IF_MODUL and ID_JOGPAR match a row
                 // already in the database.
-                bool exists = await _context.Set<_JOGPAR>()
+                // The list holds some pairs twice: one added in this run counts as present too.
+                bool exists = _context.Set<_JOGPAR>().Local.Any(j => j.IF_MODUL == jogpar.IF_MODUL && j.ID_JOGPAR == jogpar.ID_JOGPAR)
+                    || await _context.Set<_JOGPAR>()
                     .AnyAsync(j => j.IF_MODUL == jogpar.IF_MODUL && j.ID_JOGPAR == jogpar.ID_JOGPAR);
                 if (!exists)
                 {
