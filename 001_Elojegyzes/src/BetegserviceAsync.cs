@@ -62,19 +62,19 @@ namespace Elojegyzes
             {
                 q = q.Where(k => k.MEGHALT != "I");
             }
-            // Each text filter is applied only when its value is non-empty, so an all-empty search
-            // returns every remaining row.
-            if (szures.Nev != "")
+            // Each text filter is applied only when its value is non-empty (an empty form field
+            // binds as null), so an all-empty search returns every remaining row.
+            if (!string.IsNullOrEmpty(szures.Nev))
             {
                 q = q.Where(k => k.BETEGNEV.StartsWith(szures.Nev) && k.BETEGNEV.EndsWith(szures.Nev));
             }
-            if (szures.Taj != "")
+            if (!string.IsNullOrEmpty(szures.Taj))
             {
                 // The stored TAJ has spaces and dashes removed before comparison; the input has
                 // only spaces removed.
                 q = q.Where(k => k.TAJ.Replace(" ", "").Replace("-", "") == szures.Taj.Replace(" ", ""));
             }
-            if (szures.Tel != "")
+            if (!string.IsNullOrEmpty(szures.Tel))
             {
                 // A phone matches if any of the three numbers, with spaces and dashes removed,
                 // contains the input.
@@ -83,7 +83,7 @@ namespace Elojegyzes
                 || k.TELEFON3 != null && k.TELEFON3.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
                 );
             }
-            if (szures.cim != "")
+            if (!string.IsNullOrEmpty(szures.cim))
             {
                 q = q.Where(k =>k.CIM != null && k.CIM.Contains(szures.cim) );
             }
@@ -141,22 +141,22 @@ namespace Elojegyzes
             {
                 q = q.Where(k => k.MEGHALT != "I");
             }
-            if (szures.Nev != "")
+            if (!string.IsNullOrEmpty(szures.Nev))
             {
                 q = q.Where(k => k.BETEGNEV.StartsWith(szures.Nev) && k.BETEGNEV.EndsWith(szures.Nev));
             }
-            if (szures.Taj != "")
+            if (!string.IsNullOrEmpty(szures.Taj))
             {
                 q = q.Where(k => k.TAJ.Replace(" ", "").Replace("-", "") == szures.Taj.Replace(" ", ""));
             }
-            if (szures.Tel != "")
+            if (!string.IsNullOrEmpty(szures.Tel))
             {
                 q = q.Where(k => k.TELEFON1 != null && k.TELEFON1.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
                 || k.TELEFON2 != null && k.TELEFON2.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
                 || k.TELEFON3 != null && k.TELEFON3.Replace(" ", "").Replace("-", "").Contains(szures.Tel.Replace(" ", ""))
                 );
             }
-            if (szures.cim != "")
+            if (!string.IsNullOrEmpty(szures.cim))
             {
                 q = q.Where(k => k.CIM != null && k.CIM.Contains(szures.cim));
             }
