@@ -13,15 +13,18 @@ public class PaymentController : ControllerBase
     private readonly SimplePayService _simplePayService;
     private readonly SimplePaySignatureService _signatureService;
     private readonly SimplePayConfig _config;
+    private readonly ILogger<PaymentController> _logger;
 
     public PaymentController(
         SimplePayService simplePayService,
         SimplePaySignatureService signatureService,
-        SimplePayConfig config)
+        SimplePayConfig config,
+        ILogger<PaymentController> logger)
     {
         _simplePayService = simplePayService;
         _signatureService = signatureService;
         _config = config;
+        _logger = logger;
     }
 
     [HttpPost("start")]
@@ -109,7 +112,7 @@ public class PaymentController : ControllerBase
             }
             else
             {
-                return Redirect($"~/Pages/Payment?status=failure&orderRef={returnData.OrderRef}");
+                return Redirect($"~/Payment?status=failure&orderRef={returnData.OrderRef}");
             }
         }
         catch (Exception ex)
@@ -153,7 +156,8 @@ public class PaymentController : ControllerBase
             var responseSignature = _signatureService.GenerateSignature(merchantKey, jsonResponse);
             Response.Headers.Add("Signature", responseSignature);
 
-            return Ok(response);
+            // The signature covers jsonResponse, so exactly that text is sent.
+            return Content(jsonResponse, "application/json");
         }
         catch (Exception ex)
         {
@@ -180,7 +184,13 @@ public class PaymentController : ControllerBase
         throw new ArgumentException($"Unknown merchant ID: {merchantId}");
     }
 
+    /// <summary>
+    /// A verified notification: the final state of the order's payment is recorded in the log
+    /// (nothing here keeps orders; FINISHED means paid).
+    /// </summary>
     private async Task ProcessIpn(IpnData ipnData)
     {
+        _logger.LogInformation("SimplePay IPN: order {OrderRef}, transaction {TransactionId}, merchant {Merchant}, status {Status}",
+            ipnData.OrderRef, ipnData.TransactionId, ipnData.Merchant, ipnData.Status);
     }
 }
