@@ -4,7 +4,6 @@ using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
 using static Elojegyzes.Models.Model;
-using Elojegyzes.Models.Tools;
 using Microsoft.AspNetCore.Authorization;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
@@ -178,6 +177,10 @@ namespace Elojegyzes.Web.Pages.Szotarak
                 case "_CTKERES":
                     var m21 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._CTKERES>>("[" + result + "]");
                     txt = s.SaveSzotarak(m21, tabla);
+                    break;
+                case "_ELLJELLEG":
+                    var m56 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._ELLJELLEG>>("[" + result + "]");
+                    txt = s.SaveSzotarak(m56, tabla);
                     break;
                 case "_ELLATTIP":
                     var m22 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._ELLATTIP>>("[" + result + "]");

@@ -72,5 +72,17 @@
     }
     if (d.getElementById("logout") && token()) w.setInterval(keepAlive, 5 * 60 * 1000);
 
+    // Delete icon of a lookup-table row (Pages/Szotarak/Szotarak/_{TABLE}.cshtml): deletes the row by
+    // its key ("id|modul" for _JOGPAR) and puts the table, read again, into #szotar. A failed delete
+    // (e.g. a row never saved) leaves the table as it is.
+    w.Menudel = function (kulcs, tabla) {
+        return post("SzotarDel", { "getISRec.Ertek1": kulcs, "getISRec.Ertek2": tabla }).then(function (r) {
+            return r.text().then(function (html) {
+                if (!r.ok) { showMessage("Nem sikerült a törlés."); return; }
+                d.querySelector("#szotar").innerHTML = html;
+            });
+        });
+    };
+
     w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token };
 })(window, document);

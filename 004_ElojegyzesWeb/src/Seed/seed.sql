@@ -1,0 +1,6 @@
+-- Rows a job cannot run without, loaded once with a new schema (Program.PrepareDatabaseAsync).
+-- Each insert skips a row that is already there, so the blocks of several issues can stand together.
+
+-- ID_OSZTO counters that AdminService.GetIdOszto bumps (its Single() fails without the row).
+-- Lookup tables (issue #15): the new row of FE_JOGSI_TIPUS takes its key from here.
+INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_JOGSI_TIPUS', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_JOGSI_TIPUS');
