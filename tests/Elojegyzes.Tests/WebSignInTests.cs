@@ -70,15 +70,17 @@ public class WebFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncL
     }
 }
 
+/// <summary>The web test classes share one database (ELOJEGYZES_WEBTEST_DB): they run one after another.</summary>
+[Collection("web")]
 public class WebSignInTests(WebFactory web) : IClassFixture<WebFactory>
 {
     /// <summary>The RootAdmin seeder's placeholder password.</summary>
     public const string Password = "ADMIN_PASSWORD_PLACEHOLDER";
 
-    static string Token(string html) =>
+    internal static string Token(string html) =>
         Regex.Match(html, "name=\"__RequestVerificationToken\" type=\"hidden\" value=\"([^\"]+)\"").Groups[1].Value;
 
-    static async Task<HttpResponseMessage> PostForm(HttpClient browser, string url, string html, params (string, string)[] fields) =>
+    internal static async Task<HttpResponseMessage> PostForm(HttpClient browser, string url, string html, params (string, string)[] fields) =>
         await browser.PostAsync(url, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", Token(html)))
             .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
 
@@ -89,7 +91,7 @@ public class WebSignInTests(WebFactory web) : IClassFixture<WebFactory>
     }
 
     /// <summary>Signs in and picks the unit; returns the home page.</summary>
-    static async Task<string> SignInWithUnit(HttpClient browser, string user, decimal unit)
+    internal static async Task<string> SignInWithUnit(HttpClient browser, string user, decimal unit)
     {
         var signIn = await SignIn(browser, user, Password);
         Assert.Equal(HttpStatusCode.Redirect, signIn.StatusCode);
