@@ -27,6 +27,7 @@ public class WebFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncL
         builder.UseSetting("Database:Provider", "PostgresStandIn");
         builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString);
         builder.UseSetting("ConnectionStrings:LogConnection", ConnectionString);
+        builder.UseSetting("DbLogger:ConnectionString", ConnectionString);
     }
 
     public async Task InitializeAsync()

@@ -1,3 +1,4 @@
+using Elojegyzes.Bll;
 using Elojegyzes.Models;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;

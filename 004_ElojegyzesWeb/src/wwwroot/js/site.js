@@ -72,5 +72,16 @@
     }
     if (d.getElementById("logout") && token()) w.setInterval(keepAlive, 5 * 60 * 1000);
 
+    // A form with data-target="selector" posts through fetch; the returned partial goes into that element
+    // (also for forms inside partials loaded this way).
+    d.addEventListener("submit", function (e) {
+        var f = e.target, sel = f.getAttribute && f.getAttribute("data-target");
+        if (!sel) return;
+        e.preventDefault();
+        fetch(f.action, { method: "POST", body: new FormData(f), headers: { "X-Requested-With": "XMLHttpRequest" }, credentials: "same-origin" })
+            .then(function (r) { return r.text(); })
+            .then(function (html) { var el = d.querySelector(sel); if (el) el.innerHTML = html; });
+    });
+
     w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token };
 })(window, document);

@@ -8,6 +8,7 @@ namespace Elojegyzes.Data.Logging.DbLoggerObjects;
 /// <summary>
 /// Writes each log entry as one row of the provider's LogTable: the LogFields columns are filled
 /// from the entry (LogLevel, Message, Exception, EventId, Created, Values), the rest stay null.
+/// The connection comes from the options' ProviderFactory (SQL Server when none is given).
 /// </summary>
 public class DbLogger : ILogger
 {
@@ -36,7 +37,9 @@ public class DbLogger : ILogger
             ["Values"] = JsonSerializer.Serialize(state?.ToString())
         };
         string[] fields = _provider.Options.LogFields ?? values.Keys.ToArray();
-        using DbConnection connection = new SqlConnection(_provider.Options.ConnectionString);
+        DbProviderFactory factory = _provider.Options.ProviderFactory ?? SqlClientFactory.Instance;
+        using DbConnection connection = factory.CreateConnection();
+        connection.ConnectionString = _provider.Options.ConnectionString;
         connection.Open();
         using DbCommand command = connection.CreateCommand();
         command.CommandText = $"INSERT INTO {_provider.Options.LogTable} ({string.Join(", ", fields)}) VALUES ({string.Join(", ", fields.Select(f => "@" + f))})";

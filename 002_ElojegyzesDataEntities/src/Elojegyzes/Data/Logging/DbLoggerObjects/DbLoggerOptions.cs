@@ -8,4 +8,6 @@ public class DbLoggerOptions
     public string ConnectionString { get; init; }
     public string[] LogFields { get; init; }
     public string LogTable { get; init; }
+    /// <summary>The ADO.NET provider of ConnectionString (the program's Database:Provider); null = SQL Server.</summary>
+    public System.Data.Common.DbProviderFactory ProviderFactory { get; set; }
 }
