@@ -72,5 +72,28 @@
     }
     if (d.getElementById("logout") && token()) w.setInterval(keepAlive, 5 * 60 * 1000);
 
+    // Delete icon of a lookup-table row (Pages/Szotarak/Szotarak/_{TABLE}.cshtml): deletes the row by
+    // its key ("id|modul" for _JOGPAR) and puts the table, read again, into #szotar. A failed delete
+    // (e.g. a row never saved) leaves the table as it is.
+    w.Menudel = function (kulcs, tabla) {
+        return post("SzotarDel", { "getISRec.Ertek1": kulcs, "getISRec.Ertek2": tabla }).then(function (r) {
+            return r.text().then(function (html) {
+                if (!r.ok) { showMessage("Nem sikerült a törlés."); return; }
+                d.querySelector("#szotar").innerHTML = html;
+            });
+        });
+    };
+
+    // A form with data-target="selector" posts through fetch; the returned partial goes into that element
+    // (also for forms inside partials loaded this way).
+    d.addEventListener("submit", function (e) {
+        var f = e.target, sel = f.getAttribute && f.getAttribute("data-target");
+        if (!sel) return;
+        e.preventDefault();
+        fetch(f.action, { method: "POST", body: new FormData(f), headers: { "X-Requested-With": "XMLHttpRequest" }, credentials: "same-origin" })
+            .then(function (r) { return r.text(); })
+            .then(function (html) { var el = d.querySelector(sel); if (el) el.innerHTML = html; });
+    });
+
     w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token };
 })(window, document);
