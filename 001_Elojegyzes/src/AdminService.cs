@@ -208,7 +208,7 @@ namespace Elojegyzes
 		/// <returns></returns>
 		public decimal GetKezelo()
 		{
-			if (httpContextAccessor.HttpContext.Session.GetInt32("idkezelo") == null)
+			if (httpContextAccessor.HttpContext?.Session.GetInt32("idkezelo") == null)
 			{
 				return 0;
 			}
@@ -424,7 +424,7 @@ namespace Elojegyzes
 
 		public string LogTableInsert(string action, string info, string error, decimal kezelo)
 		{
-			if (kezelo == 0) kezelo = httpContextAccessor.HttpContext.Session.GetInt32("idkezelo").Value;
+			if (kezelo == 0) kezelo = GetKezelo();
 			LogInsert lnew = new LogInsert(action, info, error, kezelo);
 
 			db.ChangeTracker.Clear();

@@ -105,7 +105,7 @@ public sealed partial class SmtpSession
                     break;
                 case "QUIT":
                     await ReplyAsync("221 2.0.0 localhost closing connection");
-                    if (_stream is SslStream tls) await tls.ShutdownAsync(); // TLS close_notify
+                    if (_stream is SslStream tls) { try { await tls.ShutdownAsync(); } catch (IOException) { } } // TLS close_notify
                     return;
                 default:
                     await ReplyAsync("500 5.5.2 Command not recognized");
