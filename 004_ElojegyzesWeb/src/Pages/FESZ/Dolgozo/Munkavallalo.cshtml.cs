@@ -4,21 +4,33 @@ using System.Threading.Tasks;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
 using LinqToDB;
+using LinqToDB.Async;
 using Elojegyzes.Data;
+using Elojegyzes.Models.Beteg;
+using Elojegyzes.Models.Fesz;
 
 namespace Elojegyzes.Web.Pages.FESZ.Dolgozo;
 
 public class MunkavallaloModel : PageModel
 {
     private readonly AppDataConnection _context;
+    private readonly FESZService _fe;
 
-    public MunkavallaloModel(AppDataConnection context)
+    public MunkavallaloModel(AppDataConnection context, FESZService fe)
     {
         _context = context;
+        _fe = fe;
     }
 
     public FeszDolgozo? Dolgozo { get; set; }
     public FeszDolgozoMisc? Misc { get; set; }
+
+    // What the sheet's view components show: the worker record, his job roles, the newest
+    // assignment and his patient traits.
+    public FeszMunkavallaloRec Munkavallalo { get; set; }
+    public List<MunkavallaloMunkakorokViewRec> Munkakor { get; set; }
+    public FeszBeosztasRec Beosztas { get; set; }
+    public List<EletmodRec> Eletmod { get; set; }
     
     // Input properties for the form
     [BindProperty]
@@ -36,6 +48,13 @@ public class MunkavallaloModel : PageModel
         if (!String.IsNullOrEmpty(iid_str))
         {
             await FindDolgozo(iid_str);
+        }
+        if (Dolgozo?.FI_MUNKAVALLALO != null)
+        {
+            Munkavallalo = _fe.Munkas((int)Dolgozo.FI_MUNKAVALLALO, "D");
+            Munkakor = _fe.DolgozoMunkakorView((int)Munkavallalo.ID_MUNKAVALLALO);
+            Beosztas = Munkakor.Select(m => new FeszBeosztasRec { ID_BEOSZTAS = m.ID_BEOSZTAS ?? 0, FI_MUNKAKOR = m.ID_MUNKAKOR, FI_UZEM = m.ID_UZEM, idoszak_e = m.BeosztasIdoszakKezd, idoszak_v = m.BeosztasIdoszakVege, ARCHIV = m.BeosztasArchiv }).FirstOrDefault();
+            Eletmod = Munkavallalo.FI_BETEG == null ? new List<EletmodRec>() : _fe.GetEletmod((int)Munkavallalo.FI_BETEG);
         }
     }
 
