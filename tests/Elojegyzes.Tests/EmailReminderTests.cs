@@ -30,6 +30,7 @@ public class MailWebFactory : WebFactory, IAsyncLifetime
         base.ConfigureWebHost(builder);
         builder.UseSetting("ConnectionStrings:DefaultConnection", MailConnectionString);
         builder.UseSetting("ConnectionStrings:LogConnection", MailConnectionString);
+        builder.UseSetting("DbLogger:ConnectionString", MailConnectionString);
         builder.ConfigureLogging(l => l.AddProvider(new KeptLog(Log)));
     }
 

@@ -25,6 +25,7 @@ public class LookupTableFactory : WebFactory, IAsyncLifetime
         base.ConfigureWebHost(builder);
         builder.UseSetting("ConnectionStrings:DefaultConnection", Database);
         builder.UseSetting("ConnectionStrings:LogConnection", Database);
+        builder.UseSetting("DbLogger:ConnectionString", Database);
     }
 
     public new async Task InitializeAsync()
