@@ -362,6 +362,8 @@ public class EloDbContext : IdentityDbContext<Felhasznalo, IdentityRole<int>, in
         modelBuilder.Entity<_JOGPAR>().HasKey(e => new { e.IF_MODUL, e.ID_JOGPAR });
         modelBuilder.Entity<EGYSEG_FESZ>().HasKey(e => new { e.IF_FESZ, e.IF_EGYSEG });
         modelBuilder.Entity<ELOSZLATETEL>().HasKey(e => new { e.ID_BSRSZ, e.IF_ELOSZLA });
+        // Pro-forma items are numbered from 1 within each pro-forma (ProformaServices.SaveProforma).
+        modelBuilder.Entity<Entities.Proforma.PROFTETEL>().HasKey(e => new { e.IF_PROF, e.ID_BSRSZ });
         modelBuilder.Entity<EGYSBNO>().HasKey(e => new { e.IF_EGYSEG, e.IF_BNO });
         modelBuilder.Entity<KEZELO_SZAK>().HasKey(e => new { e.FI_SZAKVIZSGA, e.FI_KEZELO });
         modelBuilder.Entity<KEZELO_AP_KAT>().HasKey(e => new { e.if_kezelo, e.if_kat });

@@ -195,8 +195,8 @@ public class DorlenixExampleModel : PageModel
                     cim.KozteruletJellege = "utca";
                     cim.Hazszam = hazszam;
                 })
-                .WithEmail(email, primary: true)
-                .WithTelefon(telefon, primary: true)
+                .WithEmail(email, dmEngedellyel: true)
+                .WithTelefon(telefon, mobil: true)
                 .Build();
 
             var partnerId = await _dorlenix.CreatePartnerAsync(partner);
@@ -362,8 +362,8 @@ public class DorlenixExampleModel : PageModel
                     cim.KozteruletJellege = "utca";
                     cim.Hazszam = hazszam;
                 })
-                .WithEmail(email, primary: true)
-                .WithTelefon(telefon, primary: true)
+                .WithEmail(email, dmEngedellyel: true)
+                .WithTelefon(telefon, mobil: true)
                 .Build();
 
             // DEBUG: XML naplózása
