@@ -35,6 +35,7 @@ public class DorlenixWebFactory : WebFactory, IAsyncLifetime
         base.ConfigureWebHost(builder);
         builder.UseSetting("ConnectionStrings:DefaultConnection", Db);
         builder.UseSetting("ConnectionStrings:LogConnection", Db);
+        builder.UseSetting("DbLogger:ConnectionString", Db);
         builder.UseSetting("Dorlenix:Endpoint", Dorlenix);
     }
 
