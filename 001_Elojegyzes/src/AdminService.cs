@@ -84,6 +84,8 @@ namespace Elojegyzes
 			{
 				return 0;
 			}
+			// The script sends the URL-safe form of the base64 text (the check above allows only it).
+			id_ = id_.Replace('-', '+').Replace('_', '/');
 			if (key == "-")
 			{
 				return 0;

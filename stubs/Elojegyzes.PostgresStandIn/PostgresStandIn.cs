@@ -26,6 +26,7 @@ public static class PostgresStandInExtensions
         b.UseNpgsql(connectionString).UseLowerCaseNamingConvention();
         b.ReplaceService<IModelCustomizer, StandInModelCustomizer>();
         b.ReplaceService<IRelationalCommandBuilderFactory, StandInCommandBuilderFactory>();
+        b.AddInterceptors(new TSqlBatchInterceptor());
         return b;
     }
 

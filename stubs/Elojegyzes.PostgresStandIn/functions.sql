@@ -39,3 +39,72 @@ LANGUAGE sql STABLE AS $$
            SELECT pg_get_serial_sequence(lower(table_name), attname) FROM pg_attribute
            WHERE attrelid = to_regclass(lower(table_name)) AND attidentity <> '')
 $$;
+
+-- dbo: SQL Server's default schema, which given SQL names in front of stored procedures
+-- (EXEC dbo.SP_PUPHA_BETOLT); the stand-in procedures that are called so live in it.
+CREATE SCHEMA IF NOT EXISTS dbo;
+
+-- (No curly braces in this file: ExecuteSqlRaw reads a number in braces as a parameter place.)
+-- The PUPHAX drug catalogue keeps every value as text: a number, or null when it is not one.
+CREATE OR REPLACE FUNCTION dbo.puphax_szam(v text) RETURNS numeric LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE WHEN trim(v) ~ '^-?[0-9]+([.,][0-9]+)?$' THEN replace(trim(v), ',', '.')::numeric END
+$$;
+-- ... a date (yyyy-mm-dd, yyyy.mm.dd or yyyymmdd, time ignored), or null when it is not one.
+CREATE OR REPLACE FUNCTION dbo.puphax_datum(v text) RETURNS timestamp LANGUAGE sql IMMUTABLE AS $$
+    SELECT CASE WHEN trim(v) ~ '^[0-9][0-9][0-9][0-9][-.]?[0-9][0-9][-.]?[0-9][0-9]'
+        THEN make_date(substr(regexp_replace(trim(v), '[-.]', '', 'g'), 1, 4)::int,
+                       substr(regexp_replace(trim(v), '[-.]', '', 'g'), 5, 2)::int,
+                       substr(regexp_replace(trim(v), '[-.]', '', 'g'), 7, 2)::int)::timestamp END
+$$;
+
+-- SP_PUPHA_BETOLT (AdminServiceAsync.ExecutePuphaBetoltAsync, the "load" step of Admin/PuphaDownload,
+-- run after the EESZT agent has written the downloaded catalogue into the PUPHAX_* tables): loads the
+-- catalogue's products (PUPHAX_TERMEK, with the brand name from PUPHAX_BRAND and the makers' names from
+-- PUPHAX_CEGEK) into the program's drug list PUPHA_GYOGYSZ, matched by the catalogue id (PUPHA_GYOGYSZ.ID).
+-- New products get a row (TIPUS 'G', as the program's own drugs); the columns that come from the
+-- catalogue are written anew; ERV is 'I' for a product valid today and not withdrawn, else 'N', and
+-- products that left the catalogue get ERV 'N'. The program's own magistral drugs (MAGI 'I', ID 0) are
+-- left alone. An empty PUPHAX_TERMEK (nothing downloaded) is an error: the caller reports the failure.
+CREATE OR REPLACE PROCEDURE dbo.sp_pupha_betolt()
+LANGUAGE plpgsql AS $$
+BEGIN
+    IF NOT EXISTS (SELECT 1 FROM puphax_termek WHERE dbo.puphax_szam(id) IS NOT NULL) THEN
+        RAISE EXCEPTION 'PUPHAX_TERMEK is empty: there is no downloaded catalogue to load';
+    END IF;
+
+    INSERT INTO pupha_gyogysz (id, tipus)
+    SELECT DISTINCT dbo.puphax_szam(t.id), 'G' FROM puphax_termek t
+    WHERE dbo.puphax_szam(t.id) IS NOT NULL
+      AND NOT EXISTS (SELECT 1 FROM pupha_gyogysz g WHERE g.id = dbo.puphax_szam(t.id) AND coalesce(g.magi, 'N') <> 'I');
+
+    UPDATE pupha_gyogysz g SET
+        parent_id = dbo.puphax_szam(t.parent_id), erv_kezd = dbo.puphax_datum(t.erv_kezd), erv_vege = dbo.puphax_datum(t.erv_vege),
+        termekkod = left(t.termekkod, 3), kozhid = dbo.puphax_szam(t.kozhid), oep_ttt = left(t.ttt, 9), oep_tk = left(t.tk, 64),
+        tktorles = left(t.tktorles, 2), tktorlesdat = dbo.puphax_datum(t.tktorlesdat), oep_ean = left(t.eankod, 13),
+        brand_id = dbo.puphax_szam(t.brand_id), brandnev = left(b.nev, 64), oep_nev = left(t.nev, 200), oep_ksz = left(t.kisznev, 60),
+        oep_atc = left(t.atc, 7), oep_iso = left(t.iso, 15), hatoanyag = left(t.hatoanyag, 128), adagmod = left(t.adagmod, 32),
+        gyforma = left(t.gyforma, 128), rendelhet = left(t.rendelhet, 2), egyenid = dbo.puphax_szam(t.egyen_id),
+        helyettesith = left(t.helyettesith, 1), potencia = left(t.potencia, 64), ohato_menny = dbo.puphax_szam(t.ohato_menny),
+        hato_menny = dbo.puphax_szam(t.hato_menny), hato_egys = left(t.hato_egys, 50), kisz_menny = dbo.puphax_szam(t.kisz_menny),
+        kisz_egys = left(t.kisz_egys, 50), ddd_menny = dbo.puphax_szam(t.ddd_menny), ddd_egys = left(t.ddd_egys, 50),
+        ddd_faktor = dbo.puphax_szam(t.ddd_faktor), dot = dbo.puphax_szam(t.dot), adag_menny = dbo.puphax_szam(t.adag_menny),
+        adag_egys = left(t.adag_egys, 50), egyedi = left(t.egyedi, 1), oldalisag = left(t.oldalisag, 1), tobblgar = left(t.tobblgar, 1),
+        patika = left(t.patika, 1), dobazon = left(t.dobazon, 1), keresztjelzes = left(t.keresztjelzes, 32),
+        forgengt_id = dbo.puphax_szam(t.forgengt_id), forgengt = left(fe.nev, 65), forgalmaz_id = dbo.puphax_szam(t.forgalmaz_id),
+        forgalmaz = left(fo.nev, 65), forgalomban = dbo.puphax_szam(t.forgalomban), kihirdetes_id = dbo.puphax_szam(t.kihirdetes_id),
+        bejegyzes_dt = dbo.puphax_datum(t.bejegyzes_dt), torles_dt = dbo.puphax_datum(t.torles_dt),
+        muveleti_kod = left(t.muveleti_kod, 1), megismerhetoseg = left(t.megismerhetoseg, 20),
+        erv = CASE WHEN coalesce(dbo.puphax_datum(t.erv_kezd), '-infinity') <= localtimestamp
+                    AND coalesce(dbo.puphax_datum(t.erv_vege), 'infinity') >= current_date
+                    AND coalesce(dbo.puphax_datum(t.torles_dt), 'infinity') > current_date THEN 'I' ELSE 'N' END
+    FROM puphax_termek t
+    LEFT JOIN puphax_brand b ON b.id = t.brand_id
+    LEFT JOIN puphax_cegek fo ON fo.id = t.forgalmaz_id
+    LEFT JOIN puphax_cegek fe ON fe.id = t.forgengt_id
+    WHERE g.id = dbo.puphax_szam(t.id) AND coalesce(g.magi, 'N') <> 'I';
+
+    UPDATE pupha_gyogysz g SET erv = 'N'
+    WHERE g.id > 0 AND coalesce(g.magi, 'N') <> 'I'
+      AND NOT EXISTS (SELECT 1 FROM puphax_termek t WHERE dbo.puphax_szam(t.id) = g.id);
+END
+$$;

@@ -72,5 +72,21 @@
     }
     if (d.getElementById("logout") && token()) w.setInterval(keepAlive, 5 * 60 * 1000);
 
-    w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token };
+    // Encrypts ids for a handler that reads them with AdminService.GetValue: gets the one-time key
+    // (/IdKey), encrypts each value with CryptoJS AES (~/lib/crypto-js/crypto-js.js on the page) and
+    // returns the URL-safe base64 texts; an empty value is sent as 0.
+    function encrypt(values) {
+        return fetch("/IdKey", {
+            method: "POST",
+            headers: { "X-Requested-With": "XMLHttpRequest", "RequestVerificationToken": token() },
+            credentials: "same-origin"
+        }).then(function (r) { return r.json(); }).then(function (j) {
+            return values.map(function (v) {
+                var text = v === null || v === undefined || String(v).trim() === "" ? "0" : String(v).trim();
+                return w.CryptoJS.AES.encrypt(text, j.value).toString().replace(/\+/g, "-").replace(/\//g, "_");
+            });
+        });
+    }
+
+    w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token, encrypt: encrypt };
 })(window, document);
