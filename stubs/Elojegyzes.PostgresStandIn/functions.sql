@@ -79,6 +79,8 @@ BEGIN
             WHERE fi_beteg IN (id_old, id_new);
         hiba := '';
     END IF;
+END
+$$;
 
 -- dbo: SQL Server's default schema, which given SQL names in front of stored procedures
 -- (EXEC dbo.SP_PUPHA_BETOLT); the stand-in procedures that are called so live in it.
