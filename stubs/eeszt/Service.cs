@@ -4,7 +4,9 @@
 //    EESZT_MOBILTOKEN: user name and the mobile token's code (MOTP). Accepted: SAML_OK = 'I', the
 //    staff member's KEZELO row gets EESZT_USER, EESZT_PASS (not for the mobile token) and VALID_TIME
 //    (the time of sign-in, which EESZTService.EesztProcess takes as valid for 15 minutes), and the
-//    user has a session here. Refused: SAML_OK stays 'N' and HIBA says why.
+//    user has a session here. Refused: SAML_OK stays 'N' and HIBA says why; an EESZT_USERPASS row
+//    gets SAML_OK = 'I' all the same (its caller polls SAML_OK until 'I' with no limit, so the answer
+//    must end that wait), with HIBA set and no session or VALID_TIME.
 //  - EESZT_ESZIG (eID card): a new row (NONCE, UID) gets EESZT_RESP, the authentication request
 //    that the card's client signs; when the card's answer arrives (ESZIG_RESP, written by the
 //    program's EesztEszigSuccess) and matches the request's UID the sign-in is done as above,
@@ -38,6 +40,7 @@ public sealed partial class Service(Db db, Store store)
             string user = r.S("eeszt_user"), pass = r.S("eeszt_pass");
             string error = CheckPassword(user, pass);
             Answer("eeszt_userpass", id, error);
+            if (error != null) db.Exec("UPDATE eeszt_userpass SET saml_ok = 'I' WHERE id_eeszt_userpass = @p0", id);
             if (error == null) SignIn(r.D("fi_kezelo").Value, user, pass);
         }
     }
