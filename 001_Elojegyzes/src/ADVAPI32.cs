@@ -5,7 +5,9 @@ namespace Elojegyzes
 {
     /// <summary>
     /// Encryption of stored documents: AES-256-CBC with a key derived from the key text (SHA-256)
-    /// and a random IV written in front of the cipher text. Texts are code page 1250.
+    /// and an IV written in front of the cipher text. The IV is derived from the key and the text
+    /// (HMAC-SHA256), so the same text gives the same bytes: UserService.SetAvbPwd hashes these
+    /// bytes and compares the hash with the stored one. Texts are code page 1250.
     /// The keys the callers pass are placeholders in the code.
     /// </summary>
     public static class ADVAPI32
@@ -18,7 +20,7 @@ namespace Elojegyzes
         public static byte[] Encrypt(byte[] data, string key)
         {
             using Aes aes = CreateAes(key);
-            aes.GenerateIV();
+            aes.IV = HMACSHA256.HashData(aes.Key, data ?? [])[..16];
             return aes.IV.Concat(aes.EncryptCbc(data ?? [], aes.IV)).ToArray();
         }
 

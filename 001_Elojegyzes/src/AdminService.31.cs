@@ -35,15 +35,17 @@ namespace Elojegyzes
             return null;
         }
         /// <summary>
-        /// Returns an empty string on success, otherwise a message for the user.
+        /// Takes the specialist examination from the staff member. Returns an empty string on
+        /// success, otherwise a message for the user.
         /// </summary>
-        public string DeleteSzakvizsga(string Id_Szakv)
+        public string DeleteSzakvizsga(string Id_Szakv, decimal Id_Kezelo)
         {
             if (Id_Szakv != null)
             {
                 // First throws when no link row matches, and this call sits outside the try, so
-                // that exception reaches the caller instead of being logged.
-                KEZELO_SZAK data = db.KEZELO_SZAK.Where(k => k.FI_SZAKVIZSGA == Id_Szakv)
+                // that exception reaches the caller instead of being logged. The staff member is
+                // part of the match: without it the first row of any staff member went.
+                KEZELO_SZAK data = db.KEZELO_SZAK.Where(k => k.FI_SZAKVIZSGA == Id_Szakv && k.FI_KEZELO == Id_Kezelo)
                     .First();
                 db.KEZELO_SZAK.Remove(data);
                 try

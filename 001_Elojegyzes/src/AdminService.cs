@@ -93,6 +93,10 @@ namespace Elojegyzes
 				httpContextAccessor.HttpContext.Session.SetString("altmessage", Cc("Lejárt a kommunikációs idő! Próbálja újra!"));
 				return 0;
 			}
+			// The id comes URL-safe ('-', '_', no '=' padding, the characters let through above):
+			// back to base64 as GetValueUrl does.
+			id_ = id_.Replace('-', '+').Replace('_', '/');
+			id_ = id_ + new string('=', (4 - id_.Length % 4) % 4);
 			var res = AesCryptoJsCompat.DecryptFromCryptoJs(id_, key, httpContextAccessor.HttpContext.Session.Id, memoryCache);
 			if (res == "-")
 			{

@@ -98,6 +98,14 @@ public class DbCommandInterceptorToDb(
         {
             return await base.ReaderExecutedAsync(command, eventData, result, cancellationToken);
         }
+        // Only a SELECT's rows are read and logged. An INSERT/UPDATE/DELETE batch (SaveChangesAsync)
+        // keeps the provider's own reader, from which EF reads the affected rows (Npgsql's batch
+        // cannot read them from a DataTableReader); it is logged as the other commands are.
+        if (!command.CommandText.TrimStart().StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
+        {
+            LogCommand(command.CommandText);
+            return await base.ReaderExecutedAsync(command, eventData, result, cancellationToken);
+        }
 
         // Beolvassuk az összes sort listába
         List<Dictionary<string, object?>> resultsList = [];

@@ -19,10 +19,11 @@ namespace Elojegyzes;
 public partial class UserService
 {
     /// <summary>
-    /// Only checks the old password and writes nothing. Returns an empty string on a match,
+    /// The AVB password check of the staff maintenance page (OnPostKezeloAvbPwdEll): only checks
+    /// the old password and writes nothing. Returns an empty string on a match,
     /// otherwise the As.Cc message. An unknown user leaves tabla null.
     /// </summary>
-    public async Task<string> Jelszocsere(KezeloAvbRec s)
+    public async Task<string> KezeloAvbPwdEll(KezeloAvbRec s)
     {
         var siker = "";
         var tabla = await db.KEZELO

@@ -91,14 +91,22 @@ namespace Elojegyzes
         public async Task<List<GetJogtetelAct>> GetJogtetelActualAsync(int kezelo, int egyseg)
         {
 
-            return (from k in db.JOGTETELEK
+            // As in GetJogtetelFirstAsync: the records are made after the queries (ordering by a
+            // member of a record made in the query could not be translated, so the role section
+            // got nothing), and the rights the role editor keeps in FI_JOGPAR (_JOGPAR) count too.
+            var tetelek = db.JOGTETELEK.Where(k => k.FI_JOGCSOPORT == db.KEZELOSZEREPKOROK.Where(s => s.FI_KEZELO == kezelo).Select(s => s.FI_JOGCSOPORT).FirstOrDefault());
+            var modulJogok = (from k in tetelek
                     join m in db.MODULOK on new { k.EGYSEGMODUL, k.MODULNEV } equals new { EGYSEGMODUL = m.EGYSEGID, MODULNEV = m.MODULNEV }
                     join j in db.JOGOK on new { JOGKOD = k.JOGKOD } equals new { JOGKOD = j.JOGKOD }
-                    where k.FI_JOGCSOPORT == db.KEZELOSZEREPKOROK.Where(s => s.FI_KEZELO == kezelo).Select(s => s.FI_JOGCSOPORT).FirstOrDefault()
-                    select new GetJogtetelAct($"{m.MODULKOD}:{m.MODULNEV}:{j.JOGKOD}", j.JOGNEV, $"{m.MODULNEVMEG} alapú {j.JOGNEV}", true, "") { jogkod = j.JOGKOD })
+                    select new { m.MODULKOD, m.MODULNEV, j.JOGKOD, j.JOGNEV, m.MODULNEVMEG })
                     .Distinct()
-                    .OrderBy(t => t.kod)
                     .ToList();
+            var jogparok = tetelek
+                .Join(db._JOGPAR, k => new { k.FI_MODUL, k.FI_JOGPAR }, h => new { FI_MODUL = h.IF_MODUL, FI_JOGPAR = h.ID_JOGPAR }, (k, h) => new { h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL })
+                .Distinct().ToList();
+            return modulJogok.Select(s => new GetJogtetelAct($"{s.MODULKOD}:{s.MODULNEV}:{s.JOGKOD}", s.JOGNEV, $"{s.MODULNEVMEG} alapú {s.JOGNEV}", true, "") { jogkod = s.JOGKOD })
+                .Concat(jogparok.Select(h => new GetJogtetelAct(h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL, true, "")))
+                .DistinctBy(t => t.kod).OrderBy(t => t.kod).ToList();
         }
         /// kezelő szerepkörei(kiosztasnak)
         public List<GetKezeloSzerepkor> GetKezSzerep(int kezelo, int egyseg)

@@ -171,14 +171,7 @@ namespace Elojegyzes.AsyncServices
             {
                 // null means either that no user has this ID or that the query failed and was
                 // logged.
-                return await db.KEZELO
-                    .Where(k => k.ID_KEZELO == Id_Kezelo)
-                    .Select(s => new KezeloKarbCRec(s.ID_KEZELO, s.BELEPOKOD, s.KEZELONEV, s.PWD, s.AKTIVKEZELO,
-                        s.KEZELOTIP, s.KEZELOBEOSZT, s.KEZELOBEOSZT_EN, s.MODDATUM, s.AVBJOG, s.AVBKOD, s.AVBJELSZO,
-                        s.AVBJOGCIM, s.PWD_KELL, s.ANTSZ, s.BEKULDO_ORVOS, s.EMAIL, s.SZAKTERULET, s.sm_user,
-                        s.sm_pwd, s.sap_kod, s.SZLATIP, s.SSO_ID, s.SSO_ADMIN, s.AGAZAT, s.ELOJEGYZES_SMS,
-                        s.ELOJEGYZES_EMAIL, s.OJOTE_USER, s.OJOTE_PASSW, "", s.ELOJEGYZES, s.NOTIFICATION))
-                    .FirstOrDefaultAsync();
+                return await As.KezeloKarbById(Id_Kezelo).FirstOrDefaultAsync();
             }
             catch (DbUpdateException exc)
             {

@@ -30,6 +30,9 @@ namespace Elojegyzes.Web.Pages.Admin
         [BindProperty]
         public decimal Id_Kezelo { get; set; }
 
+        /// <summary>The chosen practitioner's opening days in the range (OnPostKeres).</summary>
+        public List<Rendelesi_NapRec> RendelesiNapok { get; set; }
+
         #endregion
         public OrvosKeresoModel(ElojegyzesService eService, UserService uService , AdminService ss)
         {
@@ -50,6 +53,21 @@ namespace Elojegyzes.Web.Pages.Admin
             Kezd = DateTime.Now;
             Vege = DateTime.Now;
             KezeloValaszt = uService.KezeloValaszto();
+            return Page();
+        }
+
+        /// <summary>
+        /// The search: the chosen practitioner's opening days starting in [Kezd, Vege), with the
+        /// booked and free places (ElojegyzesService.GetRendelesi_Nap).
+        /// </summary>
+        public IActionResult OnPostKeres()
+        {
+            if (!ss.GetJogok("orvoskeresoPage", true))
+            {
+                return RedirectToPage("/Index");
+            }
+            KezeloValaszt = uService.KezeloValaszto();
+            RendelesiNapok = eService.GetRendelesi_Nap((int)Id_Kezelo, Kezd, Vege);
             return Page();
         }
 }

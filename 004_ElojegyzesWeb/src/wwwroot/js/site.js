@@ -57,6 +57,23 @@
         d.body.appendChild(box);
     }
 
+    // Ids that handlers take encrypted (AdminService.GetValue): a key valid for 10 s and one request
+    // from KezeloKarb's OnPostIdKey, then CryptoJS AES with the key as passphrase (OpenSSL
+    // "Salted__" form, wwwroot/lib/crypto-js), sent URL-safe. Resolves to the encrypted texts in order.
+    function encrypt(values) {
+        return fetch("/Admin/KezeloKarb/KezeloKarb?handler=IdKey", {
+            method: "POST",
+            body: new URLSearchParams({ __RequestVerificationToken: token() }),
+            headers: { "X-Requested-With": "XMLHttpRequest", "RequestVerificationToken": token() },
+            credentials: "same-origin"
+        }).then(function (r) { return r.json(); }).then(function (j) {
+            return values.map(function (v) {
+                return w.CryptoJS.AES.encrypt(String(v), j.value).toString()
+                    .replace(/\+/g, "-").replace(/\//g, "_").replace(/=+$/, "");
+            });
+        });
+    }
+
     // Functions that the views' modal headers call.
     w.ModelRemove = function (selector) { var el = d.querySelector(selector); if (el) el.remove(); };
     w.ModelHide = function (selector) { var el = d.querySelector(selector); if (el) el.style.display = "none"; };
@@ -72,5 +89,5 @@
     }
     if (d.getElementById("logout") && token()) w.setInterval(keepAlive, 5 * 60 * 1000);
 
-    w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token };
+    w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token, encrypt: encrypt };
 })(window, document);

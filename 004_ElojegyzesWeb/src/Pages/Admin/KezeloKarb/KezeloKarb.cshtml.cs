@@ -1,4 +1,7 @@
 using Elojegyzes.Bll;
+using Elojegyzes.Bll.Repository;
+using Elojegyzes.Bll.VwKezeloKarbC;
+using Elojegyzes.BLL.RP;
 using Elojegyzes.Models;
 using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Http;
@@ -158,7 +161,7 @@ public class KezeloKarbModel : PageModel
     public IActionResult OnPostDeleteSzakvizsga()
     {
         if (!ss.GetJogok("Kezelő_karb", true)) { return RedirectToPage("/Index"); }
-        var hiba = ss.DeleteSzakvizsga(stringRec.Ertek);
+        var hiba = ss.DeleteSzakvizsga(stringRec.Ertek, ErtekId);
         return Partial("~/Pages/Admin/KezeloKarb/_KezeloNewSzakv.cshtml", hiba);
     }
     public IActionResult OnPostKezeloSzamla()
