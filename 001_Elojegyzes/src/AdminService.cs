@@ -84,6 +84,8 @@ namespace Elojegyzes
 			{
 				return 0;
 			}
+			// The script sends the URL-safe form of the base64 text (the check above allows only it).
+			id_ = id_.Replace('-', '+').Replace('_', '/');
 			if (key == "-")
 			{
 				return 0;
@@ -93,9 +95,7 @@ namespace Elojegyzes
 				httpContextAccessor.HttpContext.Session.SetString("altmessage", Cc("Lejárt a kommunikációs idő! Próbálja újra!"));
 				return 0;
 			}
-			// The id comes URL-safe ('-', '_', no '=' padding, the characters let through above):
-			// back to base64 as GetValueUrl does.
-			id_ = id_.Replace('-', '+').Replace('_', '/');
+			// The '=' padding may be left off, as AesCryptoJsCompat.EncryptToCryptoJs leaves it off.
 			id_ = id_ + new string('=', (4 - id_.Length % 4) % 4);
 			var res = AesCryptoJsCompat.DecryptFromCryptoJs(id_, key, httpContextAccessor.HttpContext.Session.Id, memoryCache);
 			if (res == "-")
@@ -212,7 +212,7 @@ namespace Elojegyzes
 		/// <returns></returns>
 		public decimal GetKezelo()
 		{
-			if (httpContextAccessor.HttpContext.Session.GetInt32("idkezelo") == null)
+			if (httpContextAccessor.HttpContext?.Session.GetInt32("idkezelo") == null)
 			{
 				return 0;
 			}
@@ -347,8 +347,7 @@ namespace Elojegyzes
 						{
 							if (!dbDataReader.IsDBNull(0))
 							{
-								dbDataReader.GetString(0);
-								continue;
+								return dbDataReader.GetString(0);
 							}
 						}
 					}
@@ -428,7 +427,7 @@ namespace Elojegyzes
 
 		public string LogTableInsert(string action, string info, string error, decimal kezelo)
 		{
-			if (kezelo == 0) kezelo = httpContextAccessor.HttpContext.Session.GetInt32("idkezelo").Value;
+			if (kezelo == 0) kezelo = GetKezelo();
 			LogInsert lnew = new LogInsert(action, info, error, kezelo);
 
 			db.ChangeTracker.Clear();

@@ -26,6 +26,7 @@ public class StaffAdminWebFactory : WebFactory, IAsyncLifetime
         base.ConfigureWebHost(builder);
         builder.UseSetting("ConnectionStrings:DefaultConnection", Db);
         builder.UseSetting("ConnectionStrings:LogConnection", Db);
+        builder.UseSetting("DbLogger:ConnectionString", Db);
     }
 
     async Task IAsyncLifetime.InitializeAsync()

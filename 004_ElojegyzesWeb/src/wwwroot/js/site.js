@@ -57,23 +57,6 @@
         d.body.appendChild(box);
     }
 
-    // Ids that handlers take encrypted (AdminService.GetValue): a key valid for 10 s and one request
-    // from KezeloKarb's OnPostIdKey, then CryptoJS AES with the key as passphrase (OpenSSL
-    // "Salted__" form, wwwroot/lib/crypto-js), sent URL-safe. Resolves to the encrypted texts in order.
-    function encrypt(values) {
-        return fetch("/Admin/KezeloKarb/KezeloKarb?handler=IdKey", {
-            method: "POST",
-            body: new URLSearchParams({ __RequestVerificationToken: token() }),
-            headers: { "X-Requested-With": "XMLHttpRequest", "RequestVerificationToken": token() },
-            credentials: "same-origin"
-        }).then(function (r) { return r.json(); }).then(function (j) {
-            return values.map(function (v) {
-                return w.CryptoJS.AES.encrypt(String(v), j.value).toString()
-                    .replace(/\+/g, "-").replace(/\//g, "_").replace(/=+$/, "");
-            });
-        });
-    }
-
     // Functions that the views' modal headers call.
     w.ModelRemove = function (selector) { var el = d.querySelector(selector); if (el) el.remove(); };
     w.ModelHide = function (selector) { var el = d.querySelector(selector); if (el) el.style.display = "none"; };
@@ -88,6 +71,45 @@
         }).catch(function () { });
     }
     if (d.getElementById("logout") && token()) w.setInterval(keepAlive, 5 * 60 * 1000);
+
+    // Delete icon of a lookup-table row (Pages/Szotarak/Szotarak/_{TABLE}.cshtml): deletes the row by
+    // its key ("id|modul" for _JOGPAR) and puts the table, read again, into #szotar. A failed delete
+    // (e.g. a row never saved) leaves the table as it is.
+    w.Menudel = function (kulcs, tabla) {
+        return post("SzotarDel", { "getISRec.Ertek1": kulcs, "getISRec.Ertek2": tabla }).then(function (r) {
+            return r.text().then(function (html) {
+                if (!r.ok) { showMessage("Nem sikerült a törlés."); return; }
+                d.querySelector("#szotar").innerHTML = html;
+            });
+        });
+    };
+
+    // A form with data-target="selector" posts through fetch; the returned partial goes into that element
+    // (also for forms inside partials loaded this way).
+    d.addEventListener("submit", function (e) {
+        var f = e.target, sel = f.getAttribute && f.getAttribute("data-target");
+        if (!sel) return;
+        e.preventDefault();
+        fetch(f.action, { method: "POST", body: new FormData(f), headers: { "X-Requested-With": "XMLHttpRequest" }, credentials: "same-origin" })
+            .then(function (r) { return r.text(); })
+            .then(function (html) { var el = d.querySelector(sel); if (el) el.innerHTML = html; });
+    });
+
+    // Encrypts ids for a handler that reads them with AdminService.GetValue: gets the one-time key
+    // (/IdKey), encrypts each value with CryptoJS AES (~/lib/crypto-js/crypto-js.js on the page) and
+    // returns the URL-safe base64 texts; an empty value is sent as 0.
+    function encrypt(values) {
+        return fetch("/IdKey", {
+            method: "POST",
+            headers: { "X-Requested-With": "XMLHttpRequest", "RequestVerificationToken": token() },
+            credentials: "same-origin"
+        }).then(function (r) { return r.json(); }).then(function (j) {
+            return values.map(function (v) {
+                var text = v === null || v === undefined || String(v).trim() === "" ? "0" : String(v).trim();
+                return w.CryptoJS.AES.encrypt(text, j.value).toString().replace(/\+/g, "-").replace(/\//g, "_");
+            });
+        });
+    }
 
     w.Elo = { post: post, postPartial: postPartial, postJson: postJson, showMessage: showMessage, token: token, encrypt: encrypt };
 })(window, document);
