@@ -1,9 +1,7 @@
 using Elojegyzes.Data;
 using Elojegyzes.Models;
-using Elojegyzes.Models.Enums;
 using Microsoft.AspNetCore.Mvc;
 using Microsoft.AspNetCore.Mvc.RazorPages;
-using NReco.PdfGenerator;
 using System;
 using System.Collections.Generic;
 using System.Security.Claims;
