@@ -41,6 +41,7 @@ namespace Elojegyzes
             {
                 FE_TELEPHELY uths=new FE_TELEPHELY();
                 uths.ID_TELEPHELY = (decimal)As.GetIdOszto("FE_TELEPHELY", "ID_TELEPHELY");
+                uths.FI_MUNKAADO = e.Fi_munkaado;
                 uths.NEV = e.Nev;
                 uths.FI_IRSZ = e.Fi_irsz;
                 uths.VAROS = e.Varos;
@@ -109,6 +110,9 @@ namespace Elojegyzes
                 keres = keres + 1;
                 FE_AZONOSITO fea = new FE_AZONOSITO();
                 fea.AZONOSITO = (decimal)keres;
+                // The counter row is its key: the old row goes and the new value takes its place.
+                Db.FE_AZONOSITO.RemoveRange(Db.FE_AZONOSITO.ToList());
+                Db.FE_AZONOSITO.Add(fea);
                 try
                 {
                     Db.SaveChanges();
