@@ -26,7 +26,8 @@ if [ ! -s "$DATA/PG_VERSION" ]; then
 fi
 
 if ! as_owner "$PGBIN/pg_ctl" -D "$DATA" status >/dev/null 2>&1; then
-    as_owner "$PGBIN/pg_ctl" -D "$DATA" -l "$DATA/server.log" -w start >/dev/null
+    # Each test class runs the program on a database of its own, each with its connection pool.
+    as_owner "$PGBIN/pg_ctl" -D "$DATA" -l "$DATA/server.log" -o "-c max_connections=400" -w start >/dev/null
 fi
 
 psql_su() { as_owner "$PGBIN/psql" -h "$DATA" -p "$PORT" -U postgres -d postgres -v ON_ERROR_STOP=1 -tAq "$@"; }
