@@ -13,8 +13,8 @@ namespace Elojegyzes.Data.Entities.Login
         public string UUID { get; set; }
         public DateTime CREATEDATE { get; set; }
         /// <summary>
-        /// SUCCESS is a plain string and SUCCESSDATE is nullable. CREATEDATE has no default and
-        /// must be set before insert.
+        /// SUCCESS is a plain string and SUCCESSDATE is nullable. CREATEDATE defaults to the time of
+        /// the insert (the sign-in page inserts only UUID).
         /// </summary>
         public string SUCCESS { get; set; }
         public DateTime? SUCCESSDATE { get; set; }
@@ -30,6 +30,7 @@ namespace Elojegyzes.Data.Entities.Login
         {
             builder.Property(t => t.ID_OIDC_LOGIN)
                                 .UseIdentityColumn(1, 1);
+            builder.Property(t => t.CREATEDATE).HasDefaultValueSql("CURRENT_TIMESTAMP");
         }
     }
 }

@@ -143,6 +143,7 @@ public class MobileController : Controller
                         HttpContext.Session.SetString("kezelofull", getkezelofull);
                         HttpContext.Session.SetInt32("idkezelo", (int)getkezelo.ID_KEZELO);
                         HttpContext.Session.SetString("UserId", user.Id.ToString());
+                        HttpContext.Session.Set("kezelojogfull", await _userService.GetJogtetelFirstAsync((int)getkezelo.ID_KEZELO));
                         _logger.LogInformation("User logged in via QR.");
                         await _sessionLogger.LogUserLoginAsync();
                         await _sessionLogger.LogSessionCreatedAsync(HttpContext.Session.Id, 20);
@@ -182,7 +183,8 @@ public class MobileController : Controller
 
     private async Task SessionStart(SignInManager<Felhasznalo> signInManager, Felhasznalo user)
     {
-        string? sessionId = Guid.NewGuid().ToString();
+        // The id of this session, which the session middleware compares with the claim.
+        string? sessionId = HttpContext.Session.Id;
         var session = new UserSession
         {
             UserId = user.Id.ToString(),

@@ -9,7 +9,6 @@ using Microsoft.Extensions.Logging;
 using Microsoft.Extensions.Options;
 using Newtonsoft.Json.Linq;
 using System.Net;
-using static Elojegyzes.Data.ElojegyzesDbRepository;
 
 namespace Elojegyzes.Web.Controllers
 {

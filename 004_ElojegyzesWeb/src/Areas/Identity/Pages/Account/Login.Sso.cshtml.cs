@@ -13,8 +13,10 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
         /// End of the SSO sign-in (OnGetSsoValviviaAsync): UUID holds the subject of the provider's
         /// id token; the active staff record whose SSO_ID is that subject names the sign-in user
         /// (BELEPOKOD = user name). The session is then set up as after a password sign-in and the
-        /// unit choice follows.
+        /// unit choice follows. Not a page handler: UUID must come from the provider's token, never
+        /// from a posted form.
         /// </summary>
+        [Microsoft.AspNetCore.Mvc.RazorPages.NonHandler]
         public async Task<IActionResult> OnPostSsoAsync(string returnUrl = null)
         {
             KEZELO kezelo = await ee.KEZELO.FirstOrDefaultAsync(k => k.SSO_ID == UUID && k.AKTIVKEZELO == "I");

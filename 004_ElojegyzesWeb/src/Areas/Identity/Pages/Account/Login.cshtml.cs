@@ -391,8 +391,8 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
 
         public async Task SessionStart(SignInManager<Felhasznalo> signInManager, Felhasznalo user)
         {
-            // 1️⃣ Session ID generálása
-            var sessionId = Guid.NewGuid().ToString();
+            // 1️⃣ Session ID: the id of this session, which the session middleware compares with the claim
+            var sessionId = HttpContext.Session.Id;
 
             // 2️⃣ Mentés az adatbázisba
             var newSession = new UserSession
@@ -539,7 +539,7 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 if (response.IsSuccessStatusCode)
                 {
                     var resultJson = await response.Content.ReadAsStringAsync();
-                    UUID = ExtractSubFromIdToken(resultJson.ToString());
+                    UUID = ExtractSubFromIdToken(JsonDocument.Parse(resultJson).RootElement.GetProperty("id_token").GetString());
                     fe.As.LogTableInsert("GetSsoTokenAsync", "Success", "token response received");
                     fe.As.LogTableInsert("GetSsoTokenAsync", "Success feldolgozva", UUID);
                     return new JsonResult(new GetStringRec(UUID));
