@@ -84,6 +84,8 @@ namespace Elojegyzes
 			{
 				return 0;
 			}
+			// The script sends the URL-safe form of the base64 text (the check above allows only it).
+			id_ = id_.Replace('-', '+').Replace('_', '/');
 			if (key == "-")
 			{
 				return 0;
@@ -93,6 +95,8 @@ namespace Elojegyzes
 				httpContextAccessor.HttpContext.Session.SetString("altmessage", Cc("Lejárt a kommunikációs idő! Próbálja újra!"));
 				return 0;
 			}
+			// The '=' padding may be left off, as AesCryptoJsCompat.EncryptToCryptoJs leaves it off.
+			id_ = id_ + new string('=', (4 - id_.Length % 4) % 4);
 			var res = AesCryptoJsCompat.DecryptFromCryptoJs(id_, key, httpContextAccessor.HttpContext.Session.Id, memoryCache);
 			if (res == "-")
 			{
@@ -208,7 +212,7 @@ namespace Elojegyzes
 		/// <returns></returns>
 		public decimal GetKezelo()
 		{
-			if (httpContextAccessor.HttpContext.Session.GetInt32("idkezelo") == null)
+			if (httpContextAccessor.HttpContext?.Session.GetInt32("idkezelo") == null)
 			{
 				return 0;
 			}
@@ -423,7 +427,7 @@ namespace Elojegyzes
 
 		public string LogTableInsert(string action, string info, string error, decimal kezelo)
 		{
-			if (kezelo == 0) kezelo = httpContextAccessor.HttpContext.Session.GetInt32("idkezelo").Value;
+			if (kezelo == 0) kezelo = GetKezelo();
 			LogInsert lnew = new LogInsert(action, info, error, kezelo);
 
 			db.ChangeTracker.Clear();
