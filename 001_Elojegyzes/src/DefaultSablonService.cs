@@ -15,7 +15,7 @@ namespace Elojegyzes
     /// public method returns "" on success, a Cc message when the input is rejected, and null after
     /// an exception, once a popup message is set and a log row is written.
     /// </summary>
-    public class DefaultSablonService
+    public partial class DefaultSablonService
     {
         private readonly EloDbContext db;
         private readonly FESZService fe;
