@@ -1,3 +1,4 @@
+using Elojegyzes.Data;
 using Elojegyzes.Models.Beteg;
 using Elojegyzes.Models.Fesz;
 using Microsoft.EntityFrameworkCore;
@@ -21,35 +22,8 @@ public partial class FESZService
     {
         try
         {
-            return (from b in Db.FE_BEOSZTAS
-                    join mk in Db.FE_MUNKAKOR on b.FI_MUNKAKOR equals (decimal?)mk.ID_MUNKAKOR
-                    join ma in Db.FE_MUNKAADO on mk.FI_MUNKAADO equals ma.ID_MUNKAADO into mas
-                    from ma in mas.DefaultIfEmpty()
-                    join u in Db.FE_UZEM on b.FI_UZEM equals (decimal?)u.ID_UZEM into us
-                    from u in us.DefaultIfEmpty()
-                    join t in Db.FE_TELEPHELY on u.FI_TELEPHELY equals t.ID_TELEPHELY into ts
-                    from t in ts.DefaultIfEmpty()
-                    where b.FI_MUNKAVALLALO == id
-                    orderby b.idoszak_e descending, b.ID_BEOSZTAS descending
-                    select new MunkavallaloMunkakorokViewRec
-                    {
-                        ID_MUNKAVALLALO = b.FI_MUNKAVALLALO,
-                        ID_BEOSZTAS = b.ID_BEOSZTAS,
-                        ID_MUNKAKOR = mk.ID_MUNKAKOR,
-                        MUNKAKOR_NEV = mk.NEV,
-                        FeuOsztaly = mk.FEU_OSZTALY,
-                        MunkakorErvenyes = mk.ERVENYES_E,
-                        MunkakorErvenyesVege = mk.ERVENYES_V,
-                        Id_munkaado = mk.FI_MUNKAADO,
-                        MunkaadoNev = ma.MUNKAADO_NEVE,
-                        ID_UZEM = b.FI_UZEM,
-                        UzemNev = u.NEV,
-                        Id_telep = (decimal?)t.ID_TELEPHELY,
-                        TelephelyNev = t.NEV,
-                        BeosztasIdoszakKezd = b.idoszak_e,
-                        BeosztasIdoszakVege = b.idoszak_v,
-                        BeosztasArchiv = b.ARCHIV
-                    })
+            return MunkakorokQuery(Db).Where(m => m.ID_MUNKAVALLALO == id)
+                .OrderByDescending(m => m.BeosztasIdoszakKezd).ThenByDescending(m => m.ID_BEOSZTAS)
                 .ToList();
         }
         catch (Exception e)
@@ -58,6 +32,39 @@ public partial class FESZService
             return new List<MunkavallaloMunkakorokViewRec>();
         }
     }
+
+    /// <summary>
+    /// Every assignment (FE_BEOSZTAS) with its role, employer, plant and site, as DolgozoMunkakorView
+    /// lists them (also for FESZServiceAsync.DolgozoMunkakorViewAsync and DolgozoMunkakorOne).
+    /// </summary>
+    internal static IQueryable<MunkavallaloMunkakorokViewRec> MunkakorokQuery(EloDbContext Db) =>
+        from b in Db.FE_BEOSZTAS
+        join mk in Db.FE_MUNKAKOR on b.FI_MUNKAKOR equals (decimal?)mk.ID_MUNKAKOR
+        join ma in Db.FE_MUNKAADO on mk.FI_MUNKAADO equals ma.ID_MUNKAADO into mas
+        from ma in mas.DefaultIfEmpty()
+        join u in Db.FE_UZEM on b.FI_UZEM equals (decimal?)u.ID_UZEM into us
+        from u in us.DefaultIfEmpty()
+        join t in Db.FE_TELEPHELY on u.FI_TELEPHELY equals t.ID_TELEPHELY into ts
+        from t in ts.DefaultIfEmpty()
+        select new MunkavallaloMunkakorokViewRec
+        {
+            ID_MUNKAVALLALO = b.FI_MUNKAVALLALO,
+            ID_BEOSZTAS = b.ID_BEOSZTAS,
+            ID_MUNKAKOR = mk.ID_MUNKAKOR,
+            MUNKAKOR_NEV = mk.NEV,
+            FeuOsztaly = mk.FEU_OSZTALY,
+            MunkakorErvenyes = mk.ERVENYES_E,
+            MunkakorErvenyesVege = mk.ERVENYES_V,
+            Id_munkaado = mk.FI_MUNKAADO,
+            MunkaadoNev = ma.MUNKAADO_NEVE,
+            ID_UZEM = b.FI_UZEM,
+            UzemNev = u.NEV,
+            Id_telep = (decimal?)t.ID_TELEPHELY,
+            TelephelyNev = t.NEV,
+            BeosztasIdoszakKezd = b.idoszak_e,
+            BeosztasIdoszakVege = b.idoszak_v,
+            BeosztasArchiv = b.ARCHIV
+        };
 
     /// <summary>
     /// The traits recorded for patient beteg (BETEGJELL: lifestyle and the other trait groups) with

@@ -95,6 +95,35 @@ namespace Elojegyzes
         }
 
         /// <summary>
+        /// The consultations requested in visit hist that are not deleted, newest request first: who
+        /// asked (KEZELONEV), the unit asked (EGYSEGNEV, its system type in FI_EGYSEGTIP) and who did it
+        /// (EllatoOrv). An error is logged and gives an empty list.
+        /// </summary>
+        public List<KonziliumListRec> GetKonziliumokByHistId(decimal hist)
+        {
+            try
+            {
+                return (from k in db.KONZILIUM
+                        join ke in db.KEZELO on k.FI_KERTE equals ke.ID_KEZELO into kes
+                        from ke in kes.DefaultIfEmpty()
+                        join e in db.EGYSEG on k.FI_VEGZOEGYSEG equals e.ID_EGYSEG into es
+                        from e in es.DefaultIfEmpty()
+                        join v in db.KEZELO on k.FI_VEGEZTE equals (decimal?)v.ID_KEZELO into vs
+                        from v in vs.DefaultIfEmpty()
+                        where k.FI_HISTORY == hist && (k.TOROLT == "N" || k.TOROLT == null)
+                        orderby k.KERESDATUM descending
+                        select new KonziliumListRec(k.ID_KONZILIUM, k.FI_HISTORY, k.FI_VEGZOEGYSEG, e.RENDSZERTIPUS, k.KERTDATUM, k.TELJDATUM,
+                            k.SURGOSSEG, k.KONZSTAT, ke.KEZELONEV, e.EGYSEGNEV, k.KERESDATUM, k.FI_HISTORY_KESZ, k.AKUT, v.KEZELONEV))
+                    .ToList();
+            }
+            catch (Exception exc)
+            {
+                fe.As.LogTableInsert("GetKonziliumokByHistId", "select", exc.InnerException?.Message ?? exc.Message, fe.As.GetKezelo());
+            }
+            return new List<KonziliumListRec>();
+        }
+
+        /// <summary>
         /// Returns "" once the consultation is saved, even if the case file entry fails afterwards.
         /// Returns null when loading or saving the consultation fails.
         /// </summary>

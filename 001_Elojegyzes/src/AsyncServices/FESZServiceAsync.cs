@@ -212,12 +212,14 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
 
 
     /// <summary>
-    /// Goes through linq2db rather than an EF DbSet. Rows come from whatever linq2db maps
-    /// MunkavallaloMunkakorokViewRec to.
+    /// The worker's job roles with their assignments, as FESZService.DolgozoMunkakorView lists them
+    /// (there is no table or view MunkavallaloMunkakorokViewRec: the rows are built from FE_BEOSZTAS,
+    /// FE_MUNKAKOR, FE_MUNKAADO, FE_UZEM and FE_TELEPHELY).
     /// </summary>
-    public async Task<List<MunkavallaloMunkakorokViewRec>> DolgozoMunkakorViewAsync(int id) => await LinqToDB.Async.AsyncExtensions
-        .ToListAsync(LinqToDB.DataExtensions.GetTable<MunkavallaloMunkakorokViewRec>(Db.CreateLinqToDBContext())
-            .Where(our => our.ID_MUNKAVALLALO == id));
+    public async Task<List<MunkavallaloMunkakorokViewRec>> DolgozoMunkakorViewAsync(int id) =>
+        await FESZService.MunkakorokQuery(Db).Where(m => m.ID_MUNKAVALLALO == id)
+            .OrderByDescending(m => m.BeosztasIdoszakKezd).ThenByDescending(m => m.ID_BEOSZTAS)
+            .ToListAsync();
 
     /// <summary>
     /// Builds one fixed pseudo-event per role row with ENG_TIPUS "A". Two such rows give two

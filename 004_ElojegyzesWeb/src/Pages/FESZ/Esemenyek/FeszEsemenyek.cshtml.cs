@@ -19,7 +19,12 @@ using System.Linq;
 using System.Security.Cryptography;
 using System.Text;
 using System.Threading.Tasks;
-using Elojegyzes.Models.FormsDTO;
+using Elojegyzes.Bll.VwKezeloKarbC;
+using Elojegyzes.Bll.DTO;
+using Elojegyzes.Bll.Dto;
+using Elojegyzes.Bll.Data_Class;
+using Elojegyzes.Bll.DataClasses.BejelentesReact.Beutalok;
+using Elojegyzes.Bll.Eeszt;
 using Elojegyzes.Data;
 using Elojegyzes.Web.Helpers;
 
@@ -416,7 +421,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             return new JsonResult(new ag<string>(returning));
         }
-        public IActionResult OnPostKorlatozasstart()
+        public async Task<IActionResult> OnPostKorlatozasstart()
         {
             if (!fe.As.GetJogok(new[] { "FeszEsemenyekPage", "Korlatozasok" }, true))
             {
@@ -425,7 +430,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             KorlatozasClass korlatozasClass = new KorlatozasClass();
             korlatozasClass.korl = new KorlatozasClass.Korl();
             korlatozasClass.korl.dolgozo = fe.Munkas((int)getNumberTwoRec.Ertek1.Value,"D");
-            korlatozasClass.korl.korlatozas = fe.GetKorlatozasok(getNumberTwoRec.Ertek2.Value);
+            korlatozasClass.korl.korlatozas = await fe.GetKorlatozasok(getNumberTwoRec.Ertek2.Value);
             if (korlatozasClass.korl.korlatozas != null)
             {
                 if (korlatozasClass.korl.korlatozas.Count == 0)
@@ -1750,78 +1755,10 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             var se = js.GetSzemeszetiUrlapByHistory(idClass.Id.Value);
             if (se == null)
             {
-                se = new SzemeszetiUrlapDto(
-                    Id: 0,
-                    Fi_history: idClass.Id.Value,
-                    Fi_kezelo: fe.As.GetKezelo(),
-                    Alkalmasi: null,
-                    Alkalmatlan: null,
-                    Lakóhelye: null,
-                    IskolaiVegzettsege: null,
-                    AktualisIskolai: null,
-                    AktualisIskolaiHelye: null,
-                    Szakmunkas: null,
-                    HianyUtan: null,
-                    Felsooktatas: null,
-                    HianyUtanFok: null,
-                    Kepesitettsege: null,
-                    Nappali: null,
-                    Levelezo: null,
-                    Esti: null,
-                    Egyeb: null,
-                    Tagozat: null,
-                    Szakpolitikai: null,
-                    Okleveles: null,
-                    Nfa: null,
-                    DuplomafelvHely: null,
-                    TanterviFelv: null,
-                    OrvoslastudDupla: null,
-                    NoOsztondij: null,
-                    Eprothesis: null,
-                    Telerow: null,
-                    Ecg: null,
-                    Melleknodalyaj: null,
-                    KulonosNagyTomo: null,
-                    Nagy: null,
-                    Kicsi: null,
-                    Reszletezem: null,
-                    KulonosKicsiTomo: null,
-                    Kidug: null,
-                    Behuz: null,
-                    Beszedelemes: null,
-                    Also: null,
-                    Felsejaro: null,
-                    Felsohullam: null,
-                    Istoros: null,
-                    Csuszo: null,
-                    ReszletezemSzoveg: null,
-                    Szoveg3: null,
-                    Szoveg4: null,
-                    Szoveg5: null,
-                    Szoveg6: null,
-                    Szoveg7: null,
-                    Szoveg8: null,
-                    Szoveg9: null,
-                    Szoveg10: null,
-                    Szoveg11: null,
-                    Szoveg12: null,
-                    Szoveg13: null,
-                    Szoveg14: null,
-                    Szoveg15: null,
-                    Szoveg16: null,
-                    Szoveg17: null,
-                    Szoveg18: null,
-                    Szoveg19: null,
-                    Szoveg20: null,
-                    Szoveg21: null,
-                    Szoveg22: null,
-                    SzakorvosMegjegyzes: null,
-                    Datum: null,
-                    LezarasDatum: null,
-                    LezarasFlag: "",
-                    Szoveg23: null,
-                    VizsgaIdopont: null
-                    );
+                se = new SzemeszetiUrlapDto(Id_urlap: 0, FI_HISTORY: idClass.Id.Value, FI_KEZELO: fe.As.GetKezelo(),
+                    null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null,
+                    null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null,
+                    null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null);
             }
             return Partial("~/Pages/Jaro/Szemeszet/_SzemeszetiUrlap.cshtml", se);
         }
