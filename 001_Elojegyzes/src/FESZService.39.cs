@@ -64,67 +64,48 @@ namespace Elojegyzes
 
 
 
+		/// <summary>
+		/// The earlier examinations (FE_VIZSGALAT) of worker s.Ertek1 other than s.Ertek2 (the open
+		/// visit's examination), newest first: the date, the kind (FE_V_JELLEG) and the visit's
+		/// examination type (FE_V_JELLEG_TIP), whose texts GetKorabbiVizsgText reads. (The first
+		/// commit's body read other tables into other shapes than KorabbiVizsgTRec names.)
+		/// </summary>
 		public async Task<List<KorabbiVizsgTRec>> GetKorabbiVizsgTextList(GetNNSRec s)
 		{
-			decimal? beteg = null;
-			decimal? diagnozis = null;
-
-			// METARS_PO pages carry a diagnosis id in page_param; every other page type carries a
-			// patient id. The unused filter falls back to the row's own column below.
-			if (s.page_tipus == pageTipus.METARS_PO)
-				diagnozis = s.page_param;
-			else
-				beteg = s.page_param;
-
-
-
-
-			var f = Db.FE_MUNKAVALLALO.Where(p => p.ID_MINFORM == 98);
-			// Stays a query and is applied as a subquery through Contains, not loaded into memory.
-			var gysbk = Db.EGYSBNO.Where(p => p.IF_DIAGNOZIS == (diagnozis ?? p.IF_DIAGNOZIS) && p.IF_FESZBOKOTVIZSGALAT != null && p.IF_FESZFORM != null && p.IF_EGYSEG == s.egyseg && p.IF_BETEG == (beteg ?? p.IF_BETEG) && p.NOTDELETED == 1).Select(p => p.IF_FESZFORM);
-
-			// Left join: every employee with ID_MINFORM 98 appears at least once, once per
-			// matching FE_FESZ row. HRSZ falls back to that row's HRSZ_NEM_ISMERET.
-			var h = await f
-		   .GroupJoin(Db.FE_FESZ.Where(p => p.MUNKAVEGZESB_SORAN == 0 && p.MUNKAKEZ_ALKALMASSA_NYIL == 1 && p.IF_EGYSEG == s.egyseg && (beteg == null || p.IF_BETEG == beteg) && gysbk.Contains(p.ID_FE)),
-				a => a.ID_MUNKAVALLALO,
-				b => b.IF_MUNKAVALLALO,
-				(a, b) => new { a, b })
-			.SelectMany(
-				w => w.b.DefaultIfEmpty(),
-				(x, y) => new
-				{
-					x.a.NEV,
-					x.a.MUNKAHELY,
-					x.a.ID_MUNKAVALLALO,
-					x.a.MUNKAHELY_TIPUS,
-					x.a.HRSZ,
-					y.HRSZ_NEM_ISMERET,
-					x.a.IRSZ,
-					x.a.VAROS,
-					x.a.TERUL_KARTONOZ,
-
-				})
-			.Select(p => new KorabbiVizsgTRec(p.ID_MUNKAVALLALO, p.NEV, p.MUNKAHELY, p.MUNKAHELY_TIPUS, p.HRSZ ?? p.HRSZ_NEM_ISMERET, p.IRSZ, p.VAROS, p.TERUL_KARTONOZ.Trim('\'')))
-		   .ToListAsync()
-		   ;
-			return h;
+			decimal? dolgozo = s.Ertek1;
+			decimal kiveve = s.Ertek2 ?? 0;
+			return await (from v in Db.FE_VIZSGALAT
+						  join h in Db.HISTORY on v.FI_HISTORY equals (decimal?)h.ID_HISTORY into hs
+						  from h in hs.DefaultIfEmpty()
+						  join j in Db.FE_V_JELLEG on v.JELLEG_KOD equals j.JELLEG_KOD into js
+						  from j in js.DefaultIfEmpty()
+						  join t in Db.FE_V_JELLEG_TIP on h.FI_FE_V_JELLEG_TIPKOD equals t.KOD into ts
+						  from t in ts.DefaultIfEmpty()
+						  where v.FI_MUNKAVALLALO == dolgozo && v.ID_VIZSGALAT != kiveve
+						  orderby v.DATUM_E descending, v.ID_VIZSGALAT descending
+						  select new KorabbiVizsgTRec(v.ID_VIZSGALAT, v.DATUM_E ?? (DateTime?)h.ERKEZESIDO, j.NEV, t.NEV))
+				.ToListAsync();
 		}
 
 
 
+		/// <summary>
+		/// The texts and measurements of examination Id_Vizsg (FE_VIZSGALAT_TEXT and FE_VIZSGALAT) in the
+		/// order of KorabbiVizsgText, or null; the sheet copies them into the open visit. (The first
+		/// commit's body read another table than KorabbiVizsgText names.)
+		/// </summary>
 		public async Task<KorabbiVizsgText> GetKorabbiVizsgText(decimal Id_Vizsg)
 		{
-			var f = Db.EGYSBNO.Where(p => p.Id == Id_Vizsg && p.NOTDELETED == 1);
-
-
-
-
-			var h = await f
-				.Select(p => new KorabbiVizsgText(p.IF_BETEG, p.IF_DIAGNOZIS, p.FELH_BEJELENT))
-				.FirstOrDefaultAsync()
-			   ;
-			return h;
+			return await (from v in Db.FE_VIZSGALAT
+						  join t in Db.FE_VIZSGALAT_TEXT on v.ID_VIZSGALAT equals t.IF_VIZSGALAT into ts
+						  from t in ts.DefaultIfEmpty()
+						  where v.ID_VIZSGALAT == Id_Vizsg
+						  select new KorabbiVizsgText(t.PANASZ, t.BOR, t.MIRIGY, t.CSONT, t.SZAJ, t.FOGAZAT, t.TUDO, t.SZIV, t.ERRENDSZER, t.HAS,
+							  t.IDEG, t.KIEG, v.VIZUS, v.HALLAS, v.VIZELET, v.LENCSEVEL_BAL_TAVOL, v.LENCSEVEL_JOBB_TAVOL, v.SZ_BAL_TAVOL,
+							  v.SZ_JOBB_TAVOL, v.SZ_BAL_NELKUL_TAVOL, v.SZ_JOBB_NEKLUL_TAVOL, v.BAL_DIOPTRIA, v.LENCSEVEL_BAL, v.LENCSEVEL_JOBB,
+							  v.SZ_BAL, v.SZ_JOBB, v.SZ_BAL_NELKUL, v.SZ_JOBB_NEKLUL, v.JOBB_DIOPTRIA, v.FEV1_SZ, v.PEF, v.FEV1, v.FVC,
+							  v.VERCUKOR, v.LEGZESFUNKCIO, v.SULY, v.TESTMAG, v.JVER2, v.JVER1, v.BVER2, v.BVER1, v.PULZUS))
+				.FirstOrDefaultAsync();
 		}
 
 		public async Task<int> GetFormsTech(string tech)

@@ -4,3 +4,6 @@
 -- ID_OSZTO counters that AdminService.GetIdOszto bumps (its Single() fails without the row).
 -- Lookup tables (issue #15): the new row of FE_JOGSI_TIPUS takes its key from here.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_JOGSI_TIPUS', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_JOGSI_TIPUS');
+-- FESZ visit workspace (issue #21): a new visit's examination row (FE_VIZSGALAT) takes its key from
+-- UserService.GetIdOszto("fe_vizsgalat", ...), which looks the counter up by that exact name.
+INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'fe_vizsgalat', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'fe_vizsgalat');

@@ -32,15 +32,16 @@ public class DolgozoEsemenyRow
 public class SecurityService(EloDbContext Db)
 {
     /// <summary>
-    /// The visits of the patient behind the worker record (FE_DOLGOZO.ID_DOLGOZO), newest first,
+    /// The visits of the patient behind worker dolgozo (FE_MUNKAVALLALO.ID_MUNKAVALLALO, the id the
+    /// visit workspace passes through FESZServiceAsync.GetFeszEsemenyekAsync), newest first,
     /// with the doctor, the unit, the examination sheet and its kind. Every join except the worker
     /// is a left join, so a visit without a sheet is listed too.
     /// </summary>
     public IQueryable<DolgozoEsemenyRow> Get_DolgozoFrissEsemenyek_Dolg(int dolgozo)
     {
         return from h in Db.HISTORY
-               join d in Db.FE_DOLGOZO on (decimal?)h.FI_BETEG equals d.FI_BETEG
-               where d.ID_DOLGOZO == dolgozo
+               join d in Db.FE_MUNKAVALLALO on (decimal?)h.FI_BETEG equals d.FI_BETEG
+               where d.ID_MUNKAVALLALO == dolgozo
                from o in Db.KEZELO.Where(o => o.ID_KEZELO == h.FI_KEZELOORVOS).DefaultIfEmpty()
                from e in Db.EGYSEG.Where(e => e.ID_EGYSEG == h.FI_EGYSEG).DefaultIfEmpty()
                from v in Db.FE_VIZSGALAT.Where(v => v.FI_HISTORY == h.ID_HISTORY).DefaultIfEmpty()

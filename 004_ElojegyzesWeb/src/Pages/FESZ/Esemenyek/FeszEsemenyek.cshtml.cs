@@ -148,7 +148,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             Idbeteg = id;
             #endregion
             #region dolgozó munkakörök
-            this.Dolgozo = await feAsync.MunkasAsync(id, "B");
+            this.Dolgozo = fe.Munkas(id, "B");
             if (feszesemeny == 0 && (this.Dolgozo != null || egys.RENDSZERTIPUS == "E"))
             {
                 feszEsemenyeks = await feAsync.GetFeszEsemenyekAsync((int)this.Dolgozo.ID_MUNKAVALLALO);
@@ -165,7 +165,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             else
             {
-                this.Dolgozo = await feAsync.MunkasAsync(id, "C");
+                this.Dolgozo = fe.Munkas(id, "C");
                 feszEsemenyeks = await feAsync.GetFeszEsemenyekBetegAsync(id);
                 Fesz = 0;
                 HttpContext.Session.SetString("altmessage", fe.As.AltMessage);
