@@ -572,7 +572,8 @@ namespace Elojegyzes
                         hi.HISTLEZARVA = "I";
                         hi.TAVOZASIDO = d.Ertek3;
                         hi.FI_LEZARO = fe.As.GetKezelo();
-                        hi.NAPLO = ss_naplo;
+                        // A number drawn above replaces none: the visit keeps the one it has.
+                        if (ss_naplo != "") hi.NAPLO = ss_naplo;
                         hi.FI_MODOSITO = fe.As.GetKezelo();
                         db.SaveChanges();
                         HISTORY_NAPLO hn = new HISTORY_NAPLO();
@@ -582,6 +583,7 @@ namespace Elojegyzes
                         hn.KIIRAS_DATUMA = DateTime.Now;
                         hn.LEZARAS_DATUMA = d.Ertek3;
                         db.HISTORY_NAPLO.Add(hn);
+                        db.SaveChanges();
 
                     }
 
