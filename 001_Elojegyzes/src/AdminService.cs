@@ -84,6 +84,8 @@ namespace Elojegyzes
 			{
 				return 0;
 			}
+			// The script sends the URL-safe form of the base64 text (the check above allows only it).
+			id_ = id_.Replace('-', '+').Replace('_', '/');
 			if (key == "-")
 			{
 				return 0;
@@ -93,6 +95,8 @@ namespace Elojegyzes
 				httpContextAccessor.HttpContext.Session.SetString("altmessage", Cc("Lejárt a kommunikációs idő! Próbálja újra!"));
 				return 0;
 			}
+			// The '=' padding may be left off, as AesCryptoJsCompat.EncryptToCryptoJs leaves it off.
+			id_ = id_ + new string('=', (4 - id_.Length % 4) % 4);
 			var res = AesCryptoJsCompat.DecryptFromCryptoJs(id_, key, httpContextAccessor.HttpContext.Session.Id, memoryCache);
 			if (res == "-")
 			{
