@@ -7,25 +7,18 @@ using Elojegyzes.Data.Entities;
 using Elojegyzes.PostgresStandIn;
 using Microsoft.AspNetCore.Hosting;
 using Microsoft.AspNetCore.Mvc.Testing;
-using Microsoft.AspNetCore.TestHost;
 using Microsoft.EntityFrameworkCore;
-using Microsoft.Extensions.Caching.Memory;
 using Microsoft.Extensions.DependencyInjection;
-using Microsoft.Extensions.DependencyInjection.Extensions;
 using Npgsql;
 
 namespace Elojegyzes.Tests;
 
 /// <summary>
 /// The program on a database of its own for issue #21 (ELOJEGYZES_WEBTEST_DB's database with
-/// "_esemeny" after it, dropped first). The page's encrypted ids are decrypted with the key another
-/// page hands the session (KezeloKarb's IdKey, not in the build yet): here the memory cache answers
-/// that key for every session, as if it had been handed.
+/// "_esemeny" after it, dropped first).
 /// </summary>
 public class FeszEsemenyekFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
 {
-    public const string SessionKey = "teszt-kulcs-21";
-
     public static readonly string ConnectionString = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString)
     {
         Database = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString).Database + "_esemeny"
@@ -37,7 +30,6 @@ public class FeszEsemenyekFactory : WebApplicationFactory<Elojegyzes.Web.Program
         builder.UseSetting("Database:Provider", "PostgresStandIn");
         builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString);
         builder.UseSetting("ConnectionStrings:LogConnection", ConnectionString);
-        builder.ConfigureTestServices(s => s.Replace(ServiceDescriptor.Singleton<IMemoryCache>(new KeyedCache())));
     }
 
     public async Task InitializeAsync()
@@ -48,21 +40,6 @@ public class FeszEsemenyekFactory : WebApplicationFactory<Elojegyzes.Web.Program
     }
 
     Task IAsyncLifetime.DisposeAsync() => Task.CompletedTask;
-
-    /// <summary>A memory cache that knows the session key (CryptKey_{session}) of every session.</summary>
-    sealed class KeyedCache : IMemoryCache
-    {
-        readonly MemoryCache inner = new(new MemoryCacheOptions());
-        public bool TryGetValue(object key, out object value)
-        {
-            if (inner.TryGetValue(key, out value)) return true;
-            if (key is string s && s.StartsWith("CryptKey_")) { value = SessionKey; return true; }
-            return false;
-        }
-        public ICacheEntry CreateEntry(object key) => inner.CreateEntry(key);
-        public void Remove(object key) => inner.Remove(key);
-        public void Dispose() => inner.Dispose();
-    }
 }
 
 /// <summary>
@@ -90,7 +67,8 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
     }
 
     /// <summary>An occupational-health unit (visit dates up to 30 days back, none ahead, no EESZT entry: Y2 = N)
-    /// with a doctor who may treat there (EGYSKEZJOG H3), his rights, examination types and kinds.</summary>
+    /// with a doctor who may treat there (EGYSKEZJOG H3; the entity keys that table by IF_MODUL alone, so each test
+    /// gives its row a module of its own), his rights, examination types and kinds.</summary>
     async Task<Unit> UnitAsync(string user)
     {
         using (var scope = web.Services.CreateScope())
@@ -106,7 +84,7 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
             db.AddRange(unit, doctor, group);
             await db.SaveChangesAsync();
             db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            db.Add(new EGYSKEZJOG { IF_MODUL = "H", IF_JOGPAR = "H3", IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
+            db.Add(new EGYSKEZJOG { IF_MODUL = "H" + user, IF_JOGPAR = "H3", IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
             foreach (string right in Rights)
                 db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
             db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
@@ -204,8 +182,12 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
         Assert.Matches("<tr data-hist=\"\\d+\" data-lezarva=\"I\">", html);
         Assert.Contains("<td>Időszakos</td>", html);
 
-        string byCipher = await browser.GetStringAsync($"{Page}?id_={Uri.EscapeDataString(AesCryptoJsCompat.EncryptToCryptoJs(bela.Beteg.ToString(), FeszEsemenyekFactory.SessionKey))}" +
-            $"&egyseg_={Uri.EscapeDataString(AesCryptoJsCompat.EncryptToCryptoJs(unit.Id.ToString(), FeszEsemenyekFactory.SessionKey))}");
+        // What a page's script does for ids (site.js Elo.encrypt): the one-time key of /IdKey, CryptoJS AES, URL-safe base64.
+        var keyRequest = new HttpRequestMessage(HttpMethod.Post, "/IdKey");
+        keyRequest.Headers.Add("RequestVerificationToken", WebSignInTests.Token(html));
+        string key = JsonSerializer.Deserialize<JsonElement>(await (await browser.SendAsync(keyRequest)).Content.ReadAsStringAsync()).GetProperty("value").GetString();
+        string Cipher(decimal v) => Uri.EscapeDataString(AesCryptoJsCompat.EncryptToCryptoJs(v.ToString(), key).Replace('+', '-').Replace('/', '_'));
+        string byCipher = await browser.GetStringAsync($"{Page}?id_={Cipher(bela.Beteg)}&egyseg_={Cipher(unit.Id)}");
         Assert.Contains("<h2 id=\"dolgozoNev\">Nyitó Béla</h2>", byCipher);
         Assert.Contains("<td class=\"munkakor-nev\">Könyvelő</td>", byCipher);
         Assert.DoesNotContain("lejaroAlkalmassagi", byCipher);
