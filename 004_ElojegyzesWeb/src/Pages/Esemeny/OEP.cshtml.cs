@@ -70,7 +70,7 @@ namespace Elojegyzes.Web.Pages.Esemeny
         public string Bekkod { get; set; }
         [BindProperty]
         public string Bekorvnev { get; set; }
-        public List<BekorvRec> Bekorvlist { get; set; }
+        public List<Elojegyzes.Bll.BekorvRec> Bekorvlist { get; set; }
         [BindProperty]
         public int Lepes { get; set; }
         [BindProperty]
