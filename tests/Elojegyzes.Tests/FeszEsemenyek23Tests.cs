@@ -1,0 +1,133 @@
+using System.Net;
+using Elojegyzes.Data;
+using Elojegyzes.Data.Entities;
+using Elojegyzes.PostgresStandIn;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
+
+namespace Elojegyzes.Tests;
+
+/// <summary>
+/// The program on a database of its own for issue #23 (ELOJEGYZES_WEBTEST_DB's database with
+/// "_fesz23" after it, dropped first).
+/// </summary>
+public class FeszEsemenyek23Factory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
+{
+    public static readonly string ConnectionString = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString)
+    {
+        Database = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString).Database + "_fesz23"
+    }.ConnectionString;
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        builder.UseEnvironment("Development");
+        builder.UseSetting("Database:Provider", "PostgresStandIn");
+        builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString);
+        builder.UseSetting("ConnectionStrings:LogConnection", ConnectionString);
+    }
+
+    public async Task InitializeAsync()
+    {
+        using var db = new EloDbContext(new DbContextOptionsBuilder<EloDbContext>().UsePostgresStandIn(ConnectionString).Options as DbContextOptions<EloDbContext>);
+        await db.Database.EnsureDeletedAsync();
+        _ = Services;
+    }
+
+    Task IAsyncLifetime.DisposeAsync() => Task.CompletedTask;
+}
+
+/// <summary>
+/// Issue #23, the FESZ visit workspace's panels of vaccinations, driving-licence fitness and hearing
+/// test, through the page's handlers as a signed-in occupational doctor uses them.
+/// </summary>
+[Collection("web")]
+public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<FeszEsemenyek23Factory>
+{
+    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
+    static int nextId = 30000;
+    static decimal NextId() => Interlocked.Add(ref nextId, 10);
+
+    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "oltasok", "hallasgorbe", "jogsi", "H2"];
+
+    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
+    {
+        using var scope = web.Services.CreateScope();
+        return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
+    }
+
+    /// <summary>A unit, a doctor with the rights of the panels, a worker; signed in, the worker's workspace open.</summary>
+    async Task<(HttpClient Browser, string Html, string Token, decimal Beteg, decimal Kezelo)> OpenAsync(string user, string nev)
+    {
+        using (var scope = web.Services.CreateScope())
+        {
+            var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
+            Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
+        }
+        var (unit, kezelo, beteg) = await Db(async db =>
+        {
+            var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
+            var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
+            var group = new JOGCSOPORT { MEGNEV = "Üzemorvos " + user };
+            var b = new BETEG { TAJ = NextId().ToString("000000000"), BETEGNEV = nev, ANYJANEV = "Anyja " + nev, SZULDAT = new DateTime(1980, 5, 6), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
+            db.AddRange(unit, doctor, group, b);
+            await db.SaveChangesAsync();
+            db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
+            db.Add(new EGYSKEZJOG { IF_MODUL = "H" + user, IF_JOGPAR = "H3", IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
+            foreach (string right in Rights)
+                db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
+            db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
+            decimal id = NextId();
+            db.Add(new FE_MUNKAVALLALO { ID_MUNKAVALLALO = id, FI_BETEG = b.ID_BETEG, TAJ = b.TAJ, NEV = nev, SZULDAT = b.SZULDAT, torzsszam = "T" + id });
+            await db.SaveChangesAsync();
+            return (unit.ID_EGYSEG, doctor.ID_KEZELO, b.ID_BETEG);
+        });
+        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
+        await WebSignInTests.SignInWithUnit(browser, user, unit);
+        string html = await browser.GetStringAsync($"{Page}?id={beteg}&egyseg={unit}");
+        return (browser, html, WebSignInTests.Token(html), beteg, kezelo);
+    }
+
+    static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
+    {
+        var answer = await browser.PostAsync(Page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
+            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
+        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+        return await answer.Content.ReadAsStringAsync();
+    }
+
+    [Fact]
+    public async Task VaccinationsAreSavedEditedListedAndDeletedByArchiving()
+    {
+        var (browser, html, token, beteg, kezelo) = await OpenAsync("oltas23", "Oltott Olga");
+        Assert.Contains("id=\"oltasokGomb\"", html);
+        (string, string)[] Oltas(decimal id, string anyag, string datum) =>
+            [("OltasokSave.ID_OLTASOK", id.ToString()), ("OltasokSave.FI_BETEG", beteg.ToString()), ("OltasokSave.FI_KEZELO", kezelo.ToString()),
+             ("OltasokSave.FI_BEADO", kezelo.ToString()), ("OltasokSave.DATUM", datum), ("OltasokSave.OLTOANYAG", anyag),
+             ("OltasokSave.GYSZAM", "GY-" + anyag), ("OltasokSave.munkakor", "true")];
+
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Oltasoksave", Oltas(0, "Tetanusz", "2026-01-10")));
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Oltasoksave", Oltas(0, "Hepatitis B", "2026-02-20")));
+        var ids = await Db(db => db.OLTASOK.Where(o => o.FI_BETEG == beteg).OrderBy(o => o.DATUM).Select(o => o.ID_OLTASOK).ToListAsync());
+        Assert.Equal(2, ids.Count);
+
+        string form = await Post(browser, token, "OltasokC", ("getNumberTwoRec.Ertek1", ids[0].ToString()), ("getNumberTwoRec.Ertek2", beteg.ToString()));
+        Assert.Contains("value=\"Tetanusz\"", form);
+        Assert.Contains("value=\"2026-01-10\"", form);
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Oltasoksave", Oltas(ids[0], "Tetanusz-diftéria", "2026-01-11")));
+
+        string list = await Post(browser, token, "Oltasok", ("getNumberRec.Ertek", beteg.ToString()));
+        Assert.Contains("<td class=\"oltoanyag\">Tetanusz-diftéria</td>", list);
+        Assert.Contains("<td class=\"oltoanyag\">Hepatitis B</td>", list);
+        Assert.Contains("Dr. oltas23", list);
+        Assert.True(list.IndexOf("Hepatitis B") < list.IndexOf("Tetanusz-diftéria"));
+
+        await Post(browser, token, "OltasokDel", ("getNumberRec.Ertek", ids[1].ToString()));
+        list = await Post(browser, token, "Oltasok", ("getNumberRec.Ertek", beteg.ToString()));
+        Assert.DoesNotContain("Hepatitis B", list);
+        Assert.Contains("Tetanusz-diftéria", list);
+        Assert.Equal("I", await Db(db => db.OLTASOK.Where(o => o.ID_OLTASOK == ids[1]).Select(o => o.ARCHIV).SingleAsync()));
+    }
+}
