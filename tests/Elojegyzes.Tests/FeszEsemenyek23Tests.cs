@@ -130,4 +130,34 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         Assert.Contains("Tetanusz-diftéria", list);
         Assert.Equal("I", await Db(db => db.OLTASOK.Where(o => o.ID_OLTASOK == ids[1]).Select(o => o.ARCHIV).SingleAsync()));
     }
+    [Fact]
+    public async Task HearingTestsAreSavedEditedListedNewestFirstGraphedAndDeleted()
+    {
+        var (browser, html, token, beteg, _) = await OpenAsync("hallas23", "Halló Hugó");
+        Assert.Contains("id=\"hallasGomb\"", html);
+        string[] frek = ["125", "250", "500", "1000", "1500", "2000", "3000", "4000", "6000", "8000"];
+        (string, string)[] Teszt(decimal id, string datum, params (string Nev, string Ertek)[] ertekek) =>
+            [("saveHallas.id_hallas", id.ToString()), ("saveHallas.fi_beteg", beteg.ToString()), ("saveHallas.datum", datum),
+             .. frek.SelectMany(f => new[] { "j" + f, "b" + f }).Select(n => ("saveHallas." + n, ertekek.FirstOrDefault(e => e.Nev == n).Ertek ?? ""))];
+
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "SavetHallasgorbe", Teszt(0, "2026-01-10", ("j1000", "20"), ("b1000", "15"), ("j4000", "40"))));
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "SavetHallasgorbe", Teszt(0, "2026-06-10", ("j1000", "25"), ("b4000", "45"))));
+        var ids = await Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).OrderBy(h => h.DATUM).Select(h => h.ID_HALLAS).ToListAsync());
+        Assert.Equal(2, ids.Count);
+
+        string form = await Post(browser, token, "HallasgorbeC", ("getNumberTwoRec.Ertek1", ids[0].ToString()), ("getNumberTwoRec.Ertek2", beteg.ToString()));
+        Assert.Contains("name=\"saveHallas.j4000\" value=\"40\"", form);
+        Assert.Contains($"name=\"saveHallas.fi_beteg\" value=\"{beteg}\"", await Post(browser, token, "HallasgorbeC", ("getNumberTwoRec.Ertek1", "0"), ("getNumberTwoRec.Ertek2", beteg.ToString())));
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "SavetHallasgorbe", Teszt(ids[0], "2026-01-11", ("j1000", "30"), ("b1000", "15"))));
+
+        string list = await Post(browser, token, "Hallasgorbe", ("getNumberRec.Ertek", beteg.ToString()));
+        Assert.True(list.IndexOf($"data-hallas=\"{ids[1]}\"") < list.IndexOf($"data-hallas=\"{ids[0]}\""));
+        Assert.Contains("2026.01.11", list);
+        var graph = System.Text.Json.JsonSerializer.Deserialize<System.Text.Json.JsonElement>(await Post(browser, token, "HallasgorbeGraph", ("getNumberRec.Ertek", ids[0].ToString())));
+        Assert.Equal(30, graph.GetProperty("j1000").GetDecimal());
+        Assert.Equal(System.Text.Json.JsonValueKind.Null, graph.GetProperty("j4000").ValueKind);
+
+        await Post(browser, token, "HallasgorbeDel", ("getNumberRec.Ertek", ids[1].ToString()));
+        Assert.Equal([ids[0]], await Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).Select(h => h.ID_HALLAS).ToListAsync()));
+    }
 }
