@@ -3,7 +3,9 @@
 //  - SET ANSI_WARNINGS | ANSI_NULLS | ANSI_PADDING | QUOTED_IDENTIFIER ON|OFF: SQL Server session
 //    options; PostgreSQL always behaves as with them ON, so the statement is dropped;
 //  - EXEC name (a stored procedure without arguments, e.g. EXEC dbo.SP_PUPHA_BETOLT): CALL name(),
-//    which finds the PostgreSQL stand-in procedure of functions.sql (dbo is a schema there too).
+//    which finds the PostgreSQL stand-in procedure of functions.sql (dbo is a schema there too);
+//  - DELETE name WHERE ... (T-SQL's optional FROM left out, e.g. "delete FE_JOGSI where ID_JOGSI = "):
+//    DELETE FROM name WHERE ....
 using System.Data.Common;
 using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore.Diagnostics;
@@ -18,8 +20,13 @@ public static partial class TSqlBatch
     [GeneratedRegex(@"(?<=^|;|\n)(\s*)EXEC(UTE)?\s+((\[?\w+\]?\.)?\[?\w+\]?)\s*(;|$)", RegexOptions.IgnoreCase | RegexOptions.Multiline)]
     private static partial Regex ExecWithoutArguments();
 
+    [GeneratedRegex(@"(?<=^|;|\n)(\s*)DELETE\s+(?!FROM\b)((\[?\w+\]?\.)?\[?\w+\]?)\s+WHERE\b", RegexOptions.IgnoreCase | RegexOptions.Multiline)]
+    private static partial Regex DeleteWithoutFrom();
+
     public static string Translate(string sql)
     {
+        if (sql != null && sql.IndexOf("DELETE", StringComparison.OrdinalIgnoreCase) >= 0)
+            sql = DeleteWithoutFrom().Replace(sql, "$1DELETE FROM $2 WHERE");
         if (sql == null || (sql.IndexOf("EXEC", StringComparison.OrdinalIgnoreCase) < 0 && sql.IndexOf("SET ", StringComparison.OrdinalIgnoreCase) < 0))
             return sql;
         sql = SessionOption().Replace(sql, "");

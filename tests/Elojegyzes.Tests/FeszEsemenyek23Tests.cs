@@ -50,7 +50,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
     static int nextId = 30000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
 
-    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "oltasok", "hallasgorbe", "jogsi", "H2"];
+    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "oltasok", "hallasgorbe", "Jogositvany", "Korlatozasok", "H2"];
 
     async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
     {
@@ -59,14 +59,14 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
     }
 
     /// <summary>A unit, a doctor with the rights of the panels, a worker; signed in, the worker's workspace open.</summary>
-    async Task<(HttpClient Browser, string Html, string Token, decimal Beteg, decimal Kezelo)> OpenAsync(string user, string nev)
+    async Task<(HttpClient Browser, string Html, string Token, decimal Beteg, decimal Kezelo, decimal Dolgozo)> OpenAsync(string user, string nev)
     {
         using (var scope = web.Services.CreateScope())
         {
             var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
             Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
         }
-        var (unit, kezelo, beteg) = await Db(async db =>
+        var (unit, kezelo, beteg, dolgozo) = await Db(async db =>
         {
             var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
             var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
@@ -82,12 +82,12 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
             decimal id = NextId();
             db.Add(new FE_MUNKAVALLALO { ID_MUNKAVALLALO = id, FI_BETEG = b.ID_BETEG, TAJ = b.TAJ, NEV = nev, SZULDAT = b.SZULDAT, torzsszam = "T" + id });
             await db.SaveChangesAsync();
-            return (unit.ID_EGYSEG, doctor.ID_KEZELO, b.ID_BETEG);
+            return (unit.ID_EGYSEG, doctor.ID_KEZELO, b.ID_BETEG, id);
         });
         var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
         await WebSignInTests.SignInWithUnit(browser, user, unit);
         string html = await browser.GetStringAsync($"{Page}?id={beteg}&egyseg={unit}");
-        return (browser, html, WebSignInTests.Token(html), beteg, kezelo);
+        return (browser, html, WebSignInTests.Token(html), beteg, kezelo, dolgozo);
     }
 
     static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
@@ -101,7 +101,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
     [Fact]
     public async Task VaccinationsAreSavedEditedListedAndDeletedByArchiving()
     {
-        var (browser, html, token, beteg, kezelo) = await OpenAsync("oltas23", "Oltott Olga");
+        var (browser, html, token, beteg, kezelo, _) = await OpenAsync("oltas23", "Oltott Olga");
         Assert.Contains("id=\"oltasokGomb\"", html);
         (string, string)[] Oltas(decimal id, string anyag, string datum) =>
             [("OltasokSave.ID_OLTASOK", id.ToString()), ("OltasokSave.FI_BETEG", beteg.ToString()), ("OltasokSave.FI_KEZELO", kezelo.ToString()),
@@ -133,7 +133,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
     [Fact]
     public async Task HearingTestsAreSavedEditedListedNewestFirstGraphedAndDeleted()
     {
-        var (browser, html, token, beteg, _) = await OpenAsync("hallas23", "Halló Hugó");
+        var (browser, html, token, beteg, _, _) = await OpenAsync("hallas23", "Halló Hugó");
         Assert.Contains("id=\"hallasGomb\"", html);
         string[] frek = ["125", "250", "500", "1000", "1500", "2000", "3000", "4000", "6000", "8000"];
         (string, string)[] Teszt(decimal id, string datum, params (string Nev, string Ertek)[] ertekek) =>
@@ -159,5 +159,43 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
 
         await Post(browser, token, "HallasgorbeDel", ("getNumberRec.Ertek", ids[1].ToString()));
         Assert.Equal([ids[0]], await Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).Select(h => h.ID_HALLAS).ToListAsync()));
+    }
+    [Fact]
+    public async Task DrivingLicencesAreSavedWithRestrictionsAndADeleteIsRefusedUntilTheyAreGone()
+    {
+        var (browser, html, token, _, _, dolgozo) = await OpenAsync("jogsi23", "Jogsis János");
+        Assert.Contains("id=\"jogsiGomb\"", html);
+        await Db(async db =>
+        {
+            db.AddRange(new FE_JOGSI_TIPUS { ID_JTIPUS = 1, NEV = "Gépjármű", ERVENYES = "I", KOD = "GK" },
+                new FE_JOGSI_KATEGORIA { ID_JOGSI_KATEGORIA = "21", MEGNEV = "C kategória", ARCHIV = "N", TIPUS = "2" },
+                new FE_JOGSI_KATEGORIA { ID_JOGSI_KATEGORIA = "11", MEGNEV = "B kategória", ARCHIV = "N", TIPUS = "1" },
+                new FE_KORLATOZAS_TIPUS { ID_KORL_TIPUS = 101, KAT = "J", KOD = "01", NEV = "Szemüveg", ERVENYES = "I" });
+            return await db.SaveChangesAsync();
+        });
+        (string, string)[] Jogsi(decimal id, string szam, string eredmeny, string fok) =>
+            [("jogsiSave.ID_JOGSI", id.ToString()), ("jogsiSave.FI_MUNKAVALLALO", dolgozo.ToString()), ("jogsiSave.FI_JTIPUS", "1"), ("jogsiSave.ENG_SZAMA", szam),
+             ("jogsiSave.ENG_TIPUS", eredmeny), ("jogsiSave.ELVART", "I"), ("jogsiSave.FOK", fok), ("jogsiSave.CSOPORT", fok), ("jogsiSave.KATEGORIA", fok == "1" ? "11" : "21"),
+             ("jogsiSave.ERVENYESSEGE", "2030-01-01"), ("jogsiSave.EV", "0")];
+
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Jogsisave", Jogsi(0, "AB123", "A", "1")));
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Jogsisave", Jogsi(0, "CD456", "K", "2")));
+        var ids = await Db(db => db.FE_JOGSI.Where(j => j.FI_MUNKAVALLALO == dolgozo).OrderBy(j => j.ENG_SZAMA).Select(j => j.ID_JOGSI).ToListAsync());
+        Assert.Equal(2, ids.Count);
+        string rows = await Post(browser, token, "JogsiQrows", ("getNumberRec.Ertek", dolgozo.ToString()));
+        Assert.Contains("<td class=\"eredmeny\">Korlátozással alkalmas</td>", rows);
+        Assert.Contains("<td class=\"eng-szama\">AB123</td>", rows);
+        Assert.Contains("\"value\":\"21\"", await browser.GetStringAsync(Page + "?handler=JogsiKategoriaByFok&fok=2"));
+        string form = await Post(browser, token, "JogsiC", ("getNumberThreeRec.Ertek1", ids[1].ToString()), ("getNumberThreeRec.Ertek2", dolgozo.ToString()), ("getNumberThreeRec.Ertek3", "0"));
+        Assert.Contains("<option value=\"21\" selected=\"selected\">C kategória</option>", form);
+
+        Assert.Equal("{\"value\":\"Siker\"}", await Post(browser, token, "JogsiKorlatozasnew", ("getNumberTwoRec.Ertek1", "101"), ("getNumberTwoRec.Ertek2", ids[1].ToString())));
+        Assert.Contains("<td>Szemüveg</td>", await Post(browser, token, "JogsiQkorl", ("getNumberRec.Ertek", ids[1].ToString())));
+        Assert.Contains("korlátozáshoz van kapcsolva", System.Text.Json.JsonSerializer.Deserialize<System.Text.Json.JsonElement>(
+            await Post(browser, token, "JogsiDel", ("getNumberRec.Ertek", ids[1].ToString()))).GetProperty("value").GetString());
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "JogsiDel", ("getNumberRec.Ertek", ids[0].ToString())));
+        Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "JogsilDel", ("getNumberRec.Ertek", ids[1].ToString())));
+        Assert.Equal(0, await Db(db => db.FE_JOGSI.CountAsync(j => j.FI_MUNKAVALLALO == dolgozo)));
+        Assert.Equal(0, await Db(db => db.FE_JOGSI_KORLATOZAS.CountAsync(k => k.FI_JOGSI == ids[1])));
     }
 }
