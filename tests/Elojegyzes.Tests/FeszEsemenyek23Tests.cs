@@ -198,4 +198,33 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         Assert.Equal(0, await Db(db => db.FE_JOGSI.CountAsync(j => j.FI_MUNKAVALLALO == dolgozo)));
         Assert.Equal(0, await Db(db => db.FE_JOGSI_KORLATOZAS.CountAsync(k => k.FI_JOGSI == ids[1])));
     }
+    [Fact]
+    public async Task AnEesztLicenceCertificateStartsFromThePatientIsSavedListedAndGetsItsRestrictions()
+    {
+        var (browser, _, token, beteg, _, _) = await OpenAsync("ven23", "Vezető Vera");
+        await Db(async db =>
+        {
+            db.AddRange(new VEN_KORLKOD { ID_VEN_KORLKOD = 1, KOD = "01", MEGNEVEZES = "Látásjavító eszköz", AKTIV = "I" },
+                new VEN_KORLKOD { ID_VEN_KORLKOD = 2, KOD = "78", MEGNEVEZES = "Automata váltó", AKTIV = "I" });
+            return await db.SaveChangesAsync();
+        });
+        string uj = await Post(browser, token, "EesztJogositvanyokCreate", ("getNumberRec.Ertek", beteg.ToString()));
+        Assert.Contains("name=\"EesztJogositvany.VISELTVEZETEKNEV\" value=\"Vezető\"", uj);
+        var fields = System.Text.RegularExpressions.Regex.Matches(uj, "name=\"(EesztJogositvany\\.\\w+)\" value=\"([^\"]*)\"")
+            .ToDictionary(m => m.Groups[1].Value, m => System.Net.WebUtility.HtmlDecode(m.Groups[2].Value));
+        fields["EesztJogositvany.EUSZOLG_AZONOSITO"] = "1234567890AB";
+        (string, string)[] Ven(string engedely) =>
+            [.. fields.Select(f => (f.Key, f.Value)), ("EesztJogositvany.VEZETOIENGEDELYSZAMA", engedely)];
+
+        string id1 = System.Text.Json.JsonSerializer.Deserialize<System.Text.Json.JsonElement>(await Post(browser, token, "SaveEesztJogositvany", Ven("AB111"))).GetProperty("value").GetString();
+        await Post(browser, token, "SaveEesztJogositvany", Ven("CD222"));
+        string list = await Post(browser, token, "EesztJogositvanyokList", ("getNumberRec.Ertek", beteg.ToString()));
+        Assert.Contains("<td class=\"engedely\">AB111</td>", list);
+        Assert.Contains("<td class=\"engedely\">CD222</td>", list);
+        Assert.Equal("123456789", await Db(db => db.VEN.Where(v => v.ID_VEN == decimal.Parse(id1)).Select(v => v.EUSZOLG_AZONOSITO).SingleAsync()));
+
+        await Post(browser, token, "SaveEesztJogsiKorlatozasok", ("getDDDISSSSRec.ErtekD1", id1), ("getDDDISSSSRec.ErtekIA1", "2"));
+        Assert.Contains("value=\"2\" checked", await Post(browser, token, "EesztJogsiKorlListView", ("getNumberRec.Ertek", id1)));
+        Assert.DoesNotContain("value=\"1\" checked", await Post(browser, token, "EesztJogsiKorlListView", ("getNumberRec.Ertek", id1)));
+    }
 }
