@@ -150,3 +150,11 @@ BEGIN
       AND NOT EXISTS (SELECT 1 FROM puphax_termek t WHERE dbo.puphax_szam(t.id) = g.id);
 END
 $$;
+
+-- View "KORLATOZASOK" (the naming convention leaves view names as ToView gives them; entity KORLATOZASOK, read by FESZService.GetKorlatozasok for the FESZ visit
+-- workspace, issue #22): the restrictions of an examination (FE_KORLATOZAS) with the restriction
+-- type's name and category; H_TYPE is the examination the caller filters by (FI_VIZSGALAT).
+CREATE OR REPLACE VIEW "KORLATOZASOK" AS
+    SELECT k.id_korlatozas, coalesce(k.fi_korl_tipus, 0) AS fi_korl_tipus, coalesce(k.fi_vizsgalat, 0) AS fi_vizsgalat,
+           k.jelleg, k.szoveg, t.nev AS tipusnev, t.kat AS jellegnev, k.fi_vizsgalat AS h_type
+    FROM fe_korlatozas k LEFT JOIN fe_korlatozas_tipus t ON t.id_korl_tipus = k.fi_korl_tipus;

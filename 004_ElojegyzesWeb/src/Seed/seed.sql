@@ -17,3 +17,5 @@ INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_MERES', 0 WHERE NOT EXISTS (SELECT 1
 -- FESZ visit workspace (issue #21): a new visit's examination row (FE_VIZSGALAT) takes its key from
 -- UserService.GetIdOszto("fe_vizsgalat", ...), which looks the counter up by that exact name.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'fe_vizsgalat', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'fe_vizsgalat');
+-- Its work restrictions (issue #22): FESZService.SaveKorlatozasok takes the key of a new FE_KORLATOZAS row from here.
+INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_KORLATOZAS', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_KORLATOZAS');

@@ -1,0 +1,181 @@
+using System.Net;
+using System.Text;
+using System.Text.Json;
+using System.Text.RegularExpressions;
+using Elojegyzes.Data;
+using Elojegyzes.Data.Entities;
+using Elojegyzes.PostgresStandIn;
+using Microsoft.AspNetCore.Hosting;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
+
+namespace Elojegyzes.Tests;
+/// <summary>
+/// The program on a database of its own for issue #22 (ELOJEGYZES_WEBTEST_DB's database with
+/// "_lapok" after it, dropped first).
+/// </summary>
+public class FeszEsemenyekLapokFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
+{
+    public static readonly string ConnectionString = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString)
+    {
+        Database = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString).Database + "_lapok"
+    }.ConnectionString;
+
+    protected override void ConfigureWebHost(IWebHostBuilder builder)
+    {
+        builder.UseEnvironment("Development");
+        builder.UseSetting("Database:Provider", "PostgresStandIn");
+        builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString);
+        builder.UseSetting("ConnectionStrings:LogConnection", ConnectionString);
+    }
+
+    public async Task InitializeAsync()
+    {
+        using var db = new EloDbContext(new DbContextOptionsBuilder<EloDbContext>().UsePostgresStandIn(ConnectionString).Options as DbContextOptions<EloDbContext>);
+        await db.Database.EnsureDeletedAsync();
+        _ = Services;
+    }
+
+    Task IAsyncLifetime.DisposeAsync() => Task.CompletedTask;
+}
+
+/// <summary>
+/// Issue #22, the FESZ visit workspace's panels of one visit (FESZ/Esemenyek/FeszEsemenyek): work
+/// restrictions, diagnoses, procedures, as a signed-in occupational doctor uses them through the page's
+/// handlers. Each test makes its own unit, doctor and worker.
+/// </summary>
+[Collection("web")]
+public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixture<FeszEsemenyekLapokFactory>
+{
+    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
+    static int nextId = 30000;
+    static decimal NextId() => Interlocked.Add(ref nextId, 10);
+
+    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "Korlatozasok", "Diagnozis", "H2"];
+
+    record Unit(decimal Id, decimal Kezelo);
+    record Visit(decimal Beteg, decimal Dolgozo, decimal Hist, decimal Vizsg, decimal KorabbiHist, decimal KorabbiVizsg);
+
+    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
+    {
+        using var scope = web.Services.CreateScope();
+        return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
+    }
+
+    /// <summary>A unit with a doctor who may treat there and has the workspace's rights (as in FeszEsemenyekTests).</summary>
+    async Task<Unit> UnitAsync(string user)
+    {
+        using (var scope = web.Services.CreateScope())
+        {
+            var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
+            Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
+        }
+        return await Db(async db =>
+        {
+            var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
+            var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
+            var group = new JOGCSOPORT { MEGNEV = "Üzemorvos " + user };
+            db.AddRange(unit, doctor, group);
+            await db.SaveChangesAsync();
+            db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
+            db.Add(new EGYSKEZJOG { IF_MODUL = "H" + user, IF_JOGPAR = "H3", IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
+            foreach (string right in Rights)
+                db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
+            db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
+            await db.SaveChangesAsync();
+            return new Unit(unit.ID_EGYSEG, doctor.ID_KEZELO);
+        });
+    }
+
+    /// <summary>A worker with an earlier visit and an open one at the unit, each with its examination.</summary>
+    Task<Visit> VisitAsync(Unit unit, string nev) => Db(async db =>
+    {
+        var beteg = new BETEG { TAJ = NextId().ToString("000000000"), BETEGNEV = nev, ANYJANEV = "Anyja " + nev, SZULDAT = new DateTime(1980, 5, 6), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
+        db.Add(beteg);
+        await db.SaveChangesAsync();
+        decimal dolgozo = NextId();
+        db.Add(new FE_MUNKAVALLALO { ID_MUNKAVALLALO = dolgozo, FI_BETEG = beteg.ID_BETEG, TAJ = beteg.TAJ, NEV = nev, SZULDAT = beteg.SZULDAT });
+        var korabbi = new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = unit.Id, FI_KEZELOORVOS = unit.Kezelo, FI_FELVIVO = unit.Kezelo, FI_KEZELO = unit.Kezelo, HISTTIPUS = "E", HISTLEZARVA = "I", ERKEZESIDO = DateTime.Today.AddYears(-1), MODDATUM = DateTime.Now };
+        var most = new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = unit.Id, FI_KEZELOORVOS = unit.Kezelo, FI_FELVIVO = unit.Kezelo, FI_KEZELO = unit.Kezelo, HISTTIPUS = "E", HISTLEZARVA = "N", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now };
+        db.AddRange(korabbi, most);
+        await db.SaveChangesAsync();
+        decimal kv = NextId(), v = NextId();
+        db.Add(new FE_VIZSGALAT { ID_VIZSGALAT = kv, FI_HISTORY = korabbi.ID_HISTORY, FI_MUNKAVALLALO = dolgozo });
+        db.Add(new FE_VIZSGALAT { ID_VIZSGALAT = v, FI_HISTORY = most.ID_HISTORY, FI_MUNKAVALLALO = dolgozo });
+        await db.SaveChangesAsync();
+        return new Visit(beteg.ID_BETEG, dolgozo, most.ID_HISTORY, v, korabbi.ID_HISTORY, kv);
+    });
+
+    async Task<(HttpClient Browser, string Token)> OpenAsync(string user, Unit unit, Visit v)
+    {
+        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
+        await WebSignInTests.SignInWithUnit(browser, user, unit.Id);
+        string html = await browser.GetStringAsync($"{Page}?id={v.Beteg}&egyseg={unit.Id}");
+        Assert.Contains("id=\"korlGomb\"", html);
+        return (browser, WebSignInTests.Token(html));
+    }
+
+    static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
+    {
+        var answer = await browser.PostAsync(Page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
+            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
+        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+        return await answer.Content.ReadAsStringAsync();
+    }
+
+    static string Value(string json) => JsonSerializer.Deserialize<JsonElement>(json).GetProperty("value").GetString();
+
+    /// <summary>Job 1: the restrictions of a visit's examination — the earlier ones offered, two added from the
+    /// helper list (the same type twice is stored once), one deleted.</summary>
+    [Fact]
+    public async Task RestrictionsAreAddedFromTheHelperListOnceEachShownWithTheEarlierOnesAndDeleted()
+    {
+        var unit = await UnitAsync("korlat");
+        var v = await VisitAsync(unit, "Korlát Kata");
+        decimal emeles = NextId(), magas = NextId(), ejszaka = NextId();
+        await Db(async db =>
+        {
+            if (!await db.FE_KORLATOZAS_TIPUS_KAT.AnyAsync(k => k.KAT == "F"))
+                db.AddRange(new FE_KORLATOZAS_TIPUS_KAT { KAT = "F", NEV = "Fizikai", ERVENYES = "I" },
+                    new FE_KORLATOZAS_TIPUS_KAT { KAT = "M", NEV = "Munkaidő", ERVENYES = "I" });
+            db.AddRange(new FE_KORLATOZAS_TIPUS { ID_KORL_TIPUS = emeles, KAT = "F", NEV = "Emelés 10 kg felett", ERVENYES = "I" },
+                new FE_KORLATOZAS_TIPUS { ID_KORL_TIPUS = magas, KAT = "F", NEV = "Magasban végzett munka", ERVENYES = "I" },
+                new FE_KORLATOZAS_TIPUS { ID_KORL_TIPUS = ejszaka, KAT = "M", NEV = "Éjszakai műszak", ERVENYES = "I" },
+                new FE_KORLATOZAS { ID_KORLATOZAS = NextId(), FI_KORL_TIPUS = ejszaka, FI_VIZSGALAT = v.KorabbiVizsg, JELLEG = "I" });
+            return await db.SaveChangesAsync();
+        });
+        var (browser, token) = await OpenAsync("korlat", unit, v);
+        (string, string)[] start = [("getNumberTwoRec.Ertek1", v.Dolgozo.ToString()), ("getNumberTwoRec.Ertek2", v.Vizsg.ToString())];
+
+        string panel = await Post(browser, token, "Korlatozasstart", start);
+        Assert.Contains("Korlát Kata", panel);
+        Assert.Contains("Nincs korlátozás", panel);
+        Assert.Matches($"<td>Éjszakai műszak</td>\\s*<td>M</td>\\s*<td><button type=\"button\" onclick=\"feszKorl.felvesz\\({ejszaka}\\)\">", panel);
+
+        string kategoriak = await Post(browser, token, "Korlatozashelper");
+        Assert.Contains("data-kat=\"F\"", kategoriak);
+        Assert.Contains(">Munkaidő</button>", kategoriak);
+        string tipusok = await Post(browser, token, "Korlatozashelperrows", ("GetString.Ertek", "F"));
+        Assert.Contains($"<tr data-tipus=\"{emeles}\">", tipusok);
+        Assert.Contains($"<tr data-tipus=\"{magas}\">", tipusok);
+        Assert.DoesNotContain("Éjszakai", tipusok);
+
+        foreach (decimal t in new[] { emeles, magas })
+            Assert.Equal("Siker", Value(await Post(browser, token, "Korlatozasnew", ("getNumberTwoRec.Ertek1", t.ToString()), ("getNumberTwoRec.Ertek2", v.Vizsg.ToString()))));
+        Assert.Equal("", Value(await Post(browser, token, "Korlatozasnew", ("getNumberTwoRec.Ertek1", emeles.ToString()), ("getNumberTwoRec.Ertek2", v.Vizsg.ToString()))));
+
+        var felvett = await Db(db => db.FE_KORLATOZAS.Where(k => k.FI_VIZSGALAT == v.Vizsg).OrderBy(k => k.ID_KORLATOZAS).ToListAsync());
+        Assert.Equal(new decimal?[] { emeles, magas }, felvett.Select(k => k.FI_KORL_TIPUS));
+        panel = await Post(browser, token, "Korlatozasstart", start);
+        Assert.DoesNotContain("Nincs korlátozás", panel);
+        Assert.Contains($"<tr data-id=\"{felvett[0].ID_KORLATOZAS}\">\n                    <td>Emelés 10 kg felett</td>", panel);
+        Assert.Contains("<td>Magasban végzett munka</td>", panel);
+
+        Assert.Equal("Siker", Value(await Post(browser, token, "Korlatozasdel", ("getNumberTwoRec.Ertek1", felvett[0].ID_KORLATOZAS.ToString()))));
+        panel = await Post(browser, token, "Korlatozasstart", start);
+        Assert.DoesNotContain("Emelés 10 kg felett", panel);
+        Assert.Contains($"onclick=\"feszKorl.torol({felvett[1].ID_KORLATOZAS})\"", panel);
+    }
+}
