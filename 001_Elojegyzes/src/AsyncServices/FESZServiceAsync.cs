@@ -181,8 +181,9 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
                 (itm, a) => new { itm, a })
             .SelectMany(x => x.a.DefaultIfEmpty(),
                 (c, j) => new { c.itm, hszv = j })
-            .Where(o => (o.itm.vgsz == null || o.itm.vgsz.FI_SZIGORLAT != null && (o.itm.vgsz.FI_SZIGORLAT <= 18 || o.itm.vgsz.FI_SZIGORLAT >= 30)) 
-            && (o.hszv == null || o.hszv.FI_DEP_TIPUS != 4))
+            // VGSZERKEZET and HISTSZEMELVIZSGALAT are keyless: a missing row is told by its NULL FI_HISTORY.
+            .Where(o => ((decimal?)o.itm.vgsz!.FI_HISTORY == null || o.itm.vgsz.FI_SZIGORLAT != null && (o.itm.vgsz.FI_SZIGORLAT <= 18 || o.itm.vgsz.FI_SZIGORLAT >= 30)) 
+            && ((decimal?)o.hszv!.FI_HISTORY == null || o.hszv.FI_DEP_TIPUS != 4))
             .Select(o => new
             {
                 id_history = o.itm.itm.hist.ID_HISTORY,
@@ -195,7 +196,7 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
                 orvosnev = o.itm.itm.orvos!.NAPTARI_NEV ?? "",
                 egysegnev = o.itm.itm.intezet!.MEGNEVEZES ?? "",
                 vizsgalat = o.itm.itm.Diagnozis!.MEGNEVEZES ?? o.itm.itm.HistVizsgalat!.VIZSGALAT,
-                idvizsgala = o.itm.itm.HistVizsgalat!.ID_VIZSGALAT,
+                idvizsgala = (decimal?)o.itm.itm.HistVizsgalat!.ID_VIZSGALAT,
                 kat = o.itm.itm.hist.FI_BIZTIPUS,
                 histtip = o.itm.itm.Lejart!.MEGNEVEZES,
                 bizalmas = o.itm.itm.Bizalmas != null && o.itm.itm.Bizalmas.VALUE == "1" ? "I" : "N"

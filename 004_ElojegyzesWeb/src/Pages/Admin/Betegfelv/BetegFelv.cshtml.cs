@@ -71,8 +71,9 @@ public class BetegFelvModel : PageModel
         bAdatokClass.GetKezeloFullRec = HttpContext.Session.Get<KezeloFullRec>("kezelofull");
         bAdatokClass.Id_egyseg = HttpContext.Session.GetInt32("egyseg").Value;
         bAdatokClass.BetegAdatok = await beAsync.GetBetegAdatAsync((int)getNumberRec.Ertek.Value);
-        bAdatokClass.Dolgozo = await feszAsync.MunkasAsync((int)getNumberRec.Ertek.Value, "B");
-        if (bAdatokClass.Dolgozo != null)
+        bAdatokClass.Dolgozo = fe.Munkas((int)getNumberRec.Ertek.Value, "B");
+        // Munkas answers an empty record (ID_MUNKAVALLALO 0), not null, for a patient who is no worker.
+        if (bAdatokClass.Dolgozo != null && bAdatokClass.Dolgozo.ID_MUNKAVALLALO != 0)
         {
             bAdatokClass.Fesz = 1;
             bAdatokClass.feszEsemenyeks = await feszAsync.GetFeszEsemenyekBfelAsync((int)bAdatokClass.Dolgozo.ID_MUNKAVALLALO);
@@ -98,12 +99,12 @@ public class BetegFelvModel : PageModel
         else
         {
             bAdatokClass.Dolgozo = new FeszMunkavallaloRec();
-            feszEsemenyeks = await feszAsync.GetFeszEsemenyekBetegAsync((int)getNumberRec.Ertek);
+            bAdatokClass.feszEsemenyeks = await feszAsync.GetFeszEsemenyekBetegAsync((int)getNumberRec.Ertek);
             bAdatokClass.Fesz = 0;
             HttpContext.Session.SetString("altmessage", fe.As.AltMessage ?? "");
         }
 
-        return Partial("~/Pages/Admin/BetegFelv/_BetegAdatok.cshtml", bAdatokClass);
+        return Partial("~/Pages/Admin/Betegfelv/_BetegAdatok.cshtml", bAdatokClass);
     }
     public IActionResult OnPostIdoJav()
     {
