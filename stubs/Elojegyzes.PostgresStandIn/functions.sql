@@ -150,3 +150,121 @@ BEGIN
       AND NOT EXISTS (SELECT 1 FROM puphax_termek t WHERE dbo.puphax_szam(t.id) = g.id);
 END
 $$;
+
+-- The booking calendar's slots (RENDELESI_NAP, entity Rendelesi_Nap) are made by the SQL Server
+-- database itself when opening hours are activated: the code only writes RendelesAktivalas rows and
+-- switches their VALTAS in a second save, once the row has its key (ElojegyzesService.RendidoOrvosAktivalas:
+-- 'X' -> 'M' after linking the activated RendelesiIdo rows; RendOrvEgyediSave: 'S' -> 'E' for a one-off
+-- change of one day). The trigger below stands in for that work.
+-- A slot: KEZD..VEGE, SZABAD 1 free (a booking sets 0 on its first slot, -1 on the rest), FOGLALT 0,
+-- NAP the day of the week (0 Sunday), IDOPONT 'hh:mm-hh:mm', STARTDATUM..STOPDATUM the day's opening
+-- hours it belongs to, FI_KEZELOSZOBA the room; a doctor's slots have DOLGOZOID = the doctor and no
+-- EGYSEGID, a unit's have EGYSEGID = the unit and DOLGOZOID 0. Slot length: the doctor's KEZELO.IDOTARTAM
+-- minutes, else (and for units) 5 minutes, the step in which the code counts booking lengths
+-- (SetBetegElo: Perc / 5). Only slots from now on are made or dropped; booked slots are never dropped.
+
+-- Free slots of one day's opening hours start..stop of a doctor (dolgozo) or a unit (egyseg, dolgozo 0):
+-- every slot wholly inside, from now on, that no slot of the same owner overlaps already.
+CREATE OR REPLACE FUNCTION rendelesi_nap_slotok(dolgozo integer, egyseg integer, start timestamp, stop timestamp, szoba integer)
+RETURNS void LANGUAGE plpgsql AS $$
+DECLARE
+    hossz interval := make_interval(mins => coalesce((SELECT nullif(k.idotartam, 0)::integer FROM kezelo k
+                                                       WHERE egyseg IS NULL AND k.id_kezelo = dolgozo), 5));
+    t timestamp := start;
+BEGIN
+    WHILE t + hossz <= stop LOOP
+        IF t >= localtimestamp AND NOT EXISTS (SELECT 1 FROM rendelesi_nap n
+                WHERE n.kezd < t + hossz AND n.vege > t
+                  AND (CASE WHEN egyseg IS NULL THEN n.dolgozoid = dolgozo AND n.egysegid IS NULL ELSE n.egysegid = egyseg END)) THEN
+            INSERT INTO rendelesi_nap (kezd, vege, foglalt, szabad, dolgozoid, nap, idopont, startdatum, stopdatum,
+                                       fi_kezeloszoba, egysegid, emailconfirmed, phonenumberconfirmed, twofactorenabled,
+                                       lockoutenabled, accessfailedcount)
+            VALUES (t, t + hossz, 0, 1, coalesce(dolgozo, 0), extract(dow FROM t)::integer,
+                    to_char(t, 'HH24:MI') || '-' || to_char(t + hossz, 'HH24:MI'), start, stop, szoba, egyseg,
+                    false, false, false, false, 0);
+        END IF;
+        t := t + hossz;
+    END LOOP;
+END
+$$;
+
+-- A one-off change (RendelesAktivalas row with VALTAS 'E'): the doctor's day KEZD_ALAP..VEGE_ALAP becomes
+-- KEZD..VEGE in room FI_KEZELOSZOBA: its free slots outside the new hours go, the slots left (booked ones
+-- too) take the new hours and room, the new hours get free slots where none are. KEZD not before VEGE
+-- leaves only the booked slots. A day the doctor no longer has (laid out anew since) is left alone.
+CREATE OR REPLACE FUNCTION rendelesi_nap_egyedi(aktivalas integer) RETURNS void LANGUAGE plpgsql AS $$
+DECLARE
+    r rendelesaktivalas%ROWTYPE;
+BEGIN
+    SELECT * INTO r FROM rendelesaktivalas WHERE id = aktivalas;
+    IF r.kezd IS NULL OR r.vege IS NULL OR r.kezd_alap IS NULL OR r.vege_alap IS NULL
+       OR NOT EXISTS (SELECT 1 FROM rendelesi_nap n WHERE n.dolgozoid = r.dolgozoid AND n.egysegid IS NULL
+                      AND n.startdatum = r.kezd_alap AND n.stopdatum = r.vege_alap) THEN
+        RETURN;
+    END IF;
+    DELETE FROM rendelesi_nap n WHERE n.dolgozoid = r.dolgozoid AND n.egysegid IS NULL
+        AND n.startdatum = r.kezd_alap AND n.stopdatum = r.vege_alap AND n.szabad = 1
+        AND n.kezd >= localtimestamp AND (n.kezd < r.kezd OR n.vege > r.vege);
+    UPDATE rendelesi_nap n SET startdatum = r.kezd, stopdatum = r.vege, fi_kezeloszoba = r.fi_kezeloszoba,
+                               nap = extract(dow FROM r.kezd)::integer
+        WHERE n.dolgozoid = r.dolgozoid AND n.egysegid IS NULL AND n.startdatum = r.kezd_alap AND n.stopdatum = r.vege_alap;
+    PERFORM rendelesi_nap_slotok(r.dolgozoid, NULL, r.kezd, r.vege, r.fi_kezeloszoba);
+END
+$$;
+
+-- An activation (VALTAS 'X' -> 'M'): the owner's activated opening hours (RendelesiIdo rows with AKTIV 'M',
+-- not archived) are laid out anew from today. Rows saved together form a period: they share KEZD (the
+-- Monday it starts), HET (how many weeks it runs, at least 1), PAROS (0 every week, 1 even, 2 odd ISO
+-- weeks) and may end at VEGE. On a day the period with the latest KEZD up to that day is in force; its
+-- rows of that weekday give the day's hours METTOL..MEDDIG (times of day) in room FI_KEZELOSZOBA.
+-- A row ending before it starts gives no slots. The owner's free slots from now on go first; booked slots
+-- stay, and the doctor's one-off changes from today on are made again afterwards.
+CREATE OR REPLACE FUNCTION rendelesi_nap_general(dolgozo integer, egyseg integer) RETURNS void LANGUAGE plpgsql AS $$
+DECLARE
+    sor record;
+    egyedi integer;
+BEGIN
+    DELETE FROM rendelesi_nap n WHERE n.szabad = 1 AND n.kezd >= localtimestamp
+        AND (CASE WHEN egyseg IS NULL THEN n.dolgozoid = dolgozo AND n.egysegid IS NULL ELSE n.egysegid = egyseg END);
+    FOR sor IN
+        WITH idok AS (
+            SELECT i.* FROM rendelesiido i
+            WHERE i.aktiv = 'M' AND coalesce(i.archiv, 'N') <> 'I'
+              AND (CASE WHEN egyseg IS NULL THEN i.fi_kezelo = dolgozo ELSE i.fi_egyseg = egyseg END)),
+        napok AS (
+            SELECT d::date AS nap FROM generate_series(current_date::timestamp,
+                (SELECT max(coalesce(vege, kezd + make_interval(weeks => greatest(het, 1)) - interval '1 day')) FROM idok),
+                interval '1 day') AS d),
+        ervenyes AS (
+            SELECT n.nap, (SELECT max(i.kezd) FROM idok i WHERE i.kezd::date <= n.nap) AS kezd FROM napok n)
+        SELECT e.nap + i.mettol::time AS start, e.nap + i.meddig::time AS stop, i.fi_kezeloszoba
+        FROM ervenyes e JOIN idok i ON i.kezd = e.kezd
+        WHERE i.nap = extract(dow FROM e.nap)
+          AND e.nap < i.kezd::date + 7 * greatest(i.het, 1)
+          AND (i.vege IS NULL OR e.nap <= i.vege::date)
+          AND (coalesce(i.paros, 0) = 0 OR extract(week FROM e.nap)::integer % 2 = CASE i.paros WHEN 1 THEN 0 ELSE 1 END)
+        ORDER BY 1
+    LOOP
+        PERFORM rendelesi_nap_slotok(CASE WHEN egyseg IS NULL THEN dolgozo ELSE 0 END, egyseg, sor.start, sor.stop, sor.fi_kezeloszoba);
+    END LOOP;
+    IF egyseg IS NULL THEN
+        FOR egyedi IN SELECT a.id FROM rendelesaktivalas a
+                      WHERE a.dolgozoid = dolgozo AND a.valtas = 'E' AND a.kezd_alap >= current_date ORDER BY a.id LOOP
+            PERFORM rendelesi_nap_egyedi(egyedi);
+        END LOOP;
+    END IF;
+END
+$$;
+
+CREATE OR REPLACE FUNCTION rendelesaktivalas_valtas() RETURNS trigger LANGUAGE plpgsql AS $$
+BEGIN
+    IF OLD.valtas = 'X' AND NEW.valtas = 'M' THEN
+        PERFORM rendelesi_nap_general(CASE WHEN NEW.egysegid = 0 THEN NEW.dolgozoid END, nullif(NEW.egysegid, 0));
+    ELSIF OLD.valtas = 'S' AND NEW.valtas = 'E' THEN
+        PERFORM rendelesi_nap_egyedi(NEW.id);
+    END IF;
+    RETURN NEW;
+END
+$$;
+CREATE OR REPLACE TRIGGER rendelesaktivalas_valtas AFTER UPDATE OF valtas ON rendelesaktivalas
+    FOR EACH ROW EXECUTE FUNCTION rendelesaktivalas_valtas();

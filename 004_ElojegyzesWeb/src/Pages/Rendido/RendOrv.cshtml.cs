@@ -121,7 +121,7 @@ namespace Elojegyzes.Web.Pages.Rendido
             {
                 num++;
             }
-            RendidoOrvos.Insert(RendidoOrvos.Count, new RendidoOrvosRecord(0m, num, "Hétfő", start, start, Id_kezelo, "", "N", 0, DateTime.Now, DateTime.Now, "N", null, 0, 0, 0, ""));
+            RendidoOrvos.Insert(RendidoOrvos.Count, new RendidoOrvosRecord(0, num, "Hétfő", start, start, Id_kezelo, "", "N", 0, DateTime.Now, DateTime.Now, "N", null, 0, 0, 0, ""));
             Start = RendidoOrvos[0].Kezd;
             AktivIdo = eService.GetAktivRendido(Id_kezelo);
             SzobaDD = KezSzobaDD();
@@ -134,13 +134,14 @@ namespace Elojegyzes.Web.Pages.Rendido
             {
                 return RedirectToPage("/Index");
             }
+            // Saved first: saving after the activation wrote the rows back as not activated (Aktiv "N").
+            eService.RendidoAddOrUpd(RendidoOrvos, Id_kezelo, "K", Start, "O");
             if (AktivSave == 1)
             {
                 eService.RendidoOrvosAktivalas(RendidoOrvos, Id_kezelo, "K", HttpContext.Session.GetInt32("idkezelo").Value, "O");
                 AktivSave = 0;
             }
-            eService.RendidoAddOrUpd(RendidoOrvos, Id_kezelo, "K", Start, "O");
-            return RedirectToPage("/Rendido/RendidoOrvos", new { id = Id_kezelo });
+            return RedirectToPage("/Rendido/RendidoOrvos", new { id_kezelo = Id_kezelo });
         }
 
         public List<SelectListItem> KezSzobaDD()

@@ -21,7 +21,6 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Runtime.Loader;
 using System.Security.Claims;
-using static Elojegyzes.Models.Model.AppPrincipal;
 using static Newtonsoft.Json.JsonConvert;
 using static System.Net.Mime.MediaTypeNames;
 using static System.Runtime.InteropServices.JavaScript.JSType;
