@@ -37,7 +37,9 @@ namespace Elojegyzes
         public List<T> ExecuteStoredProcedure<T>(string storedProcedure, object? parameters = null)
         {
             var results = new List<T>();
-            using var connection = db.Database.GetDbConnection();
+            // The context's own connection: not disposed here, the context still uses it (a disposed
+            // connection cannot be opened again).
+            var connection = db.Database.GetDbConnection();
 
             // If the context's connection object has no connection string, the configured one is
             // copied onto it so Open can succeed.
@@ -412,7 +414,8 @@ namespace Elojegyzes
                 dateFrom = datum.AddMinutes(min);
                 dateTo = dateFrom.AddMinutes(reservation.VizsgPerc);
 
-                using (var connection = db.Database.GetDbConnection())
+                // The context's own connection, left to the context (InsertEmail and the mail send use it too).
+                var connection = db.Database.GetDbConnection();
                 {
                     if (string.IsNullOrEmpty(connection.ConnectionString))
                     {

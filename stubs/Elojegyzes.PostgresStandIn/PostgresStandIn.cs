@@ -2,11 +2,13 @@
 // The entities stay as written for SQL Server; what PostgreSQL needs besides is done here.
 using System.Data.Common;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Microsoft.Data.SqlClient;
 using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Diagnostics;
 using Microsoft.EntityFrameworkCore.Infrastructure;
 using Microsoft.EntityFrameworkCore.Metadata;
 using Microsoft.EntityFrameworkCore.Storage;
@@ -19,14 +21,21 @@ namespace Elojegyzes.PostgresStandIn;
 public static class PostgresStandInExtensions
 {
     // DateTime keeps Kind Local as the code writes it (DateTime.Now) and maps to timestamp without time zone.
-    static PostgresStandInExtensions() => AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+    // A CommandType.StoredProcedure command (the code's stored procedures with result rows) is sent as
+    // SELECT * FROM name(param := ...), so that the functions of functions.sql can answer with rows; Npgsql
+    // fills its output parameters from the first row's columns of the same names.
+    static PostgresStandInExtensions()
+    {
+        AppContext.SetSwitch("Npgsql.EnableLegacyTimestampBehavior", true);
+        AppContext.SetSwitch("Npgsql.EnableStoredProcedureCompatMode", true);
+    }
 
     public static DbContextOptionsBuilder UsePostgresStandIn(this DbContextOptionsBuilder b, string connectionString)
     {
         b.UseNpgsql(connectionString).UseLowerCaseNamingConvention();
         b.ReplaceService<IModelCustomizer, StandInModelCustomizer>();
         b.ReplaceService<IRelationalCommandBuilderFactory, StandInCommandBuilderFactory>();
-        b.AddInterceptors(new TSqlBatchInterceptor());
+        b.AddInterceptors(new TSqlBatchInterceptor(), new OutputParameterInterceptor());
         return b;
     }
 
@@ -89,7 +98,8 @@ public class StandInModelCustomizer(ModelCustomizerDependencies dependencies) : 
 /// <summary>
 /// SqlParameter arguments of FromSqlRaw/ExecuteSqlRaw become NpgsqlParameters (same name without
 /// '@', value and direction) as EF adds them to the command: Npgsql's command refuses them, before
-/// any DbCommandInterceptor could see them. Values of output parameters are not copied back.
+/// any DbCommandInterceptor could see them. An output one keeps its SqlParameter, whose Value
+/// OutputParameterInterceptor sets after ExecuteSqlRaw.
 /// </summary>
 public class StandInCommandBuilderFactory(RelationalCommandBuilderDependencies dependencies) : RelationalCommandBuilderFactory(dependencies)
 {
@@ -123,8 +133,39 @@ public class StandInCommandBuilderFactory(RelationalCommandBuilderDependencies d
             => AddDbParameter(command, parameter);
 
         public override void AddDbParameter(DbCommand command, object value) =>
-            command.Parameters.Add(value is SqlParameter s
-                ? new NpgsqlParameter(s.ParameterName.TrimStart('@'), s.Value ?? DBNull.Value) { Direction = s.Direction }
-                : value);
+            command.Parameters.Add(value is SqlParameter s ? OutputParameterInterceptor.Link(s) : value);
     }
+}
+
+/// <summary>
+/// After ExecuteSqlRaw: the values Npgsql read into output parameters (from the first row the
+/// command answered, e.g. the INOUT parameters of a CALL) are copied to the caller's SqlParameters.
+/// </summary>
+public class OutputParameterInterceptor : DbCommandInterceptor
+{
+    // The caller's output SqlParameter of each Npgsql parameter made for one (Npgsql fills only its own
+    // NpgsqlParameter class, not a subclass).
+    static readonly ConditionalWeakTable<NpgsqlParameter, SqlParameter> Sources = new();
+
+    /// <summary>The NpgsqlParameter standing in for s (same name without '@', value and direction).</summary>
+    public static NpgsqlParameter Link(SqlParameter s)
+    {
+        var p = new NpgsqlParameter(s.ParameterName.TrimStart('@'), s.Value ?? DBNull.Value) { Direction = s.Direction };
+        if (s.Direction != System.Data.ParameterDirection.Input)
+            Sources.Add(p, s);
+        return p;
+    }
+
+    static void CopyBack(DbCommand command)
+    {
+        foreach (var p in command.Parameters.OfType<NpgsqlParameter>())
+            if (Sources.TryGetValue(p, out var s))
+                s.Value = p.Value;
+    }
+
+    public override int NonQueryExecuted(DbCommand command, CommandExecutedEventData eventData, int result)
+    { CopyBack(command); return result; }
+
+    public override ValueTask<int> NonQueryExecutedAsync(DbCommand command, CommandExecutedEventData eventData, int result, CancellationToken cancellationToken = default)
+    { CopyBack(command); return ValueTask.FromResult(result); }
 }

@@ -3,7 +3,9 @@
 //  - SET ANSI_WARNINGS | ANSI_NULLS | ANSI_PADDING | QUOTED_IDENTIFIER ON|OFF: SQL Server session
 //    options; PostgreSQL always behaves as with them ON, so the statement is dropped;
 //  - EXEC name (a stored procedure without arguments, e.g. EXEC dbo.SP_PUPHA_BETOLT): CALL name(),
-//    which finds the PostgreSQL stand-in procedure of functions.sql (dbo is a schema there too).
+//    which finds the PostgreSQL stand-in procedure of functions.sql (dbo is a schema there too);
+//  - EXEC name @a, @b, @c OUTPUT (parameters only): CALL name(@a, @b, NULL); the procedure's INOUT
+//    parameter answers in the row CALL returns, from which Npgsql fills the output parameter.
 using System.Data.Common;
 using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore.Diagnostics;
@@ -18,11 +20,19 @@ public static partial class TSqlBatch
     [GeneratedRegex(@"(?<=^|;|\n)(\s*)EXEC(UTE)?\s+((\[?\w+\]?\.)?\[?\w+\]?)\s*(;|$)", RegexOptions.IgnoreCase | RegexOptions.Multiline)]
     private static partial Regex ExecWithoutArguments();
 
+    [GeneratedRegex(@"(?<=^|;|\n)(\s*)EXEC(UTE)?\s+((\[?\w+\]?\.)?\[?\w+\]?)\s+(@\w+(\s+OUT(PUT)?)?(\s*,\s*@\w+(\s+OUT(PUT)?)?)*)\s*(;|$)", RegexOptions.IgnoreCase | RegexOptions.Multiline)]
+    private static partial Regex ExecWithParameters();
+
+    [GeneratedRegex(@"^@\w+\s+OUT(PUT)?$", RegexOptions.IgnoreCase)]
+    private static partial Regex OutputArgument();
+
     public static string Translate(string sql)
     {
         if (sql == null || (sql.IndexOf("EXEC", StringComparison.OrdinalIgnoreCase) < 0 && sql.IndexOf("SET ", StringComparison.OrdinalIgnoreCase) < 0))
             return sql;
         sql = SessionOption().Replace(sql, "");
+        sql = ExecWithParameters().Replace(sql, m => $"{m.Groups[1].Value}CALL {m.Groups[3].Value.Replace("[", "").Replace("]", "")}(" +
+            string.Join(", ", m.Groups[5].Value.Split(',').Select(a => a.Trim()).Select(a => OutputArgument().IsMatch(a) ? "NULL" : a)) + ");");
         return ExecWithoutArguments().Replace(sql, m => $"{m.Groups[1].Value}CALL {m.Groups[3].Value.Replace("[", "").Replace("]", "")}();");
     }
 }

@@ -46,11 +46,13 @@ $$;
 -- spaces as the code stores TAJ, in the patient rows (BETEG, SZEMELY by ID_BETEG, with kezelo and the
 -- time as the last change) and the worker rows (FE_MUNKAVALLALO by FI_BETEG). egyseg (the caller's
 -- unit) is taken but not needed here. The caller runs it as a stored procedure (CommandType
--- StoredProcedure, named parameters @id_old ... @egyseg), which Npgsql sends as
--- CALL sp_TajcsereStart(id_old := ..., ...); the caller reads the first column of the row CALL
--- returns: hiba, '' when the swap is done, else why it was refused (nothing is changed then).
-CREATE OR REPLACE PROCEDURE sp_tajcserestart(id_old bigint, id_new bigint, taj_old text, taj_new text,
-    kezelo bigint, egyseg bigint, INOUT hiba text DEFAULT NULL)
+-- StoredProcedure, named parameters @id_old ... @egyseg), which Npgsql sends (in the stand-in's
+-- stored-procedure compatibility mode) as SELECT * FROM sp_TajcsereStart(id_old := ..., ...); the caller
+-- reads the first column of the row: hiba, '' when the swap is done, else why it was refused (nothing is
+-- changed then).
+DROP PROCEDURE IF EXISTS sp_tajcserestart(bigint, bigint, text, text, bigint, bigint, text);
+CREATE OR REPLACE FUNCTION sp_tajcserestart(id_old bigint, id_new bigint, taj_old text, taj_new text,
+    kezelo bigint, egyseg bigint, OUT hiba text)
 LANGUAGE plpgsql AS $$
 DECLARE
     regi text := replace(replace(taj_old, ' ', ''), '-', '');
@@ -268,3 +270,208 @@ END
 $$;
 CREATE OR REPLACE TRIGGER rendelesaktivalas_valtas AFTER UPDATE OF valtas ON rendelesaktivalas
     FOR EACH ROW EXECUTE FUNCTION rendelesaktivalas_valtas();
+
+-- Online booking (ReservationService). Its list calls run as CommandType.StoredProcedure commands with
+-- named parameters (names as the caller writes them, so the mixed-case ones are quoted here), which
+-- Npgsql sends as SELECT * FROM name(param := ...): each is a function whose columns the caller maps to
+-- its types by name. The bookable world is what the program keeps: doctors (KEZELO, AKTIVKEZELO 'I',
+-- ELOJEGYZES 'I') in units (EGYSKEZEL), the examination types a doctor may be booked for
+-- (KEZELO_VIZSG_TIPUS_ELOJEGYZ, length PERC of ELVEGEZHETO_VIZSGALAT_TIPUSOK) and the free slots
+-- (RENDELESI_NAP, SZABAD 1) from now on that the activation of opening hours laid out (above).
+
+-- sp_NET_SubunitInitList (RevervableSubunitList): the active units (Id, Name) that have free slots ahead,
+-- their own or their bookable doctors'. appGroup and seged (false and '' from the caller) are taken only.
+CREATE OR REPLACE FUNCTION sp_net_subunitinitlist("appGroup" boolean, seged text) RETURNS TABLE (id numeric, name text)
+LANGUAGE sql STABLE AS $$
+    SELECT e.id_egyseg, e.egysegnev FROM egyseg e
+    WHERE e.aktivegyseg = 'I' AND EXISTS (
+        SELECT 1 FROM rendelesi_nap n WHERE n.szabad = 1 AND n.kezd >= localtimestamp
+          AND (n.egysegid = e.id_egyseg
+               OR n.egysegid IS NULL AND EXISTS (SELECT 1 FROM egyskezel ek JOIN kezelo k ON k.id_kezelo = ek.if_kezelo
+                                                 WHERE ek.if_egyseg = e.id_egyseg AND k.id_kezelo = n.dolgozoid
+                                                   AND k.aktivkezelo = 'I' AND k.elojegyzes = 'I')))
+    ORDER BY e.egysegnev
+$$;
+
+-- sp_NET_DoctorInitList (RevervableDoctorsList): the bookable doctors (Id, Name) with free slots ahead.
+CREATE OR REPLACE FUNCTION sp_net_doctorinitlist("appGroup" boolean, seged text) RETURNS TABLE (id numeric, name text)
+LANGUAGE sql STABLE AS $$
+    SELECT k.id_kezelo, k.kezelonev FROM kezelo k
+    WHERE k.aktivkezelo = 'I' AND k.elojegyzes = 'I'
+      AND EXISTS (SELECT 1 FROM rendelesi_nap n WHERE n.dolgozoid = k.id_kezelo AND n.egysegid IS NULL
+                    AND n.szabad = 1 AND n.kezd >= localtimestamp)
+    ORDER BY k.kezelonev
+$$;
+
+-- sp_NET_Setup (GetDoctorOpenTimes): the value of the SETUP row param (C_ERTEK, else T_ERTEK, else
+-- N_ERTEK), no row when there is none.
+CREATE OR REPLACE FUNCTION sp_net_setup(param text) RETURNS TABLE (ertek text)
+LANGUAGE sql STABLE AS $$
+    SELECT coalesce(s.c_ertek, s.t_ertek, s.n_ertek::text) FROM setup s WHERE s.id = param
+$$;
+
+-- Minutes a booking of examination type vizsg lasts: the length asked, else the type's PERC, else 0.
+CREATE OR REPLACE FUNCTION sp_net_hossz(kert numeric, vizsg numeric) RETURNS interval
+LANGUAGE sql STABLE AS $$
+    SELECT make_interval(mins => coalesce(nullif(kert, 0),
+        (SELECT v.perc FROM elvegezheto_vizsgalat_tipusok v WHERE v.id_v_tipus = vizsg), 0)::integer)
+$$;
+
+-- May the doctor be booked for the examination type (0: any) in the unit (0: any)?
+CREATE OR REPLACE FUNCTION sp_net_foglalhato(orvos numeric, vizsg numeric, egyseg numeric) RETURNS boolean
+LANGUAGE sql STABLE AS $$
+    SELECT EXISTS (SELECT 1 FROM kezelo k WHERE k.id_kezelo = orvos AND k.aktivkezelo = 'I' AND k.elojegyzes = 'I')
+       AND (coalesce(vizsg, 0) = 0 OR EXISTS (SELECT 1 FROM kezelo_vizsg_tipus_elojegyz kv
+                                               WHERE kv.fi_kezelo = orvos AND kv.fi_v_tipus = vizsg))
+       AND (coalesce(egyseg, 0) = 0 OR EXISTS (SELECT 1 FROM egyskezel ek WHERE ek.if_kezelo = orvos AND ek.if_egyseg = egyseg))
+$$;
+
+-- sp_NET_DoctorTimes (GetDoctorOpenTimes): the starts (Kezd) of the doctor's free slots from now on from
+-- which unbroken free slots (each starting where the one before ends) last the examination's length
+-- (examtypeDuration minutes, else the type's PERC, else one slot); none when the doctor may not be
+-- booked for the type in the unit.
+CREATE OR REPLACE FUNCTION sp_net_doctortimes("doctorId" numeric, "examtypeDuration" numeric, "examtypeId" numeric, "subunitId" numeric)
+RETURNS TABLE (kezd timestamp)
+LANGUAGE sql STABLE AS $$
+    WITH s AS (
+        SELECT n.kezd, n.vege, n.szabad,
+               CASE WHEN n.szabad = 1 AND lag(n.szabad) OVER w = 1 AND lag(n.vege) OVER w = n.kezd THEN 0 ELSE 1 END AS uj
+        FROM rendelesi_nap n
+        WHERE n.dolgozoid = "doctorId" AND n.egysegid IS NULL AND n.kezd >= localtimestamp
+        WINDOW w AS (ORDER BY n.kezd)),
+    r AS (SELECT s.kezd, s.vege, s.szabad, sum(s.uj) OVER (ORDER BY s.kezd) AS sor FROM s),
+    f AS (SELECT r.kezd, max(r.vege) OVER (PARTITION BY r.sor) AS vege FROM r WHERE r.szabad = 1)
+    SELECT f.kezd FROM f
+    WHERE sp_net_foglalhato("doctorId", "examtypeId", "subunitId")
+      AND f.vege >= f.kezd + sp_net_hossz("examtypeDuration", "examtypeId")
+    ORDER BY f.kezd
+$$;
+
+-- sp_NET_CreateReservation (SaveReservation): books the patient with the doctor from DateStart until
+-- DateEnd. The slots starting in that time must follow each other from DateStart without a gap and reach
+-- DateEnd ('Nem található a kért időpont.' when they do not, or when DateStart lies behind), and must all
+-- be free ('A kért időpont már betelt.' when one is taken); the doctor must be bookable for the service
+-- in the unit, and the patient's names, birth date and e-mail are needed. The patient is found by TAJ (by
+-- name and birth date without one) or made (BETEG, the e-mail as ELOJEGYZES_EMAIL); the booking is what the program's own booking
+-- (ElojegyzesService.SetBetegElo and DailyElojegyzesSave) leaves: a BETEG_ELOJEGYZETTEK row per slot
+-- (ID_REND_FO the first slot), the first slot SZABAD 0 and the others -1, and a register row (KARTONOZO,
+-- key from ID_OSZTO 'KARTONOZO' when that counter exists, FORRAS 'NET', the comment in MEGJ) with its
+-- KARTONOZO_KULSO_ELOJEGYZES row; TIPUS 'E' on the booking rows and 'N' (booked, not yet arrived) on the
+-- register row, as that booking writes them. Answers a row: the register id, haserror and error ('Sikeres foglalás'
+-- when booked), which Npgsql also gives the output parameters @haserror and @error. Concurrent bookings
+-- of one doctor wait for each other (the doctor's slots are locked).
+CREATE OR REPLACE FUNCTION sp_net_createreservation("SpecializationId" numeric, "ServiceId" numeric, "ServiceName" text,
+    "DoctorId" numeric, "DateStart" timestamp, "DateEnd" timestamp, "ServiceLength" integer,
+    "PatientFirstname" text, "PatientLastname" text, "PatientPhone" text, "PatientEmail" text,
+    "PatientDateOfBirth" timestamp, "PatientGender" text, "PatientTAJ" text, "Comment" text,
+    OUT foglid text, OUT haserror boolean, OUT error text)
+LANGUAGE plpgsql AS $$
+DECLARE
+    slot record;
+    veg timestamp := "DateStart";
+    elso integer;
+    beteg_id numeric;
+    tajszam text := nullif(regexp_replace(coalesce("PatientTAJ", ''), '[^0-9]', '', 'g'), '');
+    teljes_nev text := trim(coalesce("PatientLastname", '') || ' ' || coalesce("PatientFirstname", ''));
+    kart numeric;
+BEGIN
+    haserror := true;
+    IF trim(coalesce("PatientFirstname", '')) = '' OR trim(coalesce("PatientLastname", '')) = ''
+       OR "PatientDateOfBirth" IS NULL OR trim(coalesce("PatientEmail", '')) = '' THEN
+        error := 'Hiányzó adat: név, születési dátum és e-mail cím szükséges.';
+        RETURN;
+    END IF;
+    IF NOT sp_net_foglalhato("DoctorId", "ServiceId", "SpecializationId") THEN
+        error := 'Az orvoshoz ez a szolgáltatás nem foglalható.';
+        RETURN;
+    END IF;
+    PERFORM 1 FROM rendelesi_nap n WHERE n.dolgozoid = "DoctorId" AND n.egysegid IS NULL
+        AND n.kezd >= "DateStart" AND n.kezd < "DateEnd" ORDER BY n.id FOR UPDATE;
+    FOR slot IN SELECT n.id, n.kezd, n.vege, n.szabad FROM rendelesi_nap n
+                WHERE n.dolgozoid = "DoctorId" AND n.egysegid IS NULL AND n.kezd >= "DateStart" AND n.kezd < "DateEnd"
+                ORDER BY n.kezd LOOP
+        EXIT WHEN slot.kezd <> veg;
+        IF slot.szabad <> 1 THEN
+            error := 'A kért időpont már betelt.';
+            RETURN;
+        END IF;
+        veg := slot.vege;
+    END LOOP;
+    IF "DateStart" < localtimestamp OR "DateEnd" <= "DateStart" OR veg < "DateEnd" THEN
+        error := 'Nem található a kért időpont.';
+        RETURN;
+    END IF;
+
+    SELECT b.id_beteg INTO beteg_id FROM beteg b
+    WHERE CASE WHEN tajszam IS NOT NULL THEN replace(replace(b.taj, ' ', ''), '-', '') = tajszam
+               ELSE b.betegnev = teljes_nev AND b.szuldat::date = "PatientDateOfBirth"::date END
+    ORDER BY b.id_beteg LIMIT 1;
+    IF beteg_id IS NULL THEN
+        INSERT INTO beteg (betegnev, szuldat, taj, elojegyzes_email, telefon1, betegneme, fi_felvivo, fi_kezelo, moddatum)
+        VALUES (teljes_nev, "PatientDateOfBirth", tajszam, "PatientEmail", "PatientPhone", "PatientGender", 0, 0, localtimestamp)
+        RETURNING id_beteg INTO beteg_id;
+    END IF;
+
+    FOR slot IN SELECT n.id, n.kezd, n.vege, n.fi_kezeloszoba FROM rendelesi_nap n
+                WHERE n.dolgozoid = "DoctorId" AND n.egysegid IS NULL AND n.kezd >= "DateStart" AND n.kezd < "DateEnd"
+                ORDER BY n.kezd LOOP
+        elso := coalesce(elso, slot.id);
+        INSERT INTO beteg_elojegyzettek (id_rend, kezd, vege, fi_beteg, fi_vizsg, fi_orvos, fi_kezeloszoba, tipus, perc,
+                                         id_rend_fo, seged, fi_egyseg)
+        VALUES (slot.id, slot.kezd, slot.vege, beteg_id, "ServiceId", "DoctorId", slot.fi_kezeloszoba, 'E', "ServiceLength",
+                elso, 0, nullif("SpecializationId", 0));
+        UPDATE rendelesi_nap SET szabad = CASE WHEN slot.id = elso THEN 0 ELSE -1 END WHERE id = slot.id;
+    END LOOP;
+
+    UPDATE id_oszto SET id = greatest(id, (SELECT coalesce(max(k.id_kart), 0) FROM kartonozo k)) + 1
+        WHERE tabla = 'KARTONOZO' RETURNING id INTO kart;
+    kart := coalesce(kart, (SELECT coalesce(max(k.id_kart), 0) + 1 FROM kartonozo k));
+    INSERT INTO kartonozo (id_kart, if_egyseg, if_beteg, id_kartonozva, fi_kezelo, megj, tipus, datum, forras, fi_rendido,
+                           fi_v_tipus, net_kod)
+    VALUES (kart, coalesce("SpecializationId", 0), beteg_id, "DateStart", "DoctorId", "Comment", 'N', localtimestamp, 'NET', elso,
+            "ServiceId", 'NET' || kart);
+    INSERT INTO kartonozo_kulso_elojegyzes (fi_kart, net_kod, forras) VALUES (kart, 'NET' || kart, 'NET');
+
+    foglid := kart::text;
+    haserror := false;
+    error := 'Sikeres foglalás';
+END
+$$;
+
+-- sp_NET_InsertReservationConfirmationEmail (ReservationService.InsertEmail): puts a mail into the outbox
+-- (EMAIL, sent by EmailService and the daily reminder task) and answers its id. Called as
+-- EXEC sp_NET_InsertReservationConfirmationEmail @EmailCim, ..., @Kuldes, @NewEmailId OUTPUT, which the
+-- stand-in's TSqlBatch turns into CALL ...(@EmailCim, ..., @Kuldes, NULL): a procedure whose INOUT
+-- newemailid answers in the row CALL returns.
+CREATE OR REPLACE PROCEDURE sp_net_insertreservationconfirmationemail(emailcim text, ceg text, fromemail text, subject text,
+    body text, alapemail text, alapname text, developemail text, developname text, senddatum timestamp, kuldes text,
+    INOUT newemailid integer DEFAULT NULL)
+LANGUAGE plpgsql AS $$
+BEGIN
+    INSERT INTO email (emailcim, ceg, fromemail, subject, body, alapemail, alapname, developemail, developname, datum, senddatum, kuldes)
+    VALUES (emailcim, ceg, fromemail, subject, body, alapemail, alapname, developemail, developname, localtimestamp, senddatum, kuldes)
+    RETURNING id INTO newemailid;
+END
+$$;
+
+-- sp_PWA_GetPatientDocuments (GetPatientDocuments, the patient portal): the documents (Id, Name, Date) of
+-- the patient that the portal user (WEBKEZELO.FELHASZNALO, not archived) may see through WEBKEZELO_BETEG
+-- (not archived, within KEZD..VEGE): the PDFs of the patient's visits (PDF by FI_HISTORY -> HISTORY.FI_BETEG)
+-- that may be published (PUBLIKALHATO 'I') and are within their publication time, dated by MODDATUM,
+-- from..to when given, newest first. hasError and error come as inputs (the caller reads nothing back).
+CREATE OR REPLACE FUNCTION sp_pwa_getpatientdocuments(username text, "patientId" integer, "hasError" boolean, error text,
+    "from" timestamp DEFAULT NULL, "to" timestamp DEFAULT NULL)
+RETURNS TABLE (id numeric, name text, date timestamp)
+LANGUAGE sql STABLE AS $$
+    SELECT p.id_pdf, coalesce(p.megnev, p.filenev), p.moddatum
+    FROM pdf p JOIN history h ON h.id_history = p.fi_history
+    WHERE h.fi_beteg = "patientId" AND p.publikalhato = 'I'
+      AND coalesce(p.publikalas_kezd_datuma, '-infinity') <= localtimestamp
+      AND coalesce(p.publikalas_vege_datuma, 'infinity') >= localtimestamp
+      AND ("from" IS NULL OR p.moddatum >= "from") AND ("to" IS NULL OR p.moddatum <= "to")
+      AND EXISTS (SELECT 1 FROM webkezelo w JOIN webkezelo_beteg wb ON wb.fi_webkezelo = w.id_webkezelo
+                  WHERE w.felhasznalo = username AND coalesce(w.archiv, 'N') <> 'I'
+                    AND wb.fi_beteg = "patientId" AND coalesce(wb.archiv, 'N') <> 'I'
+                    AND coalesce(wb.kezd, '-infinity') <= localtimestamp AND coalesce(wb.vege, 'infinity') >= localtimestamp)
+    ORDER BY p.moddatum DESC
+$$;

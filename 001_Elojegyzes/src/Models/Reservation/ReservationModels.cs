@@ -41,6 +41,12 @@ namespace Elojegyzes.Models.Reservation
     }
 
     /// <summary>
+    /// The subject of the booking popup (Rendido/_Reservation): the patient (Id, Betegnev), the
+    /// activity and the unit, as the popup's page got them.
+    /// </summary>
+    public record ReservationRec(int Id, string Betegnev, string Activity, int Egyseg);
+
+    /// <summary>
     /// A booking as the patient submits it (SaveReservation). VizsgDate is a date text parsed with
     /// the current culture, VizsgTime "H:mm", VizsgPerc the length in minutes.
     /// </summary>
