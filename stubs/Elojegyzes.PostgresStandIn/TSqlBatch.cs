@@ -6,6 +6,8 @@
 //    which finds the PostgreSQL stand-in procedure of functions.sql (dbo is a schema there too);
 //  - DELETE name WHERE ... (T-SQL's optional FROM left out, e.g. "delete FE_JOGSI where ID_JOGSI = "):
 //    DELETE FROM name WHERE ....
+//  - EXEC name @a, @b, @c OUTPUT (parameters only): CALL name(@a, @b, NULL); the procedure's INOUT
+//    parameter answers in the row CALL returns, from which Npgsql fills the output parameter.
 using System.Data.Common;
 using System.Text.RegularExpressions;
 using Microsoft.EntityFrameworkCore.Diagnostics;
@@ -23,6 +25,12 @@ public static partial class TSqlBatch
     [GeneratedRegex(@"(?<=^|;|\n)(\s*)DELETE\s+(?!FROM\b)((\[?\w+\]?\.)?\[?\w+\]?)\s+WHERE\b", RegexOptions.IgnoreCase | RegexOptions.Multiline)]
     private static partial Regex DeleteWithoutFrom();
 
+    [GeneratedRegex(@"(?<=^|;|\n)(\s*)EXEC(UTE)?\s+((\[?\w+\]?\.)?\[?\w+\]?)\s+(@\w+(\s+OUT(PUT)?)?(\s*,\s*@\w+(\s+OUT(PUT)?)?)*)\s*(;|$)", RegexOptions.IgnoreCase | RegexOptions.Multiline)]
+    private static partial Regex ExecWithParameters();
+
+    [GeneratedRegex(@"^@\w+\s+OUT(PUT)?$", RegexOptions.IgnoreCase)]
+    private static partial Regex OutputArgument();
+
     public static string Translate(string sql)
     {
         if (sql != null && sql.IndexOf("DELETE", StringComparison.OrdinalIgnoreCase) >= 0)
@@ -30,6 +38,8 @@ public static partial class TSqlBatch
         if (sql == null || (sql.IndexOf("EXEC", StringComparison.OrdinalIgnoreCase) < 0 && sql.IndexOf("SET ", StringComparison.OrdinalIgnoreCase) < 0))
             return sql;
         sql = SessionOption().Replace(sql, "");
+        sql = ExecWithParameters().Replace(sql, m => $"{m.Groups[1].Value}CALL {m.Groups[3].Value.Replace("[", "").Replace("]", "")}(" +
+            string.Join(", ", m.Groups[5].Value.Split(',').Select(a => a.Trim()).Select(a => OutputArgument().IsMatch(a) ? "NULL" : a)) + ");");
         return ExecWithoutArguments().Replace(sql, m => $"{m.Groups[1].Value}CALL {m.Groups[3].Value.Replace("[", "").Replace("]", "")}();");
     }
 }
