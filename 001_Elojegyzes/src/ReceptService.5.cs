@@ -250,8 +250,9 @@ namespace Elojegyzes
                                  .Select(p => p.ID_GYOGYSZ)
                                  .First();
 
-                // The serial number is one more than the current highest, so 41 becomes 42.
-                var sor = db.SZAKVELEMENY.Max(sz => sz.SORSZAM) + 1;
+                // The serial number is one more than the current highest, so 41 becomes 42 (the
+                // first opinion gets 1).
+                var sor = (db.SZAKVELEMENY.Max(sz => (decimal?)sz.SORSZAM) ?? 0) + 1;
 
 
                 var sz = new SZAKVELEMENY();

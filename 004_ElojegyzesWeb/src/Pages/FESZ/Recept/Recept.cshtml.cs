@@ -88,12 +88,12 @@ namespace Elojegyzes.Web.Pages.FESZ.Recept
         public IActionResult OnPostKereso()
         {
             var searchCriteria = new Gykeres(
-            GyogSzuro: "",
-            ATCSzuro: "",
-            Halozat: "",
-            Idokapcs: DateTime.Now,
-            Szakvfelir: "",
-            Napiegysze: ""
+            "",
+            "",
+            "",
+            DateTime.Now,
+            "",
+            ""
             );
 
             searchCriteria.ATCFraction = "";
