@@ -248,7 +248,7 @@ namespace Elojegyzes
                 decimal Id_Jellemzo = Db._JELCSOP.Where(w => w.ID_JELCSOP == Id_Jelcsop)
             .FirstOrDefault().ID_JELCSOP;
 
-                return new BetegJellRec(q.ID_BETEGJELL, Id_Jellemzo, q.IF_BETEG, q.IF_JELLEMZO, q.JELLEMDATUM, q.JELLEMMEGJ, q.BIZALMAS, q.FI_KEZELO_BIZ, q.FI_EGYSEG_BIZ);
+                return new BetegJellRec(q.ID_BETEGJELL, Id_Jellemzo, q.IF_JELLEMZO, q.IF_BETEG, q.JELLEMDATUM, q.JELLEMMEGJ, q.BIZALMAS, q.FI_KEZELO_BIZ, q.FI_EGYSEG_BIZ);
                 
             }
             catch (DbUpdateException e)

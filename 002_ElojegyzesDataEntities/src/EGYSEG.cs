@@ -72,6 +72,8 @@ namespace Elojegyzes.Data.Entities
     public string? NET_KOD { get; set; }
     public string? MUTETES { get; set; }
     public decimal? IF_EESZTEGYSEG { get; set; }
+    /// <summary>Source type of a diagnostic unit (DiagnosticService.KorabbiVizskers lists a patient's requests by it).</summary>
+    public string? SOURCET { get; set; }
 
     public void Configure(EntityTypeBuilder<EGYSEG> builder)
     {

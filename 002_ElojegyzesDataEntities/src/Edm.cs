@@ -221,6 +221,28 @@ namespace Elojegyzes.Data.Entities
         }
     }//REQUEST
 
+    /// <summary>
+    /// A REQUEST row with the request (VIZSKER) its NAPIBETEG row belongs to (NAPIBETEG.HREQUID), and
+    /// its test or test group (TESTID): VIZSKER.REQUESTS. Read through a query, so it adds no table
+    /// or constraint.
+    /// </summary>
+    public class VIZSKER_REQUEST : IEntityTypeConfiguration<VIZSKER_REQUEST>
+    {
+        [Key]
+        public Decimal RQID { get; set; }
+        public Decimal HREQUID { get; set; }
+        public Decimal? TESTID { get; set; }
+        public TEST0 TEST0 { get; set; }
+        public TEST_CSOPORT TEST_CSOPORT0 { get; set; }
+
+        public void Configure(EntityTypeBuilder<VIZSKER_REQUEST> builder)
+        {
+            builder.ToSqlQuery("SELECT R.RQID, R.TESTID, N.HREQUID FROM REQUEST R JOIN NAPIBETEG N ON N.NBID = R.NBID");
+            builder.HasOne(t => t.TEST0).WithMany().HasForeignKey(t => t.TESTID);
+            builder.HasOne(t => t.TEST_CSOPORT0).WithMany().HasForeignKey(t => t.TESTID);
+        }
+    }
+
 
 /// <summary>
 /// This type holds no key and no configuration. WKezelo may be null, so check it before use.

@@ -594,3 +594,78 @@ public class BETEGJELL : IEntityTypeConfiguration<BETEGJELL>
         builder.Property(t => t.ID_BETEGJELL).UseIdentityColumn();
     }
 }
+
+// Tables of the laboratory result import (LabMsgHandlerService), which reaches them through SQL only;
+// written from the columns that SQL names.
+
+/// <summary>A result fraction of a laboratory test: its code in the result messages (ROVNEV) and unit.</summary>
+public class FRAKCIO : IEntityTypeConfiguration<FRAKCIO>
+{
+    [Key, System.ComponentModel.DataAnnotations.Schema.Column("frakcio")] public decimal ID_FRAKCIO { get; set; }
+
+    /// <summary>The test (TEST0.TESTID) the fraction belongs to.</summary>
+    public decimal VIZSGALAT { get; set; }
+
+    public string? ROVNEV { get; set; }
+
+    public string? MERTEKEGYSEG { get; set; }
+
+    public void Configure(EntityTypeBuilder<FRAKCIO> builder)
+    {
+    }
+}
+
+/// <summary>One result value of a request (HREQUID = VIZSKER.ID_VIZSKER) for a fraction.</summary>
+public class RESULT : IEntityTypeConfiguration<RESULT>
+{
+    [Key] public decimal ID { get; set; }
+
+    public decimal FRACTID { get; set; }
+
+    public decimal HREQUID { get; set; }
+
+    public string? VALUE { get; set; }
+
+    public string? STATUS { get; set; }
+
+    public string? REFA_S { get; set; }
+
+    public string? REFF_S { get; set; }
+
+    public string? NOTE { get; set; }
+
+    public string? NOTE_decimal { get; set; }
+
+    public string? jel { get; set; }
+
+    public void Configure(EntityTypeBuilder<RESULT> builder)
+    {
+        builder.Property(t => t.ID).UseIdentityColumn();
+    }
+}
+
+/// <summary>The formatted (RTF) text of a request's report, or "PDF" for a PDF report; one row per request.</summary>
+public class LELETSZOV_RTF : IEntityTypeConfiguration<LELETSZOV_RTF>
+{
+    [Key] public decimal FI_VIZSKER { get; set; }
+
+    public string? SZOVEG { get; set; }
+
+    public void Configure(EntityTypeBuilder<LELETSZOV_RTF> builder)
+    {
+    }
+}
+
+/// <summary>A sample number (VIZSKER.K_SORSZ) and whether it is taken; a finished result frees it.</summary>
+public class SORSZAMOSZTO : IEntityTypeConfiguration<SORSZAMOSZTO>
+{
+    [Key] public decimal SORSZAM { get; set; }
+
+    public string? FOGLALT { get; set; }
+
+    public DateTime? DATUM { get; set; }
+
+    public void Configure(EntityTypeBuilder<SORSZAMOSZTO> builder)
+    {
+    }
+}

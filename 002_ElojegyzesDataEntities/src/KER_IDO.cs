@@ -24,3 +24,20 @@ public void Configure(EntityTypeBuilder<KER_IDO> builder)
 builder.Property(t => t.ID_KERIDO).UseIdentityColumn(1 ,1);
 }
 }
+
+/// <summary>
+/// KER_IDO rows read through a query, for the second list of a request's examinations that
+/// DiagnosticService reads (VIZSKER.KER_IDOPONT_1). KER_IDO has one key to VIZSKER (FI_VIZSKER),
+/// which VIZSKER.KER_IDOPONT maps, so this list holds the same rows. It adds no table.
+/// </summary>
+public class KER_IDO_1 : IEntityTypeConfiguration<KER_IDO_1>
+{
+[Key]
+public decimal ID_KERIDO { get; set; }
+public decimal FI_VIZSKER { get; set; }
+public string EGYEDI { get; set; }
+public void Configure(EntityTypeBuilder<KER_IDO_1> builder)
+{
+builder.ToSqlQuery("SELECT ID_KERIDO, FI_VIZSKER, EGYEDI FROM KER_IDO");
+}
+}

@@ -108,9 +108,20 @@ namespace Elojegyzes.Data.Entities
         public string EREKVSZAM { get; set; }
         public decimal? FI_KESZULEK { get; set; }
         public DateTime? KIADAS_DATUM { get; set; }
+        // Navigations DiagnosticService reads, from the keys the code joins on: the unit (ID_EGYSEG),
+        // the requested examinations (KER_IDO.FI_VIZSKER; KER_IDOPONT_1 the same rows, see KER_IDO_1)
+        // and the laboratory tests (VIZSKER_REQUEST).
+        public EGYSEG EGYSEG { get; set; }
+        public List<KER_IDO> KER_IDOPONT { get; set; }
+        public List<KER_IDO_1> KER_IDOPONT_1 { get; set; }
+        public List<VIZSKER_REQUEST> REQUESTS { get; set; }
 
         public void Configure(EntityTypeBuilder<VIZSKER> builder)
         {
+            builder.HasOne(t => t.EGYSEG).WithMany().HasForeignKey(t => t.ID_EGYSEG).OnDelete(DeleteBehavior.NoAction);
+            builder.HasMany(t => t.KER_IDOPONT).WithOne().HasForeignKey(k => k.FI_VIZSKER);
+            builder.HasMany(t => t.KER_IDOPONT_1).WithOne().HasForeignKey(k => k.FI_VIZSKER);
+            builder.HasMany(t => t.REQUESTS).WithOne().HasForeignKey(r => r.HREQUID);
             // IDENTITY(1,1): after SaveChanges the entity holds the generated number, for example
             // 1 for the first request.
             builder.Property(t => t.ID_VIZSKER).UseIdentityColumn(1, 1);

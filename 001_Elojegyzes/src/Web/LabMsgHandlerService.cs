@@ -979,7 +979,7 @@ namespace Elojegyzes.Web
             try
             {
                 return Db.Database.SqlQueryRaw<decimal>(
-                    "SELECT IDENT_CURRENT('DOKUMENTUM')").FirstOrDefault();
+                    "SELECT IDENT_CURRENT('DOKUMENTUM')").AsEnumerable().FirstOrDefault();
             }
             catch
             {
@@ -1370,13 +1370,15 @@ namespace Elojegyzes.Web
         }
         
         /// <summary>
-        /// Get Request ID from specimen ID
+        /// Get Request ID from specimen ID: the request (HREQUID) of the newest NAPIBETEG row with this
+        /// sample id (HSAMPLEID), or "0" when there is none.
         /// </summary>
         private string GetRequestIdFromDatabase(string specId)
         {
             try
             {
-                return "362732720";
+                decimal spec = decimal.Parse(specId);
+                return Db.NAPIBETEG.Where(n => n.HSAMPLEID == spec).OrderByDescending(n => n.NBID).Select(n => n.HREQUID).FirstOrDefault().ToString();
             }
             catch (DbUpdateException dex)
             {
@@ -2163,7 +2165,7 @@ namespace Elojegyzes.Web
                       WHERE frakcio.rovnev = {0}
                       AND test0.testid = frakcio.vizsgalat
                       AND test0.fi_egyseg = {1}
-                      AND aktiv = 'I'", testCode, unitId).FirstOrDefault() ?? 0;
+                      AND aktiv = 'I'", testCode, unitId).AsEnumerable().FirstOrDefault() ?? 0;
             }
             catch
             {
@@ -2191,7 +2193,7 @@ namespace Elojegyzes.Web
             {
                 return Db.Database.SqlQueryRaw<decimal?>(
                     "SELECT ID FROM RESULT WHERE HREQUID = {0} AND FRACTID = {1}", 
-                    requestId, fractionId).FirstOrDefault() ?? 0;
+                    requestId, fractionId).AsEnumerable().FirstOrDefault() ?? 0;
             }
             catch
             {

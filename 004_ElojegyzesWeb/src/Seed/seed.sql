@@ -4,3 +4,7 @@
 -- ID_OSZTO counters that AdminService.GetIdOszto bumps (its Single() fails without the row).
 -- Lookup tables (issue #15): the new row of FE_JOGSI_TIPUS takes its key from here.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_JOGSI_TIPUS', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_JOGSI_TIPUS');
+-- Services no page calls (issue #35): the lab-result import opens an outpatient event (HISTORY) for a
+-- request without one; reception books a patient to a unit (KARTONOZO).
+INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'HISTORY', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'HISTORY');
+INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'KARTONOZO', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'KARTONOZO');
