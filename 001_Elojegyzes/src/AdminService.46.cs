@@ -163,9 +163,12 @@ namespace Elojegyzes
                             p != null ? p.TAJ : null,
                             p != null ? (DateTime?)p.SZULDAT : null,
                             p != null ? p.TORZSSZAM : null);
+                // The condition is on the record, which the database cannot look into: it is
+                // applied to the rows read.
+                var rows = (await q.ToListAsync()).AsQueryable();
                 if (filter != null)
-                    q = q.Where(filter);
-                return await q.OrderBy(t => t.Nev).ToListAsync();
+                    rows = rows.Where(filter);
+                return rows.OrderBy(t => t.Nev).ToList();
             }
             catch (Exception ex)
             {

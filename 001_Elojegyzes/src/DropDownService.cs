@@ -431,7 +431,7 @@ namespace Elojegyzes
                     .Join(
                         db.EGYSEG_EGYUTT,
                         e => e.ID_EGYSEG,
-                        ee => ee.FI_EGYSEG,
+                        ee => ee.FI_EGYSEG_EGYUTT,
                         (e, ee) => new { e, ee })
                     .Where(x => x.e.AKTIVEGYSEG == "I" && x.ee.FI_EGYSEG == egyseg)
                     .Select(x => new

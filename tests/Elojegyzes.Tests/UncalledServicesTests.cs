@@ -1,3 +1,4 @@
+using Elojegyzes.Bll.Services.Common;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.Models;
@@ -258,5 +259,214 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         s.Db.AddRange(Enumerable.Range(0, 2).Select(_ => new Elojegyzes.Data.Entities.Login.EmailOtp { Email = "piroska@localhost", CodeHash = "-", Expiration = DateTime.UtcNow, CreatedAt = DateTime.UtcNow.AddMinutes(-30), IsUsed = true }));
         await s.Db.SaveChangesAsync();
         Assert.Equal((false, "Rate limit exceeded. Please try again later."), await otp.GenerateOtpAsync("piroska@localhost"));
+    }
+
+    /// <summary>
+    /// Reception (RecepcioServices): a patient sent to a unit for a day (a second time that day
+    /// refused), the booking's details, the patient kinds, and the doctors, units and examination
+    /// types with consulting time ahead.
+    /// </summary>
+    [Fact]
+    public async Task ReceptionSendsAPatientToAUnitOnceADayAndListsWhatIsBookable()
+    {
+        using var s = SignedIn("recepcio");
+        var rs = s.Get<RecepcioServices>();
+        var beteg = await Add(s, new BETEG { TAJ = "111000111", BETEGNEV = "Recepciós Rita", TELEFON1 = "+36 1 234 5678", SZULDAT = new DateTime(1975, 7, 7), MODDATUM = DateTime.Now });
+        var dolgozo = await Add(s, new BETEG { TAJ = "111000222", BETEGNEV = "Dolgozó Dénes", SZULDAT = new DateTime(1976, 8, 8), MODDATUM = DateTime.Now });
+        await Add(s, new FE_MUNKAVALLALO { ID_MUNKAVALLALO = 9101, FI_BETEG = dolgozo.ID_BETEG, NEV = "Dolgozó Dénes" });
+        var nap = DateTime.Today.AddDays(2).AddHours(9);
+
+        Assert.Equal("", rs.EgysegreAtiranyitSave(new EgysegreAtiranyit(s.Egyseg, beteg.ID_BETEG, nap, s.Kezelo, "Kontroll")));
+        Assert.Equal("A beteget ezen a napon már kartonozták a kívánt osztályra. Még egyszer nem lehet!",
+            rs.EgysegreAtiranyitSave(new EgysegreAtiranyit(s.Egyseg, beteg.ID_BETEG, nap.AddHours(3), s.Kezelo, "Még egyszer")));
+        var kart = s.Db.KARTONOZO.Single(k => k.IF_BETEG == beteg.ID_BETEG);
+        Assert.Equal(("M", "Webfesz", nap), (kart.TIPUS, kart.FORRAS, kart.ID_KARTONOZVA));
+        Assert.Equal(new IdopontCsereInfo(nap, "Recepciós Rita", "111000111", "", "Kontroll", "+36 1 234 5678"), await rs.GetIdopontCsereInfoView(kart.id_kart));
+        Assert.Equal(beteg.ID_BETEG, rs.GetFoglalasCsere(kart.id_kart).Ifbeteg);
+        Assert.Equal(beteg.ID_BETEG, (await rs.GetElojegyzAdatBetegRendido(kart.id_kart)).If_beteg);
+        Assert.Equal(("P", "M", "U"), (rs.GetPaciensTip(beteg.ID_BETEG), rs.GetPaciensTip(dolgozo.ID_BETEG), rs.GetPaciensTip(999999)));
+
+        var orvos = await Add(s, new KEZELO { BELEPOKOD = "rendelo", KEZELONEV = "Rendelő Rudolf", AKTIVKEZELO = "I", MODDATUM = DateTime.Now });
+        var mult = await Add(s, new KEZELO { BELEPOKOD = "multbeli", KEZELONEV = "Múltbeli Márton", AKTIVKEZELO = "I", MODDATUM = DateTime.Now });
+        var masik = await Add(s, new EGYSEG { BELSOKOD = "REND", EGYSEGNEV = "Rendelő egység", AKTIVEGYSEG = "I" });
+        s.Db.AddRange(new Rendelesi_Nap { DolgozoId = (int)orvos.ID_KEZELO, EgysegId = (int)s.Egyseg, Kezd = nap, Vege = nap.AddHours(4), Idopont = "" },
+            new Rendelesi_Nap { DolgozoId = (int)mult.ID_KEZELO, EgysegId = (int)s.Egyseg, Kezd = DateTime.Today.AddDays(-3), Vege = DateTime.Today.AddDays(-3).AddHours(4), Idopont = "" },
+            new RENDELESI_IDOK { FI_EGYSEG = masik.ID_EGYSEG, KEZD = nap, VEGE = nap.AddHours(2) },
+            new ELVEGEZHETO_VIZSGALAT_TIPUSOK { MEGNEV = "Vérvétel", ARCHIV = "N" }, new ELVEGEZHETO_VIZSGALAT_TIPUSOK { MEGNEV = "Régi vizsgálat", ARCHIV = "I" });
+        await s.Db.SaveChangesAsync();
+        Assert.Equal(["Rendelő Rudolf"], rs.GetOrvosRendido().Select(o => o.Kezelonev));
+        Assert.Equal(new[] { masik.ID_EGYSEG, s.Egyseg }.Order(), rs.GetEgysegRendido().Select(e => e.Id_egyseg).Order());
+        Assert.Equal(["Vérvétel"], rs.GetVizsgRendido().Select(v => v.Megnev));
+    }
+
+    /// <summary>
+    /// Tickets (DocumentService, and EszrevetService, its older copy): a ticket opened (the
+    /// developers' mails queued), set to "in development" by a developer (the opener's mail), a
+    /// developer's comment (mail to the opener), closed; the older copy opens and closes one too.
+    /// </summary>
+    [Fact]
+    public async Task ATicketIsOpenedWorkedOnCommentedAndClosed()
+    {
+        using var s = SignedIn("eszrevetel");
+        var db = s.Db;
+        var nyito = await Add(s, new KEZELO_IMTODO { BELEPOKOD = "nora", KEZELONEV = "Nyitó Nóra", PWD = "-", AKTIVKEZELO = "I", elerhetoseg = "nora@localhost" });
+        var fejleszto = await Add(s, new KEZELO_IMTODO { BELEPOKOD = "ferenc", KEZELONEV = "Fejlesztő Ferenc", PWD = "-", AKTIVKEZELO = "I", elerhetoseg = "ferenc@localhost" });
+        var ds = s.Get<DocumentService>();
+
+        Assert.Equal("", ds.AddEszrevetel(new Elojegyzes.Bll.EszrevetelekRec(0, 0, null, null, "Nyomtatás", "Nem nyomtat a recept", "N", null, null, null, null, null), nyito.ID_KEZELO));
+        var jegy = ds.GetEszrevetelek().Single(e => e.Targy == "Nyomtatás");
+        Assert.Equal(("Nem nyomtat a recept", "Nyitó Nóra", "N"), (jegy.Szoveg, jegy.nyito, jegy.Tipus));
+        Assert.Equal(["developer1@support.example", "developer2@support.example"], db.Email.Where(e => e.Subject == "Új észrevétel Nyomtatás a net.Mátrix-ban!").Select(e => e.EmailCim).Order());
+
+        Assert.Equal("", ds.AddEszrevetel(jegy with { Tipus = "F" }, fejleszto.ID_KEZELO));
+        Assert.Contains("Fejlesztés alatt", db.Email.Single(e => e.EmailCim == "nora@localhost").Body);
+        var komment = ds.AddEszrevetTetel(new Elojegyzes.Bll.EszrevetTetelRec(0, jegy.Id_Eszrevetel, fejleszto.ID_KEZELO, "K", DateTime.Now, "Javítva, kérem tesztelni", null, null), fejleszto.ID_KEZELO);
+        Assert.Equal("Fejlesztő Ferenc", komment.kezeloNev);
+        var tetel = Assert.Single(ds.EszrevetTetelekList(jegy.Id_Eszrevetel));
+        Assert.Equal(("Javítva, kérem tesztelni", "Fejlesztő Ferenc"), (tetel.Szoveg, tetel.KezeloNev));
+        Assert.Equal(2, db.Email.Count(e => e.EmailCim == "nora@localhost"));
+        Assert.Equal("", ds.EszrevetLezar(jegy.Id_Eszrevetel, nyito.ID_KEZELO));
+        var lezart = ds.GetEszrevetel(jegy.Id_Eszrevetel);
+        Assert.Equal(("K", "Nyitó Nóra", "Fejlesztő Ferenc"), (lezart.Tipus, lezart.lezaro, lezart.modosito));
+        Assert.Equal(["Fejlesztő Ferenc", "Nyitó Nóra"], ds.KezelokForEszrevetel().Select(k => k.KezeloNev).Order());
+
+        var regi = s.Get<EszrevetService>();
+        Assert.Equal("", regi.AddEszrevetel(new Elojegyzes.Bll.EszrevetelekRec(0, 0, null, null, "Régi felület", "Lassú a lista", "N", null, null, null, null, null), nyito.ID_KEZELO));
+        var masik = regi.GetEszrevetelek().Single(e => e.Targy == "Régi felület");
+        Assert.Equal("", regi.EszrevetLezar(masik.Id_Eszrevetel, nyito.ID_KEZELO));
+        Assert.Equal("K", regi.GetEszrevetel(masik.Id_Eszrevetel).Tipus);
+    }
+
+    /// <summary>
+    /// Devices (MuszerService): a TANITA body-composition measurement ordered for an event, the
+    /// device's answer stored, listed and read for printing, deleted; the TANITA devices and a
+    /// device's port settings; the ergospirometry (Piston, HL7) and ECG (Cardiax, INI) patient files.
+    /// </summary>
+    [Fact]
+    public async Task DeviceMeasurementsAndPatientFilesAreMade()
+    {
+        using var s = SignedIn("muszeres");
+        var ms = s.Get<MuszerService>();
+        var beteg = await Add(s, new BETEG { TAJ = "222333444", BETEGNEV = "Mérő Márk", BETEGNEME = "1", SZULDAT = new DateTime(1980, 2, 3), MODDATUM = DateTime.Now });
+        var orvos = await Add(s, new KEZELO { BELEPOKOD = "kardio", KEZELONEV = "Kardió Klára", AKTIVKEZELO = "I", MODDATUM = DateTime.Now });
+        var esemeny = await Add(s, new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = s.Egyseg, FI_KEZELOORVOS = orvos.ID_KEZELO, FI_FELVIVO = s.Kezelo, HISTTIPUS = "J", HISTLEZARVA = "N", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now });
+        s.Db.AddRange(new AUTOMATA { AZON = "Tanita BC-418 ", ARCHIV = "N", PORT = 3, BAUD = 4800, DATABIT = 8, STOPBIT = 1, PAR = "N" },
+            new AUTOMATA { AZON = "Tanita régi", ARCHIV = "I" }, new AUTOMATA { AZON = "Piston", ARCHIV = "N" },
+            new SETUP { ID = "PISTON_keres_path", C_ERTEK = "/srv/piston/in" }, new SETUP { ID = "Cardiax ini file path helye", C_ERTEK = "/srv/cardiax" });
+        await s.Db.SaveChangesAsync();
+
+        Assert.Equal("", ms.TanitaSave(new TANITA { FI_HISTORY = esemeny.ID_HISTORY, MAGASSAG = 182, KORA = 46, TEST_TIPUS = 2, RUHA_SULYA = 1 }));
+        decimal id = Assert.Single(ms.GetTANITAs(beteg.ID_BETEG)).idTanita;
+        Assert.Equal(beteg.ID_BETEG, ms.History2Beteg(esemeny.ID_HISTORY));
+        ms.SaveTanitaResult(id, string.Join(",", Enumerable.Range(0, 38).Select(i => i == 5 ? "81.4" : i == 11 ? "24.6" : i < 5 || i == 10 ? "x" : (i / 10m).ToString(System.Globalization.CultureInfo.InvariantCulture))) + "\r\n");
+        var lap = ms.TanitaPrintData(id);
+        Assert.Equal(("Mérő Márk", "Élsportoló", 81.4m, 24.6m, 3.7m), (lap.betegNev, lap.testTipusNev, lap.WEIGHT.Value, lap.BMI.Value, lap.TRUNK_PREDICTED_MUSCLE_MASS.Value));
+
+        Assert.Equal(["Tanita BC-418"], ms.GetAUTOMATAs().Select(a => a.Value));
+        var port = ms.GetAutomataParam("Tanita BC-418 ");
+        Assert.Equal((3, 4800, 8, 1, "N"), (port.Port, port.Baud, port.DataBits, port.StopBits, port.Parity));
+
+        var piston = ms.GetPistonTorzsadat(new PistonTorzsadatRequest { idBeteg = beteg.ID_BETEG, magassag = "182", suly = "81" });
+        Assert.Equal("/srv/piston/in", piston.path);
+        Assert.Contains($"PID||000001|{beteg.ID_BETEG}||M?r? M?rk^^^^^||19800203|M|", System.Text.Encoding.ASCII.GetString(Convert.FromBase64String(piston.file)));
+        var cardiax = ms.GetCardiax1Torzsadat(new PistonTorzsadatRequest { idBeteg = beteg.ID_BETEG, idEsem = esemeny.ID_HISTORY, suly = "81" });
+        string ini = System.Text.Encoding.GetEncoding(1250).GetString(Convert.FromBase64String(cardiax.file));
+        Assert.Contains("Name=Mérő Márk", ini);
+        Assert.Contains("Weight=0081", ini);
+        Assert.Contains("Doctor=kardio Kardió Klára", ini);
+        Assert.Equal("/srv/cardiax", cardiax.path);
+
+        ms.TanitaDel(id);
+        Assert.Empty(ms.GetTANITAs(beteg.ID_BETEG));
+    }
+
+    /// <summary>
+    /// Dropdowns (DropDownService): units (all, of a type, laboratory, partner units, consulting),
+    /// the employer → site → plant → job cascade, countries, procedures, tests, postcodes,
+    /// referrers, diagnoses, the requesting doctors of a unit, a laboratory's sender and sample types.
+    /// </summary>
+    [Fact]
+    public async Task DropdownsListWhatTheirTablesHold()
+    {
+        using var s = SignedIn("legordulo");
+        var dd = s.Get<DropDownService>();
+        var db = s.Db;
+        var lab = await Add(s, new EGYSEG { BELSOKOD = "DL1", EGYSEGNEV = "Dropdown labor", AKTIVEGYSEG = "I", RENDSZERTIPUS = "L", JELENTOKOD = "LB77" });
+        var jaro = await Add(s, new EGYSEG { BELSOKOD = "DJ1", EGYSEGNEV = "Dropdown járó", AKTIVEGYSEG = "I", RENDSZERTIPUS = "J", LEHET_KONZI = "I" });
+        var zart = await Add(s, new EGYSEG { BELSOKOD = "DZ1", EGYSEGNEV = "Bezárt egység", AKTIVEGYSEG = "N", RENDSZERTIPUS = "L" });
+        var orvos = await Add(s, new KEZELO { BELEPOKOD = "konzorv", KEZELONEV = "Konzílium Kornél", AKTIVKEZELO = "I", KEZELOTIP = "O", BEKULDO_ORVOS = "I", MODDATUM = DateTime.Now });
+        db.AddRange(new EGYSEG_EGYUTT { FI_EGYSEG = s.Egyseg, FI_EGYSEG_EGYUTT = lab.ID_EGYSEG }, new EGYSEG_EGYUTT { FI_EGYSEG = s.Egyseg, FI_EGYSEG_EGYUTT = jaro.ID_EGYSEG },
+            new EGYSPAR { IF_EGYSEG = s.Egyseg, IF_EGYSEGPAR = lab.ID_EGYSEG }, new EGYSKEZEL { IF_KEZELO = orvos.ID_KEZELO, IF_EGYSEG = s.Egyseg },
+            new FE_MUNKAADO { ID_MUNKAADO = 9201, MUNKAADO_NEVE = "Gyártó Zrt." }, new FE_TELEPHELY { ID_TELEPHELY = 9202, FI_MUNKAADO = 9201, NEV = "Északi telep" },
+            new FE_UZEM { ID_UZEM = 9203, FI_TELEPHELY = 9202, NEV = "Présüzem" }, new FE_MUNKAKOR { ID_MUNKAKOR = 9204, FI_MUNKAADO = 9201, FI_UZEM = 9203, NEV = "Présgépkezelő" },
+            new _ORSZAG { ID_ORSZAG = "AUT", ORSZAGNEV = "Ausztria", archiv = "N" }, new _ORSZAG { ID_ORSZAG = "YUG", ORSZAGNEV = "Jugoszlávia", archiv = "I" },
+            new _BEAV { ID_BEAV = 9205, BEAVKOD = "11111", BEAVNEV = "Vizit", BEAVERV = "I" }, new TEST0 { TESTID = 9206, MEGNEVEZES = "Glükóz", FI_EGYSEG = lab.ID_EGYSEG, AKTIV = "I" },
+            new _IRSZ { ID_IRSZ = 9207, IRSZ = "7621 ", HELY = "Pécs ", ARCHIV = "N" }, new BEKORV { ID_BEKORV = 9208, BELEPOKOD = "B123", KEZELONEV = "Beküldő Bence", ARCHIV = "N" },
+            new _BEKULDO { BEKULDOKOD = "LB77", BEKULDONEV = "Központi labor", ARCHIV = "N" }, new _BNO { ID_BNO = 9209, BNOKOD = "I10", BNONEV = "Magasvérnyomás" },
+            new _MINTATIP { MINTATIP = "Vér" });
+        await db.SaveChangesAsync();
+
+        Assert.Contains(dd.GetEgysSelect(), i => i.Value == lab.ID_EGYSEG.ToString() && i.Text == "DL1 Dropdown labor");
+        Assert.DoesNotContain(dd.GetEgysSelect(), i => i.Value == zart.ID_EGYSEG.ToString());
+        Assert.Equal([lab.ID_EGYSEG.ToString()], dd.GetEgysElvSelect("L").Where(i => i.Text.StartsWith("D")).Select(i => i.Value));
+        Assert.Contains(dd.LabEgysegList(), i => i.Text == "DL1 - Dropdown labor");
+        Assert.Equal(["DJ1 - Dropdown járó", "DL1 - Dropdown labor"], dd.EgysegEggyuttList(s.Egyseg).Select(i => i.Text).Order());
+        Assert.Equal(new[] { lab.ID_EGYSEG.ToString(), s.Egyseg.ToString() }.Order(), dd.KonzKeroEgysSelectDD(s.Egyseg).Select(i => i.Value).Order());
+        Assert.Contains(dd.KonzVegzoEgysSelectDD(s.Egyseg), i => i.Value == jaro.ID_EGYSEG.ToString());
+        Assert.Equal(["konzorv - Konzílium Kornél"], dd.KonzKeroOrvSelectDD(s.Egyseg).Select(i => i.Text));
+        Assert.Contains(dd.BekOrvSelectDD(), i => i.Text == "konzorv - Konzílium Kornél");
+
+        Assert.Contains(dd.GetCegekSelect(), i => i.Value == "9201" && i.Text == "Gyártó Zrt.");
+        Assert.Equal(["Északi telep"], dd.GetTelepekSelect(9201).Select(i => i.Text));
+        Assert.Equal(["Présüzem"], dd.GetUzemekSelect(9202).Select(i => i.Text));
+        Assert.Equal(["Présgépkezelő"], dd.GetMkKorSelect(9203).Select(i => i.Text));
+
+        Assert.Equal(["HUN", "AUT"], dd.OrszagList().Select(i => i.Value));
+        Assert.Contains(dd.WhoList(), i => i.Value == "9205" && i.Text == "11111 - Vizit");
+        Assert.Equal(["", "9206"], dd.Test0List(lab.ID_EGYSEG).Select(i => i.Value));
+        Assert.Contains(dd.IrszList(), i => i.Value == "9207" && i.Text == "7621  - Pécs ");
+        Assert.Contains(dd.IrszOnlyNameList(), i => i.Value == "7621" && i.Text == "7621 - Pécs");
+        Assert.Contains(dd.BekuldoOrvList(), i => i.Text == "B123 - Beküldő Bence");
+        Assert.Contains(dd.BekuldoMunkahelyList(), i => i.Text == "LB77 - Központi labor");
+        Assert.Contains(dd.BNOSelectDD(), i => i.Value == "I10" && i.Text == "I10 - Magasvérnyomás");
+        Assert.Contains(dd.BNOIdSelectDD(), i => i.Value == "9209");
+        Assert.Equal("Központi labor", (await dd.GetJelentokod(lab.ID_EGYSEG)).BekuldoNev);
+        Assert.Contains(await dd.GetMintaTipusok(), i => i.Text == "Vér");
+    }
+
+    /// <summary>Subordinates (BeosztasAsyncService): a group leader's subordinates with their patient data, by name.</summary>
+    [Fact]
+    public async Task AGroupLeadersSubordinatesAreListed()
+    {
+        using var s = SignedIn("beosztas");
+        var zoli = await Add(s, new BETEG { TAJ = "333444555", BETEGNEV = "Zöld Zoltán", SZULDAT = new DateTime(1991, 1, 1), TORZSSZAM = "T-17", MODDATUM = DateTime.Now });
+        var aniko = await Add(s, new BETEG { TAJ = "333444666", BETEGNEV = "Arany Anikó", SZULDAT = new DateTime(1992, 2, 2), TORZSSZAM = "T-18", MODDATUM = DateTime.Now });
+        var idegen = await Add(s, new BETEG { TAJ = "333444777", BETEGNEV = "Másé Mihály", SZULDAT = new DateTime(1993, 3, 3), MODDATUM = DateTime.Now });
+        s.Db.AddRange(new FE_BEOSZTOTTAK { FI_CSOPVEZ = 71, FI_DOLGOZO = zoli.ID_BETEG }, new FE_BEOSZTOTTAK { FI_CSOPVEZ = 71, FI_DOLGOZO = aniko.ID_BETEG },
+            new FE_BEOSZTOTTAK { FI_CSOPVEZ = 72, FI_DOLGOZO = idegen.ID_BETEG });
+        await s.Db.SaveChangesAsync();
+
+        var lista = await s.Get<Elojegyzes.AsyncServices.BeosztasAsyncService>().BeosztottakList(71);
+
+        Assert.Equal(new[] { ("Arany Anikó", "333444666", "T-18"), ("Zöld Zoltán", "333444555", "T-17") }, lista.Select(b => (b.Nev, b.Taj, b.Torzsszam)));
+    }
+
+    /// <summary>QR codes (QRCodePOC.QRCode): a code drawn as PNG, in black and white and in the given HTML colours, with and without the quiet zone.</summary>
+    [Fact]
+    public void AQrCodeIsDrawnAsPng()
+    {
+        using var data = new QRCoder.QRCodeGenerator().CreateQrCode("https://localhost/Identity/Account/Login?c=42", QRCoder.QRCodeGenerator.ECCLevel.Q);
+        using var qr = new QRCodePOC.QRCode(data);
+        static int Width(byte[] png) => System.Buffers.Binary.BinaryPrimitives.ReadInt32BigEndian(png.AsSpan(16, 4));
+        static byte[] Palette(byte[] png) { int i = png.AsSpan().IndexOf("PLTE"u8); return png[(i + 4)..(i + 10)]; }
+
+        byte[] fekete = qr.GetGraphic(5);
+        byte[] narancs = qr.GetGraphic(5, "#FF8000", "#FFFFFF", false);
+
+        Assert.Equal(new byte[] { 0x89, (byte)'P', (byte)'N', (byte)'G' }, fekete[..4]);
+        Assert.Equal(data.ModuleMatrix.Count * 5, Width(fekete));
+        Assert.Equal((data.ModuleMatrix.Count - 8) * 5, Width(narancs));
+        Assert.Equal(new byte[] { 0, 0, 0, 255, 255, 255 }, Palette(fekete));
+        Assert.Equal(new byte[] { 255, 128, 0, 255, 255, 255 }, Palette(narancs));
     }
 }

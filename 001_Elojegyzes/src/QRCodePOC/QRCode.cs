@@ -89,9 +89,9 @@ namespace QRCodePOC
         )
         {
             // Only the red, green and blue bytes are handed to PngByteQRCode, so any alpha in the
-            // colors is not passed on. The renderer is disposed as soon as the PNG bytes are
-            // returned.
-            using (PngByteQRCode qrCode = new PngByteQRCode(QrCodeData))
+            // colors is not passed on. The renderer is not disposed: disposing it disposes the
+            // QrCodeData it shares with this object, which a later call draws from again.
+            PngByteQRCode qrCode = new PngByteQRCode(QrCodeData);
                 return qrCode.GetGraphic(
                     pixelsPerModule,
                     new[] { darkColor.R, darkColor.G, darkColor.B },
