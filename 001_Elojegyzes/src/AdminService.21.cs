@@ -46,7 +46,7 @@ namespace Elojegyzes
                 bool letezik = db.FE_VIZSGALAT_SABLON.Any(s => s.ID_EGYSEG == egyseg.Id && s.ID_FE_V_SABLON == Id_Fe_V);
                 if (!letezik)
                 {
-                    list.Add(new FeVSCopyRec(egyseg.Id, egyseg.Nev, egyseg.Kod, letezik));
+                    list.Add(new FeVSCopyRec(egyseg.Id, egyseg.Kod, egyseg.Nev, letezik));
                 }
             }
             return list;

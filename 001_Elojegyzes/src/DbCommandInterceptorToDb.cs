@@ -98,6 +98,13 @@ public class DbCommandInterceptorToDb(
         {
             return await base.ReaderExecutedAsync(command, eventData, result, cancellationToken);
         }
+        // Only SELECT results are read into the log: the reader of a save (the keys and row counts
+        // the provider reads back itself) stays as it is, and its command is logged as elsewhere.
+        if (eventData.CommandSource == CommandSource.SaveChanges)
+        {
+            LogCommand(command.CommandText);
+            return result;
+        }
 
         // Beolvassuk az összes sort listába
         List<Dictionary<string, object?>> resultsList = [];
@@ -124,8 +131,11 @@ public class DbCommandInterceptorToDb(
             // Mentjük DbLog-ba (async módszerrel)
             await SaveSelectResultsAsync(command.CommandText, resultsJson);
 
-            // Mivel a result stream ki lett olvasva, létrehozunk egy új DbDataReader-t a listából
-            return CreateDataReaderFromList(resultsList, result);
+            // Mivel a result stream ki lett olvasva, létrehozunk egy új DbDataReader-t a listából;
+            // the original is closed, so that the connection is free for the next command.
+            var copy = CreateDataReaderFromList(resultsList, result);
+            await result.DisposeAsync();
+            return copy;
         }
         catch
         {

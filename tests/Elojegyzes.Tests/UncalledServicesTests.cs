@@ -469,4 +469,160 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal(new byte[] { 0, 0, 0, 255, 255, 255 }, Palette(fekete));
         Assert.Equal(new byte[] { 255, 128, 0, 255, 255, 255 }, Palette(narancs));
     }
+
+    /// <summary>
+    /// Units (AdminService's unit maintenance): a unit made and renamed, its staff, parameters
+    /// (saved, listed, deleted), partner units, specialties, standard e-mail and insurer codes.
+    /// </summary>
+    [Fact]
+    public async Task AUnitIsMadeAndItsSettingsKept()
+    {
+        using var s = SignedIn("egysegkarb");
+        var a = s.Get<AdminService>();
+        var db = s.Db;
+        var uj = Blank<EgysegKarbRecord>() with { BELSOKOD = "KARD", EGYSEGNEV = "Kardiológia", AKTIVEGYSEG = "I", RENDSZERTIPUS = "J" };
+
+        Assert.Equal("", a.EgysegSave(uj, s.Get<IHttpContextAccessor>().HttpContext));
+        decimal id = db.EGYSEG.Single(e => e.BELSOKOD == "KARD").ID_EGYSEG;
+        Assert.Equal("", a.EgysegSave(uj with { ID_EGYSEG = id, EGYSEGNEV = "Kardiológiai szakrendelés" }, s.Get<IHttpContextAccessor>().HttpContext));
+        Assert.Equal("Kardiológiai szakrendelés", await a.GetEgysegnevAsync(id));
+
+        db.Add(new EGYSKEZEL { IF_KEZELO = s.Kezelo, IF_EGYSEG = id });
+        var szakma = await Add(s, new szakma { MEGNEV = "Kardiológia", SZAKMA = "0400", JELENTO = "I" });
+        await db.SaveChangesAsync();
+        Assert.Equal(["egysegkarb"], a.EgyKezeloList(id).Select(k => k.Belepokod));
+
+        Assert.Equal("", a.EgyParamSave([new EgysKarbParamRec(id, "B0", "7", 0, null, 0, ""), new EgysKarbParamRec(id, "B1", "3", 0, null, 0, "hosszú")], s.Kezelo));
+        var parameterek = await a.EgyParamListAsync(id);
+        Assert.Equal(new[] { ("B0", "7", (string)null), ("B1", "3", "hosszú") }, parameterek.Select(p => (p.If_Param, p.Egysparam, p.Hparam)));
+        Assert.Equal("", await a.EgysParamDelAsync(new GetNNSRec(parameterek[0].Id, null, null)));
+        using (var log = web.Services.GetRequiredService<IDbContextFactory<LogDbContext>>().CreateDbContext())
+            Assert.Contains(log.DbLog.Where(l => l.Marker == "EGYSPARAM").Select(l => l.Esemeny), e => e == "DEL");
+        Assert.Equal(["B1"], (await a.EgyParamListAsync(id)).Select(p => p.If_Param));
+
+        Assert.Equal("", await a.EgysegEgyuttSave([(int)s.Egyseg], id));
+        Assert.Equal([s.Egyseg], db.EGYSEG_EGYUTT.Where(e => e.FI_EGYSEG == id).Select(e => e.FI_EGYSEG_EGYUTT));
+        Assert.Equal("", a.EgysegSzakmaSave([(int)szakma.ID_SZAKMA], id));
+        Assert.True(a.SzakmaList(id).Single(sz => sz.Id_Szakma == szakma.ID_SZAKMA).IsChecked);
+
+        Assert.Equal("", a.StandardEmailSave(id, "kardio@localhost"));
+        Assert.Equal("", a.StandardEmailSave(id, "kardiologia@localhost"));
+        Assert.Equal("kardiologia@localhost", a.EgysStEmail(id).StEmail);
+
+        Assert.Equal("", a.EgysegKarbAmbKodSave(Blank<EgysKarbAmbkRec>() with { Fi_Jarterkat = "1", Fi_Kod = "K1", Receptszam = 5, Egyseg = id }));
+        var kodok = a.EgysegKarbAmbKodok(id);
+        Assert.Equal(("1", "K1", 5m), (kodok.Fi_Jarterkat, kodok.Fi_Kod, kodok.Receptszam));
+    }
+
+    /// <summary>
+    /// Opening-hours calendar (AdminService, RENDELESI_IDOK): 20-minute slots generated for two
+    /// Mondays, listed and shown as one block a day, Monday's slots copied to Wednesday, a day's
+    /// slots and a single slot deleted (an unknown slot refused).
+    /// </summary>
+    [Fact]
+    public void AUnitsOpeningHoursAreGeneratedCopiedAndDeleted()
+    {
+        using var s = SignedIn("rendelesiido");
+        var a = s.Get<AdminService>();
+        DateTime hetfo = a.GetElsoNap(DateTime.Today.AddDays(7));
+        Assert.Equal(DayOfWeek.Monday, hetfo.DayOfWeek);
+
+        Assert.Equal("", a.GenerateNewRendIdoSections(s.Egyseg, 2, 20, 1, "E", "8:00", "9:00", "N", hetfo.ToString("yyyy-MM-dd"), ["Monday"]));
+        var idok = a.RendelesiIdoList(s.Egyseg, hetfo);
+        Assert.Equal(new[] { hetfo.AddHours(8), hetfo.AddHours(8).AddMinutes(20), hetfo.AddHours(8).AddMinutes(40) }, idok.Take(3).Select(i => i.Kezd));
+        Assert.Equal(6, idok.Count);
+        var nap = Assert.Single(a.RendelesiIdokNaptar(s.Egyseg, hetfo, hetfo.AddDays(1)));
+        Assert.Equal((hetfo.AddHours(8), hetfo.AddHours(9).AddSeconds(-1), 20), (nap.StartDate, nap.EndDate, nap.IntervalInMinutes));
+
+        Assert.Equal("", a.SaveRendelesiIdokTovabb(s.Egyseg, 1, ["Wednesday"], hetfo, hetfo));
+        Assert.Equal(new[] { hetfo.AddDays(2).AddHours(8), hetfo.AddDays(2).AddHours(8).AddMinutes(20), hetfo.AddDays(2).AddHours(8).AddMinutes(40) },
+            a.RendelesiIdoList(s.Egyseg, hetfo).Where(i => i.Kezd.Date == hetfo.AddDays(2)).Select(i => i.Kezd));
+
+        Assert.Equal("", a.RendIdokDelete(s.Egyseg, hetfo.AddDays(7), hetfo.AddDays(8)));
+        Assert.Equal("", a.DeleteRendIdoRow(idok[0].Id_Rendido));
+        Assert.Equal("Nem található a rekord!", a.DeleteRendIdoRow(-5));
+        Assert.Equal(5, a.RendelesiIdoList(s.Egyseg, hetfo).Count);
+    }
+
+    /// <summary>
+    /// Menus and templates (AdminService's menu editor, text templates, examination-template copy
+    /// targets; DocumentService's menu export and import): menu items saved and renamed, exported
+    /// and imported (an existing item kept), a text template saved, read, changed and deleted, and
+    /// the FESZ units an examination template can be copied to.
+    /// </summary>
+    [Fact]
+    public async Task MenusAndTextTemplatesAreEditedExportedAndImported()
+    {
+        using var s = SignedIn("menuszerk");
+        var a = s.Get<AdminService>();
+        var ds = s.Get<DocumentService>();
+        Elojegyzes.Bll.MenuszerkRec Item(string id, string parent, string nev, int sorrend) => new(id, parent, nev, "item", "fa-x", "/Teszt/" + id, sorrend, "tmenu", "fesz", null);
+
+        Assert.Equal("", a.SaveMenuszerk([Item("TM1", "", "Teszt főmenü", 1), Item("TM2", "TM1", "Teszt almenü", 2)]));
+        Assert.Equal("", a.SaveMenuszerk([Item("TM2", "TM1", "Átnevezett almenü", 2)]));
+        s.Db.Add(new EgysegMenuSzerk { If_menu = "TM1", If_egyseg = s.Egyseg, Tipus = "tmenu", ParentId = "", MenuName = "Teszt főmenü", MenuType = "item", Action = "/Teszt/TM1", Sorrend = 1, Modul = "fesz" });
+        await s.Db.SaveChangesAsync();
+        Assert.Equal(new[] { ("TM1", "Teszt főmenü", (int?)1), ("TM2", "Átnevezett almenü", (int?)0) }, a.GetMenuszerk().Where(m => m.Tipus == "tmenu").Select(m => (m.Id, m.MenuName, m.db)));
+
+        Assert.Contains(ds.GetMenuExport(), m => m.Id == "TM2");
+        var export = ds.GetMenuForExport("'title,TM1,TM2'");
+        Assert.Equal(["TM1", "TM2"], export.Select(m => m.Id).Order());
+        export.Add(new Elojegyzes.Bll.MenuszerkClass("TM3", "TM1", "Importált menü", "item", "", "/Teszt/TM3", 3, "tmenu", "fesz"));
+        Assert.Equal("Sikeres importálás! Új: 1, Frissítve: 2, Kihagyva: 0", ds.ImportMenu(export, s.Kezelo));
+        Assert.Equal("Importált menü", a.GetMenuszerk().Single(m => m.Id == "TM3").MenuName);
+
+        Assert.Equal("", a.SaveSzovegSablon(new GetSSSDDDRec("Lelet bevezető", "L", "Tisztelt Kolléga! A vizsgálat eredménye:", null, null, null), s.Egyseg));
+        var sablon = Assert.Single(a.SzovegSablonList(s.Egyseg));
+        Assert.Equal("Tisztelt Kolléga! A vizsgálat eredménye:", a.GetSzovegSablon(sablon.Id_Szoveg, "L").Szoveg_New);
+        Assert.Equal("", a.SaveSzovegSablon(new GetSSSDDDRec("Lelet bevezető", "L", "Kedves Kolléga!", sablon.Id_Szoveg, null, null), s.Egyseg));
+        Assert.Equal("Kedves Kolléga!", a.GetSzovegSablon(sablon.Id_Szoveg, "L").Szoveg_New);
+        Assert.Equal("", a.DeleteSzovegSablon(sablon.Id_Szoveg));
+        Assert.Equal("Nem található a sablon!", a.DeleteSzovegSablon(sablon.Id_Szoveg));
+        Assert.Empty(a.SzovegSablonList(s.Egyseg));
+
+        var fesz1 = await Add(s, new EGYSEG { BELSOKOD = "FSZ1", EGYSEGNEV = "Üzemorvos 1", AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" });
+        var fesz2 = await Add(s, new EGYSEG { BELSOKOD = "FSZ2", EGYSEGNEV = "Üzemorvos 2", AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" });
+        var vizsgSablon = await Add(s, new FE_VIZSGALAT_SABLON { ID_FE_V_SABLON = 77, ID_EGYSEG = fesz1.ID_EGYSEG });
+        Assert.Contains(a.DD_VizsgSabEgyseg(), i => i.Value == fesz2.ID_EGYSEG.ToString() && i.Text == "FSZ2 - Üzemorvos 2");
+        var cel = a.CopyEgysegList(77).Single(c => c.Id_Egyseg == fesz2.ID_EGYSEG);
+        Assert.Equal(("FSZ2", "Üzemorvos 2"), (cel.Belsokod, cel.Egysegnev));
+        Assert.DoesNotContain(a.CopyEgysegList(77), c => c.Id_Egyseg == fesz1.ID_EGYSEG);
+    }
+
+    /// <summary>
+    /// Form templates (AdminService's FORMS: save for two units, list, load, fill with a patient's
+    /// data; DocumentService's form export and import): a referral form saved for two units,
+    /// listed per unit and print technique, filled in for a patient, exported, and imported into
+    /// a third unit (the same form again skipped).
+    /// </summary>
+    [Fact]
+    public async Task AFormTemplateIsSavedFilledExportedAndImported()
+    {
+        using var s = SignedIn("nyomtatvany");
+        var a = s.Get<AdminService>();
+        var ds = s.Get<DocumentService>();
+        var masik = await Add(s, new EGYSEG { BELSOKOD = "NY2", EGYSEGNEV = "Nyomtató egység", AKTIVEGYSEG = "I" });
+        var harmadik = await Add(s, new EGYSEG { BELSOKOD = "NY3", EGYSEGNEV = "Import egység", AKTIVEGYSEG = "I" });
+        await Add(s, new NYOMTATVANYTIPUS { SZOVEG = "Beutaló", TIPUS = "B", SZURES = "beteg", ID = 41 });
+        var beteg = await Add(s, new BETEG { TAJ = "444555666", BETEGNEV = "Nyomtatott Nándor", VAROS = "Győr", SZULDAT = new DateTime(1970, 10, 20), MODDATUM = DateTime.Now });
+        EgysegSelectForms Unit(decimal egyseg) => new(true, egyseg, "Beutaló lap", "<p>Név: {betegnev}, TAJ: {taj}, {varos}</p>", "Beutaló", 41, 10, 10, 10, 10, 210, 297, "I", "H", "P", DateTime.Today.AddYears(1), "1", null, null);
+
+        Assert.Equal("", a.SaveForms([Unit(s.Egyseg), Unit(masik.ID_EGYSEG)], s.Kezelo));
+        var lap = Assert.Single(a.GetFormsEgys(s.Egyseg));
+        Assert.Equal(("Beutaló lap", "beteg", "B"), (lap.Label, lap.szures, lap.tipus));
+        Assert.Single(a.GetFormsEgysegTech(masik.ID_EGYSEG, "H"));
+        Assert.Empty(a.GetFormsEgysegTech(masik.ID_EGYSEG, "P"));
+        Assert.Equal("<p>Név: {betegnev}, TAJ: {taj}, {varos}</p>", a.FormsSelectLoad("Beutaló lap", s.Egyseg));
+        Assert.Contains("<p>Név: Nyomtatott Nándor, TAJ: 444555666, Győr</p>",
+            System.Net.WebUtility.HtmlDecode(a.GetFormsDocument(new FormsSelectRec(lap.Id_froms, lap.Label, "beteg", "beteg", null, null, beteg.ID_BETEG, null, null, null), s.Kezelo)));
+        Assert.Equal(["Beutaló"], a.GetNyomtatvanyTipus().Select(n => n.Szoveg));
+        Assert.Equal("&#xC1;rv&#xED;zt&#x171;r&#x151;", a.StringToHtml("Árvíztűrő"));
+
+        Assert.Contains(ds.GetFormsExport(), f => f.id == lap.Id_froms);
+        var export = ds.GetFormsForExport($"'title,{lap.Id_froms}'");
+        Assert.Equal("Beutaló lap", Assert.Single(export).LABEL);
+        export.Add(new FormsExportDto { LABEL = export[0].LABEL, FI_EGYSEG = harmadik.ID_EGYSEG, DOCUMENT = export[0].DOCUMENT, Fi_szoveg = "Beutaló", Fi_tipus = 41, LATHATO = "I", TECH = "H" });
+        Assert.Equal("Sikeres importálás! Új: 1, Frissítve: 0, Kihagyva: 1", ds.ImportForms(export, s.Kezelo));
+        Assert.Equal("<p>Név: {betegnev}, TAJ: {taj}, {varos}</p>", a.FormsSelectLoad("Beutaló lap", harmadik.ID_EGYSEG));
+    }
 }
