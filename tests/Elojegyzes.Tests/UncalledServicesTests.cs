@@ -625,4 +625,93 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal("Sikeres importálás! Új: 1, Frissítve: 0, Kihagyva: 1", ds.ImportForms(export, s.Kezelo));
         Assert.Equal("<p>Név: {betegnev}, TAJ: {taj}, {varos}</p>", a.FormsSelectLoad("Beutaló lap", harmadik.ID_EGYSEG));
     }
+
+    /// <summary>
+    /// Appointments (ElojegyzesService on a unit's consulting slots, RENDELESI_IDOK): a patient
+    /// booked into a slot (the taken slot refused to a second patient), the slot's patient, the
+    /// unit's first free time, the booking logged and cancelled (the slot free again), the month's
+    /// days, examination types and the staff who take bookings.
+    /// </summary>
+    [Fact]
+    public async Task AnAppointmentIsBookedLoggedAndCancelled()
+    {
+        using var s = SignedIn("elojegyzo");
+        var es = s.Get<Elojegyzes.Bll.ElojegyzesService>();
+        var db = s.Db;
+        DateTime holnap = DateTime.Today.AddDays(2);
+        var elso = await Add(s, new RENDELESI_IDOK { FI_EGYSEG = s.Egyseg, KEZD = holnap.AddHours(10), VEGE = holnap.AddHours(10).AddMinutes(20), OSZTAS = 20, BETEG = 1, KIIRAS = "10:00" });
+        var masodik = await Add(s, new RENDELESI_IDOK { FI_EGYSEG = s.Egyseg, KEZD = holnap.AddHours(10).AddMinutes(20), VEGE = holnap.AddHours(10).AddMinutes(40), OSZTAS = 20, BETEG = 1, KIIRAS = "10:20" });
+        var anna = await Add(s, new BETEG { TAJ = "555666777", BETEGNEV = "Előjegyzett Anna", SZULDAT = new DateTime(1960, 6, 6), MODDATUM = DateTime.Now });
+        var bela = await Add(s, new BETEG { TAJ = "555666888", BETEGNEV = "Késő Béla", SZULDAT = new DateTime(1961, 6, 6), MODDATUM = DateTime.Now });
+        Assert.Equal(holnap.AddHours(10), Assert.Single(es.GetSzabadIdopont(s.Egyseg.ToString(), DateTime.Today, 0)).Idopont);
+
+        Assert.Equal("", es.DailyElojegyzesSave(new Model.DailyNewElojegyz((int)elso.ID_RENDIDO, (int)anna.ID_BETEG, "Kontroll|fáj a térde", "E", "N", "N", elso.KEZD), s.Kezelo, (int)s.Egyseg));
+        Assert.Equal("mar_elfoglalt_idopont", es.DailyElojegyzesSave(new Model.DailyNewElojegyz((int)elso.ID_RENDIDO, (int)bela.ID_BETEG, "", "E", "N", "N", elso.KEZD), s.Kezelo, (int)s.Egyseg));
+        var kart = db.KARTONOZO.Single(k => k.FI_RENDIDO == elso.ID_RENDIDO);
+        Assert.Equal(("fáj a térde", "E", anna.ID_BETEG), (kart.MEGJ, kart.TIPUS, db.ELOJEGYZETTEK.Single(e => e.ID_ELOJEGYZETT == kart.FI_ELOJEGYZETT).FI_BETEG.Value));
+        Assert.Equal([(decimal?)anna.ID_BETEG], es.GetRendidoIdBetegId(elso.ID_RENDIDO).Select(r => r.Ertek));
+        Assert.Equal(masodik.KEZD, Assert.Single(es.GetSzabadIdopont(s.Egyseg.ToString(), DateTime.Today, 0)).Idopont);
+
+        es.KartonozoNaplo(kart.id_kart);
+        Assert.Equal("E", db.NAPLO_TEMP.Single(n => n.FI_BETEG == anna.ID_BETEG).STATUS);
+        Assert.Equal("", es.DailyElojegyzesDelete(elso.ID_RENDIDO, anna.ID_BETEG, s.Kezelo, "Lemondta telefonon", kart.id_kart, null));
+        db.ChangeTracker.Clear();
+        kart = db.KARTONOZO.Find(kart.id_kart);
+        Assert.Equal(("T", "Lemondta telefonon", (decimal?)null), (kart.TIPUS, kart.TORLES_MEGJ, kart.FI_RENDIDO));
+        Assert.Empty(db.ELOJEGYZETTEK.Where(e => e.FI_BETEG == anna.ID_BETEG));
+        Assert.Equal(holnap.AddHours(10), Assert.Single(es.GetSzabadIdopont(s.Egyseg.ToString(), DateTime.Today, 0)).Idopont);
+
+        Assert.Equal(29, es.GetCalendarDays(new DateTime(2028, 2, 17)).Count);
+        var tipus = await Add(s, new ELVEGEZHETO_VIZSGALAT_TIPUSOK { MEGNEV = "Előjegyzési próba", ARCHIV = "N", PERC = 15 });
+        Assert.Contains(es.GetElojegyzVizsgTipus(), v => v.Megnev == "Előjegyzési próba");
+        Assert.Equal("", es.DelElojegyzVizsg(tipus.ID_V_TIPUS));
+        var en = es.GetKElo().Single(k => k.Id == s.Kezelo);
+        es.SetKElo([en with { Jel = false }]);
+        Assert.False(es.GetKElo().Single(k => k.Id == s.Kezelo).Jel);
+    }
+
+    /// <summary>
+    /// Online booking (ElojegyzesService on the 5-minute day slots, Rendelesi_Nap): the booking
+    /// summary, a new patient books 10 minutes (patient, booked slots, card row, confirmation
+    /// mail), the same time refused to another, the same patient books a second time (found, not
+    /// recorded again), arrives, and the first booking is cancelled (its slots free again).
+    /// </summary>
+    [Fact]
+    public async Task AnOnlineBookingIsMadeRefusedWhenTakenAndCancelled()
+    {
+        using var s = SignedIn("onlinefoglalo");
+        var es = s.Get<Elojegyzes.Bll.ElojegyzesService>();
+        var db = s.Db;
+        DateTime kezd = DateTime.Today.AddDays(3).AddHours(9);
+        var napok = Enumerable.Range(0, 6).Select(i => new Rendelesi_Nap { EgysegId = (int)s.Egyseg, Kezd = kezd.AddMinutes(5 * i), Vege = kezd.AddMinutes(5 * i + 5), Szabad = 1, Idopont = "" }).ToList();
+        db.AddRange(napok);
+        db.AddRange(new KEZELO { BELEPOKOD = "WEBES", KEZELONEV = "Webes foglalás", AKTIVKEZELO = "N", MODDATUM = DateTime.Now }, new _RENPAR { ID_RENPAR = "03", RENPARNEV = "Saját azonosító", RENNUMERIC = 41 });
+        var vizsg = await Add(s, new ELVEGEZHETO_VIZSGALAT_TIPUSOK { MEGNEV = "Laborvizsgálat", ARCHIV = "N", PERC = 10 });
+        Elojegyzes.Services.BetegTempElojegyzesSave Foglalas(Rendelesi_Nap nap, string nev, string email) =>
+            new(nap.Id, s.Egyseg, vizsg.ID_V_TIPUS, null, nev, "Anyja " + nev, new DateTime(1995, 5, 5), "N", email, "+36301112233", true, true, false, 10);
+
+        var osszegzes = es.getFoglalasAnonim(napok[0].Id, s.Egyseg, vizsg.ID_V_TIPUS);
+        Assert.Equal(("Egység onlinefoglalo", "Laborvizsgálat", (DateTime?)kezd), (osszegzes.egyseg, osszegzes.vizsg, osszegzes.rendidoDatum));
+
+        Assert.StartsWith("**Kedves <b>Online Olga!</b>", es.SaveFoglalasFromNet(Foglalas(napok[0], "Online Olga", "olga@localhost")));
+        var olga = db.BETEG.Single(b => b.BETEGNEV == "Online Olga");
+        Assert.Equal(("X00000042", "I", "olga@localhost"), (olga.TAJ, olga.TEMP_BETEG, olga.TELEFON2));
+        db.ChangeTracker.Clear();
+        Assert.Equal(new[] { 0, -1, 1 }, db.Rendelesi_Nap.Where(r => r.EgysegId == (int)s.Egyseg).OrderBy(r => r.Kezd).Take(3).Select(r => r.Szabad));
+        Assert.Equal(2, db.BETEG_ELOJEGYZETTEK.Count(e => e.FI_BETEG == olga.ID_BETEG));
+        var kart = db.KARTONOZO.Single(k => k.IF_BETEG == olga.ID_BETEG);
+        Assert.Equal(napok[0].Id, kart.FI_DINAMYC_RENDIDO);
+        Assert.Contains("Laborvizsgálat", db.Email.Single(e => e.EmailCim == "olga@localhost").Body);
+
+        Assert.Equal("Sajnos a kiválasztott időpont már foglalt! Kérjük, válasszon másikat!", es.SaveFoglalasFromNet(Foglalas(napok[1], "Másik Márk", "mark@localhost")));
+        Assert.StartsWith("**Kedves <b>Online Olga!</b>", es.SaveFoglalasFromNet(Foglalas(napok[4], "Online Olga", "olga@localhost")));
+        Assert.Equal(1, db.BETEG.Count(b => b.BETEGNEV == "Online Olga"));
+
+        Assert.Equal("", es.SetBetegMegerkezett(kart.id_kart, s.Kezelo));
+        Assert.Equal(kezd, es.GetKezdValue(napok[0].Id));
+        es.ElojegyzTorles(napok[0].Id, s.Kezelo);
+        db.ChangeTracker.Clear();
+        Assert.Equal(new[] { 1, 1, 1, 1, 0, -1 }, db.Rendelesi_Nap.Where(r => r.EgysegId == (int)s.Egyseg).OrderBy(r => r.Kezd).Select(r => r.Szabad));
+        Assert.Equal(2, db.BETEG_ELOJEGYZETTEK.Count(e => e.FI_BETEG == olga.ID_BETEG));
+    }
 }

@@ -145,7 +145,9 @@ namespace Elojegyzes.Bll
                             }
                         }
 
-                        DailyNewElojegyz dailyNewP = new DailyNewElojegyz(bsm.Id_vizs, (int)Fi_beteg,
+                        // The card row's slot is the booked head slot (bsm.Id); the examination
+                        // type goes in through v_tip and the calendar record.
+                        DailyNewElojegyz dailyNewP = new DailyNewElojegyz(bsm.Id, (int)Fi_beteg,
                             v_tip, "N", "", "N", b);
                         string mess = this.DailyElojegyzesSave(dailyNewP, kezelo, naptarLapozgatRec.kezelo, naptarLapozgatRec, rec[0].Id);
 

@@ -168,13 +168,14 @@ namespace Elojegyzes.Bll
             decimal idBeteg = 0;
             // Phone and sex must match exactly, while email and name are compared
             // case-insensitively. Only active, non-archived, living records count.
+            // Exactly one such patient is the one booking; otherwise a new patient is recorded.
             if (Db.BETEG.Where(b => b.TELEFON1 == EloSave.Tel && b.TELEFON2.ToLower() == EloSave.Email.ToLower() && b.BETEGNEME == EloSave.Neme && b.BETEGNEV.ToLower() == EloSave.Betegnev.ToLower() && b.ARCHIV == "N" && b.PASSZIV == "N" && b.MEGHALT == "N").Select(b => b.ID_BETEG).ToList().Count() == 1)
             {
-                letezik = false;
+                letezik = true;
             }
             else
             {
-                letezik = true;
+                letezik = false;
             }
             if (letezik)
             {
