@@ -175,7 +175,8 @@ namespace Elojegyzes
                 ek.MODUL = modul;
                 ek.FUGGVENY = fv;
                 ek.KOMM_TIPUS = EesztKommTipus(modul, fv, item.kezelo_orvos.Value);
-                ek.KERES = "";
+                // The agent needs the document to delete: "id|version".
+                ek.KERES = keres;
                 ek.KERES_DATUM = now;
                 ek.KULDENDO = "I";
                 ek.PROBALKOZAS = 0;

@@ -294,9 +294,15 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
             new RENDELESI_IDOK { FI_EGYSEG = masik.ID_EGYSEG, KEZD = nap, VEGE = nap.AddHours(2) },
             new ELVEGEZHETO_VIZSGALAT_TIPUSOK { MEGNEV = "Vérvétel", ARCHIV = "N" }, new ELVEGEZHETO_VIZSGALAT_TIPUSOK { MEGNEV = "Régi vizsgálat", ARCHIV = "I" });
         await s.Db.SaveChangesAsync();
-        Assert.Equal(["Rendelő Rudolf"], rs.GetOrvosRendido().Select(o => o.Kezelonev));
-        Assert.Equal(new[] { masik.ID_EGYSEG, s.Egyseg }.Order(), rs.GetEgysegRendido().Select(e => e.Id_egyseg).Order());
-        Assert.Equal(["Vérvétel"], rs.GetVizsgRendido().Select(v => v.Megnev));
+        var orvosok = rs.GetOrvosRendido().Select(o => o.Kezelonev).ToList();
+        Assert.Contains("Rendelő Rudolf", orvosok);
+        Assert.DoesNotContain("Múltbeli Márton", orvosok);
+        var egysegek = rs.GetEgysegRendido().Select(e => e.Id_egyseg).ToList();
+        Assert.Contains(masik.ID_EGYSEG, egysegek);
+        Assert.Contains(s.Egyseg, egysegek);
+        var vizsgalatok = rs.GetVizsgRendido().Select(v => v.Megnev).ToList();
+        Assert.Contains("Vérvétel", vizsgalatok);
+        Assert.DoesNotContain("Régi vizsgálat", vizsgalatok);
     }
 
     /// <summary>
@@ -713,5 +719,145 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         db.ChangeTracker.Clear();
         Assert.Equal(new[] { 1, 1, 1, 1, 0, -1 }, db.Rendelesi_Nap.Where(r => r.EgysegId == (int)s.Egyseg).OrderBy(r => r.Kezd).Select(r => r.Szabad));
         Assert.Equal(2, db.BETEG_ELOJEGYZETTEK.Count(e => e.FI_BETEG == olga.ID_BETEG));
+    }
+
+    /// <summary>
+    /// FESZ dictionaries (SzotarService): an exposure category with two types (one deleted),
+    /// protective equipment, work-restriction and driving-licence types saved, changed and deleted.
+    /// </summary>
+    [Fact]
+    public async Task FeszDictionariesAreKept()
+    {
+        using var s = SignedIn("szotaros");
+        var sz = s.Get<SzotarService>();
+
+        Assert.Equal("", sz.ExpKatSave(new SzotarModel.ExpKategoriaRec(0, "Zaj", 1, "I", null)));
+        var kat = sz.ExpKategoriaList().Single(k => k.Nev == "Zaj");
+        Assert.Equal("", sz.ExpTipSave(new SzotarModel.ExpTipusRec(0, kat.Id_Exp_Kat, "Impulzuszaj", 1, "I", "Z1")));
+        Assert.Equal("", sz.ExpTipSave(new SzotarModel.ExpTipusRec(0, kat.Id_Exp_Kat, "Folyamatos zaj", 2, "I", "Z2")));
+        var tipusok = sz.ExpTipList(kat.Id_Exp_Kat);
+        Assert.Equal(["Folyamatos zaj", "Impulzuszaj"], tipusok.Select(t => t.Nev).Order());
+        Assert.Equal("", sz.ExpTipDel(tipusok.Single(t => t.Kod == "Z1").Id_Exp_Tip));
+        Assert.Equal(["Z2"], sz.ExpTipList(kat.Id_Exp_Kat).Select(t => t.Kod));
+
+        Assert.Equal("", sz.SaveVedofelszTipus(new SzotarModel.VedofelszerelesClass(0, "Füldugó", "I")));
+        var ved = sz.GetVedofelszTipusok().Single(v => v.Nev == "Füldugó");
+        Assert.Equal("", sz.SaveVedofelszTipus(new SzotarModel.VedofelszerelesClass(ved.Id_Ved_Felsz_Tip, "Fültok", "I")));
+        Assert.Equal("Fültok", sz.GetVedofelszTipusok().Single(v => v.Id_Ved_Felsz_Tip == ved.Id_Ved_Felsz_Tip).Nev);
+        Assert.Equal("", sz.DelVedofelszTipus(ved.Id_Ved_Felsz_Tip));
+
+        await Add(s, new FE_KORLATOZAS_TIPUS_KAT { KAT = "M", NEV = "Munkavégzés", ERVENYES = "I" });
+        Assert.Equal("", sz.SaveKorlatozas(new SzotarModel.KorlatozasTipRec(0, "K1", "Magasban nem dolgozhat", "I", "M", null)));
+        var korl = sz.KorlatozasList().Single(k => k.Kod == "K1");
+        Assert.Equal(("Magasban nem dolgozhat", "Munkavégzés"), (sz.GetKorlatozas(korl.Id_Korl_Tip.Value).Nev, korl.Katnev));
+        Assert.Equal("", sz.DelKorlatozas(korl.Id_Korl_Tip.Value));
+
+        Assert.Equal("", sz.SaveJogsiTipus(new SzotarModel.JogsiTipusClass(0, "Első jogosítvány", "I", "J1")));
+        var jogsi = sz.JogsiTipusList().Single(j => j.Kod == "J1");
+        Assert.Equal("", sz.DelJogsiTipus(jogsi.Id_Jogsi_Tip));
+        Assert.DoesNotContain(sz.JogsiTipusList(), j => j.Kod == "J1");
+    }
+
+    /// <summary>
+    /// FESZ pickers, SMS setup, performable examinations and procedures (SzotarService): visit
+    /// types and kinds, doctors, result codes; the SMS settings made on first read and saved;
+    /// an examination type and a procedure added, changed and (the examination) removed.
+    /// </summary>
+    [Fact]
+    public async Task FeszPickersSmsSetupExaminationsAndProceduresAreKept()
+    {
+        using var s = SignedIn("szotarvalaszto");
+        var sz = s.Get<SzotarService>();
+        var db = s.Db;
+        db.AddRange(new FE_V_JELLEG_TIP { KOD = "E", NEV = "Előzetes", tipus = "1", ERVENYES = "I" }, new FE_V_JELLEG_TIP { KOD = "X", NEV = "Egyéb", tipus = "2", ERVENYES = "I" },
+            new FE_V_JELLEG { JELLEG_KOD = "E1", FI_KOD = "E", NEV = "Munkába lépés előtti", ERVENYES = "I" }, new FE_V_JELLEG { JELLEG_KOD = "X1", FI_KOD = "X", NEV = "Más", ERVENYES = "I" },
+            new KEZELO { BELEPOKOD = "uzemorv", KEZELONEV = "Üzemorvos Ödön", KEZELOTIP = "O", AKTIVKEZELO = "I", MODDATUM = DateTime.Now },
+            new FE_EREDMENY_KOD { KOD = "1", MEGNEV = "Alkalmas", ARCHIV = "N" }, new FE_EREDMENY_KOD { KOD = "9", MEGNEV = "Régi", ARCHIV = "I" });
+        await db.SaveChangesAsync();
+
+        Assert.Equal(["Előzetes"], sz.GetFeszTipusValaszt().Select(t => t.Nev));
+        Assert.Equal(["Munkába lépés előtti"], sz.GetFeszJellegValaszt("'undefined','E'").Select(j => j.Nev));
+        Assert.Contains(sz.GetOrvosokValogatasa(), o => o.Kezelonev == "Üzemorvos Ödön");
+        Assert.Equal(["1"], sz.GetFeszEredmeny().Select(e => e.Kod));
+
+        var sms = sz.SmsSetupParams();
+        Assert.Equal(7, sms.SmsSetupList.Count);
+        sms.SmsUzenet = "Holnap {ido} órakor várjuk!";
+        sms.SmsSetupList = [new("SMS_kuldes", "I", null, ""), new("SMS_kuldes_ora", "", 18, "")];
+        Assert.Equal("", sz.SmsSetupSave(sms));
+        var mentett = sz.SmsSetupParams();
+        Assert.Equal(("Holnap {ido} órakor várjuk!", "I", 18m), (mentett.SmsUzenet, mentett.SmsSetupList.Single(p => p.Id == "SMS_kuldes").C_Ertek, mentett.SmsSetupList.Single(p => p.Id == "SMS_kuldes_ora").N_Ertek.Value));
+
+        var uj = Blank<Model.VizsgTipusokRec>() with { Megnev = "Terheléses EKG", Perc = -1, Fi_Egyseg = s.Egyseg };
+        Assert.Equal("", sz.ElvegezhetoVizsgAddOrUpd(uj));
+        decimal vizsgId = db.ELVEGEZHETO_VIZSGALAT_TIPUSOK.Single(v => v.MEGNEV == "Terheléses EKG").ID_V_TIPUS;
+        var vizsg = sz.ElvegezhetoVizsgEdit(vizsgId);
+        Assert.Equal((5m, "N", "N"), (vizsg.Perc.Value, vizsg.Archiv, vizsg.MegbizottFoglalhat));
+        Assert.Equal("", sz.ElvegezhetoVizsgAddOrUpd(vizsg with { Perc = 30 }));
+        Assert.Equal(30m, sz.ElvegezhetoVizsgEdit(vizsgId).Perc);
+        sz.ElvegezhetoVizsgTorles(vizsgId, s.Kezelo);
+        Assert.Null(sz.ElvegezhetoVizsgEdit(vizsgId));
+
+        Assert.Equal("", await sz.SaveBeav(new UserModel.BeavKodRec(0, "42010", "Vérnyomásmérés", 120, "I", "", "I")));
+        var beav = (await sz.BeavList()).Single(b => b.Beavkod == "42010");
+        Assert.Equal("", await sz.SaveBeav(beav with { NemetPont = 150 }));
+        Assert.Equal(150m, (await sz.BeavEdit(beav.Id_Beav)).NemetPont);
+    }
+
+    /// <summary>
+    /// EESZT queue administration (EESZTService): communication types saved, listed and deleted;
+    /// requests queued for the agent (EHR document add and delete, event catalogue entries added
+    /// and deleted; refused for a doctor without an EESZT user), sent again, their XML shown, and
+    /// an attendance's versions listed.
+    /// </summary>
+    [Fact]
+    public async Task EesztRequestsAreQueuedForTheAgentAndAdministered()
+    {
+        using var s = SignedIn("eesztsor");
+        var ee = s.Get<EESZTService>();
+        var db = s.Db;
+        var doki = await Add(s, new KEZELO { BELEPOKOD = "eesztdoki", KEZELONEV = "EESZT Doktor", EESZT_USER = "E12345", AKTIVKEZELO = "I", MODDATUM = DateTime.Now });
+        var nincs = await Add(s, new KEZELO { BELEPOKOD = "eesztnelkul", KEZELONEV = "Kód Nélküli", AKTIVKEZELO = "I", MODDATUM = DateTime.Now });
+        var beteg = await Add(s, new BETEG { TAJ = "666777888", BETEGNEV = "EESZT Erika", SZULDAT = new DateTime(1988, 8, 8), MODDATUM = DateTime.Now });
+        HISTORY Esemeny(decimal orvos) => new() { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = s.Egyseg, FI_KEZELOORVOS = orvos, FI_FELVIVO = s.Kezelo, HISTTIPUS = "J", HISTLEZARVA = "I", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now };
+        var hist = await Add(s, Esemeny(doki.ID_KEZELO));
+        var masik = await Add(s, Esemeny(nincs.ID_KEZELO));
+        db.AddRange(new EGYSPARAM { IF_EGYSEG = s.Egyseg, IF_PARAM = "Y2", Egysparam = "I", FI_KEZELO = s.Kezelo, MODDATUM = DateTime.Now },
+            new EGYSPARAM { IF_EGYSEG = s.Egyseg, IF_PARAM = "Y6", Egysparam = "KOMM-7", FI_KEZELO = s.Kezelo, MODDATUM = DateTime.Now },
+            new EESZT_KAT_VERSION { ID = "ATT-1", DATUM = "2026.01.02", MUVELET = "add", STATUS = "OK", VERSION = "1", ATTENDANCE_ID = "A1" },
+            new EESZT_KAT_VERSION { ID = "ATT-1", DATUM = "2026.01.05", MUVELET = "update", STATUS = "OK", VERSION = "2", ATTENDANCE_ID = "A1" });
+        await db.SaveChangesAsync();
+
+        Assert.Equal("", ee.EesztKommTipSave([new(0, "EHR", "EHRAddOrUpdateDoc", "X509", "dokumentum", "I"), new(0, "REC", "AddPrescription", "OTP", "", "N")], s.Kezelo));
+        var tipusok = ee.EesztKommTipList(s.Kezelo);
+        Assert.Equal(["AddPrescription", "EHRAddOrUpdateDoc"], tipusok.Select(t => t.FUGGVENY).Order());
+        Assert.Equal("", ee.DelKommTip(tipusok.Single(t => t.MODUL == "REC").ID_EESZT_KOMM_TIPUS, s.Kezelo));
+        Assert.DoesNotContain(ee.EesztKommTipList(s.Kezelo), t => t.MODUL == "REC");
+
+        Assert.Equal("", ee.ehrAddDoc(hist.ID_HISTORY));
+        Assert.Equal("", ee.EhrDeleteDoc(hist.ID_HISTORY, "DOC-9", "2"));
+        Assert.Equal("", ee.KatAddEvent($"{hist.ID_HISTORY}-A-B", "addEventEntry"));
+        Assert.Equal("", ee.DeleteKatEventryMore($"{hist.ID_HISTORY}", ""));
+        Assert.Equal("Nincs beállítva a kezelő EESZT kódja!", ee.ehrAddDoc(masik.ID_HISTORY));
+        var sor = db.EESZT_KOMMUNIKACIO.Where(e => e.FI_HISTORY == hist.ID_HISTORY).OrderBy(e => e.ID_EESZT_KOMMUNIKACIO).ToList();
+        Assert.Equal(new[] { ("EHR", "EHRAddOrUpdateDoc", "X509", ""), ("EHR", "deleteDocument", "OTP", "DOC-9|2"), ("KAT", "addEventEntry", "X509", ""), ("KAT", "deleteEventEntry", "X509", "") },
+            sor.Select(e => (e.MODUL, e.FUGGVENY, e.KOMM_TIPUS, e.KERES)));
+        Assert.Equal("KOMM-7", sor[2].KOMM_ID);
+        Assert.Empty(db.EESZT_KOMMUNIKACIO.Where(e => e.FI_HISTORY == masik.ID_HISTORY));
+
+        // The agent stand-in answers the rows marked "I" whenever it runs: the rows sent again
+        // and shown here are held ("H", a mark it leaves alone) until then.
+        DateTime ido = new DateTime(2026, 1, 15, 10, 30, 0);
+        var tartott = Enumerable.Range(0, 3).Select(i => new EESZT_KOMMUNIKACIO { FI_HISTORY = hist.ID_HISTORY, FI_KEZELO = doki.ID_KEZELO, MODUL = "EHR", FUGGVENY = "getDocument" + i,
+            KULDENDO = "H", KERES_DATUM = ido, KERES_XML = "<kerelem><dokumentum>lelet</dokumentum></kerelem>" }).ToList();
+        db.AddRange(tartott);
+        await db.SaveChangesAsync();
+        Assert.Equal("", ee.EESZTKommunikacioUjrakuldes($"'title,{tartott[0].ID_EESZT_KOMMUNIKACIO},{tartott[1].ID_EESZT_KOMMUNIKACIO}'", "I"));
+        db.ChangeTracker.Clear();
+        Assert.Equal([false, false, true], tartott.Select(t => db.EESZT_KOMMUNIKACIO.Find(t.ID_EESZT_KOMMUNIKACIO).KULDENDO == "H"));
+        string xml = "<kerelem>" + Environment.NewLine + "  <dokumentum>lelet</dokumentum>" + Environment.NewLine + "</kerelem>";
+        Assert.Equal((xml, ""), (ee.EesztKommXML(tartott[2].ID_EESZT_KOMMUNIKACIO).KeresXML, ee.EesztKommXML(tartott[2].ID_EESZT_KOMMUNIKACIO).ValaszXML));
+        Assert.Equal(xml, ee.EesztKatEllenorXML(hist.ID_HISTORY, "EHR", "getDocument2", ido).KeresXML);
+        Assert.Equal(["2", "1"], ee.KatEllenorBalOldaliLista("ATT-1").Select(v => v.Version));
     }
 }
