@@ -98,12 +98,13 @@ public class DbCommandInterceptorToDb(
         {
             return await base.ReaderExecutedAsync(command, eventData, result, cancellationToken);
         }
-        // Only SELECT results are read into the log: the reader of a save (the keys and row counts
-        // the provider reads back itself) stays as it is, and its command is logged as elsewhere.
-        if (eventData.CommandSource == CommandSource.SaveChanges)
+        // Only a SELECT's rows are read and logged. An INSERT/UPDATE/DELETE batch (SaveChangesAsync)
+        // keeps the provider's own reader, from which EF reads the affected rows (Npgsql's batch
+        // cannot read them from a DataTableReader); it is logged as the other commands are.
+        if (!command.CommandText.TrimStart().StartsWith("SELECT", StringComparison.OrdinalIgnoreCase))
         {
             LogCommand(command.CommandText);
-            return result;
+            return await base.ReaderExecutedAsync(command, eventData, result, cancellationToken);
         }
 
         // Beolvassuk az összes sort listába
