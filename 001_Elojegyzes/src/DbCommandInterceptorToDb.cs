@@ -132,8 +132,11 @@ public class DbCommandInterceptorToDb(
             // Mentjük DbLog-ba (async módszerrel)
             await SaveSelectResultsAsync(command.CommandText, resultsJson);
 
-            // Mivel a result stream ki lett olvasva, létrehozunk egy új DbDataReader-t a listából
-            return CreateDataReaderFromList(resultsList, result);
+            // Mivel a result stream ki lett olvasva, létrehozunk egy új DbDataReader-t a listából;
+            // the original is closed, so that the connection is free for the next command.
+            var copy = CreateDataReaderFromList(resultsList, result);
+            await result.DisposeAsync();
+            return copy;
         }
         catch
         {
