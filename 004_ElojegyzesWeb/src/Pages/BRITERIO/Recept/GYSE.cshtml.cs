@@ -242,7 +242,8 @@ namespace Elojegyzes.Web.Pages.BRITERIO.Recept
             GYSESaveRecord gyseAdagol = JsonConvert.DeserializeObject<GYSESaveRecord>(valami);
             var criteria = new PrescriptionDrugCriteriaDto
             {
-                DrugFraction = gyseAdagol.OEP_TTT.ToString(),
+                // The list item comes back as JSON written by Newtonsoft (decimal 401002 as 401002.0): the TTT code is its whole number.
+                DrugFraction = gyseAdagol.OEP_TTT.Value.ToString("0"),
             };
             SelectedDrug = re.GetPrescriptionGYSE(criteria).FirstOrDefault();
             GYSEAdagolasClass gyseAdagolasClass = new GYSEAdagolasClass
