@@ -171,7 +171,7 @@ namespace Elojegyzes
             {
                 var v = from h in db.HISTDOKUMENTUM
                         join l in db._LEIRAS on h.FI_LEIRAS equals l.ID_LEIRAS
-                        where histHmap.Contains(h.ID_HISTDOKUMENTUM)
+                        where histHmap.Contains(h.FI_HISTORY)
                         select new { hist = h.FI_HISTORY, id_leiras = h.FI_LEIRAS, leirasnev = l.LEIRASNEV, kotelez = l.KOTELEZO };
                 hists = v.Select(s => new HistdokumentumAll(s.kotelez, s.hist, s.id_leiras, s.leirasnev)).ToList();
 

@@ -6,7 +6,7 @@ using Elojegyzes.Models.Fesz;
 using Elojegyzes.Models.Lists;
 using static Elojegyzes.Models.Model;
 using static Elojegyzes.Models.ProformaModels;
-using Elojegyzes.Models.Reports;
+using Elojegyzes_new.Bll;
 using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Mvc;
 using System.Text.Json;
