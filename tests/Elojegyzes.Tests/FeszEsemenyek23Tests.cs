@@ -10,34 +10,7 @@ using Npgsql;
 
 namespace Elojegyzes.Tests;
 
-/// <summary>
-/// The program on a database of its own for issue #23 (ELOJEGYZES_WEBTEST_DB's database with
-/// "_fesz23" after it, dropped first).
-/// </summary>
-public class FeszEsemenyek23Factory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
-{
-    public static readonly string ConnectionString = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString)
-    {
-        Database = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString).Database + "_fesz23"
-    }.ConnectionString;
-
-    protected override void ConfigureWebHost(IWebHostBuilder builder)
-    {
-        builder.UseEnvironment("Development");
-        builder.UseSetting("Database:Provider", "PostgresStandIn");
-        builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString);
-        builder.UseSetting("ConnectionStrings:LogConnection", ConnectionString);
-    }
-
-    public async Task InitializeAsync()
-    {
-        using var db = new EloDbContext(new DbContextOptionsBuilder<EloDbContext>().UsePostgresStandIn(ConnectionString).Options as DbContextOptions<EloDbContext>);
-        await db.Database.EnsureDeletedAsync();
-        _ = Services;
-    }
-
-    Task IAsyncLifetime.DisposeAsync() => Task.CompletedTask;
-}
+public class FeszEsemenyek23Factory() : SuffixedWebFactory("_fesz23");
 
 /// <summary>
 /// Issue #23, the FESZ visit workspace's panels of vaccinations, driving-licence fitness and hearing

@@ -12,34 +12,7 @@ using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
 
 namespace Elojegyzes.Tests;
-/// <summary>
-/// The program on a database of its own for issue #22 (ELOJEGYZES_WEBTEST_DB's database with
-/// "_lapok" after it, dropped first).
-/// </summary>
-public class FeszEsemenyekLapokFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
-{
-    public static readonly string ConnectionString = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString)
-    {
-        Database = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString).Database + "_lapok"
-    }.ConnectionString;
-
-    protected override void ConfigureWebHost(IWebHostBuilder builder)
-    {
-        builder.UseEnvironment("Development");
-        builder.UseSetting("Database:Provider", "PostgresStandIn");
-        builder.UseSetting("ConnectionStrings:DefaultConnection", ConnectionString);
-        builder.UseSetting("ConnectionStrings:LogConnection", ConnectionString);
-    }
-
-    public async Task InitializeAsync()
-    {
-        using var db = new EloDbContext(new DbContextOptionsBuilder<EloDbContext>().UsePostgresStandIn(ConnectionString).Options as DbContextOptions<EloDbContext>);
-        await db.Database.EnsureDeletedAsync();
-        _ = Services;
-    }
-
-    Task IAsyncLifetime.DisposeAsync() => Task.CompletedTask;
-}
+public class FeszEsemenyekLapokFactory() : SuffixedWebFactory("_lapok");
 
 /// <summary>
 /// Issue #22, the FESZ visit workspace's panels of one visit (FESZ/Esemenyek/FeszEsemenyek): work

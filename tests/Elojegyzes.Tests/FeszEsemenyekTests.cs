@@ -14,14 +14,14 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// The program on a database of its own for issue #21 (ELOJEGYZES_WEBTEST_DB's database with
-/// "_esemeny" after it, dropped first).
+/// The program on a database of its own (ELOJEGYZES_WEBTEST_DB's database with the suffix after it,
+/// dropped first): issue #21 "_esemeny", #22 "_lapok", #23 "_fesz23".
 /// </summary>
-public class FeszEsemenyekFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
+public abstract class SuffixedWebFactory(string suffix) : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
 {
-    public static readonly string ConnectionString = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString)
+    public string ConnectionString { get; } = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString)
     {
-        Database = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString).Database + "_esemeny"
+        Database = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString).Database + suffix
     }.ConnectionString;
 
     protected override void ConfigureWebHost(IWebHostBuilder builder)
@@ -41,6 +41,8 @@ public class FeszEsemenyekFactory : WebApplicationFactory<Elojegyzes.Web.Program
 
     Task IAsyncLifetime.DisposeAsync() => Task.CompletedTask;
 }
+
+public class FeszEsemenyekFactory() : SuffixedWebFactory("_esemeny");
 
 /// <summary>
 /// Issue #21, the FESZ visit workspace (FESZ/Esemenyek/FeszEsemenyek), as a signed-in occupational
