@@ -247,6 +247,19 @@ INSERT INTO tanita (id_tanita, fi_history, ruha_sulya, test_tipus, magassag, kor
     }
 
     [Fact]
+    public async Task TanitaPrintShowsTheMeasurementOfThePatient()
+    {
+        var browser = await SignInAsync();
+
+        string tanita = await Pdf(browser, "TanitaPrint", ("id", "TanitaPrint"), ("idTanita", "1"));
+        Assert.Contains("TANITA diagnosztikai vizsgálat eredménye", tanita);
+        Assert.Contains("Nagy Éva (1990.06.15)", tanita);
+        Assert.Contains("Vizsgálat időpontja: 2025.03.11", tanita);
+        Assert.Contains("BMR: 6276 kJ = 1500.00 kcal", tanita);
+        Assert.Contains("45.3 kg 75.50 %", tanita);
+    }
+
+    [Fact]
     public async Task StoredFormsPrintByIdAndLabelTestAndSaveOnly()
     {
         var browser = await SignInAsync();

@@ -666,6 +666,18 @@ namespace Elojegyzes.Web.Controllers
 
         }
 
+        /// <summary>
+        /// The TANITA body-composition result of a measurement (MuszerService.TanitaPrintData) as PDF:
+        /// Views/Pdf/TanitaPrint.cshtml holds the partial Pages/Muszer/_TanitaPrint.
+        /// </summary>
+        [HttpPost]
+        public IActionResult TanitaPrint(string id, decimal idTanita, [FromServices] MuszerService ms)
+        {
+            Margins = Setmargins(20, 20, 15, 15, 210, 297, "portrait");
+            ViewData["lista"] = ms.TanitaPrintData(idTanita);
+            return new ViewPdfController(this, id, false, "", "", 0, null, Margins);
+        }
+
         [HttpPost]
         public IActionResult Proforma(string id, int idprof)
         {
