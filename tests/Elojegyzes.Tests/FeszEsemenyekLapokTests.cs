@@ -26,7 +26,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
     static int nextId = 30000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
 
-    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "Korlatozasok", "Diagnozis", "H2"];
+    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "Korlatozasok", "Diagnozis", "beavatkozas", "H2"];
 
     record Unit(decimal Id, decimal Kezelo);
     record Visit(decimal Beteg, decimal Dolgozo, decimal Hist, decimal Vizsg, decimal KorabbiHist, decimal KorabbiVizsg);
@@ -150,5 +150,65 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         panel = await Post(browser, token, "Korlatozasstart", start);
         Assert.DoesNotContain("Emelés 10 kg felett", panel);
         Assert.Contains($"onclick=\"feszKorl.torol({felvett[1].ID_KORLATOZAS})\"", panel);
+    }
+
+    /// <summary>Job 2: the diagnoses (BNO) of a visit — the panel, the unit's favourites and the earlier ones offered,
+    /// search (one code that does not exist) and tree, two added (the same code twice is refused), type changed,
+    /// a code marked a favourite of the unit and unmarked, one deleted.</summary>
+    [Fact]
+    public async Task DiagnosesAreFoundAddedOnceRetypedMarkedFavouriteAndDeleted()
+    {
+        var unit = await UnitAsync("diagnozis");
+        var v = await VisitAsync(unit, "Diag Dóra");
+        decimal fejezet = NextId(), elso = NextId(), masodik = NextId(), regi = NextId();
+        string kod = "T" + fejezet;
+        await Db(async db =>
+        {
+            if (!await db._DIAGTIP.AnyAsync(t => t.ID_DIAGTIP == "1"))
+                db.AddRange(new _DIAGTIP { ID_DIAGTIP = "1", DIAGTIPNEV = "Fődiagnózis", FELVETEL = "M", ARCHIV = "N" },
+                    new _DIAGTIP { ID_DIAGTIP = "3", DIAGTIPNEV = "Egyéb diagnózis", FELVETEL = "M", ARCHIV = "N" });
+            db.AddRange(new _BNO { ID_BNO = fejezet, FI_BNOFA = 0, BNOKOD = kod, BNONEV = "Próba fejezet", BNOERV = "I" },
+                new _BNO { ID_BNO = elso, FI_BNOFA = fejezet, BNOKOD = kod + ".1", BNONEV = "Első próba betegség", BNOERV = "I" },
+                new _BNO { ID_BNO = masodik, FI_BNOFA = fejezet, BNOKOD = kod + ".2", BNONEV = "Második próba betegség", BNOERV = "I" },
+                new _BNO { ID_BNO = regi, FI_BNOFA = fejezet, BNOKOD = kod + ".9", BNONEV = "Régi próba betegség", BNOERV = "N" },
+                new EGYSBNO { IF_EGYSEG = unit.Id, IF_BNO = elso },
+                new DIAGNOZIS { FI_HISTORY = v.KorabbiHist, FI_DIAGTIP = "1", DIAGKOD = masodik, DIAGDATUM = DateTime.Today.AddYears(-1), FI_KEZELO = unit.Kezelo, MODDATUM = DateTime.Now, LATIN = "Második próba betegség" });
+            return await db.SaveChangesAsync();
+        });
+        var (browser, token) = await OpenAsync("diagnozis", unit, v);
+        (string, string) hist = ("idClass.Id", v.Hist.ToString());
+
+        Assert.Contains("id=\"bnoSzerk\" data-lista=\"2\"", await Post(browser, token, "Diagnozisstart"));
+        Assert.Contains($"<td>{kod}.1</td>", await Post(browser, token, "Egysbno"));
+        string korabbi = await Post(browser, token, "Diagnoziskorabbi", ("getNumberThreeRec.Ertek1", v.Beteg.ToString()), ("getNumberThreeRec.Ertek2", v.Hist.ToString()), ("getNumberThreeRec.Ertek3", "0"));
+        Assert.Contains($"<td>{kod}.2</td>", korabbi);
+        Assert.Contains("<td>Fődiagnózis</td>", korabbi);
+        string talalat = await Post(browser, token, "Bnosearch", ("GetSSS.Ertek1", kod + "."));
+        Assert.Matches($"<td>{kod}.1</td>\\s*<td>Első próba betegség</td>", talalat);
+        Assert.Contains($"<td>{kod}.2</td>", talalat);
+        Assert.DoesNotContain("Régi", talalat);
+        Assert.Contains("Nincs találat.", await Post(browser, token, "Bnosearch", ("GetSSS.Ertek1", kod + ".X")));
+        string fa = await Post(browser, token, "Bnotreerows", ("getNumberRec.Ertek", fejezet.ToString()));
+        Assert.Contains($"<li data-id=\"{masodik}\">", fa);
+        Assert.Contains($"<li data-id=\"{elso}\">", fa);
+
+        foreach (decimal bno in new[] { elso, masodik })
+            Assert.Equal("", Value(await Post(browser, token, "Bnoinsert", ("getNumberTwoRec.Ertek1", bno.ToString()), ("getNumberTwoRec.Ertek2", v.Hist.ToString()))));
+        Assert.Equal("Már korábban beillesztette a BNO-t!", Value(await Post(browser, token, "Bnoinsert", ("getNumberTwoRec.Ertek1", elso.ToString()), ("getNumberTwoRec.Ertek2", v.Hist.ToString()))));
+        var diag = await Db(db => db.DIAGNOZIS.Where(d => d.FI_HISTORY == v.Hist).OrderBy(d => d.ID_DIAGNOZIS).ToListAsync());
+        Assert.Equal(new[] { elso, masodik }, diag.Select(d => d.DIAGKOD));
+
+        Assert.Equal("", Value(await Post(browser, token, "DiagtipMod", ("getStringTwoRec.Ertek1", "1"), ("getStringTwoRec.Ertek2", diag[1].ID_DIAGNOZIS.ToString()))));
+        Assert.Equal("", Value(await Post(browser, token, "BnoStar", ("idClass.Id", masodik.ToString()))));
+        string akt = await Post(browser, token, "Diagnozisact", hist);
+        Assert.Matches($"<select data-id=\"{diag[1].ID_DIAGNOZIS}\"[^>]*>\\s*<option value=\"1\" selected=\"selected\">Fődiagnózis</option>", akt);
+        Assert.Contains($"onclick=\"feszBno.kedvencLe({masodik})\"", akt);
+        Assert.Equal("", Value(await Post(browser, token, "BnoStarLe", ("idClass.Id", elso.ToString()))));
+        Assert.Equal(new[] { masodik }, await Db(db => db.EGYSBNO.Where(f => f.IF_EGYSEG == unit.Id).Select(f => f.IF_BNO).ToListAsync()));
+
+        Assert.Equal("", Value(await Post(browser, token, "Bnodel", ("getNumberTwoRec.Ertek1", diag[0].ID_DIAGNOZIS.ToString()))));
+        akt = await Post(browser, token, "Diagnozisact", hist);
+        Assert.DoesNotContain("Első próba", akt);
+        Assert.Contains("<td>Második próba betegség</td>", akt);
     }
 }

@@ -8,7 +8,7 @@ namespace Elojegyzes.Models
     /// </summary>
     public record BNOSearchRec(
         decimal Id_bno,
-        string Bnonev,
-        string Bnokod
+        string Bnokod,
+        string Bnonev
     );
 }
