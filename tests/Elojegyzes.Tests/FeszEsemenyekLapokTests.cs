@@ -211,4 +211,57 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         Assert.DoesNotContain("Első próba", akt);
         Assert.Contains("<td>Második próba betegség</td>", akt);
     }
+
+    /// <summary>Job 3: the procedures (OENO) of a visit — the panel, the unit's list and the earlier ones offered,
+    /// search (one code that does not exist), two added, one put on the unit's list (BeavStar with the unit
+    /// and the procedure in their places) and one taken off, kind and quantity changed, one deleted.</summary>
+    [Fact]
+    public async Task ProceduresAreFoundAddedFavouredChangedAndDeleted()
+    {
+        var unit = await UnitAsync("beavatkozas");
+        var v = await VisitAsync(unit, "Beav Béla");
+        decimal egy = NextId(), ketto = NextId(), regi = NextId();
+        string kod = "B" + egy;
+        await Db(async db =>
+        {
+            if (!await db.BEAV_JELLEG.AnyAsync(j => j.KOD == "V"))
+                db.AddRange(new BEAV_JELLEG { KOD = "V", MEGNEV = "Végzett", ARCHIV = "N" }, new BEAV_JELLEG { KOD = "K", MEGNEV = "Kért", ARCHIV = "N" });
+            db.AddRange(new _BEAV { ID_BEAV = egy, BEAVKOD = kod + "1", BEAVNEV = "Próba mérés", NEMETPONT = 10, BEAVERV = "I" },
+                new _BEAV { ID_BEAV = ketto, BEAVKOD = kod + "2", BEAVNEV = "Próba vizsgálat", NEMETPONT = 20, BEAVERV = "I" },
+                new _BEAV { ID_BEAV = regi, BEAVKOD = kod + "9", BEAVNEV = "Régi próba", NEMETPONT = 5, BEAVERV = "N" },
+                new EGYSBEAV { IF_EGYSEG = unit.Id, IF_BEAV = egy },
+                new AMBBEAV { IF_HISTORY = v.KorabbiHist, IF_BEAV = ketto, BEAVMENNY = 1, FI_KEZELO = unit.Kezelo, MODDATUM = DateTime.Today.AddYears(-1), FI_BEAV_JELLEG = "V" });
+            return await db.SaveChangesAsync();
+        });
+        var (browser, token) = await OpenAsync("beavatkozas", unit, v);
+
+        Assert.Contains("id=\"beavSzerk\" data-lista=\"2\"", await Post(browser, token, "Beavatkstart"));
+        Assert.Contains($"<td>{kod}1</td>", await Post(browser, token, "EgysOeno"));
+        Assert.Contains($"<td>{kod}2</td>", await Post(browser, token, "Beavatkkorabbi", ("getNumberThreeRec.Ertek1", v.Beteg.ToString()), ("getNumberThreeRec.Ertek2", v.Hist.ToString())));
+        string talalat = await Post(browser, token, "OenoSearch", ("getStringTwoRec.Ertek1", kod));
+        Assert.Matches($"<td>{kod}1</td>\\s*<td>Próba mérés</td>", talalat);
+        Assert.Contains($"<td>{kod}2</td>", talalat);
+        Assert.DoesNotContain("Régi", talalat);
+        Assert.Contains("Nincs találat.", await Post(browser, token, "OenoSearch", ("getStringTwoRec.Ertek1", kod + "X")));
+
+        foreach (decimal beav in new[] { egy, ketto })
+            Assert.Equal("", Value(await Post(browser, token, "Oenoinsert", ("get3Number1StringRec.Ertek1", beav.ToString()), ("get3Number1StringRec.Ertek2", v.Hist.ToString()),
+                ("get3Number1StringRec.Ertek3", unit.Id.ToString()), ("get3Number1StringRec.Ertek4", "V"))));
+        Assert.Equal("", Value(await Post(browser, token, "BeavStar", ("idClass.Id", ketto.ToString()))));
+        var sorok = await Db(db => db.AMBBEAV.Where(a => a.IF_HISTORY == v.Hist).OrderBy(a => a.ID_AMBBEAV).ToListAsync());
+        Assert.Equal(new[] { egy, ketto }, sorok.Select(a => a.IF_BEAV));
+        Assert.Equal("", Value(await Post(browser, token, "BeavjellegMod", ("getStringTwoRec.Ertek1", "K"), ("getStringTwoRec.Ertek2", sorok[1].ID_AMBBEAV.ToString()))));
+        Assert.Equal("", Value(await Post(browser, token, "BeavMennyMod", ("getStringTwoRec.Ertek1", "3"), ("getStringTwoRec.Ertek2", sorok[1].ID_AMBBEAV.ToString()))));
+        string akt = await Post(browser, token, "Beavatkact", ("idClass.Id", v.Hist.ToString()));
+        Assert.Contains($"value=\"3\" data-id=\"{sorok[1].ID_AMBBEAV}\"", akt);
+        Assert.Matches($"<select data-id=\"{sorok[1].ID_AMBBEAV}\"[^>]*>(\\s*<option value=\"\\w\">[^<]*</option>)*\\s*<option value=\"K\" selected=\"selected\">Kért</option>", akt);
+        Assert.Contains($"onclick=\"feszBeav.kedvencLe({ketto})\"", akt);
+
+        Assert.Equal("", Value(await Post(browser, token, "BeavStarLe", ("idClass.Id", egy.ToString()))));
+        Assert.Equal(new[] { ketto }, await Db(db => db.EGYSBEAV.Where(f => f.IF_EGYSEG == unit.Id).Select(f => f.IF_BEAV).ToListAsync()));
+        Assert.Equal("", Value(await Post(browser, token, "Oenodel", ("getNumberTwoRec.Ertek1", sorok[0].ID_AMBBEAV.ToString()))));
+        akt = await Post(browser, token, "Beavatkact", ("idClass.Id", v.Hist.ToString()));
+        Assert.DoesNotContain("Próba mérés", akt);
+        Assert.Contains("<td>Próba vizsgálat</td>", akt);
+    }
 }

@@ -9,7 +9,7 @@ namespace Elojegyzes.Models
     /// </summary>
     public record OENOSearchRec(
         decimal Id_beav,           
-        string Beavnev,            
-        string Beavkod             
+        string Beavkod,            
+        string Beavnev             
     );
 }

@@ -1,5 +1,5 @@
 // Issue #22: the FESZ visit workspace's panels of the open visit (FESZ/Esemenyek/FeszEsemenyek):
-// work restrictions, diagnoses (BNO). The visit is the one whose examination sheet is
+// work restrictions, diagnoses (BNO), procedures (OENO). The visit is the one whose examination sheet is
 // open (#vizsgalatForm's data-hist); its examination (ID_VIZSGALAT) is read by the page's Statusz handler.
 var feszKorl = (function (E) {
     var allapot = { dolgozo: null, vizsg: null };
@@ -109,3 +109,60 @@ var feszBno = (function (E) {
 function diagnozisFelvesz(gomb) { return feszBno.felvesz(gomb.dataset.diagkod); }
 function diagnozisTorol(gomb) { return feszBno.torol(gomb.dataset.id); }
 function diagnozisTipus(sel) { return feszBno.tipus(sel.dataset.id, sel.value); }
+
+// Procedures of the open visit: the panel (Beavatkstart), the visit's list (Beavatkact), the lists to add
+// from, add (Oenoinsert, kind "V"), delete (Oenodel), kind (BeavjellegMod) and quantity (BeavMennyMod),
+// the unit's list (BeavStar, BeavStarLe).
+var feszBeav = (function (E) {
+    var root = function () { return document.getElementById("feszEsemenyek"); };
+    var hist = null;
+    function json(handler, data) { return E.post(handler, data).then(function (r) { return r.json(); }); }
+    function lista(handler, data) { return E.postPartial(handler, data || {}, "#beavLista"); }
+    var api = {
+        nyit: function () {
+            hist = feszNyitottEsemeny();
+            if (!hist) return Promise.resolve();
+            return E.postPartial("Beavatkstart", {}, "#beavPanel").then(function () {
+                var elso = document.getElementById("beavSzerk").dataset.lista;
+                return api.frissit().then(elso === "1" ? api.korabbi : api.egyseg);
+            });
+        },
+        frissit: function () { return E.postPartial("Beavatkact", { "idClass.Id": hist }, "#beavAct"); },
+        korabbi: function () {
+            return lista("Beavatkkorabbi", { "getNumberThreeRec.Ertek1": root().dataset.beteg, "getNumberThreeRec.Ertek2": hist, "getNumberThreeRec.Ertek3": 0 });
+        },
+        egyseg: function () { return lista("EgysOeno"); },
+        keres: function (form) { return lista("OenoSearch", new FormData(form)); },
+        felvesz: function (beav) {
+            return json("Oenoinsert", { "get3Number1StringRec.Ertek1": beav, "get3Number1StringRec.Ertek2": hist, "get3Number1StringRec.Ertek3": root().dataset.egyseg, "get3Number1StringRec.Ertek4": "V" })
+                .then(function (v) { feszValasz(v, "A beavatkozás felvéve."); return api.frissit(); });
+        },
+        torol: function (id) {
+            return json("Oenodel", { "getNumberTwoRec.Ertek1": id })
+                .then(function (v) { feszValasz(v, "A beavatkozás törölve."); return api.frissit(); });
+        },
+        jelleg: function (id, jelleg) {
+            return json("BeavjellegMod", { "getStringTwoRec.Ertek1": jelleg, "getStringTwoRec.Ertek2": id })
+                .then(function (v) { feszValasz(v, "A beavatkozás jellege módosítva."); return api.frissit(); });
+        },
+        mennyiseg: function (id, menny) {
+            return json("BeavMennyMod", { "getStringTwoRec.Ertek1": menny, "getStringTwoRec.Ertek2": id })
+                .then(function (v) { feszValasz(v, "A mennyiség módosítva."); return api.frissit(); });
+        },
+        kedvenc: function (beav) {
+            return json("BeavStar", { "idClass.Id": beav }).then(function (v) { feszValasz(v, "Az egység listájára téve."); return api.frissit(); });
+        },
+        kedvencLe: function (beav) {
+            return json("BeavStarLe", { "idClass.Id": beav }).then(function (v) {
+                feszValasz(v, "Levéve az egység listájáról.");
+                return api.frissit().then(function () { if (document.querySelector("#beavLista .oenoEgyseg")) return api.egyseg(); });
+            });
+        }
+    };
+    return api;
+})(Elo);
+// The names the shared partials (_BeavatkAct and the lists above) call.
+function beavatkFelvesz(gomb) { return feszBeav.felvesz(gomb.dataset.beav); }
+function beavatkTorol(gomb) { return feszBeav.torol(gomb.dataset.id); }
+function beavatkJelleg(sel) { return feszBeav.jelleg(sel.dataset.id, sel.value); }
+function beavatkMenny(inp) { return feszBeav.mennyiseg(inp.dataset.id, inp.value); }

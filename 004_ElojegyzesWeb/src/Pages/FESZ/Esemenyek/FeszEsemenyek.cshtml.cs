@@ -768,7 +768,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string s = "";
             Id_egyseg = HttpContext.Session.GetInt32("egyseg").Value;
-            s = await fe.BeavStar(idClass.Id.Value, Id_egyseg);
+            s = await fe.BeavStar(Id_egyseg, idClass.Id.Value);
 
             return new JsonResult(new ag<string>(s));
         }
