@@ -1,0 +1,146 @@
+using System.Net;
+using System.Text.Json;
+using Elojegyzes.Data;
+using Elojegyzes.Data.Entities;
+using Microsoft.AspNetCore.Mvc.Testing;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.Extensions.DependencyInjection;
+
+namespace Elojegyzes.Tests;
+public class FeszEsemenyekOepFactory() : SuffixedWebFactory("_i24");
+
+/// <summary>
+/// Issue #24, the FESZ visit workspace's panels (FESZ/Esemenyek/FeszEsemenyek): insurer codes with the
+/// referrers and the recall, EESZT referrals, earlier prescriptions and aids, EESZT prescriptions, as a
+/// signed-in occupational doctor uses them through the page's handlers. Each test makes its own unit, doctor
+/// and worker.
+/// </summary>
+[Collection("web")]
+public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<FeszEsemenyekOepFactory>
+{
+    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
+    static int nextId = 40000;
+    static decimal NextId() => Interlocked.Add(ref nextId, 10);
+
+    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "OEPkódok", "bekorv", "bekuldo", "EESZTbeutalo", "receptek", "gyse"];
+
+    record Unit(decimal Id, decimal Kezelo);
+    record Visit(decimal Beteg, decimal Dolgozo, decimal Hist);
+
+    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
+    {
+        using var scope = web.Services.CreateScope();
+        return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
+    }
+
+    /// <summary>A unit with a doctor who may treat there and has the panels' rights (as in FeszEsemenyekLapokTests).</summary>
+    async Task<Unit> UnitAsync(string user)
+    {
+        using (var scope = web.Services.CreateScope())
+        {
+            var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
+            Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
+        }
+        return await Db(async db =>
+        {
+            var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
+            var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
+            var group = new JOGCSOPORT { MEGNEV = "Üzemorvos " + user };
+            db.AddRange(unit, doctor, group);
+            await db.SaveChangesAsync();
+            db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
+            foreach (string right in Rights)
+                db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
+            db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
+            await db.SaveChangesAsync();
+            return new Unit(unit.ID_EGYSEG, doctor.ID_KEZELO);
+        });
+    }
+
+    /// <summary>A worker with an open visit at the unit and its outpatient row (JAROBETEG).</summary>
+    Task<Visit> VisitAsync(Unit unit, string nev) => Db(async db =>
+    {
+        var beteg = new BETEG { TAJ = NextId().ToString("000000000"), BETEGNEV = nev, ANYJANEV = "Anyja " + nev, SZULDAT = new DateTime(1980, 5, 6), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
+        db.Add(beteg);
+        await db.SaveChangesAsync();
+        decimal dolgozo = NextId();
+        db.Add(new FE_MUNKAVALLALO { ID_MUNKAVALLALO = dolgozo, FI_BETEG = beteg.ID_BETEG, TAJ = beteg.TAJ, NEV = nev, SZULDAT = beteg.SZULDAT });
+        var most = new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = unit.Id, FI_KEZELOORVOS = unit.Kezelo, FI_FELVIVO = unit.Kezelo, FI_KEZELO = unit.Kezelo, HISTTIPUS = "E", HISTLEZARVA = "N", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now, NAPLO = "2026/0042" };
+        db.Add(most);
+        await db.SaveChangesAsync();
+        db.Add(new JAROBETEG { IF_JAROBETEG = most.ID_HISTORY, FI_KEZELO = unit.Kezelo, MODDATUM = DateTime.Now, FI_JARTERKAT = "4" });
+        await db.SaveChangesAsync();
+        return new Visit(beteg.ID_BETEG, dolgozo, most.ID_HISTORY);
+    });
+
+    async Task<(HttpClient Browser, string Token)> OpenAsync(string user, Unit unit, Visit v)
+    {
+        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
+        await WebSignInTests.SignInWithUnit(browser, user, unit.Id);
+        string html = await browser.GetStringAsync($"{Page}?id={v.Beteg}&egyseg={unit.Id}");
+        Assert.Contains("id=\"lapok24\"", html);
+        return (browser, WebSignInTests.Token(html));
+    }
+
+    static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
+    {
+        var answer = await browser.PostAsync(Page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
+            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
+        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+        return await answer.Content.ReadAsStringAsync();
+    }
+
+    static string Value(string json) => JsonSerializer.Deserialize<JsonElement>(json).GetProperty("value").GetString();
+
+    /// <summary>Job 1: the visit's insurer codes — referring doctors and institutions listed (an archived doctor
+    /// left out) and picked, two codes saved with them, their names preloaded; a recall saved, refused to be
+    /// deleted while no card entry stands at its time, then deleted with its entry.</summary>
+    [Fact]
+    public async Task InsurerCodesAreSavedWithPickedReferrersAndTheRecallIsSetAndDeleted()
+    {
+        var unit = await UnitAsync("oepkod");
+        var v = await VisitAsync(unit, "Kód Károly");
+        decimal bela = NextId(), borbala = NextId(), archiv = NextId();
+        decimal varosi = await Db(async db =>
+        {
+            db.AddRange(new BEKORV { ID_BEKORV = bela, BELEPOKOD = "7" + bela, KEZELONEV = "Dr. Beküldő Béla", ARCHIV = "N" },
+                new BEKORV { ID_BEKORV = borbala, BELEPOKOD = "7" + borbala, KEZELONEV = "Dr. Beküldő Borbála", ARCHIV = "N" },
+                new BEKORV { ID_BEKORV = archiv, BELEPOKOD = "7" + archiv, KEZELONEV = "Dr. Beküldő Archív", ARCHIV = "I" });
+            var b = new _BEKULDO { BEKULDOKOD = "H" + bela, BEKULDONEV = "Városi Rendelő " + bela, ARCHIV = "N" };
+            db.Add(b);
+            await db.SaveChangesAsync();
+            return b.ID_BEKULDO;
+        });
+        var (browser, token) = await OpenAsync("oepkod", unit, v);
+
+        string form = await Post(browser, token, "OEPPontStart", ("getNumberRec.Ertek", v.Hist.ToString()));
+        Assert.Contains("name=\"OepKodok.Fi_Jarterkat\" value=\"4\"", form);
+        string orvosok = await Post(browser, token, "BekuldoOrvosokList", ("Getstring.Ertek", "Beküldő"));
+        Assert.Contains($"feszOep.orvosValaszt({bela},", orvosok);
+        Assert.Contains($"feszOep.orvosValaszt({borbala},", orvosok);
+        Assert.DoesNotContain("Archív", orvosok);
+        string egy = await Post(browser, token, "BekuldoOrvosokList1", ("getStringTwoRec.Ertek1", "7" + borbala), ("getStringTwoRec.Ertek2", "Borb"));
+        Assert.DoesNotContain($"({bela},", egy);
+        Assert.Contains($"feszOep.intezmenyValaszt({varosi},", await Post(browser, token, "BekuldoIntezmList", ("Getstring.Ertek", "Városi")));
+
+        Assert.Equal("", Value(await Post(browser, token, "SaveOepPontok", ("OepKodok.Id_History", v.Hist.ToString()), ("OepKodok.Fi_Egyseg", unit.Id.ToString()),
+            ("OepKodok.Fi_Kezelo", unit.Kezelo.ToString()), ("OepKodok.Moddatum", DateTime.Now.ToString("s")), ("OepKodok.BekorvKod", borbala.ToString()),
+            ("OepKodok.BekKod", varosi.ToString()), ("OepKodok.Naploszam", "2026/0042"), ("OepKodok.Fi_Jarterkat", "4"), ("OepKodok.Fi_Elljelleg", "1"), ("OepKodok.Fi_Jartovsors", "2"))));
+        var (h, j) = await Db(async db => (await db.HISTORY.AsNoTracking().SingleAsync(x => x.ID_HISTORY == v.Hist), await db.JAROBETEG.AsNoTracking().SingleAsync(x => x.IF_JAROBETEG == v.Hist)));
+        Assert.Equal((borbala, varosi), (h.FI_BEKORV, h.FI_BEKULDO));
+        Assert.Equal(("1", "2"), (j.FI_ELLJELLEG, j.FI_JARTOVSORS));
+        Assert.Equal("Dr. Beküldő Borbála", Value(await Post(browser, token, "BekorvPreLoad", ("getNumberRec.Ertek", borbala.ToString()))));
+        Assert.Equal("Városi Rendelő " + bela, Value(await Post(browser, token, "BekuldIntPreLoad", ("getNumberRec.Ertek", varosi.ToString()))));
+
+        var ido = DateTime.Today.AddDays(30).AddHours(9).AddMinutes(30);
+        Assert.Equal("", Value(await Post(browser, token, "SaveOepVisszrendido", ("GISDSRec.Ertek1", v.Hist.ToString()), ("GISDSRec.Ertek3", ido.ToString("s")))));
+        form = await Post(browser, token, "OEPPontStart", ("getNumberRec.Ertek", v.Hist.ToString()));
+        Assert.Contains($"data-ido=\"{ido:s}\"", form);
+        (string, string)[] torles = [("GISDSRec.Ertek1", unit.Id.ToString()), ("GISDSRec.Ertek2", v.Beteg.ToString()), ("GISDSRec.Ertek3", ido.ToString("s")), ("GISDSRec.Ertek4", v.Hist.ToString())];
+        Assert.Equal("Nem található az időpont!", Value(await Post(browser, token, "VisszarendelesDel", torles)));
+        await Db(db => { db.Add(new KARTONOZO { id_kart = NextId(), IF_EGYSEG = unit.Id, IF_BETEG = v.Beteg, ID_KARTONOZVA = ido, FI_KEZELO = unit.Kezelo, TIPUS = "V" }); return db.SaveChangesAsync(); });
+        Assert.Equal("", Value(await Post(browser, token, "VisszarendelesDel", torles)));
+        Assert.Null(await Db(db => db.JAROBETEG.Where(x => x.IF_JAROBETEG == v.Hist).Select(x => x.VISSZRENDIDO).SingleAsync()));
+        Assert.Equal("T", await Db(db => db.KARTONOZO.Where(x => x.IF_BETEG == v.Beteg).Select(x => x.TIPUS).SingleAsync()));
+    }
+}
