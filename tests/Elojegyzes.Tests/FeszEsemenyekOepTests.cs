@@ -143,4 +143,53 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         Assert.Null(await Db(db => db.JAROBETEG.Where(x => x.IF_JAROBETEG == v.Hist).Select(x => x.VISSZRENDIDO).SingleAsync()));
         Assert.Equal("T", await Db(db => db.KARTONOZO.Where(x => x.IF_BETEG == v.Beteg).Select(x => x.TIPUS).SingleAsync()));
     }
+
+    /// <summary>Job 3: the worker's two earlier prescriptions (newest first, "Új recept" open on an open visit) and
+    /// his aid order's item; his EESZT prescriptions (as the EESZT agent's list leaves them) listed, then searched:
+    /// active only, and by issue date.</summary>
+    [Fact]
+    public async Task EarlierPrescriptionsAidsAndEesztPrescriptionsAreListedAndSearched()
+    {
+        var unit = await UnitAsync("recept24");
+        var v = await VisitAsync(unit, "Recept Rita");
+        await Db(async db =>
+        {
+            var algopyrin = new PUPHA_GYOGYSZ { ID = NextId(), OEP_NEV = "Algopyrin 500 mg tabletta", OEP_KSZ = "20x" };
+            var amlodipin = new PUPHA_GYOGYSZ { ID = NextId(), OEP_NEV = "Amlodipin 5 mg tabletta", OEP_KSZ = "30x" };
+            var orthesis = new PUPHA_GYOGYSZ { ID = NextId(), OEP_NEV = "Csuklórögzítő ortézis", OEP_ISO = "060612" };
+            db.AddRange(algopyrin, amlodipin, orthesis);
+            await db.SaveChangesAsync();
+            db.AddRange(new GYFEL_OEP { FI_GYOGYSZ = algopyrin.ID_GYOGYSZ, FI_BETEG = v.Beteg, FI_HISTORY = v.Hist, FI_KEZELO = unit.Kezelo, DBSZAM = 1, DOZIS = "3x1", FELIRVA = DateTime.Now.AddYears(-1), ADAG_NAPONTA = 3, bnokod = "M5450" },
+                new GYFEL_OEP { FI_GYOGYSZ = amlodipin.ID_GYOGYSZ, FI_BETEG = v.Beteg, FI_HISTORY = v.Hist, FI_KEZELO = unit.Kezelo, DBSZAM = 2, DOZIS = "1x1", FELIRVA = DateTime.Now, ADAG_NAPONTA = 1, bnokod = "I1090" });
+            var gyse = new GYFEL_GYSE { FI_GYOGYSZ = orthesis.ID_GYOGYSZ, FI_BETEG = v.Beteg, FI_HISTORY = v.Hist, FI_KEZELO = unit.Kezelo, DBSZAM = 1, DOZIS = "1", FELIRVA = DateTime.Now };
+            db.Add(gyse);
+            await db.SaveChangesAsync();
+            db.Add(new GYFEL_GYSE_TETEL { FI_GYFEL_GYSE = gyse.ID_GYFEL_GYSE, FI_GYOGYSZ = orthesis.ID_GYOGYSZ, DBSZAM = 2, DOZIS = "1", FELIRVA = DateTime.Now, BNOKOD = "S6250" });
+            db.AddRange(new EESZT_RECEPT_LISTA { FI_HISTORY = v.Hist, FI_BETEG = v.Beteg, FI_KEZELO = unit.Kezelo, RECEPTID = "240311000011", RECEPTSTATUS = "KIADOTT", TERMEKNEV = "Amlodipin 5 mg tabletta", KIALLITAS_DATUMA = new DateTime(2024, 3, 11) },
+                new EESZT_RECEPT_LISTA { FI_HISTORY = v.Hist, FI_BETEG = v.Beteg, FI_KEZELO = unit.Kezelo, RECEPTID = "261215000101", RECEPTSTATUS = "ROGZITETT", TERMEKNEV = "Amlodipin 5 mg tabletta", KIALLITAS_DATUMA = DateTime.Today });
+            return await db.SaveChangesAsync();
+        });
+        var (browser, token) = await OpenAsync("recept24", unit, v);
+        (string, string)[] visit = [("getNumberTwoRec.Ertek1", v.Hist.ToString()), ("getNumberTwoRec.Ertek2", v.Beteg.ToString())];
+
+        string receptek = await Post(browser, token, "Receptek", visit);
+        Assert.Matches("Amlodipin 5 mg tabletta[^<]*</td>[\\s\\S]*Algopyrin 500 mg tabletta", receptek);
+        Assert.Contains("<td class=\"text-center\">M5450</td>", receptek);
+        Assert.Contains("onclick=\"receptKereses()\" class=\"app-btn app-btn-new\">", receptek);
+        string gysek = await Post(browser, token, "GYSEk", visit);
+        Assert.Contains("Csuklórögzítő ortézis", gysek);
+        Assert.Contains("<td class=\"text-center\">S6250</td>", gysek);
+        Assert.Contains("onclick=\"NewGyse()\" class=\"app-btn app-btn-new\">", gysek);
+
+        (string, string)[] kie = [("getNumberTwoRec.Ertek1", v.Beteg.ToString()), ("getNumberTwoRec.Ertek2", unit.Kezelo.ToString())];
+        string lista = await Post(browser, token, "EesztReceptek", kie);
+        Assert.Contains("<td>240311000011</td>", lista);
+        Assert.Contains("<td>261215000101</td>", lista);
+        string aktiv = await Post(browser, token, "EesztReceptekKereses", [.. kie, ("eesztRecept.AktivReceptek", "true"), ("eesztRecept.AktivReceptek", "false")]);
+        Assert.DoesNotContain("240311000011", aktiv);
+        Assert.Contains("<td>261215000101</td>", aktiv);
+        string ev2024 = await Post(browser, token, "EesztReceptekKereses", [.. kie, ("eesztRecept.AktivReceptek", "false"), ("eesztRecept.DatumTol", "2024-01-01"), ("eesztRecept.DatumIg", "2024-12-31")]);
+        Assert.Contains("<td>240311000011</td>", ev2024);
+        Assert.DoesNotContain("261215000101", ev2024);
+    }
 }

@@ -72,3 +72,82 @@ var feszOep = (function (E, L) {
     };
     return api;
 })(Elo, feszLapok24);
+
+// Earlier prescriptions (_KorabbiReceptekTabla) and medical aids (_KorabbiGYSEkTabla) of the patient for the open
+// visit, and his EESZT prescriptions (_EesztReceptekLista). A new prescription or aid, or one written again, is
+// written on the prescription page (/FESZ/Recept/Recept) or the aid page (/BRITERIO/Recept/GYSE) of the visit.
+var feszRecept = (function (E, L) {
+    function mutat(sel) { var el = document.querySelector(sel); el.style.display = ""; return sel; }
+    function lap(utvonal) {
+        var h = document.getElementById("Id_history_korabbireceptekhez"), b = document.getElementById("Id_beteg_korabbireceptekhez");
+        location.href = utvonal + "?beteg=" + encodeURIComponent(b.value) + "&esemeny=" + encodeURIComponent(h.value);
+    }
+    var api = {
+        receptek: function () {
+            var hist = L.hist();
+            if (!hist) return Promise.resolve();
+            return E.postPartial("Receptek", { "getNumberTwoRec.Ertek1": hist, "getNumberTwoRec.Ertek2": L.beteg() }, mutat("#receptekview"));
+        },
+        gysek: function () {
+            var hist = L.hist();
+            if (!hist) return Promise.resolve();
+            return E.postPartial("GYSEk", { "getNumberTwoRec.Ertek1": hist, "getNumberTwoRec.Ertek2": L.beteg() }, mutat("#GYSEkview"));
+        },
+        eeszt: function () {
+            return E.postPartial("EesztReceptek", { "getNumberTwoRec.Ertek1": L.beteg(), "getNumberTwoRec.Ertek2": L.kezelo() }, "#eesztReceptekview");
+        },
+        eesztKeres: function (form) {
+            var d = new FormData(form);
+            d.append("getNumberTwoRec.Ertek1", L.beteg()); d.append("getNumberTwoRec.Ertek2", L.kezelo());
+            return E.postPartial("EesztReceptekKereses", d, "#eesztReceptekview");
+        },
+        ujRecept: function () { lap("/FESZ/Recept/Recept"); },
+        ujGyse: function () { lap("/BRITERIO/Recept/GYSE"); }
+    };
+    return api;
+})(Elo, feszLapok24);
+// The names the earlier-prescription tables call.
+function receptKereses() { feszRecept.ujRecept(); }
+function KorabbiReceptUjra() { feszRecept.ujRecept(); }
+function BackToEsemeny() { ModelHide("#receptekview"); }
+function NewGyse() { feszRecept.ujGyse(); }
+
+// The patient's EESZT referrals: the ones written here (_EesztBeutaloList), new / edit (_EesztBeutaloEdit) and
+// save, the ones found in the EESZT (_EesztBeutaloKeresesList). A saved referral is sent to the EESZT agent
+// (BEU addReferral, KERES = its id) through the EESZT helper console's queue handler (/Admin/EesztSeged,
+// EesztProcess; right EESZTsegedPage, the staff member signed in to the EESZT there), ids encrypted as it reads them.
+var feszBeutalo = (function (E, L) {
+    var api = {
+        lista: function () { return E.postPartial("EesztBeutaloList", { "getNumberRec.Ertek": L.beteg() }, "#beutaloPanel"); },
+        kereses: function () { return E.postPartial("EesztBeutaloKeresesList", { "getNumberRec.Ertek": L.beteg() }, "#beutaloKeresesPanel"); },
+        uj: function () {
+            var hist = L.hist();
+            if (!hist) return Promise.resolve();
+            return E.postPartial("EesztBeutaloCreate", { "Get4N.Ertek1": 0, "Get4N.Ertek2": hist, "Get4N.Ertek3": L.beteg(), "Get4N.Ertek4": L.kezelo() }, "#beutaloEditPanel");
+        },
+        szerk: function (id, hist) {
+            return E.postPartial("EesztBeutaloEdit", { "Get4N.Ertek1": id, "Get4N.Ertek2": L.beteg(), "Get4N.Ertek3": hist, "Get4N.Ertek4": L.kezelo() }, "#beutaloEditPanel");
+        },
+        ment: function (form) {
+            return L.json("EesztBeutaloSave", new FormData(form)).then(function (v) {
+                var m = feszEs.ertek(v, "value") || "";
+                if (m.charAt(0) === "*") { E.showMessage("Sikeres mentés."); document.getElementById("beutaloEditPanel").innerHTML = ""; return api.lista(); }
+                E.showMessage(m);
+            });
+        },
+        kuld: function (id, hist) {
+            return E.encrypt([L.kezelo(), hist, 0, document.getElementById("feszEsemenyek").dataset.egyseg, L.beteg()]).then(function (e) {
+                var d = new URLSearchParams({
+                    "processH.Il_kezelo": e[0], "processH.Modul": "BEU", "processH.Fuggveny": "addReferral", "processH.Il_history": e[1],
+                    "processH.ExtraParam": id, "processH.Il_vizsker": e[2], "processH.Il_egyseg": e[3], "processH.Close": "false", "processH.Il_beteg": e[4],
+                    "__RequestVerificationToken": E.token()
+                });
+                return fetch("/Admin/EesztSeged?handler=EesztProcess", { method: "POST", body: d, credentials: "same-origin", headers: { "X-Requested-With": "XMLHttpRequest" } });
+            }).then(function (r) { return r.json(); }).then(function (v) {
+                var m = feszEs.ertek(v, "value");
+                E.showMessage(m || (v === "a1s2d3" ? "Nincs joga az EESZT küldéshez." : "A beutaló az EESZT-nek elküldve; az állapota a lista frissítésekor látszik."));
+            });
+        }
+    };
+    return api;
+})(Elo, feszLapok24);

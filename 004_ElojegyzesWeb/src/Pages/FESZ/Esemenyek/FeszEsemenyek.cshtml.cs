@@ -1171,6 +1171,10 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             {
                 return RedirectToPage("/Index");
             }
+            // The search lists the prescriptions within the posted filter (it rendered the list without reading it).
+            eesztRecept.ReceptList = es.GetEesztReceptLista(getNumberTwoRec.Ertek1.Value, getNumberTwoRec.Ertek2.Value).Where(r =>
+                (eesztRecept.DatumTol == null || r.Kiallitas_Datuma >= eesztRecept.DatumTol) && (eesztRecept.DatumIg == null || r.Kiallitas_Datuma < eesztRecept.DatumIg.Value.AddDays(1))
+                && (!eesztRecept.AktivReceptek || (r.ReceptStatus != "KIADOTT" && r.ReceptStatus != "TOROLT"))).ToList();
             return Partial("~/Pages/EESZT/Recept/_EesztReceptekLista.cshtml", eesztRecept);
         }
         public IActionResult OnPostHallasgorbe()
