@@ -191,7 +191,7 @@ public partial class FESZService
         
         beutalo.ELLINTKOD = s.ELLINTKOD;
 
-        if (s.ELLINTNEV.Length > 50)
+        if (s.ELLINTNEV?.Length > 50)
         {
             beutalo.ELLINTNEV = s.ELLINTNEV.Substring(0, 49);
         }
@@ -202,7 +202,7 @@ public partial class FESZService
 
         beutalo.ELLEGYSKOD = s.ELLEGYSKOD;
 
-        if (s.ELLEGYSNEV.Length > 50)
+        if (s.ELLEGYSNEV?.Length > 50)
         {
             beutalo.ELLEGYSNEV = s.ELLEGYSNEV.Substring(0, 49);
         }

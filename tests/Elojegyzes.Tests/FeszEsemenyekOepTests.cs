@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text.Json;
+using System.Text.RegularExpressions;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Microsoft.AspNetCore.Mvc.Testing;
@@ -22,7 +23,7 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
     static int nextId = 40000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
 
-    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "OEPkódok", "bekorv", "bekuldo", "EESZTbeutalo", "receptek", "gyse"];
+    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "OEPkódok", "bekorv", "bekuldo", "EESZTbeutalo", "receptek", "gyse", "EESZTsegedPage"];
 
     record Unit(decimal Id, decimal Kezelo);
     record Visit(decimal Beteg, decimal Dolgozo, decimal Hist);
@@ -191,5 +192,76 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         string ev2024 = await Post(browser, token, "EesztReceptekKereses", [.. kie, ("eesztRecept.AktivReceptek", "false"), ("eesztRecept.DatumTol", "2024-01-01"), ("eesztRecept.DatumIg", "2024-12-31")]);
         Assert.Contains("<td>240311000011</td>", ev2024);
         Assert.DoesNotContain("261215000101", ev2024);
+    }
+
+    /// <summary>The fields of a form as the browser posts it (hidden and text inputs, text areas), some changed.</summary>
+    static (string, string)[] Form(string html, params (string, string)[] changes)
+    {
+        var f = new Dictionary<string, string>();
+        foreach (Match m in Regex.Matches(html, "<input type=\"[a-z-]+\" name=\"([^\"]+)\"(?: value=\"([^\"]*)\")?"))
+            f[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+        foreach (Match m in Regex.Matches(html, "<textarea name=\"([^\"]+)\"[^>]*>([^<]*)</textarea>"))
+            f[m.Groups[1].Value] = System.Net.WebUtility.HtmlDecode(m.Groups[2].Value);
+        foreach (var (k, v) in changes) f[k] = v;
+        return f.Select(x => (x.Key, x.Value)).ToArray();
+    }
+
+    /// <summary>Job 2: two EESZT referrals written for the open visit (one without a target institution, to be
+    /// chosen later), listed, one edited (another patient's is not opened), both sent to the EESZT agent stand-in
+    /// from the helper console's queue as the panel's script does — the one without a BNO code refused, then sent
+    /// with it — and their EESZT ids shown; the referrals found in the EESZT listed. Needs the agent stand-in.</summary>
+    [Fact]
+    public async Task EesztReferralsAreWrittenEditedListedAndSentThroughTheAgent()
+    {
+        var unit = await UnitAsync("beutalo24");
+        var v = await VisitAsync(unit, "Beutaló Bence");
+        var (browser, token) = await OpenAsync("beutalo24", unit, v);
+        string uj = await Post(browser, token, "EesztBeutaloCreate", ("Get4N.Ertek1", "0"), ("Get4N.Ertek2", v.Hist.ToString()), ("Get4N.Ertek3", v.Beteg.ToString()), ("Get4N.Ertek4", unit.Kezelo.ToString()));
+        Assert.Contains("Új EESZT beutaló", uj);
+        string elso = Value(await Post(browser, token, "EesztBeutaloSave", Form(uj, ("eesztBeutaloRec.BNO", "M5450"), ("eesztBeutaloRec.ELLINTKOD", "H2002"),
+            ("eesztBeutaloRec.ELLINTNEV", "Megyei Kórház"), ("eesztBeutaloRec.ELLEGYSNEV", "Reumatológia"), ("eesztBeutaloRec.BEUTALOSZOVEG", "Derékfájás, kivizsgálás."))));
+        string masodik = Value(await Post(browser, token, "EesztBeutaloSave", Form(uj, ("eesztBeutaloRec.BEUTALOSZOVEG", "Látásromlás, képernyős munka."))));
+        Assert.StartsWith("*", elso);
+        Assert.StartsWith("*", masodik);
+        decimal id1 = decimal.Parse(elso[1..]), id2 = decimal.Parse(masodik[1..]);
+
+        string lista = await Post(browser, token, "EesztBeutaloList", ("getNumberRec.Ertek", v.Beteg.ToString()));
+        Assert.Contains($"<tr data-id=\"{id2}\" data-hist=\"{v.Hist}\">", lista);
+        Assert.Contains("<td>Megyei Kórház</td>", lista);
+        Assert.Contains("Nincs ilyen beutaló.", await Post(browser, token, "EesztBeutaloEdit", ("Get4N.Ertek1", id2.ToString()), ("Get4N.Ertek2", (v.Beteg + 1).ToString()), ("Get4N.Ertek3", v.Hist.ToString()), ("Get4N.Ertek4", unit.Kezelo.ToString())));
+        string szerk = await Post(browser, token, "EesztBeutaloEdit", ("Get4N.Ertek1", id2.ToString()), ("Get4N.Ertek2", v.Beteg.ToString()), ("Get4N.Ertek3", v.Hist.ToString()), ("Get4N.Ertek4", unit.Kezelo.ToString()));
+        Assert.Contains("Látásromlás, képernyős munka.</textarea>", szerk);
+
+        // Signed in to EESZT on the helper console; the panel's script sends through its queue handler.
+        string console = await browser.GetStringAsync("/Admin/EesztSeged");
+        var eeszt = await WebSignInTests.PostForm(browser, "/Admin/EesztSeged?handler=EesztTokenLogin", console, ("eesztLoginRec.User", "dr.kovacs.anna"), ("eesztLoginRec.Pwd", "Anna-Eeszt-24"));
+        Assert.Equal("I", Value(await eeszt.Content.ReadAsStringAsync()));
+        async Task<string> Kuld(decimal id)
+        {
+            var key = Value(await (await WebSignInTests.PostForm(browser, "/IdKey", console)).Content.ReadAsStringAsync());
+            string E(decimal x) => AesCryptoJsCompat.EncryptToCryptoJs(x.ToString(), key);
+            var r = await WebSignInTests.PostForm(browser, "/Admin/EesztSeged?handler=EesztProcess", console, ("processH.Il_kezelo", E(unit.Kezelo)), ("processH.Modul", "BEU"),
+                ("processH.Fuggveny", "addReferral"), ("processH.Il_history", E(v.Hist)), ("processH.ExtraParam", id.ToString()), ("processH.Il_vizsker", E(0)),
+                ("processH.Il_egyseg", E(unit.Id)), ("processH.Close", "false"), ("processH.Il_beteg", E(v.Beteg)));
+            return Value(await r.Content.ReadAsStringAsync());
+        }
+        Assert.Equal("", await Kuld(id1));
+        Assert.Equal("A beutalóról hiányzik a BNO kód!", await Kuld(id2));
+        Assert.StartsWith("*", Value(await Post(browser, token, "EesztBeutaloSave", Form(szerk, ("eesztBeutaloRec.BNO", "H5200"), ("eesztBeutaloRec.BEUTALOSZOVEG", "Látásromlás, szemészeti vizsgálat.")))));
+        Assert.Equal("", await Kuld(id2));
+        lista = await Post(browser, token, "EesztBeutaloList", ("getNumberRec.Ertek", v.Beteg.ToString()));
+        var sent = await Db(db => db.EESZT_BEUTALO.AsNoTracking().Where(b => b.FI_BETEG == v.Beteg).OrderBy(b => b.ID_EESZT_BEUTALO).ToListAsync());
+        Assert.All(sent, b => { Assert.StartsWith("BEU", b.EESZT_ID); Assert.Equal("KIADOTT", b.ALLAPOT); Assert.Contains($"<td>{b.EESZT_ID}</td>", lista); });
+        Assert.Equal("Látásromlás, szemészeti vizsgálat.", sent[1].BEUTALOSZOVEG);
+
+        await Db(db =>
+        {
+            db.AddRange(new EESZT_BEUTALO_KERESES { FI_BETEG = v.Beteg, FI_HISTORY = v.Hist, BEUTALOAZONOSITO = "BEU77000001", ALLAPOT = "KIADOTT", BNO = "I1090", ELLINTNEV = "Megyei Kórház" },
+                new EESZT_BEUTALO_KERESES { FI_BETEG = v.Beteg, FI_HISTORY = v.Hist, BEUTALOAZONOSITO = "BEU77000002", ALLAPOT = "FOGLALT", BNO = "M5450", ELLINTNEV = "Városi Szakrendelő" });
+            return db.SaveChangesAsync();
+        });
+        string talalt = await Post(browser, token, "EesztBeutaloKeresesList", ("getNumberRec.Ertek", v.Beteg.ToString()));
+        Assert.Contains("<td>BEU77000001</td>", talalt);
+        Assert.Contains("<td>BEU77000002</td>", talalt);
     }
 }
