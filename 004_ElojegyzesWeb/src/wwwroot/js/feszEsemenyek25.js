@@ -1,0 +1,45 @@
+// Issue #25: the FESZ visit workspace's panels of the visit chosen in #i25Esemeny (FESZ/Esemenyek/FeszEsemenyek):
+// specialist opinions, eLÜKER travel-cost requests, outside files, the eye-examination form, consultations,
+// confidential-record access. Partials go into #i25Panel.
+var fesz25 = (function (E) {
+    var root = document.getElementById("feszEsemenyek");
+    return {
+        beteg: function () { return root.dataset.beteg; },
+        egyseg: function () { return root.dataset.egyseg; },
+        kezelo: function () { return root.dataset.kezelo; },
+        hist: function () { return document.getElementById("i25Esemeny").value; },
+        taj: function () { var t = document.querySelector("#dolgozoAdatok .taj"); return t ? t.textContent.trim() : ""; },
+        panel: function (handler, data, hova) { return E.postPartial(handler, data || {}, hova || "#i25Panel"); },
+        json: function (handler, data) { return E.post(handler, data).then(function (r) { return r.json(); }); },
+        // A handler of another page (same antiforgery cookie): /FESZ/Recept/Recept, /BRITERIO/Recept/GYSE.
+        masik: function (url, handler, fd) {
+            fd.append("__RequestVerificationToken", E.token());
+            return fetch(url + "?handler=" + handler, { method: "POST", body: fd, credentials: "same-origin",
+                headers: { "X-Requested-With": "XMLHttpRequest", "RequestVerificationToken": E.token() } }).then(function (r) { return r.json(); });
+        },
+        uzen: function (v) { var m = feszEs.ertek(v, "value"); E.showMessage(m || "Sikeres mentés."); return m; }
+    };
+})(Elo);
+
+// Specialist opinions: list, kind (drug or medical aid), new.
+var feszSzakv = (function (E, f) {
+    var api = {
+        lista: function () { return f.panel("SzakvelemenyList", { "getNumberTwoRec.Ertek1": f.beteg(), "getNumberTwoRec.Ertek2": f.hist() }); },
+        fajta: function () { return f.panel("SzakvGyValaszt", {}, "#szakvFajta"); },
+        letrehoz: function (fajta) {
+            return f.panel("SzakvLetrehoz", { "Szakvelemeny.SzakFelvitelTipus": fajta, "getNumberTwoRec.Ertek1": f.beteg(), "getNumberTwoRec.Ertek2": f.hist() }, "#szakvFajta");
+        },
+        ment: function (form) {
+            var fd = new FormData(form);
+            fd.set("SzakvelMentes.EsemId", f.hist());
+            fd.set("SzakvelMentes.BetegId", f.beteg());
+            var gyse = form.dataset.fajta === "S";
+            return f.masik(gyse ? "/BRITERIO/Recept/GYSE" : "/FESZ/Recept/Recept", "SaveSzakvelemeny", fd).then(function (v) {
+                var m = feszEs.ertek(v, gyse ? "gyseid" : "value");
+                E.showMessage(m || "A szakvélemény mentve.");
+                if (!m) api.lista();
+            });
+        }
+    };
+    return api;
+})(Elo, fesz25);
