@@ -145,7 +145,8 @@ namespace Elojegyzes
         {
             var msg = new { username = "user", password = "pass", auth_type = "OJOTE" };
             string jsonmsg = JsonConvert.SerializeObject(msg);
-            string url = $"https://eluker.neak.gov.hu/api/travelcostreqs?username=user&password=pass&auth_type=OJOTE&medorg_code=&date_from={fromDate.ToString("yyyy-MM-dd")}&date_to={toDate.ToString("yyyy-MM-dd")}&date_type=ETD&taj={Taj}";
+            // The host is that of the setting ElukerURL, the address ElukerSave posts to.
+            string url = $"{new Uri(Configuration["ElukerURL"]).GetLeftPart(UriPartial.Authority)}/api/travelcostreqs?username=user&password=pass&auth_type=OJOTE&medorg_code=&date_from={fromDate.ToString("yyyy-MM-dd")}&date_to={toDate.ToString("yyyy-MM-dd")}&date_type=ETD&taj={Taj}";
 
             // .Result blocks until the call finishes. A non-success status or transport failure
             // comes out wrapped in an AggregateException, and nothing here catches it.
@@ -179,18 +180,16 @@ namespace Elojegyzes
             var jsonResult = PostAsync(url, jsonmsg).Result;
             jsonResult = Ekezet(jsonResult);
 
-            // Newtonsoft falls back to case-insensitive name matching by default, so it maps keys
-            // the same way as the System.Text.Json call in ElukerList.
-            var response = Newtonsoft.Json.JsonConvert.DeserializeObject<Models.IgenylistaResponse>(jsonResult);
+            // Read as ElukerList reads it: Newtonsoft ignores the JsonPropertyName keys (error_code, error_txt).
+            var response = System.Text.Json.JsonSerializer.Deserialize<Models.IgenylistaResponse>(jsonResult, new JsonSerializerOptions { PropertyNameCaseInsensitive = true });
 
             var message = response.Message;
             var status = response.Status;
             var errorCode = response.ErrorCode;
             var errorText = response.ErrorText;
 
-            // Callers get an empty string whenever the call does not throw, whatever status the
-            // response carries.
-            return "";
+            // Callers get an empty string when the service took the request, else its error text.
+            return errorCode == 0 ? "" : errorText;
         }
 
         public List<EesztJogsiKorlKodRec> VenKorlList(decimal Id_Ven)

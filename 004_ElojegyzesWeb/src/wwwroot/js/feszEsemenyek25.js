@@ -43,3 +43,28 @@ var feszSzakv = (function (E, f) {
     };
     return api;
 })(Elo, fesz25);
+
+// eLÜKER travel-cost requests (NEAK): the list of a TAJ number, a new request.
+var feszEluker = (function (E, f) {
+    var api = {
+        nyit: function () {
+            return f.panel("ElukerView", {}).then(function () { document.getElementById("elukerTaj").value = f.taj(); });
+        },
+        lista: function (form) {
+            var fd = new FormData(form);
+            return f.panel("ElukerList", fd).then(function () {
+                var k = document.getElementById("elukerKereso");
+                fd.forEach(function (v, n) { k.elements[n].value = v; });
+            });
+        },
+        uj: function () {
+            return f.panel("ElukerEdit", { "getNumberRec.Ertek": f.egyseg() }, "#elukerSzerk").then(function () { document.getElementById("elukerFormTaj").value = document.getElementById("elukerTaj").value || f.taj(); });
+        },
+        ment: function (form) {
+            return f.json("ElukerSave", new FormData(form)).then(function (v) {
+                if (!f.uzen(v)) api.lista(document.getElementById("elukerKereso"));
+            });
+        }
+    };
+    return api;
+})(Elo, fesz25);
