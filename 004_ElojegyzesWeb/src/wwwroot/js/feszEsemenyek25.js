@@ -68,3 +68,22 @@ var feszEluker = (function (E, f) {
     };
     return api;
 })(Elo, fesz25);
+
+// Outside files of the patient: list, upload into the chosen visit.
+var feszKulso = (function (E, f) {
+    var api = {
+        lista: function () { return f.panel("KulsoAllomanyok", { "getNumberRec.Ertek": f.beteg() }); },
+        feltolt: function (form) {
+            var fd = new FormData(form), file = form.elements["UploadedFile"].files[0];
+            fd.set("esem", f.hist()); fd.set("beteg", f.beteg()); fd.set("kezelo", f.kezelo()); fd.set("egyseg", f.egyseg());
+            fd.set("filename", file ? file.name : ""); fd.set("mime", file ? file.type : "");
+            return f.json("FormsImport", fd).then(function (v) {
+                // {value: ""} saved, {value: why} not saved, {success: false, message: why} refused.
+                var m = feszEs.ertek(v, "success") === false ? feszEs.ertek(v, "message") : feszEs.ertek(v, "value");
+                if (!m) { E.showMessage("A fájl feltöltve."); return api.lista(); }
+                E.showMessage(m);
+            });
+        }
+    };
+    return api;
+})(Elo, fesz25);

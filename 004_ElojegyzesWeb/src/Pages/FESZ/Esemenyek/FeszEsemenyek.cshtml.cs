@@ -1746,6 +1746,16 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
         }
 
+        // Issue #25: the patient's outside files (the upload above stores them), with the upload form.
+        public IActionResult OnPostKulsoAllomanyok()
+        {
+            if (!fe.As.GetJogok(new[] { "FeszEsemenyekPage", "nyomtatvanyexportimport", "kulsoallomany" }, true))
+            {
+                return RedirectToPage("/Index");
+            }
+            return Partial("~/Pages/FESZ/Esemenyek/KulsoAllomany/_KulsoAllomanyok.cshtml", fe.GetKulsoAllomanyok(getNumberRec.Ertek.Value, fe.As.GetKezelo()));
+        }
+
         public IActionResult OnPostSzemeszetiUrlap()
         {
             if (!fe.As.GetJogok(new[] { "FeszEsemenyekPage", "szemeszetiurlap" }, true))
