@@ -87,3 +87,20 @@ var feszKulso = (function (E, f) {
     };
     return api;
 })(Elo, fesz25);
+
+// The eye-examination form of the chosen visit: open, save, print view, print view kept for the PDF printouts.
+var feszSzem = (function (E, f) {
+    var api = {
+        nyit: function () { return f.panel("SzemeszetiUrlap", { "idClass.Id": f.hist() }); },
+        ment: function (form) {
+            return f.json("SzemeszetiUrlapSave", new FormData(form)).then(function (v) { if (!f.uzen(v)) api.nyit(); });
+        },
+        nyomtat: function () { return f.panel("SzemeszetiUrlapTo", { "idClass.Id": f.hist() }, "#szemeszetNezet"); },
+        pdf: function () {
+            return api.nyomtat().then(function (html) {
+                return f.json("SzemeszetiUrlapSaveToPdf", { "getNNS.Ertek1": f.hist(), "getNNS.Ertek2": 0, "getNNS.Ertek3": html });
+            }).then(function (v) { f.uzen(v); });
+        }
+    };
+    return api;
+})(Elo, fesz25);
