@@ -154,6 +154,8 @@ namespace Elojegyzes
                 konzilium.KONZSTAT = "N";
                 konzilium.SURGOSSEG = konziliumRec.SURGOSSEG ?? "";
                 konzilium.MEGJEGYZES = fe.As.EncryptDocument(konziliumRec.MEGJEGYZES);
+                // The format EncryptDocument wrote, which GetKonziliumById reads back by CRYPT.
+                konzilium.CRYPT = konziliumRec.MEGJEGYZES.Length > 8 ? "AES256" : "NONE";
                 konzilium.HELY = konziliumRec.HELY;
                 konzilium.FI_VEGZO = konziliumRec.FI_VEGZO;
                 konzilium.AKUT = "N";
@@ -177,9 +179,8 @@ namespace Elojegyzes
                     var kartonozo = new KARTONOZO();
                     kartonozo.IF_BETEG = Id_Beteg;
                     kartonozo.IF_EGYSEG = konzilium.FI_VEGZOEGYSEG;
-                    // The note was just passed through EncryptDocument, so it goes to GetDoksi
-                    // with the fixed "AES256" marker instead of a CRYPT column.
-                    kartonozo.MEGJ = fe.As.GetDoksi(konzilium.MEGJEGYZES, "AES256");
+                    // The note was just passed through EncryptDocument; CRYPT names its format.
+                    kartonozo.MEGJ = fe.As.GetDoksi(konzilium.MEGJEGYZES, konzilium.CRYPT);
                     kartonozo.TIPUS = "C"; // C: Konzilium, Y: Ambulancia
                     kartonozo.FI_KEZELO = konzilium.FI_KERTE;
                     kartonozo.FI_KONZ_EGYSEG = konzilium.FI_KEROEGYSEG;

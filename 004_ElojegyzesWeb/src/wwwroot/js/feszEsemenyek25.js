@@ -104,3 +104,26 @@ var feszSzem = (function (E, f) {
     };
     return api;
 })(Elo, fesz25);
+
+// Consultations of the chosen visit: list, new or edit, save.
+var feszKonz = (function (E, f) {
+    var api = {
+        lista: function () { return f.panel("KonziliumList", { "getNumberRec.Ertek": f.hist() }); },
+        szerk: function (id) {
+            return f.panel("KonziliumEdit", { "getDDDTDTBS.ErtekD1": id, "getDDDTDTBS.ErtekD2": f.hist() }, "#konzSzerk");
+        },
+        ment: function (form) {
+            var fd = new FormData(form);
+            // A new one: asked in this visit, by the signed-in doctor, from the session's unit.
+            if (fd.get("konziliumRec.ID_KONZILIUM") === "0") {
+                fd.set("konziliumRec.FI_HISTORY", f.hist()); fd.set("konziliumRec.FI_KERTE", f.kezelo()); fd.set("konziliumRec.FI_KEROEGYSEG", f.egyseg());
+            }
+            fd.set("getDDDTDTBS.ErtekD1", 0); fd.set("getDDDTDTBS.ErtekD2", f.beteg());
+            return f.json("KonziliumSave", fd).then(function (v) {
+                if (feszEs.ertek(v, "value") === "") { E.showMessage("Sikeres mentés."); return api.lista(); }
+                E.showMessage("Nem sikerült a mentés.");
+            });
+        }
+    };
+    return api;
+})(Elo, fesz25);
