@@ -127,3 +127,27 @@ var feszKonz = (function (E, f) {
     };
     return api;
 })(Elo, fesz25);
+
+// Confidential visits: the confidentiality check of the chosen visit, the patient's open visits at the unit,
+// the AVB permission (code and password of someone with an AVB code).
+var feszAvb = (function (E, f) {
+    var api = {
+        ellenoriz: function () {
+            return Promise.all([f.json("BizalmasEllen", { "getNumberTwoRec.Ertek1": f.hist(), "getNumberTwoRec.Ertek2": 0 }),
+                f.json("AvbEllenorzes", { "getNumberTwoRec.Ertek1": f.egyseg(), "getNumberTwoRec.Ertek2": f.beteg() })]).then(function (r) {
+                var el = document.getElementById("i25Panel");
+                el.innerHTML = '<p id="avbNyitott"></p><p id="avbBizalmas"></p><div id="avbPanel"></div>';
+                document.getElementById("avbNyitott").textContent = "Nyitott események az egységen: " + r[1];
+                document.getElementById("avbBizalmas").textContent = r[0] === "N" ? "Az esemény megtekinthető." : r[0];
+                if (r[0] !== "N") return f.panel("AvbEngedelyview", { "getNumberRec.Ertek": f.kezelo() }, "#avbPanel");
+            });
+        },
+        jelszo: function (form) {
+            return f.json("AvbUserPwd", new FormData(form)).then(function (v) {
+                E.showMessage(v === "" ? "Engedélyezve." : v);
+                if (v === "") document.getElementById("avbBizalmas").textContent = "Az esemény AVB engedéllyel megtekinthető.";
+            });
+        }
+    };
+    return api;
+})(Elo, fesz25);
