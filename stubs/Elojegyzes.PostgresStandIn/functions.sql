@@ -161,6 +161,17 @@ CREATE OR REPLACE VIEW "KORLATOZASOK" AS
            k.jelleg, k.szoveg, t.nev AS tipusnev, t.kat AS jellegnev, k.fi_vizsgalat AS h_type
     FROM fe_korlatozas k LEFT JOIN fe_korlatozas_tipus t ON t.id_korl_tipus = k.fi_korl_tipus;
 
+-- View "FE_MUNKAVALLALO_MUNKAKOR" (entity FE_MUNKAVALLALO_MUNKAKOR, read by FESZServiceAsync: the worker's
+-- job roles of Admin/Betegfelv's worker branch (GetFeszEsemenyekBfelAsync, issue #11) and the record-card
+-- lists): a worker (FE_MUNKAVALLALO) with each of his roles (FE_MUNKAKOR, linked by FI_MUNKAVALLALO as
+-- MunkasAsync joins them), the role's fitness type and validity. Unit, serial number and work-start
+-- date and time have no column in these tables: NULL.
+CREATE OR REPLACE VIEW "FE_MUNKAVALLALO_MUNKAKOR" AS
+    SELECT mv.id_munkavallalo, mk.fi_munkavallalo, mv.munkavallalo_nev, mv.pozicio, mk.eng_tipus,
+           NULL::numeric AS fi_egyseg, NULL::numeric AS folyosszam, NULL::timestamp AS munkakezdo,
+           NULL::interval AS munkakezdo_ido, mk.valid_betag AS validtol, mk.valid_kilepes AS validig
+    FROM fe_munkakor mk JOIN fe_munkavallalo mv ON mv.id_munkavallalo = mk.fi_munkavallalo;
+
 -- The booking calendar's slots (RENDELESI_NAP, entity Rendelesi_Nap) are made by the SQL Server
 -- database itself when opening hours are activated: the code only writes RendelesAktivalas rows and
 -- switches their VALTAS in a second save, once the row has its key (ElojegyzesService.RendidoOrvosAktivalas:
