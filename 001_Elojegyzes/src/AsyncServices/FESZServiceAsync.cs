@@ -105,7 +105,7 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
     public async Task<List<FeszEsemenyek>> GetFeszEsemenyekBetegAsync(int beteg)
     {
         // The two FE_DEFINICIO joins use the (table, column, value) triple as a lookup.
-        // HISTLEZARVA gives the status text. BIZALMAS gives "I" only when a definition row exists
+        // histtip is the visit type (HISTTIPUS), as SecurityService gives it. BIZALMAS gives "I" only when a definition row exists
         // for the value and that value is 1.
         var q = await Db.HISTORY
             .Where(h => h.FI_SZEM_INTEZET == 1 && h.FI_BETEG == beteg)
@@ -198,7 +198,7 @@ public class FESZServiceAsync(EloDbContext Db, AdminService As)
                 vizsgalat = o.itm.itm.Diagnozis!.MEGNEVEZES ?? o.itm.itm.HistVizsgalat!.VIZSGALAT,
                 idvizsgala = (decimal?)o.itm.itm.HistVizsgalat!.ID_VIZSGALAT,
                 kat = o.itm.itm.hist.FI_BIZTIPUS,
-                histtip = o.itm.itm.Lejart!.MEGNEVEZES,
+                histtip = o.itm.itm.hist.HISTTIPUS,
                 bizalmas = o.itm.itm.Bizalmas != null && o.itm.itm.Bizalmas.VALUE == "1" ? "I" : "N"
             })
             .OrderByDescending(itm => itm.erkezesido)
