@@ -118,4 +118,111 @@ public class BetegFelvTests(BetegFelvFactory web) : IClassFixture<BetegFelvFacto
         Assert.Contains("2026.04.01 10:00", await Open(b, nagy.Beteg));
 
     }
+
+    [Fact]
+    public async Task A_worker_patient_opens_with_his_job_role()
+    {
+        var (b, unit) = await SignedIn("bfdolgozo");
+        var szabo = await PatientAsync("Szabó Dénes", unit, new DateTime(2026, 4, 1, 10, 0, 0));
+        decimal id = Interlocked.Add(ref next, 10);
+        await Db(async db =>
+        {
+            db.Add(new FE_MUNKAADO { ID_MUNKAADO = id, MUNKAADO_NEVE = "Gyár Zrt." });
+            db.Add(new FE_MUNKAVALLALO { ID_MUNKAVALLALO = id, FI_BETEG = szabo.Beteg, NEV = "Szabó Dénes", MUNKAVALLALO_NEV = "Szabó Dénes" });
+            db.Add(new FE_MUNKAKOR { ID_MUNKAKOR = id, FI_MUNKAADO = id, NEV = "Lakatos", FI_MUNKAVALLALO = id, TIPUS = "Lakatos", ENG_TIPUS = "A",
+                VALID_BETAG = new DateTime(2020, 1, 1), VALID_KILEPES = new DateTime(2099, 1, 1) });
+            db.Add(new FE_BEOSZTAS { ID_BEOSZTAS = id, FI_MUNKAKOR = id, FI_MUNKAVALLALO = id, idoszak_e = new DateTime(2024, 2, 1) });
+            return await db.SaveChangesAsync();
+        });
+
+        // The worker branch: his job roles and, per role of fitness type A (FE_MUNKAVALLALO_MUNKAKOR), its event.
+        string html = await Open(b, szabo.Beteg);
+        Assert.Contains("<td>Lakatos</td><td>Gyár Zrt.</td>", html);
+        Assert.Contains("2024.02.01", html);
+        Assert.Contains("Bakancsos fertőtlenítés", html);
+    }
+
+    Task<HISTORY> Visit(decimal id) => Db(db => db.HISTORY.AsNoTracking().SingleAsync(h => h.ID_HISTORY == id));
+
+    [Fact]
+    public async Task A_visits_time_is_corrected()
+    {
+        var (b, unit) = await SignedIn("bfidojav");
+        var kiss = await PatientAsync("Kiss Ida", unit, new DateTime(2026, 3, 2, 8, 0, 0));
+
+        string form = await Post(b, "IdoJav", ("getNumberRecH.Ertek", (await Encrypt(b, kiss.Visits[0]))[0]));
+        Assert.Contains("value=\"2026-03-02T08:00\"", form);
+        Assert.Contains("value=\"2026-03-02T08:30\"", form);
+
+        Assert.Equal("", Value(await Post(b, "IdoJavSave", ("idoJavRecH.Id_History", (await Encrypt(b, kiss.Visits[0]))[0]),
+            ("idoJavRecH.ErkIdo", "2026-03-02T07:45"), ("idoJavRecH.TavIdo", "2026-03-02T08:50"))));
+        var h = await Visit(kiss.Visits[0]);
+        Assert.Equal(new DateTime(2026, 3, 2, 7, 45, 0), h.ERKEZESIDO);
+        Assert.Equal(new DateTime(2026, 3, 2, 8, 50, 0), h.TAVOZASIDO);
+    }
+
+    [Fact]
+    public async Task A_visit_is_closed_deleted_restored_and_reopened_with_the_requester_chosen()
+    {
+        var (b, unit) = await SignedIn("bfesem");
+        var kiss = await PatientAsync("Kiss Ottó", unit, new DateTime(2026, 3, 2, 8, 0, 0));
+        decimal visit = kiss.Visits[0];
+        decimal kero = await Db(async db => { var k = new KEZELO { BELEPOKOD = "bfkero", KEZELONEV = "Kérő Kálmán", AKTIVKEZELO = "I", MODDATUM = DateTime.Now }; db.Add(k); await db.SaveChangesAsync(); return k.ID_KEZELO; });
+
+        Assert.Equal("", Value(await Post(b, "EsemZaras", ("getNumberRecH.Ertek", (await Encrypt(b, visit))[0]))));
+        Assert.Equal("I", (await Visit(visit)).HISTLEZARVA);
+
+        string choice = await Post(b, "ActionKervenyezoSelectView", ("getStringTwoRec.Ertek1", "EsemTorles"), ("getStringTwoRec.Ertek2", "Esemény törlése"));
+        Assert.Contains("name=\"action\" value=\"EsemTorles\"", choice);
+        Assert.Contains($"<option value=\"{kero}\">Kérő Kálmán (bfkero)</option>", choice);
+
+        async Task<string> Action(string handler, string reason)
+        {
+            var e = await Encrypt(b, visit, kero);
+            return Value(await Post(b, handler, ("getNNSRecH.Ertek1", e[0]), ("getNNSRecH.Ertek2", e[1]), ("getNNSRecH.Ertek3", reason)));
+        }
+        Assert.Equal("", await Action("EsemTorles", "Téves felvétel"));
+        Assert.Equal("T", (await Visit(visit)).HISTLEZARVA);
+        Assert.Equal("", Value(await Post(b, "EsemVisszaallit", ("getNumberRecH.Ertek", (await Encrypt(b, visit))[0]))));
+        Assert.Equal("I", (await Visit(visit)).HISTLEZARVA);
+
+        Assert.Equal("", await Action("EsemUjranyitas", "Lelet pótlása"));
+        var h = await Visit(visit);
+        Assert.Equal("N", h.HISTLEZARVA);
+        Assert.Null(h.TAVOZASIDO);
+        // Only a deleted visit is restored.
+        Assert.Equal("Az esemény nincs lezárva!", Value(await Post(b, "EsemVisszaallit", ("getNumberRecH.Ertek", (await Encrypt(b, visit))[0]))));
+        // Closing needs the departure time.
+        Assert.Equal("Előbb távozatatni kell a beteget!", Value(await Post(b, "EsemZaras", ("getNumberRecH.Ertek", (await Encrypt(b, visit))[0]))));
+        Assert.Equal("N", (await Visit(visit)).HISTLEZARVA);
+    }
+
+    [Fact]
+    public async Task A_visit_moves_to_another_unit_with_a_new_log_number()
+    {
+        var (b, unit) = await SignedIn("bfosztaly");
+        var kiss = await PatientAsync("Kiss Ernő", unit, new DateTime(2026, 3, 2, 8, 0, 0));
+        decimal visit = kiss.Visits[0];
+        decimal uj = await Db(async db =>
+        {
+            var e = new EGYSEG { BELSOKOD = "bfB", EGYSEGNEV = "FESZ rendelő B", AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
+            db.AddRange(e, new EGYSEG { BELSOKOD = "bfJ", EGYSEGNEV = "Járóbeteg ambulancia", AKTIVEGYSEG = "I", RENDSZERTIPUS = "J" },
+                new JAROBETEG { IF_JAROBETEG = visit, FI_KEZELO = 1, MODDATUM = DateTime.Now, NAPLOSZAM = 5 });
+            await db.SaveChangesAsync();
+            return e.ID_EGYSEG;
+        });
+
+        // The list offers the active units of the visit's type (E) only.
+        Assert.Contains("'E')", await Open(b, kiss.Beteg));
+        string units = await Post(b, "OsztalyCsereView", ("Getstring.Ertek", "E"));
+        Assert.Contains($"<option value=\"{uj}\">FESZ rendelő B (bfB)</option>", units);
+        Assert.DoesNotContain("Járóbeteg ambulancia", units);
+
+        var e = await Encrypt(b, uj, visit);
+        Assert.Equal("", Value(await Post(b, "OsztalyCsere", ("getDDDTDTBSH.ErtekD1", e[0]), ("getDDDTDTBSH.ErtekD2", e[1]),
+            ("getDDDTDTBSH.ErtekDt1", "2026-03-02"), ("getDDDTDTBSH.ErtekB1", "false"), ("getDDDTDTBSH.ErtekS1", "E"), ("idClass.Id", uj.ToString()))));
+        Assert.Equal(uj, (await Visit(visit)).FI_EGYSEG);
+        var naplo = await Db(db => db.JAROBETEG.AsNoTracking().SingleAsync(j => j.IF_JAROBETEG == visit));
+        Assert.Equal(2m, naplo.NAPLOSZAM);
+    }
 }
