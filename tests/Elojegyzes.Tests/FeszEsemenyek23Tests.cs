@@ -7,6 +7,7 @@ using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
+using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
 
@@ -19,56 +20,29 @@ public class FeszEsemenyek23Factory() : SuffixedWebFactory("_fesz23");
 [Collection("web")]
 public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<FeszEsemenyek23Factory>
 {
-    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
     static int nextId = 30000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
 
     static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "beteg", "oltasok", "hallasgorbe", "Jogositvany", "Korlatozasok", "H2"];
 
-    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
-    {
-        using var scope = web.Services.CreateScope();
-        return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
-    }
-
     /// <summary>A unit, a doctor with the rights of the panels, a worker; signed in, the worker's workspace open.</summary>
     async Task<(HttpClient Browser, string Html, string Token, decimal Beteg, decimal Kezelo, decimal Dolgozo)> OpenAsync(string user, string nev)
     {
-        using (var scope = web.Services.CreateScope())
+        var (unit, kezelo) = await web.DoctorAsync(user, Rights);
+        var (beteg, dolgozo) = await web.Db(async db =>
         {
-            var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
-            Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
-        }
-        var (unit, kezelo, beteg, dolgozo) = await Db(async db =>
-        {
-            var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
-            var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
-            var group = new JOGCSOPORT { MEGNEV = "Üzemorvos " + user };
             var b = new BETEG { TAJ = NextId().ToString("000000000"), BETEGNEV = nev, ANYJANEV = "Anyja " + nev, SZULDAT = new DateTime(1980, 5, 6), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
-            db.AddRange(unit, doctor, group, b);
+            db.Add(b);
             await db.SaveChangesAsync();
-            db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            db.Add(new EGYSKEZJOG { IF_MODUL = "H" + user, IF_JOGPAR = "H3", IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            foreach (string right in Rights)
-                db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
-            db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
             decimal id = NextId();
             db.Add(new FE_MUNKAVALLALO { ID_MUNKAVALLALO = id, FI_BETEG = b.ID_BETEG, TAJ = b.TAJ, NEV = nev, SZULDAT = b.SZULDAT, torzsszam = "T" + id });
             await db.SaveChangesAsync();
-            return (unit.ID_EGYSEG, doctor.ID_KEZELO, b.ID_BETEG, id);
+            return (b.ID_BETEG, id);
         });
         var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
         await WebSignInTests.SignInWithUnit(browser, user, unit);
         string html = await browser.GetStringAsync($"{Page}?id={beteg}&egyseg={unit}");
         return (browser, html, WebSignInTests.Token(html), beteg, kezelo, dolgozo);
-    }
-
-    static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
-    {
-        var answer = await browser.PostAsync(Page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
-            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
-        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
-        return await answer.Content.ReadAsStringAsync();
     }
 
     [Fact]
@@ -83,7 +57,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
 
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Oltasoksave", Oltas(0, "Tetanusz", "2026-01-10")));
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Oltasoksave", Oltas(0, "Hepatitis B", "2026-02-20")));
-        var ids = await Db(db => db.OLTASOK.Where(o => o.FI_BETEG == beteg).OrderBy(o => o.DATUM).Select(o => o.ID_OLTASOK).ToListAsync());
+        var ids = await web.Db(db => db.OLTASOK.Where(o => o.FI_BETEG == beteg).OrderBy(o => o.DATUM).Select(o => o.ID_OLTASOK).ToListAsync());
         Assert.Equal(2, ids.Count);
 
         string form = await Post(browser, token, "OltasokC", ("getNumberTwoRec.Ertek1", ids[0].ToString()), ("getNumberTwoRec.Ertek2", beteg.ToString()));
@@ -101,7 +75,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         list = await Post(browser, token, "Oltasok", ("getNumberRec.Ertek", beteg.ToString()));
         Assert.DoesNotContain("Hepatitis B", list);
         Assert.Contains("Tetanusz-diftéria", list);
-        Assert.Equal("I", await Db(db => db.OLTASOK.Where(o => o.ID_OLTASOK == ids[1]).Select(o => o.ARCHIV).SingleAsync()));
+        Assert.Equal("I", await web.Db(db => db.OLTASOK.Where(o => o.ID_OLTASOK == ids[1]).Select(o => o.ARCHIV).SingleAsync()));
     }
     [Fact]
     public async Task HearingTestsAreSavedEditedListedNewestFirstGraphedAndDeleted()
@@ -115,7 +89,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
 
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "SavetHallasgorbe", Teszt(0, "2026-01-10", ("j1000", "20"), ("b1000", "15"), ("j4000", "40"))));
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "SavetHallasgorbe", Teszt(0, "2026-06-10", ("j1000", "25"), ("b4000", "45"))));
-        var ids = await Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).OrderBy(h => h.DATUM).Select(h => h.ID_HALLAS).ToListAsync());
+        var ids = await web.Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).OrderBy(h => h.DATUM).Select(h => h.ID_HALLAS).ToListAsync());
         Assert.Equal(2, ids.Count);
 
         string form = await Post(browser, token, "HallasgorbeC", ("getNumberTwoRec.Ertek1", ids[0].ToString()), ("getNumberTwoRec.Ertek2", beteg.ToString()));
@@ -131,14 +105,14 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         Assert.Equal(System.Text.Json.JsonValueKind.Null, graph.GetProperty("j4000").ValueKind);
 
         await Post(browser, token, "HallasgorbeDel", ("getNumberRec.Ertek", ids[1].ToString()));
-        Assert.Equal([ids[0]], await Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).Select(h => h.ID_HALLAS).ToListAsync()));
+        Assert.Equal([ids[0]], await web.Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).Select(h => h.ID_HALLAS).ToListAsync()));
     }
     [Fact]
     public async Task DrivingLicencesAreSavedWithRestrictionsAndADeleteIsRefusedUntilTheyAreGone()
     {
         var (browser, html, token, _, _, dolgozo) = await OpenAsync("jogsi23", "Jogsis János");
         Assert.Contains("id=\"jogsiGomb\"", html);
-        await Db(async db =>
+        await web.Db(async db =>
         {
             db.AddRange(new FE_JOGSI_TIPUS { ID_JTIPUS = 1, NEV = "Gépjármű", ERVENYES = "I", KOD = "GK" },
                 new FE_JOGSI_KATEGORIA { ID_JOGSI_KATEGORIA = "21", MEGNEV = "C kategória", ARCHIV = "N", TIPUS = "2" },
@@ -153,7 +127,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
 
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Jogsisave", Jogsi(0, "AB123", "A", "1")));
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "Jogsisave", Jogsi(0, "CD456", "K", "2")));
-        var ids = await Db(db => db.FE_JOGSI.Where(j => j.FI_MUNKAVALLALO == dolgozo).OrderBy(j => j.ENG_SZAMA).Select(j => j.ID_JOGSI).ToListAsync());
+        var ids = await web.Db(db => db.FE_JOGSI.Where(j => j.FI_MUNKAVALLALO == dolgozo).OrderBy(j => j.ENG_SZAMA).Select(j => j.ID_JOGSI).ToListAsync());
         Assert.Equal(2, ids.Count);
         string rows = await Post(browser, token, "JogsiQrows", ("getNumberRec.Ertek", dolgozo.ToString()));
         Assert.Contains("<td class=\"eredmeny\">Korlátozással alkalmas</td>", rows);
@@ -168,14 +142,14 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
             await Post(browser, token, "JogsiDel", ("getNumberRec.Ertek", ids[1].ToString()))).GetProperty("value").GetString());
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "JogsiDel", ("getNumberRec.Ertek", ids[0].ToString())));
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "JogsilDel", ("getNumberRec.Ertek", ids[1].ToString())));
-        Assert.Equal(0, await Db(db => db.FE_JOGSI.CountAsync(j => j.FI_MUNKAVALLALO == dolgozo)));
-        Assert.Equal(0, await Db(db => db.FE_JOGSI_KORLATOZAS.CountAsync(k => k.FI_JOGSI == ids[1])));
+        Assert.Equal(0, await web.Db(db => db.FE_JOGSI.CountAsync(j => j.FI_MUNKAVALLALO == dolgozo)));
+        Assert.Equal(0, await web.Db(db => db.FE_JOGSI_KORLATOZAS.CountAsync(k => k.FI_JOGSI == ids[1])));
     }
     [Fact]
     public async Task AnEesztLicenceCertificateStartsFromThePatientIsSavedListedAndGetsItsRestrictions()
     {
         var (browser, _, token, beteg, _, _) = await OpenAsync("ven23", "Vezető Vera");
-        await Db(async db =>
+        await web.Db(async db =>
         {
             db.AddRange(new VEN_KORLKOD { ID_VEN_KORLKOD = 1, KOD = "01", MEGNEVEZES = "Látásjavító eszköz", AKTIV = "I" },
                 new VEN_KORLKOD { ID_VEN_KORLKOD = 2, KOD = "78", MEGNEVEZES = "Automata váltó", AKTIV = "I" });
@@ -194,7 +168,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         string list = await Post(browser, token, "EesztJogositvanyokList", ("getNumberRec.Ertek", beteg.ToString()));
         Assert.Contains("<td class=\"engedely\">AB111</td>", list);
         Assert.Contains("<td class=\"engedely\">CD222</td>", list);
-        Assert.Equal("123456789", await Db(db => db.VEN.Where(v => v.ID_VEN == decimal.Parse(id1)).Select(v => v.EUSZOLG_AZONOSITO).SingleAsync()));
+        Assert.Equal("123456789", await web.Db(db => db.VEN.Where(v => v.ID_VEN == decimal.Parse(id1)).Select(v => v.EUSZOLG_AZONOSITO).SingleAsync()));
 
         await Post(browser, token, "SaveEesztJogsiKorlatozasok", ("getDDDISSSSRec.ErtekD1", id1), ("getDDDISSSSRec.ErtekIA1", "2"));
         Assert.Contains("value=\"2\" checked", await Post(browser, token, "EesztJogsiKorlListView", ("getNumberRec.Ertek", id1)));

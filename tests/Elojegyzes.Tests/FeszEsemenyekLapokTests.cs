@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
+using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
 public class FeszEsemenyekLapokFactory() : SuffixedWebFactory("_lapok");
@@ -22,7 +23,6 @@ public class FeszEsemenyekLapokFactory() : SuffixedWebFactory("_lapok");
 [Collection("web")]
 public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixture<FeszEsemenyekLapokFactory>
 {
-    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
     static int nextId = 30000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
 
@@ -31,39 +31,15 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
     record Unit(decimal Id, decimal Kezelo);
     record Visit(decimal Beteg, decimal Dolgozo, decimal Hist, decimal Vizsg, decimal KorabbiHist, decimal KorabbiVizsg);
 
-    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
-    {
-        using var scope = web.Services.CreateScope();
-        return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
-    }
-
     /// <summary>A unit with a doctor who may treat there and has the workspace's rights (as in FeszEsemenyekTests).</summary>
     async Task<Unit> UnitAsync(string user)
     {
-        using (var scope = web.Services.CreateScope())
-        {
-            var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
-            Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
-        }
-        return await Db(async db =>
-        {
-            var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
-            var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
-            var group = new JOGCSOPORT { MEGNEV = "Üzemorvos " + user };
-            db.AddRange(unit, doctor, group);
-            await db.SaveChangesAsync();
-            db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            db.Add(new EGYSKEZJOG { IF_MODUL = "H" + user, IF_JOGPAR = "H3", IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            foreach (string right in Rights)
-                db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
-            db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
-            await db.SaveChangesAsync();
-            return new Unit(unit.ID_EGYSEG, doctor.ID_KEZELO);
-        });
+        var (id, kezelo) = await web.DoctorAsync(user, Rights);
+        return new Unit(id, kezelo);
     }
 
     /// <summary>A worker with an earlier visit and an open one at the unit, each with its examination.</summary>
-    Task<Visit> VisitAsync(Unit unit, string nev) => Db(async db =>
+    Task<Visit> VisitAsync(Unit unit, string nev) => web.Db(async db =>
     {
         var beteg = new BETEG { TAJ = NextId().ToString("000000000"), BETEGNEV = nev, ANYJANEV = "Anyja " + nev, SZULDAT = new DateTime(1980, 5, 6), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
         db.Add(beteg);
@@ -90,16 +66,6 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         return (browser, WebSignInTests.Token(html));
     }
 
-    static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
-    {
-        var answer = await browser.PostAsync(Page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
-            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
-        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
-        return await answer.Content.ReadAsStringAsync();
-    }
-
-    static string Value(string json) => JsonSerializer.Deserialize<JsonElement>(json).GetProperty("value").GetString();
-
     /// <summary>Job 1: the restrictions of a visit's examination — the earlier ones offered, two added from the
     /// helper list (the same type twice is stored once), one deleted.</summary>
     [Fact]
@@ -108,7 +74,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         var unit = await UnitAsync("korlat");
         var v = await VisitAsync(unit, "Korlát Kata");
         decimal emeles = NextId(), magas = NextId(), ejszaka = NextId();
-        await Db(async db =>
+        await web.Db(async db =>
         {
             if (!await db.FE_KORLATOZAS_TIPUS_KAT.AnyAsync(k => k.KAT == "F"))
                 db.AddRange(new FE_KORLATOZAS_TIPUS_KAT { KAT = "F", NEV = "Fizikai", ERVENYES = "I" },
@@ -139,7 +105,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
             Assert.Equal("Siker", Value(await Post(browser, token, "Korlatozasnew", ("getNumberTwoRec.Ertek1", t.ToString()), ("getNumberTwoRec.Ertek2", v.Vizsg.ToString()))));
         Assert.Equal("", Value(await Post(browser, token, "Korlatozasnew", ("getNumberTwoRec.Ertek1", emeles.ToString()), ("getNumberTwoRec.Ertek2", v.Vizsg.ToString()))));
 
-        var felvett = await Db(db => db.FE_KORLATOZAS.Where(k => k.FI_VIZSGALAT == v.Vizsg).OrderBy(k => k.ID_KORLATOZAS).ToListAsync());
+        var felvett = await web.Db(db => db.FE_KORLATOZAS.Where(k => k.FI_VIZSGALAT == v.Vizsg).OrderBy(k => k.ID_KORLATOZAS).ToListAsync());
         Assert.Equal(new decimal?[] { emeles, magas }, felvett.Select(k => k.FI_KORL_TIPUS));
         panel = await Post(browser, token, "Korlatozasstart", start);
         Assert.DoesNotContain("Nincs korlátozás", panel);
@@ -162,7 +128,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         var v = await VisitAsync(unit, "Diag Dóra");
         decimal fejezet = NextId(), elso = NextId(), masodik = NextId(), regi = NextId();
         string kod = "T" + fejezet;
-        await Db(async db =>
+        await web.Db(async db =>
         {
             if (!await db._DIAGTIP.AnyAsync(t => t.ID_DIAGTIP == "1"))
                 db.AddRange(new _DIAGTIP { ID_DIAGTIP = "1", DIAGTIPNEV = "Fődiagnózis", FELVETEL = "M", ARCHIV = "N" },
@@ -195,7 +161,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         foreach (decimal bno in new[] { elso, masodik })
             Assert.Equal("", Value(await Post(browser, token, "Bnoinsert", ("getNumberTwoRec.Ertek1", bno.ToString()), ("getNumberTwoRec.Ertek2", v.Hist.ToString()))));
         Assert.Equal("Már korábban beillesztette a BNO-t!", Value(await Post(browser, token, "Bnoinsert", ("getNumberTwoRec.Ertek1", elso.ToString()), ("getNumberTwoRec.Ertek2", v.Hist.ToString()))));
-        var diag = await Db(db => db.DIAGNOZIS.Where(d => d.FI_HISTORY == v.Hist).OrderBy(d => d.ID_DIAGNOZIS).ToListAsync());
+        var diag = await web.Db(db => db.DIAGNOZIS.Where(d => d.FI_HISTORY == v.Hist).OrderBy(d => d.ID_DIAGNOZIS).ToListAsync());
         Assert.Equal(new[] { elso, masodik }, diag.Select(d => d.DIAGKOD));
 
         Assert.Equal("", Value(await Post(browser, token, "DiagtipMod", ("getStringTwoRec.Ertek1", "1"), ("getStringTwoRec.Ertek2", diag[1].ID_DIAGNOZIS.ToString()))));
@@ -204,7 +170,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         Assert.Matches($"<select data-id=\"{diag[1].ID_DIAGNOZIS}\"[^>]*>\\s*<option value=\"1\" selected=\"selected\">Fődiagnózis</option>", akt);
         Assert.Contains($"onclick=\"feszBno.kedvencLe({masodik})\"", akt);
         Assert.Equal("", Value(await Post(browser, token, "BnoStarLe", ("idClass.Id", elso.ToString()))));
-        Assert.Equal(new[] { masodik }, await Db(db => db.EGYSBNO.Where(f => f.IF_EGYSEG == unit.Id).Select(f => f.IF_BNO).ToListAsync()));
+        Assert.Equal(new[] { masodik }, await web.Db(db => db.EGYSBNO.Where(f => f.IF_EGYSEG == unit.Id).Select(f => f.IF_BNO).ToListAsync()));
 
         Assert.Equal("", Value(await Post(browser, token, "Bnodel", ("getNumberTwoRec.Ertek1", diag[0].ID_DIAGNOZIS.ToString()))));
         akt = await Post(browser, token, "Diagnozisact", hist);
@@ -222,7 +188,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         var v = await VisitAsync(unit, "Beav Béla");
         decimal egy = NextId(), ketto = NextId(), regi = NextId();
         string kod = "B" + egy;
-        await Db(async db =>
+        await web.Db(async db =>
         {
             if (!await db.BEAV_JELLEG.AnyAsync(j => j.KOD == "V"))
                 db.AddRange(new BEAV_JELLEG { KOD = "V", MEGNEV = "Végzett", ARCHIV = "N" }, new BEAV_JELLEG { KOD = "K", MEGNEV = "Kért", ARCHIV = "N" });
@@ -248,7 +214,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
             Assert.Equal("", Value(await Post(browser, token, "Oenoinsert", ("get3Number1StringRec.Ertek1", beav.ToString()), ("get3Number1StringRec.Ertek2", v.Hist.ToString()),
                 ("get3Number1StringRec.Ertek3", unit.Id.ToString()), ("get3Number1StringRec.Ertek4", "V"))));
         Assert.Equal("", Value(await Post(browser, token, "BeavStar", ("idClass.Id", ketto.ToString()))));
-        var sorok = await Db(db => db.AMBBEAV.Where(a => a.IF_HISTORY == v.Hist).OrderBy(a => a.ID_AMBBEAV).ToListAsync());
+        var sorok = await web.Db(db => db.AMBBEAV.Where(a => a.IF_HISTORY == v.Hist).OrderBy(a => a.ID_AMBBEAV).ToListAsync());
         Assert.Equal(new[] { egy, ketto }, sorok.Select(a => a.IF_BEAV));
         Assert.Equal("", Value(await Post(browser, token, "BeavjellegMod", ("getStringTwoRec.Ertek1", "K"), ("getStringTwoRec.Ertek2", sorok[1].ID_AMBBEAV.ToString()))));
         Assert.Equal("", Value(await Post(browser, token, "BeavMennyMod", ("getStringTwoRec.Ertek1", "3"), ("getStringTwoRec.Ertek2", sorok[1].ID_AMBBEAV.ToString()))));
@@ -258,7 +224,7 @@ public class FeszEsemenyekLapokTests(FeszEsemenyekLapokFactory web) : IClassFixt
         Assert.Contains($"onclick=\"feszBeav.kedvencLe({ketto})\"", akt);
 
         Assert.Equal("", Value(await Post(browser, token, "BeavStarLe", ("idClass.Id", egy.ToString()))));
-        Assert.Equal(new[] { ketto }, await Db(db => db.EGYSBEAV.Where(f => f.IF_EGYSEG == unit.Id).Select(f => f.IF_BEAV).ToListAsync()));
+        Assert.Equal(new[] { ketto }, await web.Db(db => db.EGYSBEAV.Where(f => f.IF_EGYSEG == unit.Id).Select(f => f.IF_BEAV).ToListAsync()));
         Assert.Equal("", Value(await Post(browser, token, "Oenodel", ("getNumberTwoRec.Ertek1", sorok[0].ID_AMBBEAV.ToString()))));
         akt = await Post(browser, token, "Beavatkact", ("idClass.Id", v.Hist.ToString()));
         Assert.DoesNotContain("Próba mérés", akt);

@@ -6,6 +6,7 @@ using Elojegyzes.Data.Entities;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
+using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
 public class FeszEsemenyekOepFactory() : SuffixedWebFactory("_i24");
@@ -19,7 +20,6 @@ public class FeszEsemenyekOepFactory() : SuffixedWebFactory("_i24");
 [Collection("web")]
 public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<FeszEsemenyekOepFactory>
 {
-    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
     static int nextId = 40000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
 
@@ -28,38 +28,15 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
     record Unit(decimal Id, decimal Kezelo);
     record Visit(decimal Beteg, decimal Dolgozo, decimal Hist);
 
-    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
-    {
-        using var scope = web.Services.CreateScope();
-        return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
-    }
-
     /// <summary>A unit with a doctor who may treat there and has the panels' rights (as in FeszEsemenyekLapokTests).</summary>
     async Task<Unit> UnitAsync(string user)
     {
-        using (var scope = web.Services.CreateScope())
-        {
-            var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
-            Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
-        }
-        return await Db(async db =>
-        {
-            var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
-            var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
-            var group = new JOGCSOPORT { MEGNEV = "Üzemorvos " + user };
-            db.AddRange(unit, doctor, group);
-            await db.SaveChangesAsync();
-            db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            foreach (string right in Rights)
-                db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
-            db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
-            await db.SaveChangesAsync();
-            return new Unit(unit.ID_EGYSEG, doctor.ID_KEZELO);
-        });
+        var (id, kezelo) = await web.DoctorAsync(user, Rights);
+        return new Unit(id, kezelo);
     }
 
     /// <summary>A worker with an open visit at the unit and its outpatient row (JAROBETEG).</summary>
-    Task<Visit> VisitAsync(Unit unit, string nev) => Db(async db =>
+    Task<Visit> VisitAsync(Unit unit, string nev) => web.Db(async db =>
     {
         var beteg = new BETEG { TAJ = NextId().ToString("000000000"), BETEGNEV = nev, ANYJANEV = "Anyja " + nev, SZULDAT = new DateTime(1980, 5, 6), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
         db.Add(beteg);
@@ -83,16 +60,6 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         return (browser, WebSignInTests.Token(html));
     }
 
-    static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
-    {
-        var answer = await browser.PostAsync(Page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
-            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
-        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
-        return await answer.Content.ReadAsStringAsync();
-    }
-
-    static string Value(string json) => JsonSerializer.Deserialize<JsonElement>(json).GetProperty("value").GetString();
-
     /// <summary>Job 1: the visit's insurer codes — referring doctors and institutions listed (an archived doctor
     /// left out) and picked, two codes saved with them, their names preloaded; a recall saved, refused to be
     /// deleted while no card entry stands at its time, then deleted with its entry.</summary>
@@ -102,7 +69,7 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         var unit = await UnitAsync("oepkod");
         var v = await VisitAsync(unit, "Kód Károly");
         decimal bela = NextId(), borbala = NextId(), archiv = NextId();
-        decimal varosi = await Db(async db =>
+        decimal varosi = await web.Db(async db =>
         {
             db.AddRange(new BEKORV { ID_BEKORV = bela, BELEPOKOD = "7" + bela, KEZELONEV = "Dr. Beküldő Béla", ARCHIV = "N" },
                 new BEKORV { ID_BEKORV = borbala, BELEPOKOD = "7" + borbala, KEZELONEV = "Dr. Beküldő Borbála", ARCHIV = "N" },
@@ -127,7 +94,7 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         Assert.Equal("", Value(await Post(browser, token, "SaveOepPontok", ("OepKodok.Id_History", v.Hist.ToString()), ("OepKodok.Fi_Egyseg", unit.Id.ToString()),
             ("OepKodok.Fi_Kezelo", unit.Kezelo.ToString()), ("OepKodok.Moddatum", DateTime.Now.ToString("s")), ("OepKodok.BekorvKod", borbala.ToString()),
             ("OepKodok.BekKod", varosi.ToString()), ("OepKodok.Naploszam", "2026/0042"), ("OepKodok.Fi_Jarterkat", "4"), ("OepKodok.Fi_Elljelleg", "1"), ("OepKodok.Fi_Jartovsors", "2"))));
-        var (h, j) = await Db(async db => (await db.HISTORY.AsNoTracking().SingleAsync(x => x.ID_HISTORY == v.Hist), await db.JAROBETEG.AsNoTracking().SingleAsync(x => x.IF_JAROBETEG == v.Hist)));
+        var (h, j) = await web.Db(async db => (await db.HISTORY.AsNoTracking().SingleAsync(x => x.ID_HISTORY == v.Hist), await db.JAROBETEG.AsNoTracking().SingleAsync(x => x.IF_JAROBETEG == v.Hist)));
         Assert.Equal((borbala, varosi), (h.FI_BEKORV, h.FI_BEKULDO));
         Assert.Equal(("1", "2"), (j.FI_ELLJELLEG, j.FI_JARTOVSORS));
         Assert.Equal("Dr. Beküldő Borbála", Value(await Post(browser, token, "BekorvPreLoad", ("getNumberRec.Ertek", borbala.ToString()))));
@@ -139,10 +106,10 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         Assert.Contains($"data-ido=\"{ido:s}\"", form);
         (string, string)[] torles = [("GISDSRec.Ertek1", unit.Id.ToString()), ("GISDSRec.Ertek2", v.Beteg.ToString()), ("GISDSRec.Ertek3", ido.ToString("s")), ("GISDSRec.Ertek4", v.Hist.ToString())];
         Assert.Equal("Nem található az időpont!", Value(await Post(browser, token, "VisszarendelesDel", torles)));
-        await Db(db => { db.Add(new KARTONOZO { id_kart = NextId(), IF_EGYSEG = unit.Id, IF_BETEG = v.Beteg, ID_KARTONOZVA = ido, FI_KEZELO = unit.Kezelo, TIPUS = "V" }); return db.SaveChangesAsync(); });
+        await web.Db(db => { db.Add(new KARTONOZO { id_kart = NextId(), IF_EGYSEG = unit.Id, IF_BETEG = v.Beteg, ID_KARTONOZVA = ido, FI_KEZELO = unit.Kezelo, TIPUS = "V" }); return db.SaveChangesAsync(); });
         Assert.Equal("", Value(await Post(browser, token, "VisszarendelesDel", torles)));
-        Assert.Null(await Db(db => db.JAROBETEG.Where(x => x.IF_JAROBETEG == v.Hist).Select(x => x.VISSZRENDIDO).SingleAsync()));
-        Assert.Equal("T", await Db(db => db.KARTONOZO.Where(x => x.IF_BETEG == v.Beteg).Select(x => x.TIPUS).SingleAsync()));
+        Assert.Null(await web.Db(db => db.JAROBETEG.Where(x => x.IF_JAROBETEG == v.Hist).Select(x => x.VISSZRENDIDO).SingleAsync()));
+        Assert.Equal("T", await web.Db(db => db.KARTONOZO.Where(x => x.IF_BETEG == v.Beteg).Select(x => x.TIPUS).SingleAsync()));
     }
 
     /// <summary>Job 3: the worker's two earlier prescriptions (newest first, "Új recept" open on an open visit) and
@@ -153,7 +120,7 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
     {
         var unit = await UnitAsync("recept24");
         var v = await VisitAsync(unit, "Recept Rita");
-        await Db(async db =>
+        await web.Db(async db =>
         {
             var algopyrin = new PUPHA_GYOGYSZ { ID = NextId(), OEP_NEV = "Algopyrin 500 mg tabletta", OEP_KSZ = "20x" };
             var amlodipin = new PUPHA_GYOGYSZ { ID = NextId(), OEP_NEV = "Amlodipin 5 mg tabletta", OEP_KSZ = "30x" };
@@ -250,11 +217,11 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         Assert.StartsWith("*", Value(await Post(browser, token, "EesztBeutaloSave", Form(szerk, ("eesztBeutaloRec.BNO", "H5200"), ("eesztBeutaloRec.BEUTALOSZOVEG", "Látásromlás, szemészeti vizsgálat.")))));
         Assert.Equal("", await Kuld(id2));
         lista = await Post(browser, token, "EesztBeutaloList", ("getNumberRec.Ertek", v.Beteg.ToString()));
-        var sent = await Db(db => db.EESZT_BEUTALO.AsNoTracking().Where(b => b.FI_BETEG == v.Beteg).OrderBy(b => b.ID_EESZT_BEUTALO).ToListAsync());
+        var sent = await web.Db(db => db.EESZT_BEUTALO.AsNoTracking().Where(b => b.FI_BETEG == v.Beteg).OrderBy(b => b.ID_EESZT_BEUTALO).ToListAsync());
         Assert.All(sent, b => { Assert.StartsWith("BEU", b.EESZT_ID); Assert.Equal("KIADOTT", b.ALLAPOT); Assert.Contains($"<td>{b.EESZT_ID}</td>", lista); });
         Assert.Equal("Látásromlás, szemészeti vizsgálat.", sent[1].BEUTALOSZOVEG);
 
-        await Db(db =>
+        await web.Db(db =>
         {
             db.AddRange(new EESZT_BEUTALO_KERESES { FI_BETEG = v.Beteg, FI_HISTORY = v.Hist, BEUTALOAZONOSITO = "BEU77000001", ALLAPOT = "KIADOTT", BNO = "I1090", ELLINTNEV = "Megyei Kórház" },
                 new EESZT_BEUTALO_KERESES { FI_BETEG = v.Beteg, FI_HISTORY = v.Hist, BEUTALOAZONOSITO = "BEU77000002", ALLAPOT = "FOGLALT", BNO = "M5450", ELLINTNEV = "Városi Szakrendelő" });

@@ -5,6 +5,7 @@ using Elojegyzes.Data.Entities;
 using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
+using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
 
@@ -19,7 +20,6 @@ public class FeszEsemenyekSzakvFactory() : SuffixedWebFactory("_i25");
 [Collection("web")]
 public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixture<FeszEsemenyekSzakvFactory>
 {
-    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
     static int nextId = 250000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
 
@@ -27,12 +27,6 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
         "nyomtatvanyexportimport", "kulsoallomany", "szemeszetiurlap", "AVBengedely"];
 
     record Setup(decimal Unit, decimal Kezelo, decimal Beteg, decimal Hist, string Taj, HttpClient Browser, string Token);
-
-    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
-    {
-        using var scope = web.Services.CreateScope();
-        return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
-    }
 
     /// <summary>A 9-digit TAJ number with its check digit (3, 7 weights), new at each call.</summary>
     static string Taj()
@@ -45,28 +39,17 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
     /// <summary>A unit, a doctor with the rights of the panels, a patient with one open visit; signed in, the workspace open.</summary>
     async Task<Setup> OpenAsync(string user)
     {
-        using (var scope = web.Services.CreateScope())
-        {
-            var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
-            Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
-        }
         string taj = Taj();
-        var (unit, kezelo, beteg, hist) = await Db(async db =>
+        var (unit, kezelo) = await web.DoctorAsync(user, Rights);
+        var (beteg, hist) = await web.Db(async db =>
         {
-            var unit = new EGYSEG { BELSOKOD = user, EGYSEGNEV = "Üzemorvos " + user, AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
-            var doctor = new KEZELO { BELEPOKOD = user, KEZELONEV = "Dr. " + user, AKTIVKEZELO = "I", MODDATUM = DateTime.Now };
-            var group = new JOGCSOPORT { MEGNEV = "Orvos " + user };
             var beteg = new BETEG { TAJ = taj, BETEGNEV = "Beteg " + user, ANYJANEV = "Anyja", SZULDAT = new DateTime(1975, 3, 4), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
-            db.AddRange(unit, doctor, group, beteg);
+            db.Add(beteg);
             await db.SaveChangesAsync();
-            db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            foreach (string right in Rights)
-                db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
-            db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
-            var h = new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = unit.ID_EGYSEG, FI_KEZELOORVOS = doctor.ID_KEZELO, FI_FELVIVO = doctor.ID_KEZELO, FI_KEZELO = doctor.ID_KEZELO, HISTTIPUS = "E", HISTLEZARVA = "N", ERKEZESIDO = DateTime.Today, MODDATUM = DateTime.Now, NAPLO = "N" + user };
+            var h = new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = unit, FI_KEZELOORVOS = kezelo, FI_FELVIVO = kezelo, FI_KEZELO = kezelo, HISTTIPUS = "E", HISTLEZARVA = "N", ERKEZESIDO = DateTime.Today, MODDATUM = DateTime.Now, NAPLO = "N" + user };
             db.Add(h);
             await db.SaveChangesAsync();
-            return (unit.ID_EGYSEG, doctor.ID_KEZELO, beteg.ID_BETEG, h.ID_HISTORY);
+            return (beteg.ID_BETEG, h.ID_HISTORY);
         });
         var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
         await WebSignInTests.SignInWithUnit(browser, user, unit);
@@ -77,21 +60,14 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
 
     static async Task<string> Post(Setup s, string handler, params (string, string)[] fields) => await PostTo(s, Page, handler, fields);
 
-    static async Task<string> PostTo(Setup s, string page, string handler, params (string, string)[] fields)
-    {
-        var answer = await s.Browser.PostAsync(page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", s.Token))
-            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
-        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
-        return await answer.Content.ReadAsStringAsync();
-    }
-
-    static string Value(string json) => JsonSerializer.Deserialize<JsonElement>(json).GetProperty("value").GetString();
+    static Task<string> PostTo(Setup s, string page, string handler, params (string, string)[] fields) =>
+        FeszWorkspace.PostTo(s.Browser, s.Token, page, handler, fields);
 
     [Fact]
     public async Task ASpecialistOpinionOfTheChosenKindIsSavedAndListedAndAnUnknownBnoCodeIsRefused()
     {
         var s = await OpenAsync("szakv25");
-        await Db(async db =>
+        await web.Db(async db =>
         {
             db.Add(new PUPHA_GYOGYSZ { ID = NextId(), OEP_TTT = "25" + s.Hist, OEP_NEV = "TESZTOPIRIN TABLETTA", KISZ_EGYS = "20x" });
             if (!await db._BNO.AnyAsync(b => b.BNOKOD == "M5450"))
@@ -119,7 +95,7 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
     public async Task AnElukerRequestIsSentToTheStandInListedByTajAndAWrongTajComesBackAsItsRefusal()
     {
         var s = await OpenAsync("eluker25");
-        await Db(async db =>
+        await web.Db(async db =>
         {
             if (!await db.ELUKER_SUPPLYTYPES.AnyAsync())
                 db.Add(new ELUKER_SUPPLYTYPES { CODE = "SUPPLYTYPES", NAME = "Outpatient", KOD = "1", NEV = "Járóbeteg-ellátás", CAN_TERRITORIAL_CARE = "I" });
@@ -183,7 +159,7 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
         Assert.Contains(">-1.25</td>", print);
         Assert.Contains(">Szemüveg javasolt</td>", print);
         Assert.Equal("", Value(await Post(s, "SzemeszetiUrlapSaveToPdf", ("getNNS.Ertek1", s.Hist.ToString()), ("getNNS.Ertek3", print))));
-        Assert.Equal(print, await Db(db => db.SzemeszetiUrlap.Where(u => u.FI_HISTORY == s.Hist).Select(u => u.SavedHtml).SingleAsync()));
+        Assert.Equal(print, await web.Db(db => db.SzemeszetiUrlap.Where(u => u.FI_HISTORY == s.Hist).Select(u => u.SavedHtml).SingleAsync()));
     }
 
     [Fact]
@@ -199,12 +175,12 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
             ("getDDDTDTBS.ErtekD1", "0"), ("getDDDTDTBS.ErtekD2", s.Beteg.ToString())];
         Assert.Equal("", Value(await Post(s, "KonziliumSave", Konz("0", "Szemészeti vizsgálatot kérek."))));
         Assert.Null(Value(await Post(s, "KonziliumSave", Konz("0", ""))));
-        decimal id = await Db(db => db.KONZILIUM.Where(k => k.FI_HISTORY == s.Hist).Select(k => k.ID_KONZILIUM).SingleAsync());
+        decimal id = await web.Db(db => db.KONZILIUM.Where(k => k.FI_HISTORY == s.Hist).Select(k => k.ID_KONZILIUM).SingleAsync());
 
         Assert.Contains(">Szemészeti vizsgálatot kérek.</textarea>", await Post(s, "KonziliumEdit", ("getDDDTDTBS.ErtekD1", id.ToString()), ("getDDDTDTBS.ErtekD2", s.Hist.ToString())));
         Assert.Equal("", Value(await Post(s, "KonziliumSave", Konz(id.ToString(), "Rövid"))));
         Assert.Contains(">Rövid</textarea>", await Post(s, "KonziliumEdit", ("getDDDTDTBS.ErtekD1", id.ToString()), ("getDDDTDTBS.ErtekD2", s.Hist.ToString())));
-        Assert.Equal(["Szemészeti vizsgálatot kérek.", "Rövid"], await Db(db => db.KARTONOZO.Where(k => k.FI_KONZILIUM == id).OrderBy(k => k.id_kart).Select(k => k.MEGJ).ToListAsync()));
+        Assert.Equal(["Szemészeti vizsgálatot kérek.", "Rövid"], await web.Db(db => db.KARTONOZO.Where(k => k.FI_KONZILIUM == id).OrderBy(k => k.id_kart).Select(k => k.MEGJ).ToListAsync()));
         string list = await Post(s, "KonziliumList", ("getNumberRec.Ertek", s.Hist.ToString()));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(list, "<tr data-konz="));
         Assert.Contains("<td>Dr. konz25</td><td>Üzemorvos konz25</td>", list);
@@ -214,7 +190,7 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
     public async Task AConfidentialVisitOfAnotherDoctorIsRefusedAndAnAvbCodeWithItsPasswordGrantsAccess()
     {
         var s = await OpenAsync("avb25");
-        await Db(async db =>
+        await web.Db(async db =>
         {
             var other = new KEZELO { BELEPOKOD = "avbmas", KEZELONEV = "Dr. Adatvédelmi", AKTIVKEZELO = "I", MODDATUM = DateTime.Now, AVBJOG = "I", AVBKOD = "AVB-" + s.Hist };
             db.Add(other);

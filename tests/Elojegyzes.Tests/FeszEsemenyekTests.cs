@@ -10,6 +10,7 @@ using Microsoft.AspNetCore.Mvc.Testing;
 using Microsoft.EntityFrameworkCore;
 using Microsoft.Extensions.DependencyInjection;
 using Npgsql;
+using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
 
@@ -40,40 +41,20 @@ public abstract class SuffixedWebFactory(string suffix) : WebApplicationFactory<
     }
 
     Task IAsyncLifetime.DisposeAsync() => Task.CompletedTask;
-}
 
-public class FeszEsemenyekFactory() : SuffixedWebFactory("_esemeny");
-
-/// <summary>
-/// Issue #21, the FESZ visit workspace (FESZ/Esemenyek/FeszEsemenyek), as a signed-in occupational
-/// doctor uses it through the page's handlers: open a worker, visits, the examination sheet, the
-/// mandatory examinations, closing. Each test makes its own unit, doctor and workers.
-/// </summary>
-[Collection("web")]
-public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEsemenyekFactory>
-{
-    const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
-    static int nextId = 20000;
-    static decimal NextId() => Interlocked.Add(ref nextId, 10);
-
-    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "uj_esemeny", "beteg", "statuszlap", "statuszlapsave",
-        "eloreszov", "kotvizsgalat", "feszlezaras", "jaroesemlezaras", "H2"];
-
-    record Unit(decimal Id, decimal Kezelo);
-    record Worker(decimal Beteg, decimal Dolgozo, decimal Beosztas, decimal Munkakor, decimal Munkaado);
-
-    async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
+    /// <summary>Runs work on a database context of the program's own services.</summary>
+    public async Task<T> Db<T>(Func<EloDbContext, Task<T>> work)
     {
-        using var scope = web.Services.CreateScope();
+        using var scope = Services.CreateScope();
         return await work(scope.ServiceProvider.GetRequiredService<EloDbContext>());
     }
 
-    /// <summary>An occupational-health unit (visit dates up to 30 days back, none ahead, no EESZT entry: Y2 = N)
-    /// with a doctor who may treat there (EGYSKEZJOG H3; the entity keys that table by IF_MODUL alone, so each test
-    /// gives its row a module of its own), his rights, examination types and kinds.</summary>
-    async Task<Unit> UnitAsync(string user)
+    /// <summary>A sign-in user, a unit and the user's staff row as a doctor who may treat there (EGYSKEZJOG H3; the
+    /// entity keys that table by IF_MODUL alone, so each user gives its row a module of its own), with a role group
+    /// holding the rights at the unit. Returns the unit's and the doctor's ids.</summary>
+    public async Task<(decimal Unit, decimal Kezelo)> DoctorAsync(string user, string[] rights)
     {
-        using (var scope = web.Services.CreateScope())
+        using (var scope = Services.CreateScope())
         {
             var users = scope.ServiceProvider.GetRequiredService<Microsoft.AspNetCore.Identity.UserManager<Felhasznalo>>();
             Assert.True((await users.CreateAsync(new Felhasznalo { UserName = user, Email = user + "@localhost", Nev = user }, WebSignInTests.Password)).Succeeded);
@@ -87,11 +68,65 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
             await db.SaveChangesAsync();
             db.Add(new EGYSKEZEL { IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
             db.Add(new EGYSKEZJOG { IF_MODUL = "H" + user, IF_JOGPAR = "H3", IF_KEZELO = doctor.ID_KEZELO, IF_EGYSEG = unit.ID_EGYSEG });
-            foreach (string right in Rights)
+            foreach (string right in rights)
                 db.Add(new JOGTETELEK { FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_MODUL = "H", FI_JOGPAR = right });
             db.Add(new KEZELOSZEREPKOROK { FI_KEZELO = doctor.ID_KEZELO, FI_JOGCSOPORT = group.ID_JOGCSOPORT, FI_EGYSEG = unit.ID_EGYSEG, FI_MODOSITO = doctor.ID_KEZELO, DATUM = DateTime.Now });
+            await db.SaveChangesAsync();
+            return (unit.ID_EGYSEG, doctor.ID_KEZELO);
+        });
+    }
+}
+
+/// <summary>The FESZ visit workspace's page and the form posts the tests of issues #21–#25 send to its handlers.</summary>
+public static class FeszWorkspace
+{
+    public const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
+
+    /// <summary>Posts a form with the antiforgery token to a handler of the page; expects 200 and returns the answer.</summary>
+    public static async Task<string> PostTo(HttpClient browser, string token, string page, string handler, params (string, string)[] fields)
+    {
+        var answer = await browser.PostAsync(page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
+            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
+        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
+        return await answer.Content.ReadAsStringAsync();
+    }
+
+    public static Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields) =>
+        PostTo(browser, token, Page, handler, fields);
+
+    /// <summary>The text of a handler's {"value": ...} answer.</summary>
+    public static string Value(string json) => JsonSerializer.Deserialize<JsonElement>(json).GetProperty("value").GetString();
+}
+
+public class FeszEsemenyekFactory() : SuffixedWebFactory("_esemeny");
+
+/// <summary>
+/// Issue #21, the FESZ visit workspace (FESZ/Esemenyek/FeszEsemenyek), as a signed-in occupational
+/// doctor uses it through the page's handlers: open a worker, visits, the examination sheet, the
+/// mandatory examinations, closing. Each test makes its own unit, doctor and workers.
+/// </summary>
+[Collection("web")]
+public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEsemenyekFactory>
+{
+    static int nextId = 20000;
+    static decimal NextId() => Interlocked.Add(ref nextId, 10);
+
+    static readonly string[] Rights = ["FeszEsemenyekPage", "esemeny", "uj_esemeny", "beteg", "statuszlap", "statuszlapsave",
+        "eloreszov", "kotvizsgalat", "feszlezaras", "jaroesemlezaras", "H2"];
+
+    record Unit(decimal Id, decimal Kezelo);
+    record Worker(decimal Beteg, decimal Dolgozo, decimal Beosztas, decimal Munkakor, decimal Munkaado);
+
+    /// <summary>An occupational-health unit (visit dates up to 30 days back, none ahead, no EESZT entry: Y2 = N)
+    /// with a doctor who may treat there (EGYSKEZJOG H3; the entity keys that table by IF_MODUL alone, so each test
+    /// gives its row a module of its own), his rights, examination types and kinds.</summary>
+    async Task<Unit> UnitAsync(string user)
+    {
+        var (id, kezelo) = await web.DoctorAsync(user, Rights);
+        return await web.Db(async db =>
+        {
             foreach (var (param, value) in new[] { ("H0", "30"), ("H1", "0"), ("Y2", "N") })
-                db.Add(new EGYSPARAM { IF_EGYSEG = unit.ID_EGYSEG, IF_PARAM = param, Egysparam = value, FI_KEZELO = doctor.ID_KEZELO, MODDATUM = DateTime.Now });
+                db.Add(new EGYSPARAM { IF_EGYSEG = id, IF_PARAM = param, Egysparam = value, FI_KEZELO = kezelo, MODDATUM = DateTime.Now });
             if (!await db.FE_V_JELLEG_TIP.AnyAsync(t => t.KOD == "01"))
             {
                 db.AddRange(new FE_V_JELLEG_TIP { KOD = "01", NEV = "Előzetes", ERVENYES = "I", tipus = "1" },
@@ -102,12 +137,12 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
                     new FE_EREDMENY_KOD { KOD = "1", MEGNEV = "Alkalmas", ARCHIV = "N" });
             }
             await db.SaveChangesAsync();
-            return new Unit(unit.ID_EGYSEG, doctor.ID_KEZELO);
+            return new Unit(id, kezelo);
         });
     }
 
     /// <summary>A patient who is a worker, assigned to a job role at an employer.</summary>
-    Task<Worker> WorkerAsync(string nev, string munkakor) => Db(async db =>
+    Task<Worker> WorkerAsync(string nev, string munkakor) => web.Db(async db =>
     {
         var beteg = new BETEG { TAJ = NextId().ToString("000000000"), BETEGNEV = nev, ANYJANEV = "Anyja " + nev, SZULDAT = new DateTime(1980, 5, 6), MODDATUM = DateTime.Now, ARCHIV = "N", PASSZIV = "N", MEGHALT = "N" };
         db.Add(beteg);
@@ -130,14 +165,6 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
         await WebSignInTests.SignInWithUnit(browser, user, unit.Id);
         string html = await browser.GetStringAsync($"{Page}?id={w.Beteg}&egyseg={unit.Id}");
         return (browser, html, WebSignInTests.Token(html));
-    }
-
-    static async Task<string> Post(HttpClient browser, string token, string handler, params (string, string)[] fields)
-    {
-        var answer = await browser.PostAsync(Page + "?handler=" + handler, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", token))
-            .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
-        Assert.Equal(HttpStatusCode.OK, answer.StatusCode);
-        return await answer.Content.ReadAsStringAsync();
     }
 
     /// <summary>A handler that reads its [FromBody] string: the JSON text sent as a JSON string.</summary>
@@ -168,7 +195,7 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
         var unit = await UnitAsync("megnyit");
         var anna = await WorkerAsync("Nyitó Anna", "Hegesztő");
         var bela = await WorkerAsync("Nyitó Béla", "Könyvelő");
-        await Db(async db =>
+        await web.Db(async db =>
         {
             var h = new HISTORY { FI_BETEG = anna.Beteg, FI_EGYSEG = unit.Id, FI_KEZELOORVOS = unit.Kezelo, FI_FELVIVO = unit.Kezelo, FI_KEZELO = unit.Kezelo, HISTTIPUS = "E", HISTLEZARVA = "I", ERKEZESIDO = DateTime.Today.AddYears(-1), MODDATUM = DateTime.Now, FI_FE_V_JELLEG_TIPKOD = "02" };
             db.Add(h);
@@ -213,7 +240,7 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
         Assert.Equal(["Előzetes", "Időszakos"], visits.Select(v => v.GetProperty("kat").GetString()));
         Assert.All(visits, v => Assert.Equal("N", v.GetProperty("histlezarva").GetString()));
         Assert.All(visits, v => Assert.NotEqual(JsonValueKind.Null, v.GetProperty("idvizsgala").ValueKind));
-        Assert.Equal(0, await Db(db => db.EESZT_KOMMUNIKACIO.CountAsync()));
+        Assert.Equal(0, await web.Db(db => db.EESZT_KOMMUNIKACIO.CountAsync()));
     }
 
     [Fact]
@@ -221,10 +248,10 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
     {
         var unit = await UnitAsync("statuszlap");
         var anna = await WorkerAsync("Lapos Anna", "Hegesztő");
-        await Db(async db => { db.Add(new _SZOVEG { ID_SZOVEG = NextId(), FI_EGYSEG = unit.Id, MEGNEV = "Panaszmentes", S_TIPUS = "V", SZOVEG = new byte[12].Concat(Zlib("Panaszmentes.")).ToArray() }); return await db.SaveChangesAsync(); });
+        await web.Db(async db => { db.Add(new _SZOVEG { ID_SZOVEG = NextId(), FI_EGYSEG = unit.Id, MEGNEV = "Panaszmentes", S_TIPUS = "V", SZOVEG = new byte[12].Concat(Zlib("Panaszmentes.")).ToArray() }); return await db.SaveChangesAsync(); });
         var (browser, _, token) = await OpenAsync("statuszlap", unit, anna);
         await NewVisit(browser, token, unit, anna, "01", DateTime.Now);
-        decimal hist = (await Db(db => Visits(db, anna))).Single();
+        decimal hist = (await web.Db(db => Visits(db, anna))).Single();
 
         string kinds = await Post(browser, token, "Jelleg", ("GetString.Ertek", "01"));
         Assert.Contains("\"value\":\"E1\"", kinds);
@@ -266,7 +293,7 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
     {
         var unit = await UnitAsync("kotelezo");
         var anna = await WorkerAsync("Kötelező Anna", "Hegesztő");
-        await Db(async db =>
+        await web.Db(async db =>
         {
             db.Add(new FE_KOT_VIZSGALATOK { FI_KOD = "K1", FI_MUNKAVALLALO = anna.Dolgozo, FI_KEZELO = unit.Kezelo, KOV_DATUM = DateTime.Today.AddDays(5), MODDATUM = DateTime.Now });
             return await db.SaveChangesAsync();
@@ -286,7 +313,7 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
 
         Assert.Contains($"<td class=\"esedekes\">{DateTime.Today.AddYears(1):yyyy.MM.dd}</td>", after);
         Assert.DoesNotContain($"<td class=\"esedekes\">{DateTime.Today.AddDays(5):yyyy.MM.dd}</td>", after);
-        var rows = await Db(db => db.FE_KOT_VIZSGALATOK.Where(k => k.FI_MUNKAVALLALO == anna.Dolgozo).OrderBy(k => k.ID_KOT_VIZSG).ToListAsync());
+        var rows = await web.Db(db => db.FE_KOT_VIZSGALATOK.Where(k => k.FI_MUNKAVALLALO == anna.Dolgozo).OrderBy(k => k.ID_KOT_VIZSG).ToListAsync());
         Assert.Equal(2, rows.Count);
         Assert.Equal(DateTime.Today, rows[0].ELVEGZ_DATUM);
         Assert.Null(rows[1].ELVEGZ_DATUM);
@@ -300,7 +327,7 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
         var (browser, _, token) = await OpenAsync("lezaras", unit, anna);
         await NewVisit(browser, token, unit, anna, "01", DateTime.Now.AddHours(-2));
         await NewVisit(browser, token, unit, anna, "02", DateTime.Now.AddHours(-1));
-        var visits = await Db(db => Visits(db, anna));
+        var visits = await web.Db(db => Visits(db, anna));
         decimal first = visits[0], second = visits[1];
 
         string form = await Post(browser, token, "Feszlezaras", ("idClass.Id", first.ToString()));
@@ -317,19 +344,19 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
         });
         Assert.Equal("{\"value\":\"\"}", await PostBody(browser, token, "Feszlezarassave", closing));
 
-        var (h, v) = await Db(async db => (await db.HISTORY.SingleAsync(x => x.ID_HISTORY == first), await db.FE_VIZSGALAT.SingleAsync(x => x.ID_VIZSGALAT == vizsg)));
+        var (h, v) = await web.Db(async db => (await db.HISTORY.SingleAsync(x => x.ID_HISTORY == first), await db.FE_VIZSGALAT.SingleAsync(x => x.ID_VIZSGALAT == vizsg)));
         Assert.Equal("I", h.HISTLEZARVA);
         Assert.Equal(unit.Kezelo, h.FI_LEZARO_ORVOS);
         Assert.Equal(("1", DateTime.Today.AddYears(1), "T" + anna.Dolgozo), (v.EREDMENY, v.KOVETKEZO, v.TORZSSZAM));
 
-        string naplo = await Db(db => db.HISTORY.Where(x => x.ID_HISTORY == second).Select(x => x.NAPLO).SingleAsync());
+        string naplo = await web.Db(db => db.HISTORY.Where(x => x.ID_HISTORY == second).Select(x => x.NAPLO).SingleAsync());
         string early = await Post(browser, token, "LezarasJaroDatumOK", ("getDDDtRec.Ertek1", second.ToString()), ("getDDDtRec.Ertek2", unit.Id.ToString()), ("getDDDtRec.Ertek3", DateTime.Now.AddDays(-1).ToString("yyyy-MM-ddTHH:mm")));
         Assert.Contains("nem lehet korábbi", JsonSerializer.Deserialize<JsonElement>(early).GetProperty("value").GetString());
-        Assert.Equal("N", await Db(db => db.HISTORY.Where(x => x.ID_HISTORY == second).Select(x => x.HISTLEZARVA).SingleAsync()));
+        Assert.Equal("N", await web.Db(db => db.HISTORY.Where(x => x.ID_HISTORY == second).Select(x => x.HISTLEZARVA).SingleAsync()));
 
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "LezarasJaroDatumOK", ("getDDDtRec.Ertek1", second.ToString()), ("getDDDtRec.Ertek2", unit.Id.ToString()), ("getDDDtRec.Ertek3", DateTime.Now.ToString("yyyy-MM-ddTHH:mm"))));
-        var closed = await Db(db => db.HISTORY.SingleAsync(x => x.ID_HISTORY == second));
+        var closed = await web.Db(db => db.HISTORY.SingleAsync(x => x.ID_HISTORY == second));
         Assert.Equal(("I", naplo), (closed.HISTLEZARVA, closed.NAPLO));
-        Assert.Equal(1, await Db(db => db.HISTORY_NAPLO.CountAsync(n => n.FI_HISTORY == second)));
+        Assert.Equal(1, await web.Db(db => db.HISTORY_NAPLO.CountAsync(n => n.FI_HISTORY == second)));
     }
 }
