@@ -39,9 +39,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
             await db.SaveChangesAsync();
             return (b.ID_BETEG, id);
         });
-        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
-        await WebSignInTests.SignInWithUnit(browser, user, unit);
-        string html = await browser.GetStringAsync($"{Page}?id={beteg}&egyseg={unit}");
+        var (browser, html) = await web.OpenWorkspaceAsync(user, unit, beteg);
         return (browser, html, WebSignInTests.Token(html), beteg, kezelo, dolgozo);
     }
 

@@ -53,9 +53,7 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
 
     async Task<(HttpClient Browser, string Token)> OpenAsync(string user, Unit unit, Visit v)
     {
-        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
-        await WebSignInTests.SignInWithUnit(browser, user, unit.Id);
-        string html = await browser.GetStringAsync($"{Page}?id={v.Beteg}&egyseg={unit.Id}");
+        var (browser, html) = await web.OpenWorkspaceAsync(user, unit.Id, v.Beteg);
         Assert.Contains("id=\"lapok24\"", html);
         return (browser, WebSignInTests.Token(html));
     }

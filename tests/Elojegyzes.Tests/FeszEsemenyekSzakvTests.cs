@@ -51,9 +51,7 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
             await db.SaveChangesAsync();
             return (beteg.ID_BETEG, h.ID_HISTORY);
         });
-        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
-        await WebSignInTests.SignInWithUnit(browser, user, unit);
-        string html = await browser.GetStringAsync($"{Page}?id={beteg}&egyseg={unit}");
+        var (browser, html) = await web.OpenWorkspaceAsync(user, unit, beteg);
         Assert.Contains("id=\"i25Gombok\"", html);
         return new Setup(unit, kezelo, beteg, hist, taj, browser, WebSignInTests.Token(html));
     }

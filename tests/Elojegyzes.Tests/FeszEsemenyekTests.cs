@@ -75,6 +75,14 @@ public abstract class SuffixedWebFactory(string suffix) : WebApplicationFactory<
             return (unit.ID_EGYSEG, doctor.ID_KEZELO);
         });
     }
+
+    /// <summary>Signs the user in with the unit and opens the patient's visit workspace; returns the browser and the page.</summary>
+    public async Task<(HttpClient Browser, string Html)> OpenWorkspaceAsync(string user, decimal unit, decimal beteg)
+    {
+        var browser = CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
+        await WebSignInTests.SignInWithUnit(browser, user, unit);
+        return (browser, await browser.GetStringAsync($"{FeszWorkspace.Page}?id={beteg}&egyseg={unit}"));
+    }
 }
 
 /// <summary>The FESZ visit workspace's page and the form posts the tests of issues #21–#25 send to its handlers.</summary>
@@ -161,9 +169,7 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
     /// <summary>Signs in with the unit and opens the worker's workspace; returns the browser, the page and its token.</summary>
     async Task<(HttpClient Browser, string Html, string Token)> OpenAsync(string user, Unit unit, Worker w)
     {
-        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
-        await WebSignInTests.SignInWithUnit(browser, user, unit.Id);
-        string html = await browser.GetStringAsync($"{Page}?id={w.Beteg}&egyseg={unit.Id}");
+        var (browser, html) = await web.OpenWorkspaceAsync(user, unit.Id, w.Beteg);
         return (browser, html, WebSignInTests.Token(html));
     }
 
