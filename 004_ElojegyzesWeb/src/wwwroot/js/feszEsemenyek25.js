@@ -10,7 +10,7 @@ var fesz25 = (function (E) {
         hist: function () { return document.getElementById("i25Esemeny").value; },
         taj: function () { var t = document.querySelector("#dolgozoAdatok .taj"); return t ? t.textContent.trim() : ""; },
         panel: function (handler, data, hova) { return E.postPartial(handler, data || {}, hova || "#i25Panel"); },
-        json: function (handler, data) { return E.post(handler, data).then(function (r) { return r.json(); }); },
+        json: feszEs.json,
         // A handler of another page (same antiforgery cookie): /FESZ/Recept/Recept, /BRITERIO/Recept/GYSE.
         masik: function (url, handler, fd) {
             fd.append("__RequestVerificationToken", E.token());

@@ -3,12 +3,12 @@
 // open (#vizsgalatForm's data-hist); its examination (ID_VIZSGALAT) is read by the page's Statusz handler.
 var feszKorl = (function (E) {
     var allapot = { dolgozo: null, vizsg: null };
-    function json(handler, data) { return E.post(handler, data).then(function (r) { return r.json(); }); }
+    var json = feszEs.json;
     function uzen(v) { var m = feszEs.ertek(v, "value"); E.showMessage(m || "Nincs változás."); }
     var api = {
         nyit: function () {
-            var f = document.getElementById("vizsgalatForm"), hist = f && f.dataset.hist;
-            if (!hist) { E.showMessage("Előbb nyissa meg egy esemény vizsgálati lapját."); return Promise.resolve(); }
+            var hist = feszNyitottEsemeny();
+            if (!hist) return Promise.resolve();
             return json("Statusz", { "idClass.Id": hist }).then(function (v) {
                 allapot.dolgozo = document.getElementById("feszEsemenyek").dataset.dolgozo;
                 allapot.vizsg = feszEs.ertek(v, "ID_VIZSGALAT");
@@ -52,7 +52,7 @@ function feszValasz(v, kesz) {
 var feszBno = (function (E) {
     var root = function () { return document.getElementById("feszEsemenyek"); };
     var hist = null;
-    function json(handler, data) { return E.post(handler, data).then(function (r) { return r.json(); }); }
+    var json = feszEs.json;
     function lista(handler, data) { return E.postPartial(handler, data || {}, "#bnoLista"); }
     var api = {
         nyit: function () {
@@ -116,7 +116,7 @@ function diagnozisTipus(sel) { return feszBno.tipus(sel.dataset.id, sel.value); 
 var feszBeav = (function (E) {
     var root = function () { return document.getElementById("feszEsemenyek"); };
     var hist = null;
-    function json(handler, data) { return E.post(handler, data).then(function (r) { return r.json(); }); }
+    var json = feszEs.json;
     function lista(handler, data) { return E.postPartial(handler, data || {}, "#beavLista"); }
     var api = {
         nyit: function () {

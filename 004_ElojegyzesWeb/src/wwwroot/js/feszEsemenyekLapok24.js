@@ -5,13 +5,9 @@
 var feszLapok24 = (function (E) {
     var root = function () { return document.getElementById("feszEsemenyek").dataset; };
     return {
-        json: function (handler, data) { return E.post(handler, data).then(function (r) { return r.json(); }); },
+        json: feszEs.json,
         uzen: function (v, ok) { var m = feszEs.ertek(v, "value"); E.showMessage(m || ok || "Sikeres mentés."); return m; },
-        hist: function () {
-            var f = document.getElementById("vizsgalatForm"), h = f && f.dataset.hist;
-            if (!h) E.showMessage("Előbb nyissa meg egy esemény vizsgálati lapját.");
-            return h;
-        },
+        hist: feszNyitottEsemeny,
         beteg: function () { return root().beteg; },
         kezelo: function () { return root().kezelo; }
     };
