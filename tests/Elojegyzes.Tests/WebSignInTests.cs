@@ -140,6 +140,26 @@ public class WebSignInTests(WebFactory web) : IClassFixture<WebFactory>
     }
 
     [Fact]
+    public async Task UserLinkedOnTheLinkPageSignsInAsTheLinkedStaffMember()
+    {
+        decimal unit = await web.StaffAsync("kapcsolo", "Üzemorvosi rendelő K", "FelhToKez");
+        using (var scope = web.Services.CreateScope())
+            Assert.True((await scope.ServiceProvider.GetRequiredService<UserManager<Felhasznalo>>()
+                .CreateAsync(new Felhasznalo { UserName = "kapcsolt", Email = "kapcsolt@localhost", Nev = "Kapcsolt" }, Password)).Succeeded);
+        Assert.Contains("Nem tud belépni, mert nincs hozzákqapcsolva egység!", await (await SignIn(web.Browser(), "kapcsolt", Password)).Content.ReadAsStringAsync());
+
+        var admin = web.Browser();
+        await SignInWithUnit(admin, "kapcsolo", unit);
+        string page = await admin.GetStringAsync("/Administrator/FelhasznaloToKezelo");
+        string staff = Regex.Match(page, "<option value=\"(\\d+)\">kapcsolo - ").Groups[1].Value;
+        string user = Regex.Match(page, "<tr id=\"felh(\\d+)\">\\s*<td>kapcsolt</td>").Groups[1].Value;
+        var linked = await PostForm(admin, "/Administrator/FelhasznaloToKezelo?handler=ActiveUser", page, ("getNumberTwo.Ertek1", staff), ("getNumberTwo.Ertek2", user));
+        Assert.Contains("\"id_kezelo\":" + staff, await linked.Content.ReadAsStringAsync());
+
+        Assert.Contains("<span class=\"egyseg\">Üzemorvosi rendelő K</span>", await SignInWithUnit(web.Browser(), "kapcsolt", unit));
+    }
+
+    [Fact]
     public async Task StaffWithoutTheRightIsSentHomeWithTheCodesMessage()
     {
         decimal unit = await web.StaffAsync("jognelkul", "Szemészet B");

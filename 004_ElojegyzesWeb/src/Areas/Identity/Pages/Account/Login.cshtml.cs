@@ -228,7 +228,8 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
 
                         if (ID_KEZELO == 0)
                         {
-                            var fkezelo = await ee.FelhKezelo.CountAsync();
+                            var felh = await userManager.FindByNameAsync(UserName);
+                            ID_KEZELO = await ee.FelhKezelo.Where(x => x.FI_Felhasznalo == felh.Id).Select(x => x.FI_KEZELO).FirstOrDefaultAsync();
                         }
                         HttpContext.Session.SetString("LogValue", Input.UserName);
                         HttpContext.Session.SetString("jelzo", "Sikeres belépés");
