@@ -114,7 +114,9 @@ public class GyseTests(GyseWebFactory web) : IClassFixture<GyseWebFactory>
         await WebSignInTests.SignInWithUnit(browser, user, unit);
         var page = await browser.GetAsync($"/BRITERIO/Recept/GYSE?beteg={patient}&esemeny={patient}");
         Assert.Equal(HttpStatusCode.OK, page.StatusCode);
-        return new Session(browser, await page.Content.ReadAsStringAsync(), unit, patient);
+        string html = await page.Content.ReadAsStringAsync();
+        await WebSignInTests.AssertReferencedFilesAnswer(browser, html);
+        return new Session(browser, html, unit, patient);
     }
 
     static string Gyseid(string json) => JsonDocument.Parse(json).RootElement.GetProperty("gyseid").GetString();

@@ -119,6 +119,10 @@ public class LookupTableTests(LookupTableFactory web) : IClassFixture<LookupTabl
         string after = await Delete(browser, page, second, "FE_JOGSI_TIPUS");
         Assert.Equal(new[] { "B" }, Values(after, "KOD"));
         Assert.Contains($"Menudel('{first}','FE_JOGSI_TIPUS')", after);
+        // The delete cell's icon (<i class="fa-solid fa-trash">) is drawn by the Font Awesome script the layout loads.
+        Assert.Contains("<i class=\"fa-solid fa-trash\"></i>", after);
+        await WebSignInTests.AssertReferencedFilesAnswer(browser, page);
+        Assert.Contains("fa-solid", await browser.GetStringAsync(Regex.Match(page, "src=\"(/lib/fontawesome-free/js/all.min.js[^\"]*)\"").Groups[1].Value));
     }
 
     [Fact]

@@ -117,6 +117,7 @@ public class ProformaDorlenixTests(DorlenixWebFactory web) : IClassFixture<Dorle
         body.Headers.Add("RequestVerificationToken", token);
         Assert.Equal("", await Value(await browser.PostAsync("/Proforma/Proforma?handler=EloszlaTetelCMentes", body)));
         string tetelek = await (await Post("GetEloszlaTetel", ("getNRec.Ertek", eloszla))).Content.ReadAsStringAsync();
+        await WebSignInTests.AssertReferencedFilesAnswer(browser, tetelek);
         Assert.Contains(">EUR</td>", tetelek);
 
         // A new header for the visit, items from the template in EUR, and two pro-formas saved:

@@ -85,6 +85,13 @@ public class WebSignInTests(WebFactory web) : IClassFixture<WebFactory>
         await browser.PostAsync(url, new FormUrlEncodedContent(fields.Append(("__RequestVerificationToken", Token(html)))
             .Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2))));
 
+    /// <summary>Every file of the program that the HTML (with the layout, when a page) loads answers.</summary>
+    internal static async Task AssertReferencedFilesAnswer(HttpClient browser, string html)
+    {
+        foreach (Match m in Regex.Matches(html, "src=\"(/[^\"]+)\""))
+            Assert.True((await browser.GetAsync(m.Groups[1].Value)).IsSuccessStatusCode, m.Groups[1].Value);
+    }
+
     static async Task<HttpResponseMessage> SignIn(HttpClient browser, string user, string password)
     {
         string page = await browser.GetStringAsync("/Identity/Account/Login");
