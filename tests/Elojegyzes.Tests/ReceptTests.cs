@@ -253,6 +253,7 @@ public class ReceptTests(ReceptWebFactory web) : IClassFixture<ReceptWebFactory>
         string list = await s.Post("Receptek", ("getNumberTwoRec.Ertek1", s.Patient.ToString()), ("getNumberTwoRec.Ertek2", s.Patient.ToString()));
         var row = Regex.Match(list, "data-id=\"([0-9]+)\"\\s*data-ttt=\"([^\"]*)\"\\s*data-drugid=\"([0-9]+)\"");
         Assert.Equal(first, row.Groups[1].Value);
+        await WebSignInTests.AssertReferencedFilesAnswer(s.Browser, list);
 
         string again = await s.Post("ReceptUjraFelir", (await s.Drug(row.Groups[2].Value.Trim(), row.Groups[3].Value)).Concat(new[] {
             ("getNNNSRec.Ertek1", first), ("getNNNSRec.Ertek2", s.Patient.ToString()), ("getNNNSRec.Ertek3", s.Unit.ToString()), ("getNNNSRec.Ertek4", "301111") }).ToArray());
@@ -265,6 +266,38 @@ public class ReceptTests(ReceptWebFactory web) : IClassFixture<ReceptWebFactory>
         Assert.StartsWith("*", second);
         Assert.NotEqual(first, second[1..]);
         Assert.Equal(2L, await ReceptWebFactory.Scalar("SELECT count(*) FROM gyfel_oep WHERE fi_beteg = @p AND dozis = 'este 1 tabletta' AND dbszam = 3", ("p", (decimal)s.Patient)));
+    }
+
+    [Fact]
+    public async Task TheServicesPopupMessageIsShownOnceBySiteJs()
+    {
+        var s = await SignedIn("uzenetorvos", "ReceptPage");
+        var print = await WebSignInTests.PostForm(s.Browser, "/FESZ/Recept/Recept?handler=RecNyomtatas", s.Page,
+            ("recNyomtRec.beteg", s.Patient.ToString()), ("recNyomtRec.egyseg", s.Unit.ToString()), ("recNyomtRec.gyfelid", "999999"));
+        Assert.Contains("Nincs nyomtatható recept!", await print.Content.ReadAsStringAsync());
+        string cookie = print.Headers.GetValues("Set-Cookie").Single(c => c.StartsWith("popmessage=")).Split(';')[0];
+
+        // site.js in node with a minimal document: the handler post answers with the cookie, then the next page loads.
+        const string harness = """
+            const jar = {}, shown = [];
+            global.document = {
+              get cookie() { return Object.entries(jar).map(([k, v]) => k + "=" + v).join("; "); },
+              set cookie(c) { const kv = c.split(";")[0], i = kv.indexOf("="); if (/max-age=0/.test(c)) delete jar[kv.slice(0, i)]; else jar[kv.slice(0, i)] = kv.slice(i + 1); },
+              querySelector: () => null, getElementById: () => null, addEventListener: () => {},
+              createElement: () => ({ parts: [], setAttribute() {}, appendChild(c) { this.parts.push(c.textContent); } }),
+              body: { appendChild: b => shown.push(b.parts.join("|")) }
+            };
+            global.window = { location: { pathname: "/FESZ/Recept/Recept" }, setInterval() {} };
+            global.fetch = () => { document.cookie = process.argv[2]; return Promise.resolve({ status: 200 }); };
+            const load = () => require("vm").runInThisContext(require("fs").readFileSync(process.argv[1], "utf8"));
+            load();
+            window.Elo.post("RecNyomtatas", {}).then(() => { load(); console.log(JSON.stringify(shown)); });
+            """;
+        var node = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("node", ["-e", harness,
+            Path.Combine(web.Services.GetRequiredService<IWebHostEnvironment>().WebRootPath, "js", "site.js"), cookie]) { RedirectStandardOutput = true });
+        string output = await node.StandardOutput.ReadToEndAsync();
+        await node.WaitForExitAsync();
+        Assert.Equal("[\"Üzenet!|Nem azonosítható be a felírt recept!|OK\"]", output.Trim());
     }
 
     [Fact]

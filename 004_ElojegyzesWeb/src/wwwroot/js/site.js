@@ -20,6 +20,7 @@
             headers: { "X-Requested-With": "XMLHttpRequest", "RequestVerificationToken": token() },
             credentials: "same-origin"
         }).then(function (r) {
+            popCookie();
             if (r.status === 401) {
                 return r.json().then(function (j) { w.location.href = j.redirectUrl || "/Identity/Account/Login"; throw new Error(j.message); });
             }
@@ -57,6 +58,15 @@
         d.body.appendChild(box);
     }
 
+    // The message a service left in the "popmessage" cookie (AdminService.SetPop): shown once, then cleared.
+    function popCookie() {
+        var m = d.cookie.match(/(?:^|; )popmessage=([^;]*)/);
+        if (!m) return;
+        d.cookie = "popmessage=; path=/; max-age=0";
+        if (m[1]) showMessage(decodeURIComponent(m[1]));
+    }
+    popCookie();
+
     // Functions that the views' modal headers call.
     w.ModelRemove = function (selector) { var el = d.querySelector(selector); if (el) el.remove(); };
     w.ModelHide = function (selector) { var el = d.querySelector(selector); if (el) el.style.display = "none"; };
@@ -91,7 +101,7 @@
         if (!sel) return;
         e.preventDefault();
         fetch(f.action, { method: "POST", body: new FormData(f), headers: { "X-Requested-With": "XMLHttpRequest" }, credentials: "same-origin" })
-            .then(function (r) { return r.text(); })
+            .then(function (r) { popCookie(); return r.text(); })
             .then(function (html) { var el = d.querySelector(sel); if (el) el.innerHTML = html; });
     });
 
