@@ -206,7 +206,9 @@ namespace Elojegyzes
             {
                 // Only templates with at least one item are exported, one row per item. Items with
                 // no end date, or an end date of today or later, are included; the template's own
-                // validity is not checked.
+                // validity is not checked. The amount is the item's base-currency row of
+                // ELOSZLATETEL_DEVIZA, where SaveEloszlaTetelC keeps it, else its own OSSZEG.
+                string alap = AlapDeviza();
                 return (from e in db.ELOSZLA
                         join et in db.ELOSZLATETEL on e.ID_ELOSZLA equals et.IF_ELOSZLA
                         where et.ERV_IG == null || et.ERV_IG >= DateTime.Today
@@ -215,7 +217,7 @@ namespace Elojegyzes
                             e.ERV_TOL,
                             et.MEGNEV,
                             et.MEGNEV_NAV,
-                            et.OSSZEG,
+                            db.ELOSZLATETEL_DEVIZA.Where(d => d.FI_ELOSZLA == et.IF_ELOSZLA && d.FI_BSRSZ == et.ID_BSRSZ && d.FI_DEVIZA == alap).Select(d => d.OSSZEG).FirstOrDefault() ?? et.OSSZEG,
                             et.FI_AFA,
                             et.KONTIR,
                             et.FSZLA,

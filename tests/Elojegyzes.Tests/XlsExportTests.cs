@@ -1,5 +1,6 @@
 using System.Net;
 using System.Text;
+using System.Text.Json;
 using ClosedXML.Excel;
 using Elojegyzes.Data.Entities;
 using Microsoft.AspNetCore.Identity;
@@ -14,7 +15,8 @@ public class XlsExportFactory() : SuffixedWebFactory("_i32");
 /// <summary>
 /// Issue #32, the Excel exports of api/Xls (XlsController) as a signed-in staff member calls them: JSON body,
 /// the antiforgery token in the RequestVerificationToken header. Outside referrals (VIZSKER) and invoice
-/// templates (ELOSZLA, ELOSZLATETEL) are made with SQL; each workbook is opened with ClosedXML.
+/// templates (ELOSZLA) are made with SQL, the templates' items (ELOSZLATETEL with their amounts per currency)
+/// through the template editor's save; each workbook is opened with ClosedXML.
 /// </summary>
 [Collection("web")]
 public class XlsExportTests(XlsExportFactory web) : IClassFixture<XlsExportFactory>
@@ -116,19 +118,29 @@ public class XlsExportTests(XlsExportFactory web) : IClassFixture<XlsExportFacto
     }
 
     [Fact]
-    public async Task InvoiceTemplateExportHoldsTheItemsStillValid()
+    public async Task InvoiceTemplateExportHoldsTheItemsStillValidWithTheAmountsTheEditorSaved()
     {
-        var (browser, token) = await SignInAsync("xlssablon", 32003);
+        var (unit, _) = await web.DoctorAsync("xlssablon", ["proforma"]);
+        var browser = web.CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
+        string token = WebSignInTests.Token(await WebSignInTests.SignInWithUnit(browser, "xlssablon", unit));
         // Template 21 has two items valid today, 22 one valid and one ended, 23 none.
         await Sql("""
             INSERT INTO eloszla (id_eloszla, megnev, erv_tol, megnev_nav) VALUES
              (21, 'Alkalmassági csomag', date '2026-01-01', 'Alk'), (22, 'Labor csomag', date '2026-03-01', 'Lab'), (23, 'Üres sablon', date '2026-01-01', 'Ures');
-            INSERT INTO eloszlatetel (id_bsrsz, if_eloszla, fi_afa, erv_tol, erv_ig, osszeg, megnev, megnev_nav, fszla, kontir) VALUES
-             (1, 21, '27', date '2026-01-01', NULL, 12000, 'Orvosi vizsgálat', 'Orvosi vizsgálat díja', '9111', 'K1'),
-             (2, 21, '27', date '2026-01-01', current_date, 3500, 'Látásvizsgálat', 'Látásvizsgálat díja', '9112', 'K2'),
-             (3, 22, 'AAM', date '2026-03-01', NULL, 2500, 'Vérkép', 'Vérkép díja', '9113', 'K3'),
-             (4, 22, '27', date '2025-01-01', current_date - 1, 999, 'Régi tétel', 'Régi', '9114', 'K4');
             """);
+        // Each item as the editor's script posts it to Proforma's EloszlaTetelCMentes (numbered within its template).
+        async Task Tetel(decimal eloszla, string afa, DateTime? ig, string megnev, string nav, string fszla, string kontir, params (string, decimal)[] osszegek)
+        {
+            string tetel = JsonSerializer.Serialize(new { If_eloszla = eloszla, Id_bsrsz = 0, Afa = afa, Erv_ig = ig, Megnev = megnev, Megnev_nav = nav, Fszla = fszla, Kontir = kontir });
+            string devizak = JsonSerializer.Serialize(osszegek.Select(o => new { Fi_eloszla = eloszla, Fi_deviza = o.Item1, Osszeg = o.Item2 }));
+            var body = new StringContent(JsonSerializer.Serialize(JsonSerializer.Serialize(new { tetel, devizak })), Encoding.UTF8, "application/json");
+            body.Headers.Add("RequestVerificationToken", token);
+            Assert.Equal("", FeszWorkspace.Value(await (await browser.PostAsync("/Proforma/Proforma?handler=EloszlaTetelCMentes", body)).Content.ReadAsStringAsync()));
+        }
+        await Tetel(21, "27", null, "Orvosi vizsgálat", "Orvosi vizsgálat díja", "9111", "K1", ("HUF", 12000m));
+        await Tetel(21, "27", DateTime.Today, "Látásvizsgálat", "Látásvizsgálat díja", "9112", "K2", ("EUR", 9m), ("HUF", 3500m));
+        await Tetel(22, "AAM", null, "Vérkép", "Vérkép díja", "9113", "K3", ("HUF", 2500m));
+        await Tetel(22, "27", DateTime.Today.AddDays(-1), "Régi tétel", "Régi", "9114", "K4", ("HUF", 999m));
 
         var answer = await Post(browser, token, "EloszlaExport", null);
         Assert.Equal($"Arlista_Beolvasasra_{DateTime.Now:yyyy-MM-dd}-ig.xlsx", answer.Content.Headers.ContentDisposition.FileName);
@@ -137,7 +149,7 @@ public class XlsExportTests(XlsExportFactory web) : IClassFixture<XlsExportFacto
         Assert.Equal("Sablon megnevezése", rows[0][0]);
         Assert.Equal(["Alkalmassági csomag|2026.01.01|Látásvizsgálat|Látásvizsgálat díja|3500|27|K2|9112|21|2",
                       "Alkalmassági csomag|2026.01.01|Orvosi vizsgálat|Orvosi vizsgálat díja|12000|27|K1|9111|21|1",
-                      "Labor csomag|2026.03.01|Vérkép|Vérkép díja|2500|AAM|K3|9113|22|3"],
+                      "Labor csomag|2026.03.01|Vérkép|Vérkép díja|2500|AAM|K3|9113|22|1"],
             rows.Skip(1).Select(r => string.Join("|", r)).Order(StringComparer.Ordinal));
     }
 
