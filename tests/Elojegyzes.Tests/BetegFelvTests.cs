@@ -112,6 +112,8 @@ public class BetegFelvTests(BetegFelvFactory web) : IClassFixture<BetegFelvFacto
         Assert.DoesNotContain("Nagy Cecília", found);
 
         string html = await Open(b, kiss.Beteg);
+        Assert.DoesNotContain("TAJ", html); // the header shows only what the page fills: no empty TAJ or job labels
+        Assert.DoesNotContain("Foglalkoz", html);
         Assert.Contains("2026.03.02 08:00", html);
         Assert.Contains("2026.05.06 09:15", html);
         Assert.DoesNotContain("2026.04.01", html);
