@@ -2,20 +2,6 @@
 namespace Elojegyzes.Models
 {
     /// <summary>
-    /// Earlier prescriptions of one visit. The parameterless constructor does not create
-    /// korabbiReceptekRecs, so the list stays null until it is assigned.
-    /// </summary>
-    public class KorabbiReceptClass
-    {
-        public decimal beteg { get; set; }
-		public decimal history { get; set; }
-        public bool LezartEsemeny { get; set; }
-		public List<KorabbiReceptekRec> korabbiReceptekRecs { get; set; }
-
-        public KorabbiReceptClass() { }
-    }
-
-    /// <summary>
     /// Earlier aid records, shaped like KorabbiReceptClass. korabbiGYSEkRecs also stays null until
     /// it is assigned.
     /// </summary>
