@@ -62,7 +62,10 @@ public static class PostgresStandInExtensions
 /// After the context's own OnModelCreating: table names set by ToTable are lower-cased too (the naming
 /// convention leaves them); keys that SQL Server numbers itself (UseIdentityColumn, which sets SQL
 /// Server's annotation only) get generated values, decimal ones from a sequence named table_seq;
-/// NEWID() defaults become gen_random_uuid(). DbLog's table is left to LogDbContext, which owns it.
+/// NEWID() defaults become gen_random_uuid(); percentages (decimals named ..._SZAZ) get numeric(18,2), SQL
+/// Server's decimal without a set precision, so they come back with two decimals, whose text GYSE cuts
+/// ("70.00" → "70.0 %"); other decimals stay unscaled (as numeric(18,2), ids and whole numbers would read
+/// "1.00"). DbLog's table is left to LogDbContext, which owns it.
 /// </summary>
 public class StandInModelCustomizer(ModelCustomizerDependencies dependencies) : RelationalModelCustomizer(dependencies)
 {
@@ -79,6 +82,8 @@ public class StandInModelCustomizer(ModelCustomizerDependencies dependencies) : 
             {
                 if (property.GetDefaultValueSql() is string sql)
                     property.SetDefaultValueSql(Regex.Replace(sql, @"NEWID\(\)", "gen_random_uuid()", RegexOptions.IgnoreCase));
+                if (property.Name.EndsWith("_SZAZ") && property.GetColumnType() == null)
+                    property.SetColumnType("numeric(18,2)");
                 if (property["SqlServer:ValueGenerationStrategy"]?.ToString() != "IdentityColumn")
                     continue;
                 property.ValueGenerated = ValueGenerated.OnAdd;

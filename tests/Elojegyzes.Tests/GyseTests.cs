@@ -190,6 +190,18 @@ public class GyseTests(GyseWebFactory web) : IClassFixture<GyseWebFactory>
         Assert.Equal(1L, await GyseWebFactory.Scalar("SELECT count(*) FROM szakvelemeny WHERE fi_beteg = @p AND fi_pupha_gyogysz = 2001 AND fi_bno = 4", ("p", (decimal)s.Patient)));
     }
 
+    /// <summary>Issue #41: an aid whose support percentages are stored as whole numbers (80, 90) shows them in its data
+    /// popup cut to four characters, as from SQL Server's two decimals.</summary>
+    [Fact]
+    public async Task TheDataPopupOfAnAidWithWholeNumberPercentagesOpens()
+    {
+        var s = await SignedIn("gyseszazalek", "GysePage");
+        await GyseWebFactory.Sql("UPDATE pupha_gyogysz SET norm_szaz = 80, euem_szaz = 90 WHERE id_gyogysz = 2002");
+        string info = await s.Post("KivalasztottGyogyszerInfo", ("gyInfoPop.DrugTTT", "401002"), ("gyInfoPop.popup", "false"));
+        Assert.Contains("<tr><th>Normatív támogatás</th><td>80.0 %</td></tr>", info);
+        Assert.Contains("<tr><th>Eü. emelt támogatás</th><td>90.0 %</td></tr>", info);
+    }
+
     [Fact]
     public async Task StaffWithoutTheAidRightIsSentHomeAndTheWorkerPropertyPageOpens()
     {

@@ -201,7 +201,7 @@ public class ReceptTests(ReceptWebFactory web) : IClassFixture<ReceptWebFactory>
     {
         var s = await SignedIn("adatorvos", "ReceptPage");
         string info = await s.Post("KivalasztottGyogyszerInfo", (await s.Drug("301111")).Append(("gyInfoPop.popup", "false")).ToArray());
-        Assert.Contains("<tr><th>Eü. emelt támogatás</th><td>70 %</td></tr>", info);
+        Assert.Contains("<tr><th>Eü. emelt támogatás</th><td>70.00 %</td></tr>", info);
 
         string form = await Choose(s, "301111");
         Assert.Contains("id=\"szakvLetrehozBtn\"", form); // its EU point 12 needs a specialist
