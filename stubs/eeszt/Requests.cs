@@ -13,8 +13,8 @@
 //   REC  GetPrescriptionList                                 the patient's e-prescriptions into EESZT_RECEPT_LISTA
 //   EGYSE prescriptionCreate (KERES = "gyse|GYFEL_GYSE id")  medical aid prescription; its id into GYFEL_GYSE.EESZT_ID
 //   BEU  addReferral, deleteReferral (KERES = EESZT_BEUTALO id)  e-referral; EESZT_ID / EESZT_VERSION / ALLAPOT back
-//   VEN  addCertificate (KERES = VEN id)                     driving-licence medical certificate; its number back
 //   SELF puphaxUpdate                                         drug catalogue refresh (Puphax.cs)
+// Driving-licence certificates (VEN) come through no request: the rows marked sendable are taken (Certificates).
 using System.Globalization;
 using System.Xml.Linq;
 
@@ -73,7 +73,6 @@ public sealed partial class Service
         ("EGYSE", "prescriptionCreate") => AidPrescription(r),
         ("BEU", "addReferral") => Referral(r, delete: false),
         ("BEU", "deleteReferral") => Referral(r, delete: true),
-        ("VEN", "addCertificate") => DrivingCertificate(r),
         ("SELF", "puphaxUpdate") => PuphaxUpdate(),
         var (m, f) => throw new Refused($"Ismeretlen EESZT kérés: {m}/{f}")
     };
@@ -351,23 +350,49 @@ public sealed partial class Service
         return referral.EesztId;
     }
 
-    string DrivingCertificate(Row r)
+    /// <summary>
+    /// VEN, the driving-licence medical certificates (not a request of the queue: FESZService.SaveEesztJogsi marks
+    /// every saved row KULDHETO 'I', sendable). A row is taken (KULDHETO 'F'), checked from its own values and its
+    /// VEN_KORLATOZAS rows, kept in the store (sent again: updated under the same EESZT id) and answered: KULDHETO 'N',
+    /// ERKEZTETESAZONOSITO, IGAZOLASSTATUSZ ROGZITETT with EESZT_ID, or "ELUTASITVA: " and why.
+    /// </summary>
+    void Certificates()
     {
-        if (!decimal.TryParse(r.S("keres"), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal id))
-            throw new Refused("Hiányzik az igazolás azonosítója!");
-        var v = db.One(@"SELECT v.*, e.megnevezes AS eredmeny FROM ven v LEFT JOIN ven_vizsgalateredmenye e ON e.id_ven_vizsgalateredmenye = v.fi_ven_vizsgalateredmenye
-            WHERE v.id_ven = @p0", id) ?? throw new Refused("Nincs ilyen vezetői engedély igazolás: " + id);
+        foreach (var v in db.Query(@"SELECT v.*, e.megnevezes AS eredmeny FROM ven v
+            LEFT JOIN ven_vizsgalateredmenye e ON e.id_ven_vizsgalateredmenye = v.fi_ven_vizsgalateredmenye WHERE v.kuldheto = 'I' ORDER BY v.id_ven"))
+        {
+            decimal id = v.D("id_ven").Value;
+            if (db.Exec("UPDATE ven SET kuldheto = 'F' WHERE id_ven = @p0 AND kuldheto = 'I'", id) != 1)
+                continue;
+            string eesztId = v.S("eeszt_id"), status = "ROGZITETT";
+            try { eesztId = Certificate(v, id); }
+            catch (Refused ex) { status = "ELUTASITVA: " + ex.Message; }
+            catch (Exception ex)
+            {
+                status = "Hiba a kérés feldolgozásában: " + ex.Message;
+                Console.Error.WriteLine($"{db.Name} VEN {id}: {ex}");
+            }
+            string receipt = "ERK" + store.Next().ToString("D8");
+            store.Save();
+            db.Exec("UPDATE ven SET kuldheto = 'N', eeszt_id = @p1, erkeztetesazonosito = @p2, igazolasstatusz = @p3 WHERE id_ven = @p0", id, eesztId, receipt, status);
+        }
+    }
+
+    string Certificate(Row v, decimal id)
+    {
         if (v.D("fi_ven_vizsgalateredmenye") == null) throw new Refused("Az igazolásról hiányzik a vizsgálat eredménye!");
+        var codes = db.Query(@"SELECT r.fi_ven_korlkod, k.kod, k.aktiv FROM ven_korlatozas r LEFT JOIN ven_korlkod k ON k.id_ven_korlkod = r.fi_ven_korlkod
+            WHERE r.fi_ven = @p0 ORDER BY k.kod", id);
+        if (codes.FirstOrDefault(k => k.S("aktiv") != "I") is { } bad)
+            throw new Refused("Érvénytelen korlátozás kód: " + (bad.S("kod") ?? bad.S("fi_ven_korlkod")));
         var p = PatientRow(v.D("fi_beteg"));
         var patient = store.Patient(Taj(p), p.S("betegnev"));
-        if (patient.Certificates.Any(c => c.Source == Source && c.LocalId == id)) throw new Refused("Az igazolás már az EESZT-ben van!");
-        var cert = new Certificate
-        {
-            Number = "VEN" + store.Next().ToString("D8"), Status = "ROGZITETT", Document = v.S("okmanyszama"), Result = v.S("eredmeny"),
-            Issued = Now, LocalId = id, Source = Source,
-        };
-        patient.Certificates.Add(cert);
-        db.Exec("UPDATE ven SET orvosiigazolasszama = @p1, igazolasstatusz = @p2 WHERE id_ven = @p0", id, cert.Number, cert.Status);
+        var cert = patient.Certificates.FirstOrDefault(c => c.Source == Source && c.LocalId == id);
+        if (cert == null)
+            patient.Certificates.Add(cert = new Certificate { Number = "VEN" + store.Next().ToString("D8"), Status = "ROGZITETT", Issued = Now, LocalId = id, Source = Source });
+        cert.Document = v.S("okmanyszama");
+        cert.Result = v.S("eredmeny");
+        cert.Restrictions = codes.Select(k => k.S("kod")).ToList();
         return cert.Number;
     }
 }

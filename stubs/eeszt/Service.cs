@@ -25,6 +25,7 @@ public sealed partial class Service(Db db, Store store)
         Token("eeszt_mobiltoken", "motp", mobile: true);
         Eszig();
         Requests();
+        Certificates();
     }
 
     /// <summary>Takes a row for this agent: true when no other agent answered it meanwhile.</summary>

@@ -95,6 +95,8 @@ public sealed class Certificate
     public DateTime Issued { get; set; }
     public decimal LocalId { get; set; }
     public string Source { get; set; }
+    /// <summary>Codes (VEN_KORLKOD.KOD) of the certificate's restrictions.</summary>
+    public List<string> Restrictions { get; set; } = new();
 }
 
 public sealed class FamilyItem

@@ -143,6 +143,11 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         Assert.Equal(0, await web.Db(db => db.FE_JOGSI.CountAsync(j => j.FI_MUNKAVALLALO == dolgozo)));
         Assert.Equal(0, await web.Db(db => db.FE_JOGSI_KORLATOZAS.CountAsync(k => k.FI_JOGSI == ids[1])));
     }
+    /// <summary>The fields of a certificate's form that have a value, as the browser posts them.</summary>
+    static Dictionary<string, string> VenFields(string form) =>
+        System.Text.RegularExpressions.Regex.Matches(form, "name=\"(EesztJogositvany\\.\\w+)\" value=\"([^\"]*)\"")
+            .ToDictionary(m => m.Groups[1].Value, m => System.Net.WebUtility.HtmlDecode(m.Groups[2].Value));
+
     [Fact]
     public async Task AnEesztLicenceCertificateStartsFromThePatientIsSavedListedAndGetsItsRestrictions()
     {
@@ -155,8 +160,7 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         });
         string uj = await Post(browser, token, "EesztJogositvanyokCreate", ("getNumberRec.Ertek", beteg.ToString()));
         Assert.Contains("name=\"EesztJogositvany.VISELTVEZETEKNEV\" value=\"Vezető\"", uj);
-        var fields = System.Text.RegularExpressions.Regex.Matches(uj, "name=\"(EesztJogositvany\\.\\w+)\" value=\"([^\"]*)\"")
-            .ToDictionary(m => m.Groups[1].Value, m => System.Net.WebUtility.HtmlDecode(m.Groups[2].Value));
+        var fields = VenFields(uj);
         fields["EesztJogositvany.EUSZOLG_AZONOSITO"] = "1234567890AB";
         (string, string)[] Ven(string engedely) =>
             [.. fields.Select(f => (f.Key, f.Value)), ("EesztJogositvany.VEZETOIENGEDELYSZAMA", engedely)];
@@ -171,5 +175,38 @@ public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<Fe
         await Post(browser, token, "SaveEesztJogsiKorlatozasok", ("getDDDISSSSRec.ErtekD1", id1), ("getDDDISSSSRec.ErtekIA1", "2"));
         Assert.Contains("value=\"2\" checked", await Post(browser, token, "EesztJogsiKorlListView", ("getNumberRec.Ertek", id1)));
         Assert.DoesNotContain("value=\"1\" checked", await Post(browser, token, "EesztJogsiKorlListView", ("getNumberRec.Ertek", id1)));
+    }
+
+    /// <summary>Issue #41: two certificates saved (both sendable), one with the examination's result and one without; the
+    /// EESZT agent stand-in takes both: the first listed with its EESZT id, the second refused, its status saying why.</summary>
+    [Fact]
+    public async Task SavedLicenceCertificatesAreAnsweredByTheEesztAgentAndListedWithTheirEesztIds()
+    {
+        var (browser, _, token, beteg, _, _) = await OpenAsync("ven41", "Küldött Kornél");
+        decimal alkalmas = await web.Db(async db =>
+        {
+            var e = new VEN_VIZSGALATEREDMENYE { KOD = "1", MEGNEVEZES = "Alkalmas", AKTIV = "I" };
+            db.Add(e);
+            await db.SaveChangesAsync();
+            return e.ID_VEN_VIZSGALATEREDMENYE;
+        });
+        var fields = VenFields(await Post(browser, token, "EesztJogositvanyokCreate", ("getNumberRec.Ertek", beteg.ToString())));
+        fields["EesztJogositvany.EUSZOLG_AZONOSITO"] = "123456789";
+        fields["EesztJogositvany.FI_VEN_VIZSGALATEREDMENYE"] = alkalmas.ToString();
+        await Post(browser, token, "SaveEesztJogositvany", [.. fields.Select(f => (f.Key, f.Value))]);
+        fields.Remove("EesztJogositvany.FI_VEN_VIZSGALATEREDMENYE");
+        await Post(browser, token, "SaveEesztJogositvany", [.. fields.Select(f => (f.Key, f.Value))]);
+
+        List<VEN> ven = [];
+        for (int i = 0; i < 60 && ven.Count(v => v.KULDHETO == "N") < 2; i++)
+        {
+            await Task.Delay(500);
+            ven = await web.Db(db => db.VEN.AsNoTracking().Where(v => v.FI_BETEG == beteg).OrderBy(v => v.ID_VEN).ToListAsync());
+        }
+        Assert.Equal(("ROGZITETT", "ELUTASITVA: Az igazolásról hiányzik a vizsgálat eredménye!"), (ven[0].IGAZOLASSTATUSZ, ven[1].IGAZOLASSTATUSZ));
+        Assert.StartsWith("VEN", ven[0].EESZT_ID);
+        string list = await Post(browser, token, "EesztJogositvanyokList", ("getNumberRec.Ertek", beteg.ToString()));
+        Assert.Contains($"<td>{ven[0].EESZT_ID}</td>", list);
+        Assert.Contains($"<td>{ven[1].ERKEZTETESAZONOSITO}</td>", list);
     }
 }
