@@ -13,6 +13,7 @@
 //   REC  GetPrescriptionList                                 the patient's e-prescriptions into EESZT_RECEPT_LISTA
 //   EGYSE prescriptionCreate (KERES = "gyse|GYFEL_GYSE id")  medical aid prescription; its id into GYFEL_GYSE.EESZT_ID
 //   BEU  addReferral, deleteReferral (KERES = EESZT_BEUTALO id)  e-referral; EESZT_ID / EESZT_VERSION / ALLAPOT back
+//   BEU  searchReferral                                      the patient's (FI_BETEG) e-referrals, sent from any unit, into EESZT_BEUTALO_KERESES
 //   SELF puphaxUpdate                                         drug catalogue refresh (Puphax.cs)
 // Driving-licence certificates (VEN) come through no request: the rows marked sendable are taken (Certificates).
 using System.Globalization;
@@ -73,6 +74,7 @@ public sealed partial class Service
         ("EGYSE", "prescriptionCreate") => AidPrescription(r),
         ("BEU", "addReferral") => Referral(r, delete: false),
         ("BEU", "deleteReferral") => Referral(r, delete: true),
+        ("BEU", "searchReferral") => SearchReferrals(r),
         ("SELF", "puphaxUpdate") => PuphaxUpdate(),
         var (m, f) => throw new Refused($"Ismeretlen EESZT kérés: {m}/{f}")
     };
@@ -321,7 +323,9 @@ public sealed partial class Service
     {
         if (!decimal.TryParse(r.S("keres"), NumberStyles.Number, CultureInfo.InvariantCulture, out decimal id))
             throw new Refused("Hiányzik a beutaló azonosítója!");
-        var b = db.One("SELECT * FROM eeszt_beutalo WHERE id_eeszt_beutalo = @p0", id) ?? throw new Refused("Nincs ilyen beutaló: " + id);
+        var b = db.One(@"SELECT b.*, k.kezelonev, k.antsz, e.belsokod, e.egysegnev FROM eeszt_beutalo b LEFT JOIN kezelo k ON k.id_kezelo = b.fi_kezelo
+            LEFT JOIN history h ON h.id_history = b.fi_history LEFT JOIN egyseg e ON e.id_egyseg = h.fi_egyseg WHERE b.id_eeszt_beutalo = @p0", id)
+            ?? throw new Refused("Nincs ilyen beutaló: " + id);
         var p = PatientRow(b.D("fi_beteg"));
         var patient = store.Patient(Taj(p), p.S("betegnev"));
         var referral = patient.Referrals.FirstOrDefault(x => x.Source == Source && x.LocalId == id);
@@ -344,10 +348,30 @@ public sealed partial class Service
             referral.Bno = b.S("bno");
             referral.Target = b.S("ellintnev");
             referral.ValidTo = b.T("ervenyesseg");
+            (referral.TargetCode, referral.TargetDeptCode, referral.TargetDept) = (b.S("ellintkod"), b.S("ellegyskod"), b.S("ellegysnev"));
+            (referral.Doctor, referral.Stamp, referral.IssuerCode, referral.Issuer) = (b.S("kezelonev"), b.S("antsz"), b.S("belsokod"), b.S("egysegnev"));
         }
         db.Exec("UPDATE eeszt_beutalo SET eeszt_id = @p1, eeszt_version = @p2, beutaloazonosito = @p1, allapot = @p3 WHERE id_eeszt_beutalo = @p0",
             id, referral.EesztId, referral.Version.ToString(), referral.Status);
         return referral.EesztId;
+    }
+
+    string SearchReferrals(Row r)
+    {
+        var p = PatientRow(r.D("fi_beteg"));
+        var patient = store.Patient(Taj(p), p.S("betegnev"));
+        decimal beteg = p.D("id_beteg").Value;
+        db.Exec("DELETE FROM eeszt_beutalo_kereses WHERE fi_beteg = @p0", beteg);
+        foreach (var x in patient.Referrals)
+            db.Insert("eeszt_beutalo_kereses", new Dictionary<string, object>
+            {
+                ["fi_beteg"] = beteg, ["fi_kezelo"] = r.D("fi_kezelo"), ["fi_history"] = r.D("fi_history"), ["taj"] = Taj(p), ["betegnev"] = p.S("betegnev"),
+                ["beutaloazonosito"] = x.EesztId, ["eeszt_id"] = x.EesztId, ["eeszt_version"] = x.Version.ToString(), ["allapot"] = x.Status,
+                ["beutalotipus"] = x.Type, ["bno"] = x.Bno, ["kiallitas"] = x.Issued, ["ervenyesseg"] = x.ValidTo, ["ellintkod"] = x.TargetCode,
+                ["ellintnev"] = x.Target, ["ellegyskod"] = x.TargetDeptCode, ["ellegysnev"] = x.TargetDept, ["orvosnev"] = x.Doctor,
+                ["pecsetszam"] = x.Stamp, ["beuintkod"] = x.IssuerCode, ["beuintnev"] = x.Issuer,
+            });
+        return $"{patient.Referrals.Count} beutaló";
     }
 
     /// <summary>

@@ -80,6 +80,14 @@ public sealed class Referral
     public string Type { get; set; }
     public string Bno { get; set; }
     public string Target { get; set; }
+    public string TargetCode { get; set; }
+    public string TargetDeptCode { get; set; }
+    public string TargetDept { get; set; }
+    /// <summary>The referring doctor (name, stamp number) and institution (code, name).</summary>
+    public string Doctor { get; set; }
+    public string Stamp { get; set; }
+    public string IssuerCode { get; set; }
+    public string Issuer { get; set; }
     public DateTime Issued { get; set; }
     public DateTime? ValidTo { get; set; }
     public decimal LocalId { get; set; }

@@ -171,6 +171,26 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         return f.Select(x => (x.Key, x.Value)).ToArray();
     }
 
+    /// <summary>The helper console of a staff member signed in there to EESZT (the agent stand-in's user).</summary>
+    static async Task<string> EesztConsoleAsync(HttpClient browser)
+    {
+        string console = await browser.GetStringAsync("/Admin/EesztSeged");
+        var eeszt = await WebSignInTests.PostForm(browser, "/Admin/EesztSeged?handler=EesztTokenLogin", console, ("eesztLoginRec.User", "dr.kovacs.anna"), ("eesztLoginRec.Pwd", "Anna-Eeszt-24"));
+        Assert.Equal("I", Value(await eeszt.Content.ReadAsStringAsync()));
+        return console;
+    }
+
+    /// <summary>A BEU request of the visit through the helper console's queue handler, as the panel's script sends it; "" or the refusal.</summary>
+    static async Task<string> SendAsync(HttpClient browser, string console, Unit unit, Visit v, string fuggveny, string keres)
+    {
+        var key = Value(await (await WebSignInTests.PostForm(browser, "/IdKey", console)).Content.ReadAsStringAsync());
+        string E(decimal x) => AesCryptoJsCompat.EncryptToCryptoJs(x.ToString(), key);
+        var r = await WebSignInTests.PostForm(browser, "/Admin/EesztSeged?handler=EesztProcess", console, ("processH.Il_kezelo", E(unit.Kezelo)), ("processH.Modul", "BEU"),
+            ("processH.Fuggveny", fuggveny), ("processH.Il_history", E(v.Hist)), ("processH.ExtraParam", keres), ("processH.Il_vizsker", E(0)),
+            ("processH.Il_egyseg", E(unit.Id)), ("processH.Close", "false"), ("processH.Il_beteg", E(v.Beteg)));
+        return Value(await r.Content.ReadAsStringAsync());
+    }
+
     /// <summary>Job 2: two EESZT referrals written for the open visit (one without a target institution, to be
     /// chosen later), listed, one edited (another patient's is not opened), both sent to the EESZT agent stand-in
     /// from the helper console's queue as the panel's script does — the one without a BNO code refused, then sent
@@ -198,18 +218,8 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         Assert.Contains("Látásromlás, képernyős munka.</textarea>", szerk);
 
         // Signed in to EESZT on the helper console; the panel's script sends through its queue handler.
-        string console = await browser.GetStringAsync("/Admin/EesztSeged");
-        var eeszt = await WebSignInTests.PostForm(browser, "/Admin/EesztSeged?handler=EesztTokenLogin", console, ("eesztLoginRec.User", "dr.kovacs.anna"), ("eesztLoginRec.Pwd", "Anna-Eeszt-24"));
-        Assert.Equal("I", Value(await eeszt.Content.ReadAsStringAsync()));
-        async Task<string> Kuld(decimal id)
-        {
-            var key = Value(await (await WebSignInTests.PostForm(browser, "/IdKey", console)).Content.ReadAsStringAsync());
-            string E(decimal x) => AesCryptoJsCompat.EncryptToCryptoJs(x.ToString(), key);
-            var r = await WebSignInTests.PostForm(browser, "/Admin/EesztSeged?handler=EesztProcess", console, ("processH.Il_kezelo", E(unit.Kezelo)), ("processH.Modul", "BEU"),
-                ("processH.Fuggveny", "addReferral"), ("processH.Il_history", E(v.Hist)), ("processH.ExtraParam", id.ToString()), ("processH.Il_vizsker", E(0)),
-                ("processH.Il_egyseg", E(unit.Id)), ("processH.Close", "false"), ("processH.Il_beteg", E(v.Beteg)));
-            return Value(await r.Content.ReadAsStringAsync());
-        }
+        string console = await EesztConsoleAsync(browser);
+        Task<string> Kuld(decimal id) => SendAsync(browser, console, unit, v, "addReferral", id.ToString());
         Assert.Equal("", await Kuld(id1));
         Assert.Equal("A beutalóról hiányzik a BNO kód!", await Kuld(id2));
         Assert.StartsWith("*", Value(await Post(browser, token, "EesztBeutaloSave", Form(szerk, ("eesztBeutaloRec.BNO", "H5200"), ("eesztBeutaloRec.BEUTALOSZOVEG", "Látásromlás, szemészeti vizsgálat.")))));
@@ -228,5 +238,34 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         string talalt = await Post(browser, token, "EesztBeutaloKeresesList", ("getNumberRec.Ertek", v.Beteg.ToString()));
         Assert.Contains("<td>BEU77000001</td>", talalt);
         Assert.Contains("<td>BEU77000002</td>", talalt);
+    }
+
+    /// <summary>Issue #41: a referral sent to the EESZT from a visit at one unit is found by the EESZT referral search
+    /// (BEU searchReferral, sent from the helper console) of the same patient's visit at another unit.</summary>
+    [Fact]
+    public async Task AReferralSentFromOneVisitIsFoundByTheSearchOfAnother()
+    {
+        var unit = await UnitAsync("kuld41");
+        var v = await VisitAsync(unit, "Keresett Kata");
+        var (browser, token) = await OpenAsync("kuld41", unit, v);
+        string uj = await Post(browser, token, "EesztBeutaloCreate", ("Get4N.Ertek1", "0"), ("Get4N.Ertek2", v.Hist.ToString()), ("Get4N.Ertek3", v.Beteg.ToString()), ("Get4N.Ertek4", unit.Kezelo.ToString()));
+        string id = Value(await Post(browser, token, "EesztBeutaloSave", Form(uj, ("eesztBeutaloRec.BNO", "M5450"), ("eesztBeutaloRec.ELLINTNEV", "Megyei Kórház"))))[1..];
+        Assert.Equal("", await SendAsync(browser, await EesztConsoleAsync(browser), unit, v, "addReferral", id));
+        string eesztId = await web.Db(db => db.EESZT_BEUTALO.Where(b => b.ID_EESZT_BEUTALO == decimal.Parse(id)).Select(b => b.EESZT_ID).SingleAsync());
+
+        var masik = await UnitAsync("keres41");
+        var v2 = v with { Hist = await web.Db(async db =>
+        {
+            var h = new HISTORY { FI_BETEG = v.Beteg, FI_EGYSEG = masik.Id, FI_KEZELOORVOS = masik.Kezelo, FI_FELVIVO = masik.Kezelo, FI_KEZELO = masik.Kezelo, HISTTIPUS = "E", HISTLEZARVA = "N", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now };
+            db.Add(h);
+            await db.SaveChangesAsync();
+            return h.ID_HISTORY;
+        }) };
+        var (kereso, token2) = await OpenAsync("keres41", masik, v2);
+        Assert.Contains("Nincs talált beutaló.", await Post(kereso, token2, "EesztBeutaloKeresesList", ("getNumberRec.Ertek", v.Beteg.ToString())));
+        Assert.Equal("", await SendAsync(kereso, await EesztConsoleAsync(kereso), masik, v2, "searchReferral", ""));
+        string talalt = await Post(kereso, token2, "EesztBeutaloKeresesList", ("getNumberRec.Ertek", v.Beteg.ToString()));
+        Assert.Contains($"<td>{eesztId}</td>", talalt);
+        Assert.Contains("<td>Üzemorvos kuld41 ", talalt);   // the unit that sent it
     }
 }
