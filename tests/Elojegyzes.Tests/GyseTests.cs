@@ -114,9 +114,7 @@ public class GyseTests(GyseWebFactory web) : IClassFixture<GyseWebFactory>
         await WebSignInTests.SignInWithUnit(browser, user, unit);
         var page = await browser.GetAsync($"/BRITERIO/Recept/GYSE?beteg={patient}&esemeny={patient}");
         Assert.Equal(HttpStatusCode.OK, page.StatusCode);
-        string html = await page.Content.ReadAsStringAsync();
-        await WebSignInTests.AssertReferencedFilesAnswer(browser, html);
-        return new Session(browser, html, unit, patient);
+        return new Session(browser, await page.Content.ReadAsStringAsync(), unit, patient);
     }
 
     static string Gyseid(string json) => JsonDocument.Parse(json).RootElement.GetProperty("gyseid").GetString();
@@ -125,6 +123,7 @@ public class GyseTests(GyseWebFactory web) : IClassFixture<GyseWebFactory>
     public async Task AListOfTwoAidsIsSavedAndItsEesztPrescriptionIsQueuedAndAnswered()
     {
         var s = await SignedIn("gyseorvos", "GysePage", "EESZTsegedPage");
+        await WebSignInTests.AssertReferencedFilesAnswer(s.Browser, s.Page);
         // Signed in to EESZT (the agent stand-in's user), as the aid's e-prescription needs.
         string console = await s.Browser.GetStringAsync("/Admin/EesztSeged");
         var eeszt = await WebSignInTests.PostForm(s.Browser, "/Admin/EesztSeged?handler=EesztTokenLogin", console,

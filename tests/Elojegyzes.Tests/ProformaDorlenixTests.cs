@@ -70,6 +70,14 @@ public class ProformaDorlenixTests(DorlenixWebFactory web) : IClassFixture<Dorle
     }
 
     /// <summary>A handler's ag&lt;string&gt; answer ("" = saved).</summary>
+    /// <summary>A template item and its amounts per currency as proforma.js posts them to EloszlaTetelCMentes: a JSON string of tetel and devizak, each itself JSON.</summary>
+    internal static Task<HttpResponseMessage> SaveTetel(HttpClient browser, string token, object tetel, object devizak)
+    {
+        var body = new StringContent(JsonSerializer.Serialize(JsonSerializer.Serialize(new { tetel = JsonSerializer.Serialize(tetel), devizak = JsonSerializer.Serialize(devizak) })), Encoding.UTF8, "application/json");
+        body.Headers.Add("RequestVerificationToken", token);
+        return browser.PostAsync("/Proforma/Proforma?handler=EloszlaTetelCMentes", body);
+    }
+
     static async Task<string> Value(HttpResponseMessage r)
     {
         Assert.Equal(HttpStatusCode.OK, r.StatusCode);
@@ -111,11 +119,8 @@ public class ProformaDorlenixTests(DorlenixWebFactory web) : IClassFixture<Dorle
             eloszla = (await scope.ServiceProvider.GetRequiredService<EloDbContext>().ELOSZLA.SingleAsync(e => e.MEGNEV == "Alapcsomag")).ID_ELOSZLA.ToString();
         Assert.Contains($"<tr data-id=\"{eloszla}\">", lista);
         Assert.Contains("<td>Laborcsomag</td>", lista);
-        string tetel = JsonSerializer.Serialize(new { If_eloszla = decimal.Parse(eloszla), Id_bsrsz = 0, Afa = "27", Megnev = "Vérkép" });
-        string devizak = JsonSerializer.Serialize(new[] { new { Id = 0, Fi_eloszla = decimal.Parse(eloszla), Fi_deviza = "HUF", Osszeg = 3000m, Fi_bsrsz = 0 }, new { Id = 0, Fi_eloszla = decimal.Parse(eloszla), Fi_deviza = "EUR", Osszeg = 8m, Fi_bsrsz = 0 } });
-        var body = new StringContent(JsonSerializer.Serialize(JsonSerializer.Serialize(new { tetel, devizak })), Encoding.UTF8, "application/json");
-        body.Headers.Add("RequestVerificationToken", token);
-        Assert.Equal("", await Value(await browser.PostAsync("/Proforma/Proforma?handler=EloszlaTetelCMentes", body)));
+        Assert.Equal("", await Value(await SaveTetel(browser, token, new { If_eloszla = decimal.Parse(eloszla), Id_bsrsz = 0, Afa = "27", Megnev = "Vérkép" },
+            new[] { new { Id = 0, Fi_eloszla = decimal.Parse(eloszla), Fi_deviza = "HUF", Osszeg = 3000m, Fi_bsrsz = 0 }, new { Id = 0, Fi_eloszla = decimal.Parse(eloszla), Fi_deviza = "EUR", Osszeg = 8m, Fi_bsrsz = 0 } })));
         string tetelek = await (await Post("GetEloszlaTetel", ("getNRec.Ertek", eloszla))).Content.ReadAsStringAsync();
         await WebSignInTests.AssertReferencedFilesAnswer(browser, tetelek);
         Assert.Contains(">EUR</td>", tetelek);

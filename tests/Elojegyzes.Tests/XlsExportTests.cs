@@ -1,6 +1,5 @@
 using System.Net;
 using System.Text;
-using System.Text.Json;
 using ClosedXML.Excel;
 using Elojegyzes.Data.Entities;
 using Microsoft.AspNetCore.Identity;
@@ -131,11 +130,9 @@ public class XlsExportTests(XlsExportFactory web) : IClassFixture<XlsExportFacto
         // Each item as the editor's script posts it to Proforma's EloszlaTetelCMentes (numbered within its template).
         async Task Tetel(decimal eloszla, string afa, DateTime? ig, string megnev, string nav, string fszla, string kontir, params (string, decimal)[] osszegek)
         {
-            string tetel = JsonSerializer.Serialize(new { If_eloszla = eloszla, Id_bsrsz = 0, Afa = afa, Erv_ig = ig, Megnev = megnev, Megnev_nav = nav, Fszla = fszla, Kontir = kontir });
-            string devizak = JsonSerializer.Serialize(osszegek.Select(o => new { Fi_eloszla = eloszla, Fi_deviza = o.Item1, Osszeg = o.Item2 }));
-            var body = new StringContent(JsonSerializer.Serialize(JsonSerializer.Serialize(new { tetel, devizak })), Encoding.UTF8, "application/json");
-            body.Headers.Add("RequestVerificationToken", token);
-            Assert.Equal("", FeszWorkspace.Value(await (await browser.PostAsync("/Proforma/Proforma?handler=EloszlaTetelCMentes", body)).Content.ReadAsStringAsync()));
+            var saved = await ProformaDorlenixTests.SaveTetel(browser, token, new { If_eloszla = eloszla, Id_bsrsz = 0, Afa = afa, Erv_ig = ig, Megnev = megnev, Megnev_nav = nav, Fszla = fszla, Kontir = kontir },
+                osszegek.Select(o => new { Fi_eloszla = eloszla, Fi_deviza = o.Item1, Osszeg = o.Item2 }));
+            Assert.Equal("", FeszWorkspace.Value(await saved.Content.ReadAsStringAsync()));
         }
         await Tetel(21, "27", null, "Orvosi vizsgálat", "Orvosi vizsgálat díja", "9111", "K1", ("HUF", 12000m));
         await Tetel(21, "27", DateTime.Today, "Látásvizsgálat", "Látásvizsgálat díja", "9112", "K2", ("EUR", 9m), ("HUF", 3500m));
