@@ -50,9 +50,8 @@ namespace Elojegyzes
 
         public byte[] Compress(string szoveg)
         {
-            // ASCII turns every non-ASCII character into '?'. Uncompress decodes with Latin1,
-            // which gives the same text for ASCII bytes.
-            byte[] data = Encoding.ASCII.GetBytes(szoveg);
+            // Encoded with Latin1, the same encoding that Uncompress decodes with.
+            byte[] data = Encoding.Latin1.GetBytes(szoveg);
             using (var ms = new MemoryStream())
             {
                 int hlen = 4;
