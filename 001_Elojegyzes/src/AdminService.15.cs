@@ -219,9 +219,17 @@ namespace Elojegyzes
             {
                // Runs after every attempt, including failed ones. Remove only marks the row on the
                // context, so it is deleted by the next SaveChanges.
-               db._Preview.Remove(db._Preview.Find(id));
+               var p = db._Preview.Find(id);
+               if (p != null)
+               {
+                   db._Preview.Remove(p);
+               }
             }
 
+            if (q == null)
+            {
+                return "**"+ Cc("kivalasztott_nyomtatvany_nem_toltheto_be");
+            }
             return Encoding.GetEncoding(1250).GetString(q.Bytes);
         }
 
