@@ -187,7 +187,7 @@ namespace Elojegyzes
         {
 
             decimal? id = 0;
-            decimal esemid = 0;
+            decimal esemid = f.func1 == "esem" ? (decimal)f.id1! : f.func2 == "esem" ? (decimal)f.id2! : f.func3 == "esem" ? (decimal)f.id3! : 0;
             if ((f.func1 == "beteg") || (f.func2 == "beteg") || (f.func3 == "beteg"))
             {
                 if (f.func1 == "beteg")
