@@ -55,7 +55,7 @@ namespace Elojegyzes
                 {
                     // An entry is skipped entirely, with no update and no insert, when this query
                     // finds any matching row.
-                    if (db.EGYSPARAM.Where(p => p.IF_EGYSEG == Id_Kezelo && p.IF_PARAM == attr.If_Param).Select(p => p.IF_PARAM).Count() == 0)
+                    if (db.EGYSPARAM.Where(p => p.IF_EGYSEG == attr.If_Egyseg && p.IF_PARAM == attr.If_Param && p.ID != attr.Id).Select(p => p.IF_PARAM).Count() == 0)
                     {
                         e = db.EGYSPARAM.Find(attr.Id);
                         if (e == null) { e = new Colum3(); }
