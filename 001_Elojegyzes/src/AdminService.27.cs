@@ -36,11 +36,14 @@ namespace Elojegyzes
                     res = res + "\r\nA bentfekvés ideje alatt volt járóbeteg ellátás, ezen események térítési kategóriáit meg kellene változtatni.";
 
                 // For an inpatient, finds the bed held by this patient in a room of the event's
-                // unit; First() throws if the unit has no matching room, and by is dereferenced
-                // without a null check.
+                // unit; First() throws if the unit has no matching room, and the bed is only
+                // released when one is found.
                 AGY? by = db.AGY.Where(a => a.FI_BETEG == hist.FI_BETEG && a.FI_SZOBA == db.SZOBA.Where(s => s.FI_EGYSEG == hist.FI_EGYSEG && s.ID_SZOBA == a.FI_SZOBA).Select(s => s.ID_SZOBA).First()).FirstOrDefault();
-                by.FI_BETEG = null;
-                by.AGYONFEKVO = null;
+                if (by != null)
+                {
+                    by.FI_BETEG = null;
+                    by.AGYONFEKVO = null;
+                }
 
                 // First() throws when no inpatient row exists for this event.
                 var w = db.FEKVOBETEG.Where(w => w.IF_FEKVOBETEG == hist.ID_HISTORY).First();
