@@ -142,7 +142,8 @@ namespace Elojegyzes
                 var mymodbe = db.JAROBETEG.Where(w => w.IF_JAROBETEG == Id_Hist).FirstOrDefault();
                 // decimal.Parse runs outside the try, so a Naploszam that is not a number throws
                 // to the caller instead of coming back as a message.
-                mymodbe.NAPLOSZAM = decimal.Parse(Naploszam);
+                if (mymodbe != null)
+                    mymodbe.NAPLOSZAM = decimal.Parse(Naploszam);
 
                 try
                 {
