@@ -53,8 +53,9 @@ namespace Elojegyzes
         public string KezeloSzakvSave(string[] idsToSave, decimal Id_Kezelo)
         {
 
-            // The removal is only tracked here. It is committed together with the first new row by
-            // the SaveChanges in the loop.
+            // The removal is only tracked here. It is written by the SaveChanges calls below and
+            // committed with the rest of the set when the transaction commits.
+            using var tx = db.Database.BeginTransaction();
             db.KEZELO_SZAK.RemoveRange(db.KEZELO_SZAK
                 .Where(k => k.FI_KEZELO == Id_Kezelo).ToList());
 
@@ -67,20 +68,33 @@ namespace Elojegyzes
                 try
                 {
                     DbLog($"KEZELO_SZAK|{Id_Kezelo}", "SAVE", JsonConvert.SerializeObject(idsToSave), "KezeloSzakvSave");
-                    // Saving on each pass means rows saved before a failing item stay in the
-                    // database.
+                    // Rows saved on earlier passes are rolled back if a later item fails, since
+                    // the transaction is then not committed.
                     db.SaveChanges();
                 }
                 catch (DbUpdateException e)
                 {
+                    tx.Rollback();
                     LogTableInsert("KezeloSzakvSave", "save", e.InnerException?.Message ?? e.Message, GetKezelo());
                     return Cc("Nem sikerült a mentés.");
                 }
                 catch (Exception e)
                 {
+                    tx.Rollback();
                     LogTableInsert("KezeloSzakvSave", "save", e.InnerException?.Message ?? e.Message, GetKezelo());
                     return Cc("Nem sikerült a mentés.");
                 }
+            }
+            try
+            {
+                db.SaveChanges();
+                tx.Commit();
+            }
+            catch (Exception e)
+            {
+                tx.Rollback();
+                LogTableInsert("KezeloSzakvSave", "save", e.InnerException?.Message ?? e.Message, GetKezelo());
+                return Cc("Nem sikerült a mentés.");
             }
             return "";
         }
