@@ -164,12 +164,13 @@ public partial class AdminService
         // first day. For example, weekday 3 gives a start two days before the 1st.
         int kk = GetHungarianDayOfWeek(d1) - 1;
         DateTime lepes = d1.AddDays(kk * (-1));
-        // Opening days for the whole 35-day span are loaded once and passed to every cell.
-        var rend = db.Rendelesi_Nap.Where(t => t.Kezd >= lepes && t.Kezd <= lepes.AddDays(35) && t.EgysegId == egysegId)
+        int cellak = (kk + HowManyDayInMonth) > 35 ? 42 : 35;
+        // Opening days for the whole grid span are loaded once and passed to every cell.
+        var rend = db.Rendelesi_Nap.Where(t => t.Kezd >= lepes && t.Kezd <= lepes.AddDays(cellak) && t.EgysegId == egysegId)
                 .Select(t => new Rendelesi_Nap { Id = t.Id, Kezd = t.Kezd, Vege = t.Vege, Foglalt = t.Foglalt, Szabad = t.Szabad, DolgozoId = t.DolgozoId, Nap = t.Nap, Idopont = t.Idopont, StartDatum = t.StartDatum, StopDatum = t.StopDatum, FI_KEZELOSZOBA = t.FI_KEZELOSZOBA, EgysegId = t.EgysegId }).ToList();
         var calendarView = new List<CalendarView>();
         string ss;
-        for (int i = 1; i <= 35; i++)
+        for (int i = 1; i <= cellak; i++)
         {
             ss = "border: 1px solid black;border-radius: 20px;";
             // Days before or after the shown month get faded text.
