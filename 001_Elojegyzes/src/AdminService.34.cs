@@ -27,17 +27,18 @@ namespace Elojegyzes
             // Monday steps back 0.
             int LepesBal = hungarianDay - 1;
             DateTime lepes = elsoNap.AddDays(LepesBal * -1);
+            int cellaSzam = ((LepesBal + utolsoNap + 6) / 7) * 7;
 
-            // Slots for the whole 35-day window are fetched once, and each day is then filtered in
-            // memory. The upper bound of lepes plus 35 days is inclusive.
-            List<Rendelesi_Nap> ll = db.Rendelesi_Nap.Where(t => t.Kezd >= lepes && t.Kezd <= lepes.AddDays(35) && t.DolgozoId == dolgozoId).Select(t => new Rendelesi_Nap() { Id = t.Id, Kezd = t.Kezd, Vege = t.Vege, Foglalt = t.Foglalt, Szabad = t.Szabad, DolgozoId = t.DolgozoId, Nap = t.Nap, Idopont = t.Idopont, StartDatum = t.StartDatum, StopDatum = t.StopDatum, FI_KEZELOSZOBA = t.FI_KEZELOSZOBA, EgysegId = t.EgysegId }).ToList();
+            // Slots for the whole cellaSzam-day window are fetched once, and each day is then filtered in
+            // memory. The upper bound of lepes plus cellaSzam days is inclusive.
+            List<Rendelesi_Nap> ll = db.Rendelesi_Nap.Where(t => t.Kezd >= lepes && t.Kezd <= lepes.AddDays(cellaSzam) && t.DolgozoId == dolgozoId).Select(t => new Rendelesi_Nap() { Id = t.Id, Kezd = t.Kezd, Vege = t.Vege, Foglalt = t.Foglalt, Szabad = t.Szabad, DolgozoId = t.DolgozoId, Nap = t.Nap, Idopont = t.Idopont, StartDatum = t.StartDatum, StopDatum = t.StopDatum, FI_KEZELOSZOBA = t.FI_KEZELOSZOBA, EgysegId = t.EgysegId }).ToList();
 
 
             List<CalendarView> lc = new List<CalendarView>();
 
             string cella;
-            // The grid always has 35 cells, five Monday-based weeks, whatever the month's length.
-            for (int i = 1; i <= 35; i++)
+            // The grid has as many whole Monday-based weeks as needed to show every day of the month.
+            for (int i = 1; i <= cellaSzam; i++)
             {
                 cella = "border: 1px solid black;border-radius: 20px;";
 
