@@ -340,7 +340,7 @@ namespace Elojegyzes
             foreach (var dayStr in selectedDaysOfWeek)
             {
                 // Day names, e.g. "Sunday", "Monday", ...
-                if (Enum.TryParse<DayOfWeek>(dayStr, true, out var parsedDay))
+                if (Enum.TryParse<DayOfWeek>(dayStr, true, out var parsedDay) && Enum.IsDefined(typeof(DayOfWeek), parsedDay))
                 {
                     result.Add(parsedDay);
                 }
