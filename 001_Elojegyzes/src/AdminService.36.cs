@@ -82,9 +82,9 @@ namespace Elojegyzes
                 // KezdIdo and VegeIdo must be "H:mm" text. Any other form makes int.Parse or the
                 // index throw.
                 DateTime Vege = currentWeekDate.AddHours(int.Parse(VegeIdo.Split(':')[0])).AddMinutes(int.Parse(VegeIdo.Split(':')[1]));
-                // The week is refused only when more than one existing slot of that day falls
-                // inside Kezd..Vege. Slots from earlier weeks stay saved.
-                if (db.RENDELESI_IDOK.Where(r => r.FI_EGYSEG == Id_Egyseg && r.KEZD >= currentWeekDate && r.KEZD <= currentWeekDate.AddDays(1) && r.KEZD >= Kezd && r.VEGE <= Vege).Count() > 1)
+                // The week is refused when any existing slot of that day overlaps
+                // Kezd..Vege. Slots from earlier weeks stay saved.
+                if (db.RENDELESI_IDOK.Where(r => r.FI_EGYSEG == Id_Egyseg && r.KEZD >= currentWeekDate && r.KEZD <= currentWeekDate.AddDays(1) && r.KEZD < Vege && r.VEGE > Kezd).Count() > 0)
                 {
                     return N("rIdoUtkozes");
                 }
@@ -188,12 +188,14 @@ namespace Elojegyzes
 
             }
 
+            bool removed = false;
             db.RENDELESI_IDOK.RemoveRange(recordsToRemove);
             try
             {
 
                 DbLog(nameof(RENDELESI_IDOK) + "|" + Id_Egyseg, "DEL", JsonConvert.SerializeObject(recordsToRemove), nameof(ChangeRendIdoSection) + "1-RENDELESI_IDOK" );
                 db.SaveChanges();
+                removed = true;
 
             }
             catch (DbUpdateException ex)
@@ -215,7 +217,8 @@ namespace Elojegyzes
                 string dayOfWeek = intervalDay.DayOfWeek.ToString();
                 string[] singleDayArray = new string[] { dayOfWeek };
                 // Regenerates a single week from Day for the selected weekdays.
-                GenerateNewRendIdoSections(Id_Egyseg, 1, Osztas, BetegSzam, Fi_Elomod, KezdIdo, VegeIdo, Net, Day, selectedDaysOfWeek);
+                if (removed)
+                    GenerateNewRendIdoSections(Id_Egyseg, 1, Osztas, BetegSzam, Fi_Elomod, KezdIdo, VegeIdo, Net, Day, selectedDaysOfWeek);
             }
 
 
