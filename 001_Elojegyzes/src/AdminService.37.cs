@@ -247,6 +247,12 @@ public partial class AdminService
             db.SaveChanges();
 
 
+            var jegyzesekToRemove = db.ELOJEGYZETTEK
+                .Where(e => idsSet.Contains((decimal)e.FI_RENDIDO))
+                .ToList();
+            if (jegyzesekToRemove.Count > 0)
+                db.ELOJEGYZETTEK.RemoveRange(jegyzesekToRemove);
+
             var rowsToRemove = db.RENDELESI_IDOK
                 .Where(r => idsSet.Contains(r.ID_RENDIDO))
                 .ToList();
