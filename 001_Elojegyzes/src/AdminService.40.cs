@@ -20,6 +20,7 @@ namespace Elojegyzes
             int beteg = 1;
             try
             {
+                using var transaction = db.Database.BeginTransaction();
                 // Start empty so a null or empty RendidoIds list leads to no template rows.
                 decimal[] selectedRendidoIds = new decimal[] { };
                 decimal[] selectedRendidoIds_TIP = new decimal[] { };
@@ -172,7 +173,8 @@ namespace Elojegyzes
                                 if (idVTip == 0)
                                     idVTip = Id_V_Tipus;
                                 // 3. Add vizsgalat with the ID of the conflicting rendido
-                                if (!db.RENDELESI_IDOK_VIZSGALAT.Any(v => v.IF_RENDIDO == existingRendido.ID_RENDIDO && v.IF_V_TIPUS == idVTip))
+                                if (!db.RENDELESI_IDOK_VIZSGALAT.Any(v => v.IF_RENDIDO == existingRendido.ID_RENDIDO && v.IF_V_TIPUS == idVTip) &&
+                                    !db.RENDELESI_IDOK_VIZSGALAT.Local.Any(v => v.IF_RENDIDO == existingRendido.ID_RENDIDO && v.IF_V_TIPUS == idVTip))
                                 {
                                     db.RENDELESI_IDOK_VIZSGALAT.Add(new RENDELESI_IDOK_VIZSGALAT
                                     {
@@ -190,6 +192,7 @@ namespace Elojegyzes
                 }
 
                 db.SaveChanges();
+                transaction.Commit();
                 return "";
             }
             catch (DbUpdateException ex)
