@@ -56,6 +56,8 @@ namespace Elojegyzes
 
                 DateTime downloadStart = AlapKezdes.Date;
 
+                using var transaction = db.Database.BeginTransaction();
+
                 try
                 {
 
@@ -99,12 +101,14 @@ namespace Elojegyzes
                 }
                 catch (DbUpdateException ex)
                 {
+                    transaction.Rollback();
                     SetPop("Nem sikerült a törlés.");
                     LogTableInsert("SaveRendelesiIdokTovabb_Delete", "delete", (ex.InnerException?.Message ?? ex.Message), GetKezelo());
                     return "*";
                 }
                 catch (Exception e)
                 {
+                    transaction.Rollback();
                     SetPop("Nem sikerült a törlés.");
                     LogTableInsert("SaveRendelesiIdokTovabb_Delete", "delete", (e.InnerException?.Message ?? e.Message), GetKezelo());
                     return "*";
@@ -146,24 +150,27 @@ namespace Elojegyzes
                                 };
 
                                 db.RENDELESI_IDOK.Add(newRendelesiIdo);
-                                // Each slot is saved on its own. A failure part-way leaves the
-                                // deletions and the slots added so far in place.
+                                // Each slot is saved on its own. A failure part-way rolls back the
+                                // deletions and the slots added so far, as the transaction is not committed.
                                 db.SaveChanges();
 
                             }
 
                         }
                     }
+                    transaction.Commit();
                     ret = "";
                 }
                 catch (DbUpdateException ex)
                 {
+                    transaction.Rollback();
                     SetPop("Nem sikerült a törlés.");
                     LogTableInsert("SaveRendelesiIdokTovabb_Insert", "Insert", (ex.InnerException?.Message ?? ex.Message), GetKezelo());
                     ret = "*";
                 }
                 catch (Exception e)
                 {
+                    transaction.Rollback();
                     SetPop("Nem sikerült a törlés.");
                     LogTableInsert("SaveRendelesiIdokTovabb_Insert", "Insert", (e.InnerException?.Message ?? e.Message), GetKezelo());
                     ret = "*";
