@@ -145,10 +145,10 @@ namespace Elojegyzes
                 lstrError += Cc("Nem sikerült a mentés!");
             }
 
-            if (ids.Count() == 0)
+            var idsDec = ids.Select(i => (decimal?)i).ToList();
             {
                 var t_tagok = db.TEST_TAGOK
-                    .Where(w => w.IF_CSOPORT == tcsop.ID_CSOPORT);
+                    .Where(w => w.IF_CSOPORT == tcsop.ID_CSOPORT && !idsDec.Contains(w.IF_TESTID));
 
                 db.TEST_TAGOK.RemoveRange(t_tagok);
 
@@ -169,8 +169,7 @@ namespace Elojegyzes
 
             foreach (var item in ids)
             {
-                // Members are only ever added here. A test already in the group but missing from
-                // ids stays, so only an empty ids array removes members.
+                // Members are only added here. Tests missing from ids were removed above.
                 if (!db.TEST_TAGOK.Any(w => w.IF_TESTID == item && w.IF_CSOPORT == tcsop.ID_CSOPORT))
                 {
                     TEST_TAGOK ttag = new();
