@@ -243,7 +243,7 @@ namespace Elojegyzes
             for (int i = 0; i < src.Length - find.Length + 1; i++)
                 if (src[i] == find[0])
                 {
-                    for (int j = 1; j < find.Length; j++)
+                    for (int j = 0; j < find.Length; j++)
                     {
                         if (src[i + j] != find[j]) break;
                         else if (j == find.Length - 1) { return i; }
