@@ -5,6 +5,7 @@ using Microsoft.Extensions.Logging;
 using System.Data;
 using System.Security.Cryptography;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Elojegyzes.Bll
 {
@@ -272,17 +273,13 @@ namespace Elojegyzes.Bll
         /// </summary>
         private static string[] SplitSqlBatches(string sql)
         {
-            var separators = new[]
-            {
-                "\r\nGO\r\n", "\r\nGO\n", "\nGO\r\n", "\nGO\n",
-                "\r\ngo\r\n", "\r\ngo\n", "\ngo\r\n", "\ngo\n",
-                "\r\nGo\r\n", "\r\nGo\n", "\nGo\r\n", "\nGo\n"
-            };
-            // A GO splits only when it is alone on its line with a line break on both sides, so a
-            // GO on the first or last line of the file, or one with other text beside it, stays
-            // inside the batch text. RemoveEmptyEntries drops empty parts, and whitespace-only
+            // A GO splits when it is alone on its line, apart from surrounding spaces or tabs,
+            // including on the first or last line of the file. A GO with other text beside it
+            // stays inside the batch text. Empty parts are dropped, and whitespace-only
             // parts are skipped when the batches run.
-            var parts = sql.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+            var parts = Regex.Split(sql, @"^[ \t]*(?:GO|go|Go)[ \t]*\r?$", RegexOptions.Multiline)
+                .Where(p => p.Length > 0)
+                .ToArray();
             return parts;
         }
 
