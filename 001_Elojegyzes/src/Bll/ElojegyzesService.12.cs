@@ -161,6 +161,9 @@ namespace Elojegyzes.Bll
                     catch (Exception ex)
                     {
                         As.LogTableInsert("SetBetegElo", "select", "Nem sikerült a rendeleési idő mentése!" + ex.InnerException?.ToString() ?? ex.Message, kezelo);
+                        // Undo the saved booking rows and free its slots again.
+                        Db.ChangeTracker.Clear();
+                        ElojegyzTorles(rec[0].Id, kezelo);
                         return As.Cc("Nem sikerült a rendeleési idő mentése!");
                     }
                 }
