@@ -33,8 +33,8 @@ namespace Elojegyzes.Bll
             catch (Exception ex)
             {
                 As.LogTableInsert("GetAllergiaTetel", "SelectBETEG_ALLERGIA", ex.Message, kezelo);
-                // A failed query gives the same empty list as a patient with no allergies.
-                return new List<AllergiaTetel>(); // üres lista visszaadása        
+                // A failed query is logged and rethrown, so it is not mistaken for a patient with no allergies.
+                throw;
             }
         }
 
