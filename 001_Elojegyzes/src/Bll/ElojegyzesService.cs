@@ -156,11 +156,11 @@ namespace Elojegyzes.Bll
         /// Returns "ok" when no unclosed visit (HISTLEZARVA "N") matches, the As.Cc message when
         /// one does, and null after a logged failure.
         /// </summary>
-        public string GetVanNyitottEsemeny(int id)
+        public string GetVanNyitottEsemeny(int id, int beteg)
         {
             try
             {
-                if (Db.HISTORY.Where(h => h.FI_EGYSEG == (decimal)id && h.HISTLEZARVA == "N" && h.FI_BETEG == (decimal)12)
+                if (Db.HISTORY.Where(h => h.FI_EGYSEG == (decimal)id && h.HISTLEZARVA == "N" && h.FI_BETEG == (decimal)beteg)
                     .Select(h => new { id = h.ID_HISTORY }).ToList().Count > 0)
                 {
                     return As.Cc("Van nyitott esemény! Nem lehet újat nyitni.");
