@@ -99,18 +99,18 @@ namespace Elojegyzes.Bll
 
                 if (getemail[i].Email.Contains(";"))
                 {
-                    string[] s = getemail[i].Email.Split(";");
+                    string[] s = getemail[i].Email.Split(";", StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
                     for (int j = 0; j < s.Length; j++)
                     {
-                        if (j == 0)
+                        if (message.To.Count == 0)
                         {
-                            to = new MailAddress(s[j]);
-                            message = new MailMessage(From, to);
+                            if (MailAddress.TryCreate(s[j], out to))
+                                message = new MailMessage(From, to);
                         }
                         else
                         {
-                            to2 = new MailAddress(s[j]);
-                            message.CC.Add(to2);
+                            if (MailAddress.TryCreate(s[j], out to2))
+                                message.CC.Add(to2);
                         }
                     }
                 }
@@ -140,8 +140,8 @@ namespace Elojegyzes.Bll
                 }
                 title = getemail[i].Subject;
                 // MailMessage rejects a subject containing line breaks, so CRLF pairs are removed
-                // before it is set. A null Subject throws on this line.
-                title = title.Replace("\r\n", "");
+                // before it is set. A null Subject becomes an empty subject.
+                title = title?.Replace("\r\n", "") ?? "";
                 message.Subject = title;
                 message.IsBodyHtml = true;
                 if (getemail[i].Body != null)
@@ -191,7 +191,9 @@ namespace Elojegyzes.Bll
                 client = new SmtpClient(setemail.Host);
                 client.Credentials = new NetworkCredential(setemail.Mail, setemail.Password);
                 client.EnableSsl = true;
-                client.Port = 587;
+                client.Port = int.Parse(Port[0]);
+                using var clientScope = client;
+                using var messageScope = message;
                 // Each send waits 1.5 seconds first, so messages go out no faster than one per 1.5
                 // s plus send time.
                 Thread.Sleep(1500);
@@ -201,14 +203,23 @@ namespace Elojegyzes.Bll
                 }
                 catch (SmtpFailedRecipientsException ex)
                 {
+                    bool retried = false;
                     for (int i2 = 0; i2 < ex.InnerExceptions.Length; i2++)
                     {
                         SmtpStatusCode statusCode = ex.InnerExceptions[i2].StatusCode;
-                        if (statusCode == SmtpStatusCode.MailboxBusy || statusCode == SmtpStatusCode.MailboxUnavailable)
+                        if (!retried && (statusCode == SmtpStatusCode.MailboxBusy || statusCode == SmtpStatusCode.MailboxUnavailable))
                         {
+                            retried = true;
                             Console.WriteLine("Delivery failed - retrying in 5 seconds.");
                             Thread.Sleep(5000);
-                            client.Send(message);
+                            try
+                            {
+                                client.Send(message);
+                            }
+                            catch (Exception retryEx)
+                            {
+                                As.LogTableInsert("Email küldés", "küldés", retryEx.InnerException == null ? retryEx.Message : retryEx.InnerException.Message, 0);
+                            }
                         }
                         else
                         {
@@ -363,11 +374,12 @@ namespace Elojegyzes.Bll
 
                 if (getemail[i].Email.Contains(";"))
                 {
-                    string[] s = getemail[i].Email.Split(";");
+                    string[] s = getemail[i].Email.Split(";", StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries);
                     for (int j = 0; j < s.Length; j++)
                     {
-                        if (j == 0) message = new MailMessage(From, new MailAddress(s[j]));
-                        else message.CC.Add(new MailAddress(s[j]));
+                        if (!MailAddress.TryCreate(s[j], out var addr)) continue;
+                        if (message.To.Count == 0) message = new MailMessage(From, addr);
+                        else message.CC.Add(addr);
                     }
                 }
                 else
@@ -411,8 +423,9 @@ namespace Elojegyzes.Bll
                 {
                     Credentials = new NetworkCredential(setemail.Mail, setemail.Password),
                     EnableSsl = true,
-                    Port = 587
+                    Port = int.Parse(EmailService.Port[0])
                 };
+                using var messageScope = message;
 
                 await Task.Delay(1500, cancellationToken);
 
