@@ -98,9 +98,16 @@ namespace Elojegyzes.Bll
 
                 _db.SessionLogs.Add(log);
                 // This commits every pending change on the shared context, not only this log row.
-                // If it fails, the outer catch swallows the error and the row stays tracked as
-                // Added.
-                await _db.SaveChangesAsync();
+                // If it fails, the log row is detached and the outer catch swallows the error.
+                try
+                {
+                    await _db.SaveChangesAsync();
+                }
+                catch
+                {
+                    _db.Entry(log).State = EntityState.Detached;
+                    throw;
+                }
             }
             catch (Exception)
             {
