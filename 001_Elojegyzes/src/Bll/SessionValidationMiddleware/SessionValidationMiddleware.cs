@@ -141,7 +141,7 @@ namespace Elojegyzes.Bll.SessionValidationMiddleware
                                     // UserSession frissítése az új SessionId-val
                                     oldSessionSession.SessionId = actualSessionId;
                                     oldSessionSession.LastActivity = DateTime.Now;
-                                    oldSessionSession.ExpiresAt = DateTime.Now.AddMinutes(20);
+                                    oldSessionSession.ExpiresAt = DateTime.Now.AddMinutes(_sessionTimeoutMinutes);
                                     // The record is saved before the cookie is reissued, so it
                                     // already points at the current id.
                                     await dbContext.SaveChangesAsync();
@@ -202,9 +202,9 @@ namespace Elojegyzes.Bll.SessionValidationMiddleware
                     {
                         var idleTime = DateTime.Now - session.LastActivity.Value;
 
-                        // The idle limit is 20 minutes. For example, last activity at 10:00 and a
-                        // request at 10:21 gives 21.0 idle minutes, which signs the user out.
-                        if (idleTime.TotalMinutes > 20)
+                        // The idle limit is TimeoutMinutes. For example, with a limit of 20, last activity
+                        // at 10:00 and a request at 10:21 gives 21.0 idle minutes, which signs the user out.
+                        if (idleTime.TotalMinutes > _sessionTimeoutMinutes)
                         {
                             await sessionLogger.LogSessionExpiredAsync($"Idle timeout: {idleTime.TotalMinutes:F1} minutes (limit: {_sessionTimeoutMinutes})");
                             await HandleInvalidSession(context, sessionLogger, "Idle timeout exceeded");
@@ -229,7 +229,7 @@ namespace Elojegyzes.Bll.SessionValidationMiddleware
                     {
                         // Ha nincs LastActivity, frissítjük most
                         session.LastActivity = DateTime.Now;
-                        session.ExpiresAt = DateTime.Now.AddMinutes(20);
+                        session.ExpiresAt = DateTime.Now.AddMinutes(_sessionTimeoutMinutes);
                         await dbContext.SaveChangesAsync();
 
                         await sessionLogger.LogSessionRenewedAsync(20);
