@@ -1163,7 +1163,7 @@ namespace Elojegyzes
 
                     from egy in EGYSEGGroup.DefaultIfEmpty()
 
-                    where vizs.ID_VIZSKER == npid
+                    where vizs.ID_VIZSKER == Id_Vizsker
 
                     orderby vizs.ID_VIZSKER
 
