@@ -135,8 +135,9 @@ namespace Elojegyzes
             // The opener is kept from the record; it falls back to the current operator only when
             // it is 0 or null. The modifier is always the current operator.
             save.Fi_nyito = s.Fi_nyito ==0 || s.Fi_nyito == null ? Id_Kezelo : s.Fi_nyito;
+            var elozoModosito = save.Fi_modosito;
             save.Fi_modosito = Id_Kezelo;
-            save.CreaDatum = DateTime.Now;
+            if (s.Id_Eszrevetel == 0) save.CreaDatum = DateTime.Now;
             save.Targy = s.Targy;
             save.Tipus = s.Tipus;
             save.Szoveg = szoveg;
@@ -213,7 +214,7 @@ namespace Elojegyzes
             }
 
             // Who is told depends on the new status. F, T and V go to the opener's contact. U and
-            // K go to the contact of the operator who made the change. N goes to two fixed
+            // K go to the contact of the operator who made the previous change. N goes to two fixed
             // addresses. Any other code sends nothing.
             if (save.Tipus == "F" || save.Tipus == "T" || save.Tipus == "V")
             {
@@ -258,11 +259,11 @@ namespace Elojegyzes
             {
                 if (save.Tipus == "U")
                 {
-                    string _SzovegBody = "Kedves <b>" + WebUtility.HtmlEncode(db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == s.Fi_nyito).Select(s => s.KEZELONEV).FirstOrDefault()) + "!</b><br>Változás az " + WebUtility.HtmlEncode(save.Targy) + " net.Mátrix-ban felvett észrevétellel.<br>Időpont: <b>" + save.ModDatum.ToString("yyyy.MM.dd HH:mm") + "</b><br>Módosító: <b>" + WebUtility.HtmlEncode(sKezelo.KEZELONEV) + "</b></b><br>Módosított státusz: <b>" + tip + "</b>";
+                    string _SzovegBody = "Kedves <b>" + WebUtility.HtmlEncode(db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.KEZELONEV).FirstOrDefault()) + "!</b><br>Változás az " + WebUtility.HtmlEncode(save.Targy) + " net.Mátrix-ban felvett észrevétellel.<br>Időpont: <b>" + save.ModDatum.ToString("yyyy.MM.dd HH:mm") + "</b><br>Módosító: <b>" + WebUtility.HtmlEncode(sKezelo.KEZELONEV) + "</b></b><br>Módosított státusz: <b>" + tip + "</b>";
 
                     Email i = new Email
                     {
-                        EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_modosito).Select(s => s.elerhetoseg).FirstOrDefault(),
+                        EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.elerhetoseg).FirstOrDefault(),
                         Ceg = "Velviren",
                         FromEmail = "",
                         Subject = "Változott a(z) " + save.Targy + " net.Mátrix-ban felvett észrevétel!",
@@ -294,11 +295,11 @@ namespace Elojegyzes
                 {
                     if (save.Tipus == "K")
                     {
-                        string _SzovegBody = "Kedves <b>" + WebUtility.HtmlEncode(db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_modosito).Select(s => s.KEZELONEV).FirstOrDefault()) + "!</b><br><b>Kész</b>nek tekintett a  " + WebUtility.HtmlEncode(save.Targy) + $" net.Mátrix-ban felvett észrevétel(<b>{save.Id}</b>).<br>Időpont: <b>" + save.ModDatum.ToString("yyyy.MM.dd HH:mm") + "</b><br>Módosító: <b>" + WebUtility.HtmlEncode(sKezelo.KEZELONEV) + "</b>";
+                        string _SzovegBody = "Kedves <b>" + WebUtility.HtmlEncode(db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.KEZELONEV).FirstOrDefault()) + "!</b><br><b>Kész</b>nek tekintett a  " + WebUtility.HtmlEncode(save.Targy) + $" net.Mátrix-ban felvett észrevétel(<b>{save.Id}</b>).<br>Időpont: <b>" + save.ModDatum.ToString("yyyy.MM.dd HH:mm") + "</b><br>Módosító: <b>" + WebUtility.HtmlEncode(sKezelo.KEZELONEV) + "</b>";
 
                         Email i = new Email
                         {
-                            EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_modosito).Select(s => s.elerhetoseg).FirstOrDefault(),
+                            EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.elerhetoseg).FirstOrDefault(),
                             Ceg = "Velviren",
                             FromEmail = "",
                             Subject = "Változott a(z) " + save.Targy + " net.Mátrix-ban felvett észrevétel!",
@@ -502,11 +503,12 @@ namespace Elojegyzes
             }
             else 
             {
-                // Reply. When the current operator is not the author, the current operator becomes
-                // the recipient.
-                if (save.ParentId != null && Id_Kezelo != save.Fi_kezelo)
+                // Reply. When the parent comment's author is not the replier, the parent's author
+                // becomes the recipient.
+                var parentKezelo = db.EszrevetelekTetel.Where(w => w.IdTetel == save.ParentId).Select(w => w.Fi_kezelo).First();
+                if (save.ParentId != null && parentKezelo != save.Fi_kezelo)
                 {
-                    var q = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == Id_Kezelo).First();
+                    var q = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == parentKezelo).First();
                     elerhetoseg = q.elerhetoseg;
                     KezeloNev = q.KEZELONEV;
                     var q2 = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_kezelo).First();
@@ -514,8 +516,8 @@ namespace Elojegyzes
                 }
             }
 
-            // This mail is queued on every path. elerhetoseg stays "" and SenderKezeloNev stays ""
-            // unless one of the branches above set them.
+            // This mail is queued only when a recipient address was set. elerhetoseg stays "" and
+            // SenderKezeloNev stays "" unless one of the branches above set them.
             string _SzovegBody = "Kedves <b>" + WebUtility.HtmlEncode(KezeloNev) + "!</b><br>Komment érkezett a " + WebUtility.HtmlEncode(db.Eszrevetelek.Where(w => w.Id == save.Fi_eszrevetelek).Select(s => s.Targy).First()) + "(" + save.Fi_eszrevetelek + ") észrevételhez." +
                                         "<br>Időpont: <b>" + save.CreaDatum.ToString("yyyy.MM.dd HH:mm") + "</b><br>Módosító: <b>" + WebUtility.HtmlEncode(SenderKezeloNev) + "</b></b><br>Üzenet: <b>" + WebUtility.HtmlEncode(s.Szoveg) + "</b>";
 
@@ -535,11 +537,14 @@ namespace Elojegyzes
             };
             try
             {
+                if (!string.IsNullOrEmpty(elerhetoseg))
+                {
                 db.Email.Add(email);
                  As.DbLog("Email|" + email.Id.ToString(), "INSERT", Newtonsoft.Json.JsonConvert.SerializeObject(email), "AddEszrevetTetel-Email");
                 db.SaveChanges();
 
                 Es.MailSendForId(email.Id);
+                }
 
             }
 
