@@ -81,7 +81,7 @@ namespace Elojegyzes
                 {
                     ek.FI_VIZSKER = (decimal)0;
                 }
-                ek.FI_BETEG = (((decimal)ep.Il_beteg != 0) ? ep.Il_beteg.Value : (decimal?)null);
+                ek.FI_BETEG = ((ep.Il_beteg != null && ep.Il_beteg != 0) ? ep.Il_beteg.Value : (decimal?)null);
                 db.EESZT_KOMMUNIKACIO.Add(ek);
                 try
                 {
@@ -92,12 +92,12 @@ namespace Elojegyzes
                 catch (DbUpdateException ex)
                 {
                     fe.As.LogTableInsert("EesztProcess", "save nem_sikerult_a_komm_tipus_beszurasa", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                    return fe.Cc("nem_sikerult_a_komm_tipus_beszurasa") + ex.ToString();
+                    return fe.Cc("nem_sikerult_a_komm_tipus_beszurasa");
                 }
                 catch (Exception ex)
                 {
                     fe.As.LogTableInsert("EesztProcess", "save nem_sikerult_a_komm_tipus_beszurasa", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                    return fe.Cc("nem_sikerult_a_komm_tipus_beszurasa") + ex.ToString();
+                    return fe.Cc("nem_sikerult_a_komm_tipus_beszurasa");
                 }
                 if(ep.Close == false)
                 {
