@@ -277,6 +277,11 @@ namespace Elojegyzes
             var feCsoport = db.EESZT_KOMM_TIPUS.Find(Id_KommTip);
             var o = db.EESZT_KOMM_TIPUS.Find(Id_KommTip);
 
+            if (o == null)
+            {
+                return fe.Cc("Nincs ilyen rekord az adatbázisban!");
+            }
+
             db.EESZT_KOMM_TIPUS.Remove(o);
 
             try
