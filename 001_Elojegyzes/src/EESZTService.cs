@@ -281,12 +281,12 @@ namespace Elojegyzes
             catch (DbUpdateException ex)
             {
                 fe.As.LogTableInsert("EesztMobilTokenLogin", "save eeszt_mobiltoken", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                return fe.Cc("nem_sikerult_a_mobiltokenes_belepes") + ex.ToString();
+                return fe.Cc("nem_sikerult_a_mobiltokenes_belepes");
             }
             catch (Exception ex)
             {
                 fe.As.LogTableInsert("EesztMobilTokenLogin", "save eeszt_mobiltoken", ex.InnerException == null ? ex.Message : ex.InnerException.Message, kezelo);
-                return fe.Cc("nem_sikerult_a_mobiltokenes_belepes") + ex.ToString();
+                return fe.Cc("nem_sikerult_a_mobiltokenes_belepes");
             }
         }
 
