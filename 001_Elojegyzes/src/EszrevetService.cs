@@ -92,8 +92,9 @@ namespace Elojegyzes
                 save.Fi_nyito = Id_Kezelo;
             else
                 save.Fi_nyito = s.Fi_nyito;
+            var elozoModosito = save.Fi_modosito;
             save.Fi_modosito = Id_Kezelo;
-            save.CreaDatum = DateTime.Now;
+            if (s.Id_Eszrevetel == 0) save.CreaDatum = DateTime.Now;
             save.Targy = s.Targy;
             save.Tipus = s.Tipus;
             save.Szoveg = b;
@@ -165,12 +166,12 @@ namespace Elojegyzes
                 }
             } else if ( save.Tipus == "U")
             {
-                var tippCimzett = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_modosito).Select(s => s.KEZELONEV).FirstOrDefault();
+                var tippCimzett = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.KEZELONEV).FirstOrDefault();
                  string es_body = "Kedves <b>" + WebUtility.HtmlEncode(tippCimzett)  + "!</b><br>Változás az " + WebUtility.HtmlEncode(save.Targy) + " net.Mátrix-ban felvett észrevétellel.<br>Időpont: <b>" + save.ModDatum.ToString("yyyy.MM.dd HH:mm") + "</b><br>Módosító: <b>"
                     + WebUtility.HtmlEncode(kezelo.KEZELONEV) + "</b></b><br>Módosított státusz: <b>" + tipusstr + "</b>";
                 Email es = new Email
                 {
-                    EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_modosito).Select(s => s.elerhetoseg).FirstOrDefault(),
+                    EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.elerhetoseg).FirstOrDefault(),
                     Ceg = "Velviren",
                     FromEmail = "",
                     Subject = "Változott a(z) " + save.Targy + " net.Mátrix-ban felvett észrevétel!",
@@ -195,11 +196,11 @@ namespace Elojegyzes
                 }
             } else if (save.Tipus == "K")
             {
-                string es_body = "Kedves <b>" + WebUtility.HtmlEncode(db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_modosito).Select(s => s.KEZELONEV).FirstOrDefault()) + "!</b><br><b>Kész</b>nek tekintett a  " +
+                string es_body = "Kedves <b>" + WebUtility.HtmlEncode(db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.KEZELONEV).FirstOrDefault()) + "!</b><br><b>Kész</b>nek tekintett a  " +
                     WebUtility.HtmlEncode(save.Targy) + " net.Mátrix-ban felvett észrevétel(<b>"+ save.Id +"</b>).<br>Időpont: <b>"+ save.ModDatum.ToString("yyyy.MM.dd HH:mm")+ "</b><br>Módosító: <b>" + WebUtility.HtmlEncode(kezelo.KEZELONEV)+"</b>";
                 Email  es = new Email
                 {
-                    EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == save.Fi_modosito).Select(s => s.elerhetoseg).FirstOrDefault(),
+                    EmailCim = db.KEZELO_IMTODO.Where(w => w.ID_KEZELO == elozoModosito).Select(s => s.elerhetoseg).FirstOrDefault(),
                     Ceg = "Velviren",
                     FromEmail = "",
                     Subject = "Változott a(z) " + save.Targy + " net.Mátrix-ban felvett észrevétel!",
@@ -355,10 +356,11 @@ namespace Elojegyzes
                 }
             } else if (save.ParentId  != null)
             {
-                if (Id_Kezelo != save.Fi_kezelo)
+                var parentKezelo = db.EszrevetelekTetel.Where(w => w.IdTetel == save.ParentId).Select(w => w.Fi_kezelo).First();
+                if (parentKezelo != save.Fi_kezelo)
                 {
                     //cimzett beállítása
-                    var cimzett = db.KEZELO_IMTODO.FirstOrDefault(w => w.ID_KEZELO == Id_Kezelo);
+                    var cimzett = db.KEZELO_IMTODO.FirstOrDefault(w => w.ID_KEZELO == parentKezelo);
                     email = cimzett.elerhetoseg;
                     kezelonev = cimzett.KEZELONEV;
                     var modosito = db.KEZELO_IMTODO.FirstOrDefault(w => w.ID_KEZELO == s.Fi_Kezelo);
@@ -385,10 +387,13 @@ namespace Elojegyzes
             };
             try
             {
+                if (!string.IsNullOrEmpty(email))
+                {
                 db.Email.Add(es1);
                 As.DbLog("Email|" + As.GetKezelo().ToString(), "SAVE", JsonConvert.SerializeObject(es1), "AddEszrevetel-MailSend");
                 db.SaveChanges();
                 Es.MailSendForId(es1.Id);
+                }
             }
             catch (Exception ex)
             {
