@@ -59,8 +59,8 @@ namespace Elojegyzes
                     l = int.Parse(az);
                 } else
                 {
-                    // Without an H0 parameter the limit becomes -222. Any negative n makes n*-1 at
-                    // least 1, so every date a full day or more in the past is then rejected.
+                    // Without an H0 parameter the limit becomes -222, so dates up to 222 whole
+                    // days in the past pass.
                     l = -222;
                 }
                 // TimeSpan.Days truncates toward zero, so n counts whole days from now to the
@@ -91,12 +91,12 @@ namespace Elojegyzes
                 return ret;
             }
             // This check sits after the try because n and l are set inside it. A negative n is
-            // rejected when its size in whole days exceeds l.
+            // rejected when its size in whole days exceeds the size of l.
             if (n<0)
             {
-                if (n*-1 > l)
+                if (n*-1 > Math.Abs(l))
                 {
-                    ret.Message = Cc("Az egységen maximum ") + (l*-1).ToString().Replace(",", ".") + Cc(" napot lehet előreírni az esemény felvételekor !");
+                    ret.Message = Cc("Az egységen maximum ") + Math.Abs(l).ToString().Replace(",", ".") + Cc(" napot lehet előreírni az esemény felvételekor !");
                     return ret;
                 }
                 
@@ -111,18 +111,20 @@ namespace Elojegyzes
                 // FE_VIZSGALAT set. An empty vizsgalat still yields one pass with an empty type,
                 // and a null one throws outside any catch.
                 vizstipk = Array.ConvertAll(adat.vizsgalat.Split(new[] { "," }, StringSplitOptions.None), s => s);
+                using var tran = Db.Database.BeginTransaction();
                 for (int i = 0; i < vizstipk.Length; i++)
                 {
                     ret.Message = "";
                     ret.Id_hist = 0;
                     //Mentés történik a "HISTORY” táblába
                     ret = NewHistSaveDatabase(adat, getkezelo, vizstipk[i]);
-                    // Every pass saves on its own, so sets from earlier passes stay stored when a
-                    // later HISTORY save ends the loop. A failed JAROBETEG save does not end the
-                    // loop, and only the last pass's result reaches the caller.
+                    // All passes share one transaction, which is committed only when the last
+                    // result is "OK". A failed HISTORY or JAROBETEG save ends the loop, and only
+                    // the last pass's result reaches the caller.
                     if (ret.Message != "OK") { break; }
                     //Felvitel kerül a JAROBETEG táblába.
                     ret = NewHistJaroSaveDatabase(adat, getkezelo, ret);
+                    if (ret.Message != "OK") { break; }
 
                     if (ret.Message == "OK")
                     {
@@ -183,12 +185,14 @@ namespace Elojegyzes
                         }
                     }
                 }
+                if (ret.Message == "OK") { tran.Commit(); }
 
             } //if (adat.munkaado > 0)
 
             else
             {
                 //Mentés a "HISTORY” táblába.
+                using var tran = Db.Database.BeginTransaction();
                 ret.Message = "";
                 ret.Id_hist = 0;
                 ret = NewHistSaveDatabase(adat, getkezelo, "");
@@ -229,6 +233,7 @@ namespace Elojegyzes
                         {
                             ret = NewHistDefaultSablon(adat, getkezelo, ret);
                         }
+                        tran.Commit();
                         return ret;
                     }
 
@@ -297,7 +302,7 @@ namespace Elojegyzes
                    DateTime nap2 = adat.datum.Date.AddHours(23).AddMinutes(59);
                    // The card marking shares the try with the JAROBETEG save. A failure here
                    // returns "Nem sikerült a mentés." although the JAROBETEG row is already
-                   // stored.
+                   // saved; NewHistSave then rolls it back.
                    List<KARTONOZO> kartn = Db.KARTONOZO.Where(k => (k.IF_BETEG == (decimal)adat.beteg) && (k.IF_EGYSEG == (decimal)adat.egyseg)
                                        && (k.ID_KARTONOZVA >= nap1) && (k.ID_KARTONOZVA <= nap2)).ToList();
                 if (kartn.Count() > 0)
