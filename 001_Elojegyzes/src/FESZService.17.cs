@@ -138,7 +138,7 @@ namespace Elojegyzes
                 FI_KEZELO = kezelo,
                 MODDATUM = DateTime.Now,
                 BEAVMENNY = 1,
-                FI_BEAV_JELLEG = "V"
+                FI_BEAV_JELLEG = beav_jelleg
             };
             Db.AMBBEAV.Add(data);
             try
