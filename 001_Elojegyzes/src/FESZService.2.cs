@@ -21,7 +21,7 @@ public partial class FESZService
         BETEG beteg = new ();
         if (dolgozo.FI_BETEG != null)
         {
-            beteg = Db.BETEG.Find(dolgozo.FI_BETEG)!;
+            beteg = Db.BETEG.Find(dolgozo.FI_BETEG) ?? beteg;
         }
         beteg.TAJ = dolgozo.TAJ;
         beteg.BETEGNEV = dolgozo.NEV!;
@@ -55,7 +55,7 @@ public partial class FESZService
         }
         // A zero FI_BETEG is treated like null and the record is added as new. Find is still
         // called with zero above and is expected to return null.
-        if(dolgozo.FI_BETEG == default(decimal) || dolgozo.FI_BETEG == null)
+        if(dolgozo.FI_BETEG == default(decimal) || dolgozo.FI_BETEG == null || Db.Entry(beteg).State == EntityState.Detached)
         {
             Db.BETEG.Add(beteg);
         }
