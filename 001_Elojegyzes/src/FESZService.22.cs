@@ -51,7 +51,7 @@ namespace Elojegyzes
             // Every LF becomes CR LF before cleaning, so the stored text always uses CR LF line
             // breaks.
             string oldValue = ((char)13).ToString() + "\n";
-            text = text.Replace("\n", oldValue);
+            text = text.Replace(oldValue, "\n").Replace("\n", oldValue);
             // Markup is removed before encryption because the stored bytes can no longer be
             // cleaned afterwards.
             text = SanitizeHtml(text);
