@@ -97,8 +97,8 @@ public partial class FESZService
                 return null;
             }
             // This sits outside any try block, so a database error here is not logged and
-            // propagates to the caller. When no facility is found, fesz is null.
-            fesz = Db.FE_FESZ.Find(fesz1);
+            // propagates to the caller. When no facility is found, fesz is an empty record.
+            fesz = Db.FE_FESZ.Find(fesz1) ?? new FE_FESZ();
             try 
             { 
                 // Stored provider and doctor values take priority. The facility's name and
