@@ -20,7 +20,7 @@ namespace Elojegyzes
     {
         /// <summary>
         /// Returns "N" when the visit may be viewed, otherwise the refusal text to show. If no row
-        /// matches or the lookup throws, bizalmas is not "A", "B" or "E", so "N" is returned.
+        /// matches, bizalmas is not "A", "B" or "E", so "N" is returned. If the lookup throws, access is refused.
         /// </summary>
         public string GetBizalmas(decimal history, decimal kezelo, int egyseg_alap)
         {
@@ -49,6 +49,7 @@ namespace Elojegyzes
             catch (Exception e)
             {
                 As.LogTableInsert("FormsSelectLoad_Amblap", "select", e.InnerException == null ? e.Message : e.InnerException.Message, kezelo);
+                return "Bizalmas információ, csak az eredeti egységen tekinthető meg!";
             }
 
             // For "B" and "E" only the unit is checked; the treating doctor does not matter.
