@@ -145,7 +145,7 @@ namespace Elojegyzes
 					}
 				}
 			}
-			int n = h.ID_FORMS;
+			int n = h?.ID_FORMS ?? 0;
 			return n;
 			}
 		}
