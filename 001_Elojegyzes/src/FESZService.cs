@@ -277,7 +277,7 @@ namespace Elojegyzes
                     sz.LEANYNEV = dolgozo.SZULNEV;
                     sz.BETEGNEME = dolgozo.NEME;
                     sz.TELEFON1 = dolgozo.TELEFON1;
-                    sz.TELEFON2 = dolgozo.EMAIL1;
+                    sz.TELEFON2 = dolgozo.TELEFON2;
                     sz.VAROS = dolgozo.ALVAROS;
                     sz.CIM = dolgozo.ALCIM;
                     sz.FI_IRSZ = dolgozo.FI_IRSZ_ALL;
