@@ -338,40 +338,40 @@ namespace Elojegyzes
                         t.DATUM_VEGE = DateTime.Now;
                         // Field positions are fixed: indexes 0 to 4 and 10 are skipped, and 5 to
                         // 37 map in order to the columns below. Convert.ToDecimal parses using the
-                        // current culture. Any field that fails to parse throws before
+                        // invariant culture, so a dot is the decimal separator. Any field that fails to parse throws before
                         // SaveChanges, so the catch below logs it and this call writes nothing.
-                        t.WEIGHT = Convert.ToDecimal(arr[5]);
-                        t.BODY_FAT_PERCENT = Convert.ToDecimal(arr[6]);
-                        t.FAT_MASS = Convert.ToDecimal(arr[7]);
-                        t.FAT_FREE_MASS = Convert.ToDecimal(arr[8]);
-                        t.BODY_WATER_MASS = Convert.ToDecimal(arr[9]);
-                        t.BMI = Convert.ToDecimal(arr[11]);
-                        t.BMR = Convert.ToDecimal(arr[12]);
-                        t.WHOLE_BODY_IMP = Convert.ToDecimal(arr[13]);
-                        t.RIGHT_LEG_IMP = Convert.ToDecimal(arr[14]);
-                        t.LEFT_LEG_IMP = Convert.ToDecimal(arr[15]);
-                        t.RIGHT_ARM_IMP = Convert.ToDecimal(arr[16]);
-                        t.LEFT_ARM_IMP = Convert.ToDecimal(arr[17]);
-                        t.RL_BODY_FAT_PERCENT = Convert.ToDecimal(arr[18]);
-                        t.RL_FAT_MASS = Convert.ToDecimal(arr[19]);
-                        t.RL_FAT_FREE_MASS = Convert.ToDecimal(arr[20]);
-                        t.RL_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[21]);
-                        t.LL_BODY_FAT_PERCENT = Convert.ToDecimal(arr[22]);
-                        t.LL_FAT_MASS = Convert.ToDecimal(arr[23]);
-                        t.LL_FAT_FREE_MASS = Convert.ToDecimal(arr[24]);
-                        t.LL_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[25]);
-                        t.RA_BODY_FAT_PERCENT = Convert.ToDecimal(arr[26]);
-                        t.RA_FAT_MASS = Convert.ToDecimal(arr[27]);
-                        t.RA_FAT_FREE_MASS = Convert.ToDecimal(arr[28]);
-                        t.RA_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[29]);
-                        t.LA_BODY_FAT_PERCENT = Convert.ToDecimal(arr[30]);
-                        t.LA_FAT_MASS = Convert.ToDecimal(arr[31]);
-                        t.LA_FAT_FREE_MASS = Convert.ToDecimal(arr[32]);
-                        t.LA_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[33]);
-                        t.TRUNK_BODY_FAT_PERCENT = Convert.ToDecimal(arr[34]);
-                        t.TRUNK_FAT_MASS = Convert.ToDecimal(arr[35]);
-                        t.TRUNK_FAT_FREE_MASS = Convert.ToDecimal(arr[36]);
-                        t.TRUNK_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[37]);
+                        t.WEIGHT = Convert.ToDecimal(arr[5], System.Globalization.CultureInfo.InvariantCulture);
+                        t.BODY_FAT_PERCENT = Convert.ToDecimal(arr[6], System.Globalization.CultureInfo.InvariantCulture);
+                        t.FAT_MASS = Convert.ToDecimal(arr[7], System.Globalization.CultureInfo.InvariantCulture);
+                        t.FAT_FREE_MASS = Convert.ToDecimal(arr[8], System.Globalization.CultureInfo.InvariantCulture);
+                        t.BODY_WATER_MASS = Convert.ToDecimal(arr[9], System.Globalization.CultureInfo.InvariantCulture);
+                        t.BMI = Convert.ToDecimal(arr[11], System.Globalization.CultureInfo.InvariantCulture);
+                        t.BMR = Convert.ToDecimal(arr[12], System.Globalization.CultureInfo.InvariantCulture);
+                        t.WHOLE_BODY_IMP = Convert.ToDecimal(arr[13], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RIGHT_LEG_IMP = Convert.ToDecimal(arr[14], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LEFT_LEG_IMP = Convert.ToDecimal(arr[15], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RIGHT_ARM_IMP = Convert.ToDecimal(arr[16], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LEFT_ARM_IMP = Convert.ToDecimal(arr[17], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RL_BODY_FAT_PERCENT = Convert.ToDecimal(arr[18], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RL_FAT_MASS = Convert.ToDecimal(arr[19], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RL_FAT_FREE_MASS = Convert.ToDecimal(arr[20], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RL_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[21], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LL_BODY_FAT_PERCENT = Convert.ToDecimal(arr[22], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LL_FAT_MASS = Convert.ToDecimal(arr[23], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LL_FAT_FREE_MASS = Convert.ToDecimal(arr[24], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LL_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[25], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RA_BODY_FAT_PERCENT = Convert.ToDecimal(arr[26], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RA_FAT_MASS = Convert.ToDecimal(arr[27], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RA_FAT_FREE_MASS = Convert.ToDecimal(arr[28], System.Globalization.CultureInfo.InvariantCulture);
+                        t.RA_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[29], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LA_BODY_FAT_PERCENT = Convert.ToDecimal(arr[30], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LA_FAT_MASS = Convert.ToDecimal(arr[31], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LA_FAT_FREE_MASS = Convert.ToDecimal(arr[32], System.Globalization.CultureInfo.InvariantCulture);
+                        t.LA_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[33], System.Globalization.CultureInfo.InvariantCulture);
+                        t.TRUNK_BODY_FAT_PERCENT = Convert.ToDecimal(arr[34], System.Globalization.CultureInfo.InvariantCulture);
+                        t.TRUNK_FAT_MASS = Convert.ToDecimal(arr[35], System.Globalization.CultureInfo.InvariantCulture);
+                        t.TRUNK_FAT_FREE_MASS = Convert.ToDecimal(arr[36], System.Globalization.CultureInfo.InvariantCulture);
+                        t.TRUNK_PREDICTED_MUSCLE_MASS = Convert.ToDecimal(arr[37], System.Globalization.CultureInfo.InvariantCulture);
                         db.SaveChanges();
                     }
                 }
@@ -422,8 +422,8 @@ namespace Elojegyzes
                     hl7 = hl7 + "PID||000001|" + req.idBeteg.ToString() + "||" + query.betegnev + "^^^^^||" + query.szuldat.ToString("yyyyMMdd") + "|" + neme + "||||||||||||||||||" + Environment.NewLine;
                     // Height and weight are inserted as the caller sent them, with no formatting
                     // or unit conversion. The units are fixed as cm and kg.
-                    hl7 = hl7 + "OBX|2|NM|8308-9^Height^LN||" + req.magassag.ToString() + "|cm|||||F|||" + curDate8 + Environment.NewLine;
-                    hl7 = hl7 + "OBX|3|NM|8350-1^Weight^LN||" + req.suly.ToString() + "|kg|||||F|||" + curDate8 + Environment.NewLine;
+                    hl7 = hl7 + "OBX|2|NM|8308-9^Height^LN||" + req.magassag?.ToString() + "|cm|||||F|||" + curDate8 + Environment.NewLine;
+                    hl7 = hl7 + "OBX|3|NM|8350-1^Weight^LN||" + req.suly?.ToString() + "|kg|||||F|||" + curDate8 + Environment.NewLine;
                     hl7 = hl7 + "ORC|NW|00001^PXP2HIS|" + Environment.NewLine;
                     hl7 = hl7 + "OBR|1|00001^PXP2HIS||" + cpt4 + "^Ergospirometry^CPT-4|" + Environment.NewLine;
                     // The HL7 text is encoded as ASCII before Base64, so accented letters in the
@@ -515,10 +515,10 @@ namespace Elojegyzes
                     // culture, "/" would become the culture's date separator.
                     ini = ini + "Born=" + query.szuldat.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture) + Environment.NewLine;
                     ini = ini + "Diagn=" + Environment.NewLine;
-                    ini = ini + "Doctor=" + queryBeteg.btokod + " " + queryBeteg.kezelonev + Environment.NewLine;
+                    ini = ini + "Doctor=" + queryBeteg?.btokod + " " + queryBeteg?.kezelonev + Environment.NewLine;
                     ini = ini + "OEM=0" + Environment.NewLine;
                     ini = ini + "[Institute]" + Environment.NewLine;
-                    ini = ini + "Inst=" + queryBeteg.btsokod + " " + queryBeteg.egysegnev + Environment.NewLine;
+                    ini = ini + "Inst=" + queryBeteg?.btsokod + " " + queryBeteg?.egysegnev + Environment.NewLine;
                     ini = ini + "[Files]" + Environment.NewLine;
                     ini = ini + "[Record] " + Environment.NewLine;
                     ini = ini + "Date=" + DateTime.Now.ToString("yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture) + Environment.NewLine;
@@ -603,10 +603,10 @@ namespace Elojegyzes
                     ini = ini + "Dateform=ymd" + Environment.NewLine;
                     ini = ini + "Born=" + query.szuldat.ToString("yyyy/MM/dd", System.Globalization.CultureInfo.InvariantCulture) + Environment.NewLine;
                     ini = ini + "Diagn=" + Environment.NewLine;
-                    ini = ini + "Doctor=" + queryBeteg.btokod + " " + queryBeteg.kezelonev + Environment.NewLine;
+                    ini = ini + "Doctor=" + queryBeteg?.btokod + " " + queryBeteg?.kezelonev + Environment.NewLine;
                     ini = ini + "OEM=0" + Environment.NewLine;
                     ini = ini + "[Institute]" + Environment.NewLine;
-                    ini = ini + "Inst=" + queryBeteg.btsokod + " " + queryBeteg.egysegnev + Environment.NewLine;
+                    ini = ini + "Inst=" + queryBeteg?.btsokod + " " + queryBeteg?.egysegnev + Environment.NewLine;
                     ini = ini + "[Files]" + Environment.NewLine;
                     ini = ini + "[Record] " + Environment.NewLine;
                     ini = ini + "Date=" + DateTime.Now.ToString("yyyy/MM/dd HH:mm", System.Globalization.CultureInfo.InvariantCulture) + Environment.NewLine;
