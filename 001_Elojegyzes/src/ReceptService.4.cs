@@ -153,7 +153,10 @@ namespace Elojegyzes
             // The whole filtered result is loaded into memory, and paging happens on this list.
             All = puphaDrugs.ToList();
 
-            gyseCriteriaDto.TotalItemCount = All.Count();
+            if (gyseCriteriaDto != null)
+            {
+                gyseCriteriaDto.TotalItemCount = All.Count();
+            }
             // This runs after TotalItemCount is set and before PageNumber and PageSize are read
             // below.
             SetPaginationValues(gyseCriteriaDto);
