@@ -73,10 +73,13 @@ namespace Elojegyzes
                 // Line items point to the header by this id, so it is read after the save rather
                 // than before.
                 decimal gyse_id = gyse.ID_GYFEL_GYSE;
-                // The returned status is not checked. This method's lookups run outside that
+                // A null status ends in the failure message. This method's lookups run outside that
                 // method's try, so an unknown OEP_TTT on any record throws into the catch blocks
                 // below.
-                SaveGYSETetel(sr, id_kezelo, gyse_id);
+                if (SaveGYSETetel(sr, id_kezelo, gyse_id) == null)
+                {
+                    return As.Cc("Nem sikerült a mentés.");
+                }
                 // The id is cast to int for the process key, so any fractional part is dropped. An
                 // exception from here on is reported as a save failure even though the header and
                 // items are already stored.
