@@ -588,11 +588,16 @@ namespace Elojegyzes
             {
                 do
                 {
+                    if (input.Length <= maxLineLength)
+                    {
+                        result += input;
+                        break;
+                    }
                     chunk = input.Substring(0, Math.Min(input.Length, maxLineLength));
                     lastSpaceIndex = chunk.LastIndexOf(' ');
-                    result += chunk.Substring(0, lastSpaceIndex) + Environment.NewLine;
+                    result += chunk.Substring(0, lastSpaceIndex < 0 ? chunk.Length : lastSpaceIndex) + Environment.NewLine;
                     // Skips the space itself so the next line does not start with it.
-                    input = input.Substring(lastSpaceIndex + 1);
+                    input = input.Substring(lastSpaceIndex < 0 ? chunk.Length : lastSpaceIndex + 1);
 
                     // The remainder fits, so it is appended without a trailing newline and the
                     // loop ends.
@@ -711,7 +716,7 @@ namespace Elojegyzes
             svgElements.AppendLine($"</text>");
 
             string secondPartOfText = "";
-            if (model.magi.IndexOf(")") > -1)
+            if (model.magi != null && model.magi.IndexOf(")") > -1)
             {
                 // Takes the text between the first '(' and the next '(' and drops every ')'.
                 secondPartOfText = model.magi.Split('(')[1].Replace(")", "");
