@@ -8,6 +8,7 @@ using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System;
 using System.Data;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Runtime;
@@ -251,11 +252,11 @@ namespace Elojegyzes
             {
                 // This inserts the size and position into the root element, so type "1" is placed
                 // at 110 mm / 110.75 mm and any other type at 10 mm / 190.75 mm.
-                svgString = svgString.Replace("<svg", $"<svg width=\"{scaledLength}mm\" height=\"10mm\" viewBox=\"0 0 {scaledLength}mm 10mm\" x=\"110mm\" y=\"110.75mm\" xmlns=\"http://www.w3.org/2000/svg\"");
+                svgString = svgString.Replace("<svg", $"<svg width=\"{scaledLength.ToString(CultureInfo.InvariantCulture)}mm\" height=\"10mm\" viewBox=\"0 0 {scaledLength.ToString(CultureInfo.InvariantCulture)}mm 10mm\" x=\"110mm\" y=\"110.75mm\" xmlns=\"http://www.w3.org/2000/svg\"");
             }
             else
             {
-                svgString = svgString.Replace("<svg", $"<svg width=\"{scaledLength}mm\" height=\"10mm\" viewBox=\"0 0 {scaledLength}mm 10mm\" x=\"10mm\" y=\"190.75mm\" xmlns=\"http://www.w3.org/2000/svg\"");
+                svgString = svgString.Replace("<svg", $"<svg width=\"{scaledLength.ToString(CultureInfo.InvariantCulture)}mm\" height=\"10mm\" viewBox=\"0 0 {scaledLength.ToString(CultureInfo.InvariantCulture)}mm 10mm\" x=\"10mm\" y=\"190.75mm\" xmlns=\"http://www.w3.org/2000/svg\"");
 
             }
             // The stroke width is applied to every path element.
@@ -392,7 +393,7 @@ namespace Elojegyzes
         public string EESZTVonalkodIlleszt(string recept, string kod)
         {
             string receptHtml = "";
-            recept = recept.Replace("{eesztvonalkod}", kod);
+            receptHtml = recept.Replace("{eesztvonalkod}", kod);
 
             return receptHtml;
         }
