@@ -27,7 +27,7 @@ public partial class ReceptService
         {
             // Only drugs whose type starts with S or O, or G with a matching name, may be sent;
             // any other drug is rejected before anything is sent.
-            bool E_mehet = db.PUPHA_GYOGYSZ.Where(p => (p.TIPUS.Substring(0, 1) == "S" || p.TIPUS.Substring(0, 1) == "O" || (p.TIPUS.Substring(0, 1) == "G" && (p.OEP_NEV.Contains("OXYGEN%") || p.OEP_NEV.Contains("tartályre%")))) && p.ID_GYOGYSZ == rec.ll_gyogysz).Select(p => p.ID_GYOGYSZ).Count() != 0;
+            bool E_mehet = db.PUPHA_GYOGYSZ.Where(p => (p.TIPUS.Substring(0, 1) == "S" || p.TIPUS.Substring(0, 1) == "O" || (p.TIPUS.Substring(0, 1) == "G" && (EF.Functions.Like(p.OEP_NEV, "OXYGEN%") || EF.Functions.Like(p.OEP_NEV, "tartályre%")))) && p.ID_GYOGYSZ == rec.ll_gyogysz).Select(p => p.ID_GYOGYSZ).Count() != 0;
             if (!E_mehet)
                 return $"Nem írható fel EESZTre!";
             // Records with a null ls_tipus are refused unless the setup flag EESZT_REC_magi_mehet
