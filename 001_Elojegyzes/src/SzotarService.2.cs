@@ -60,12 +60,13 @@ namespace Elojegyzes
             catch (DbUpdateException err)
             {
                 As.LogTableInsert(nameof(DeleteIdKszoba), "select", err.InnerException?.Message ?? err.Message, As.GetKezelo());
+                As.AltMessage = As.Cc("Nem sikerült a mentés.");
             }
             catch (Exception err)
             {
                 As.LogTableInsert(nameof(DeleteIdKszoba), "select", err.InnerException?.Message ?? err.Message, As.GetKezelo());
+                As.AltMessage = As.Cc("Nem sikerült a mentés.");
             }
-            As.AltMessage = As.Cc("Nem sikerült a mentés.");
         }
 
         public void KszobaKapcsTulajdSave(int id, string kulcs)
@@ -132,12 +133,13 @@ namespace Elojegyzes
             catch (DbUpdateException err)
             {
                 As.LogTableInsert(nameof(DeleteIdOrv), "select", err.InnerException?.Message ?? err.Message, As.GetKezelo());
+                As.AltMessage = As.Cc("Nem sikerült a törlés.");
             }
             catch (Exception err)
             {
                 As.LogTableInsert(nameof(DeleteIdOrv), "select", err.InnerException?.Message ?? err.Message, As.GetKezelo());
+                As.AltMessage = As.Cc("Nem sikerült a törlés.");
             }
-            As.AltMessage = As.Cc("Nem sikerült a törlés.");
         }
 
         public void OrvosKapcsTulajdSave(decimal id, string kulcs)
