@@ -52,11 +52,17 @@ namespace Elojegyzes
          public  string ElvegezhetoVizsgAddOrUpd(VizsgTipusokRec? model)
          {
              var row = new ELVEGEZHETO_VIZSGALAT_TIPUSOK();
-             // A nonzero Id must name an existing row, and model must not be null. Both are used
-             // before the try, so a failure here is not logged.
+             // A nonzero Id whose row no longer exists is logged and reported as a failed save.
+             // model must not be null; it is used before the try, so a failure here is not logged.
              if (model!.Id != 0)
              {
                  row = Db.ELVEGEZHETO_VIZSGALAT_TIPUSOK.Find(model.Id);
+                 if (row == null)
+                 {
+                     As.LogTableInsert("ElvegezhetoVizsgAddOrUpd", "update", "Row not found: " + model.Id, As.GetKezelo());
+                     As.AltMessage = As.Cc("Nem sikerült a mentés.");
+                     return As.Cc("Nem sikerült a mentés.");
+                 }
              }
 
              var pp = 0m;
