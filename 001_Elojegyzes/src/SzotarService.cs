@@ -439,6 +439,7 @@ namespace Elojegyzes
                 Db.SaveChanges();
                 // Set only when SaveChanges returns without throwing.
                 As.PopupMessage = As.Cc("Sikeres mentés !");
+                return;
             }
             catch (DbUpdateException e)
             {
