@@ -412,7 +412,7 @@ namespace Elojegyzes
                     await tx2.CommitAsync();
                 }
             }
-            catch (Microsoft.Data.SqlClient.SqlException ex) when (ex.Number == 2627)
+            catch (DbUpdateException ex) when (ex.InnerException is Microsoft.Data.SqlClient.SqlException sqlEx && sqlEx.Number == 2627)
             {
                 // Ismétlődő kulcs: a másolás hiba nélkül megáll
             }
