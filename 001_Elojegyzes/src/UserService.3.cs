@@ -35,7 +35,16 @@ namespace Elojegyzes
                         while (dr.Read() == true)
                         {
                             // Eredmény:
-                            var x = Convert.ToInt32(dr[0]);
+                            int x;
+                            try
+                            {
+                                x = Convert.ToInt32(dr[0]);
+                            }
+                            catch
+                            {
+                                dr.Close();
+                                throw;
+                            }
                             // The reader is closed before returning so the context's connection,
                             // left open by OpenConnection, can run the next command.
                             dr.Close();
