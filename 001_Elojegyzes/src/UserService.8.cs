@@ -177,12 +177,12 @@ namespace Elojegyzes
             catch (DbUpdateException e)
             {
                 As.LogTableInsert(nameof(GetJogtetelKivetelAsync), "select", e.InnerException?.Message ?? e.Message, As.GetKezelo());
-                return new List<GetJogtetelAct>();
+                throw;
             }
             catch (Exception e)
             {
                 As.LogTableInsert(nameof(GetJogtetelKivetelAsync), "select", e.InnerException?.Message ?? e.Message, As.GetKezelo());
-                return new List<GetJogtetelAct>();
+                throw;
             }
         }
     }
