@@ -210,11 +210,15 @@ public partial class UserService
         try
         {
             var ids = As.GetJogok().Select(j => j.kod).ToHashSet();
-            return await db.EgysegMenuSzerk
+            return (await db.EgysegMenuSzerk
                 .Where(m => m.Tipus == tipus && m.If_egyseg == egyseg && m.Modul == modul)
                 .OrderBy(m => m.Sorrend)
                 .Select(m => new MenuRec(m.If_menu ?? "", m.ParentId ?? "", m.MenuName ?? "", m.MenuType ?? "", m.MenuIcon ?? "", m.Action ?? "", m.Sorrend, m.Tipus ?? "", m.Modul ?? "", egyseg, m.IF_PARAM ?? ""))
-                .ToListAsync();
+                .ToListAsync())
+                .Where(m =>
+                    string.IsNullOrEmpty(m.If_param) || ids.Contains(m.If_param)
+                )
+                .ToList();
         }
         catch (DbUpdateException e)
         {
