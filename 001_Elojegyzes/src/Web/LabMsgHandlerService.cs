@@ -1402,7 +1402,7 @@ namespace Elojegyzes.Web
                 // When several active interventions share a code, the highest ID is used.
                 decimal intervention = Db._BEAV
                     .Where(w => w.BEAVKOD == interventionCode && w.BEAVERV == "I")
-                    .Select(s => s.ID_BEAV).Max();
+                    .Select(s => (decimal?)s.ID_BEAV).Max() ?? 0;
 
                 return intervention.ToString();
             }
