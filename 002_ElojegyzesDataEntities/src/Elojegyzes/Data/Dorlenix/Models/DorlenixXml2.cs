@@ -178,7 +178,7 @@ public static class DorlenixXmlSerializer
 	/// </summary>
 	private static string Serialize<T>(T obj, XmlSerializer serializer)
 	{
-		using var writer = new StringWriter();
+		using var writer = new Utf8StringWriter();
 		var settings = new System.Xml.XmlWriterSettings
 		{
 			Indent      = true,
@@ -189,6 +189,11 @@ public static class DorlenixXmlSerializer
 		using var xmlWriter = System.Xml.XmlWriter.Create(writer, settings);
 		serializer.Serialize(xmlWriter, obj, Namespaces);
 		return writer.ToString();
+	}
+
+	private sealed class Utf8StringWriter : StringWriter
+	{
+		public override System.Text.Encoding Encoding => System.Text.Encoding.UTF8;
 	}
 
 	/// <summary>
