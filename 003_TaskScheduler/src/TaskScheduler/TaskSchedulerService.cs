@@ -92,14 +92,14 @@ internal class TaskSchedulerService : BackgroundService
 
             using var scope = _scopeFactory.CreateScope();
             var task = (IScheduledTask)scope.ServiceProvider.GetRequiredService(entry.TaskType);
-            // Cancellation escapes the catch below and ends the service loop.
+            // Cancellation on host shutdown escapes the catch below and ends the service loop.
             await task.ExecuteAsync(ct);
 
             entry.LastRunUtc = DateTime.UtcNow;
 
             _logger.LogInformation("Scheduled task {Task} completed successfully.", taskName);
         }
-        catch (Exception ex) when (ex is not OperationCanceledException)
+        catch (Exception ex) when (ex is not OperationCanceledException || !ct.IsCancellationRequested)
         {
             _logger.LogError(ex, "Scheduled task {Task} failed.", taskName);
 
