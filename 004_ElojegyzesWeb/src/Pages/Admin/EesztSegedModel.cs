@@ -104,7 +104,7 @@ namespace Elojegyzes.Web.Pages.Admin
             {
                 decimal id_ = ee.EesztLoginUser(eesztLoginRec, idKezelo);
                 decimal i = 0;
-                while (i == 0)
+                while (i == 0 && !HttpContext.RequestAborted.IsCancellationRequested)
                 {
                     System.Threading.Thread.Sleep(400);
                     s = db.EESZT_USERPASS.Where(e => e.ID_EESZT_USERPASS == id_).Select(e => e.SAML_OK).FirstOrDefault();
@@ -143,7 +143,7 @@ namespace Elojegyzes.Web.Pages.Admin
             {
                 decimal id_ = ee.EesztLoginUser(eesztLoginRec, idKezelo);
                 decimal i = 0;
-                while (i == 0)
+                while (i == 0 && !HttpContext.RequestAborted.IsCancellationRequested)
                 {
                     System.Threading.Thread.Sleep(400);
                     s = db.EESZT_USERPASS.Where(e => e.ID_EESZT_USERPASS == id_).Select(e => e.SAML_OK).FirstOrDefault();
