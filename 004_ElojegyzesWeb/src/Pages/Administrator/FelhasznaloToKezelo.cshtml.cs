@@ -64,6 +64,7 @@ public class FelhasznaloToKezeloModel : PageModel
     public async Task<JsonResult> OnPostUserAdminAdd()
     {
         String er;
+        if (!fe.As.GetJogok("FelhToKez") && !fe.As.GetJogokRoot()) return new JsonResult(new bp<string>("Nem sikerült a szerepkör hozzáadása!"));
         er = await us.UserRoleAdd((int)idClass.Id, "Administrators");
         if (er == "I")
         {
@@ -78,6 +79,7 @@ public class FelhasznaloToKezeloModel : PageModel
     public async Task<JsonResult> OnPostUserAdminDel()
     {
         String er;
+        if (!fe.As.GetJogok("FelhToKez") && !fe.As.GetJogokRoot()) return new JsonResult(new bp<string>("Nem sikerült a szerepkör törlése!"));
         er = await us.UserRoleDel((int)idClass.Id, "Administrators");
         if (er == "I")
         {
