@@ -298,7 +298,7 @@ namespace Elojegyzes.Web.Pages.BRITERIO.Recept
             };
             SelectedDrug = re.GetPrescriptionGYSE(criteria).FirstOrDefault();
             //EUPONT
-            EupontList = re.SearchEUPoints(gyValaszt.DrugTTT).ToList();
+            EupontList = re.SearchEUPoints(GyValasztSzakv.DrugTTT).ToList();
             if (EupontList.Count > 1)
             {
                 Szakvelemeny.TobbIndikaciosPont = true;
@@ -363,7 +363,7 @@ namespace Elojegyzes.Web.Pages.BRITERIO.Recept
                         Id = (int)item.Diagkod,
                         Code = item.Bnokod,
                         Name = item.Latin,
-                        Sajat = indika,
+                        Sajat = 1,
                     });
                 }
 
