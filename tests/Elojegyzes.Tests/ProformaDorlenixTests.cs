@@ -211,7 +211,7 @@ public class ProformaDorlenixTests(DorlenixWebFactory web) : IClassFixture<Dorle
         var nameless = await browser.PostAsync("/Examples/DorlenixExample?handler=CreatePartner", Form(Token(page), Partner("")));
         Assert.Contains("A partner neve kötelező. (Kód: P_NEV)", await nameless.Content.ReadAsStringAsync());
         var created = await browser.PostAsync("/Examples/DorlenixExample?handler=CreatePartner", Form(Token(page), Partner("Fekete Ilona " + Run)));
-        Assert.Equal(HttpStatusCode.Redirect, created.StatusCode);
+        Assert.Contains("Partner sikeresen létrehozva. ID:", await created.Content.ReadAsStringAsync());
         string found = await (await browser.PostAsync("/Examples/DorlenixExample?handler=SearchPartner", Form(Token(page), ("searchTerm", "ilona " + Run)))).Content.ReadAsStringAsync();
         Assert.Contains("1 partner találat", found);
         Assert.Contains("<td>Fekete Ilona " + Run + "</td>", found);

@@ -374,10 +374,9 @@ public class DorlenixExampleModel : PageModel
 
             _logger.LogInformation("Partner létrehozva: {PartnerId}", partnerId);
             SikerUzenet = $"Partner sikeresen létrehozva. ID: {partnerId}";
-            // The redirect starts a new request with a fresh page model, so SikerUzenet and
-            // DebugXml set above are not shown after a successful create; only the error paths
-            // render them via Page().
-            return RedirectToPage();
+            // SikerUzenet and DebugXml set above are rendered via Page() after a successful
+            // create, as on the error paths.
+            return Page();
         }
         catch (DorlenixException ex)
         {
