@@ -1370,7 +1370,10 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
         }
         public JsonResult OnPostSaveEesztJogositvany()
         {
-           
+            if (!fe.As.GetJogok("FeszEsemenyekPage", true))
+            {
+                return new JsonResult("a1s2d3");
+            }
             string ret = fe.SaveEesztJogsi(EesztJogositvany);
 
             return new JsonResult(new ag<string>(ret));
@@ -1395,6 +1398,10 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
         }
         public JsonResult OnPostSaveEesztJogsiKorlatozasok()
         {
+            if (!fe.As.GetJogok("FeszEsemenyekPage", true))
+            {
+                return new JsonResult("a1s2d3");
+            }
             List<EesztJogsiKorlRec> rec = new List<EesztJogsiKorlRec>();
             foreach (int i in getDDDISSSSRec.ErtekIA1)
             {
