@@ -57,15 +57,18 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                                 <path fill-rule=""evenodd"" d=""M4 5a2 2 0 012-2 3 3 0 003 3h2a3 3 0 003-3 2 2 0 012 2v11a2 2 0 01-2 2H6a2 2 0 01-2-2V5zm3 4a1 1 0 000 2h.01a1 1 0 100-2H7zm3 0a1 1 0 000 2h3a1 1 0 100-2h-3zm-3 4a1 1 0 100 2h.01a1 1 0 100-2H7zm3 0a1 1 0 100 2h3a1 1 0 100-2h-3z"" clip-rule=""evenodd"" />
                             </svg>
 ");
-                                var Nem = Model.betegRec.Neme;
+                                var Nem = Model.betegRec?.Neme;
                                 var Eletkor = 0;
+                                if (Model.betegRec != null)
+                                {
                                 Eletkor = DateTime.Today.Year - Model.betegRec.Szuldat.Value.Year;
                                 if (Model.betegRec.Szuldat.Value.Date.AddYears(Eletkor) > DateTime.Today)
                                 {
                                     Eletkor--;
                                 }
+                                }
             WriteLiteral("                            <strong>");
-            Write(Model.betegRec.Nev);
+            Write(Model.betegRec?.Nev);
             WriteLiteral("</strong>&nbsp;");
             Write(Eletkor);
             WriteLiteral(" ");
@@ -73,7 +76,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             WriteLiteral("&nbsp;");
             Write(Nem);
             WriteLiteral("&nbsp;");
-            Write(Model.betegRec.Taj);
+            Write(Model.betegRec?.Taj);
             WriteLiteral("\r\n");
             WriteLiteral(@"                        </div>
                         <span class=""prevEsem-card-count"">");
