@@ -181,7 +181,7 @@ namespace Elojegyzes.Web.Pages.Proforma
             if (!fe.As.GetJogok(new[] { "proforma" }, true))
                 return RedirectToPage("/Index");
             List<ProformaTetelRec> proformaTetelek = new List<ProformaTetelRec>();
-            proformaTetelek = pr.GetProfTetel(getNRec.Ertek.Value);
+            proformaTetelek = pr.GetProfTetel(getNRec.Ertek.Value) ?? new List<ProformaTetelRec>();
             if (proformaTetelek == null || proformaTetelek.Count() == 0)
             {
                 proformaTetelek.Add(new ProformaTetelRec(1, getNRec.Ertek.Value, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, null, null));
@@ -193,7 +193,7 @@ namespace Elojegyzes.Web.Pages.Proforma
             if (!fe.As.GetJogok(new[] { "proforma" }, true))
                 return RedirectToPage("/Index");
             List<ProformaTetelRec> proformaTetelek = new List<ProformaTetelRec>();
-            proformaTetelek = pr.GetProfTetel(getNRec.Ertek.Value);
+            proformaTetelek = pr.GetProfTetel(getNRec.Ertek.Value) ?? new List<ProformaTetelRec>();
             if (proformaTetelek == null || proformaTetelek.Count() == 0)
             {
                 proformaTetelek.Add(new ProformaTetelRec(1, getNRec.Ertek.Value, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, null, 0, null, null));
