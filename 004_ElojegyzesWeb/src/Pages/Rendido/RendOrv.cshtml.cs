@@ -94,7 +94,7 @@ namespace Elojegyzes.Web.Pages.Rendido
 
         public void OnPost(decimal id)
         {
-            if (AktivSave == 1)
+            if (AktivSave == 1 && fe.As.GetJogok(new[] { "RendOrvPage" }, true))
             {
                 eService.RendidoOrvosAktivalas(RendidoOrvos, Id_kezelo, "K", HttpContext.Session.GetInt32("idkezelo").Value, "O");
                 AktivSave = 0;
@@ -162,7 +162,7 @@ namespace Elojegyzes.Web.Pages.Rendido
 
         public void Tolt()
         {
-            RendidoOrvos.Clear();
+            RendidoOrvos?.Clear();
             RendidoOrvos = eService.GetRendidoOrvos((int)Id_kezelo);
             if (RendidoOrvos != null && RendidoOrvos.Count > 0)
             {
