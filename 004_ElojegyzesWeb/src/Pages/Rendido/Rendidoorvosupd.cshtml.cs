@@ -67,10 +67,15 @@ namespace Elojegyzes.Web.Pages.Rendido
             return Page();
         }
 
-        public void OnPost()
+        public IActionResult OnPost()
         {
+            if (!fe.As.GetJogok(new[] { "RendidoOrvosUpd" }, true))
+            {
+                return RedirectToPage("/Index");
+            }
             RendidoUpd = e.RendidoUpd(Id_kezelo, HttpContext.Session.GetInt32("idkezelo").Value);
             SzobaDD = KezSzobaDD();
+            return Page();
         }
 
         public List<SelectListItem> KezSzobaDD()
