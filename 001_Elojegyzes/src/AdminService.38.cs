@@ -67,6 +67,7 @@ namespace Elojegyzes
                 // Linked examination entries are saved as removed before their slots are removed.
                 db.SaveChanges();
 
+                db.ELOJEGYZETTEK.RemoveRange(db.ELOJEGYZETTEK.Where(e => idsSet.Contains((decimal)e.FI_RENDIDO)).ToList());
                 var rendIdok = db.RENDELESI_IDOK.Where(r => idsSet.Contains(r.ID_RENDIDO)).ToList();
 
                 db.RENDELESI_IDOK.RemoveRange(rendIdok);
