@@ -376,7 +376,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Recept
             })
             .FirstOrDefault();
 
-            EupontList = re.SearchEUPoints(gyValaszt.DrugTTT).ToList();
+            EupontList = re.SearchEUPoints(GyValasztSzakv.DrugTTT).ToList();
 
             if (EupontList.Count > 1)
             {
@@ -439,7 +439,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Recept
                 if (multi > -1) { BnoList_[multi].Sajat = 1; }
                 if (BnoList.Count == 0)
                 {
-                    BnoList_.Add(new Prescription_ICDDto_Sajat { Id = (int)item.Diagkod, Code = item.Bnokod, Name = item.Latin, Sajat = multi });
+                    BnoList_.Add(new Prescription_ICDDto_Sajat { Id = (int)item.Diagkod, Code = item.Bnokod, Name = item.Latin, Sajat = 1 });
                 }
             }
 
