@@ -167,9 +167,10 @@ public class BetegFelvTests(BetegFelvFactory web) : IClassFixture<BetegFelvFacto
     public async Task A_visit_is_closed_deleted_restored_and_reopened_with_the_requester_chosen()
     {
         var (b, unit) = await SignedIn("bfesem");
-        var kiss = await PatientAsync("Kiss Ottó", unit, new DateTime(2026, 3, 2, 8, 0, 0));
+        var kiss = await PatientAsync("Kiss Ottó", unit, new DateTime(2026, 3, 2, 8, 0, 0), new DateTime(2026, 3, 5, 8, 0, 0));
         decimal visit = kiss.Visits[0];
         decimal kero = await Db(async db => { var k = new KEZELO { BELEPOKOD = "bfkero", KEZELONEV = "Kérő Kálmán", AKTIVKEZELO = "I", MODDATUM = DateTime.Now }; db.Add(k); await db.SaveChangesAsync(); return k.ID_KEZELO; });
+        await Db(async db => { (await db.HISTORY.FindAsync(kiss.Visits[1])).HISTTIPUS = "F"; db.Add(new FEKVOBETEG { IF_FEKVOBETEG = kiss.Visits[1], FI_KEZELO = 1, MODDATUM = DateTime.Now }); return await db.SaveChangesAsync(); });
 
         Assert.Equal("", Value(await Post(b, "EsemZaras", ("getNumberRecH.Ertek", (await Encrypt(b, visit))[0]))));
         Assert.Equal("I", (await Visit(visit)).HISTLEZARVA);
@@ -197,19 +198,25 @@ public class BetegFelvTests(BetegFelvFactory web) : IClassFixture<BetegFelvFacto
         // Closing needs the departure time.
         Assert.Equal("Előbb távozatatni kell a beteget!", Value(await Post(b, "EsemZaras", ("getNumberRecH.Ertek", (await Encrypt(b, visit))[0]))));
         Assert.Equal("N", (await Visit(visit)).HISTLEZARVA);
+
+        // An inpatient stay of a patient who holds no bed is deleted too.
+        visit = kiss.Visits[1];
+        Assert.Equal("", await Action("EsemTorles", "Téves felvétel"));
+        Assert.Equal("T", (await Visit(visit)).HISTLEZARVA);
     }
 
     [Fact]
     public async Task A_visit_moves_to_another_unit_with_a_new_log_number()
     {
         var (b, unit) = await SignedIn("bfosztaly");
-        var kiss = await PatientAsync("Kiss Ernő", unit, new DateTime(2026, 3, 2, 8, 0, 0));
+        var kiss = await PatientAsync("Kiss Ernő", unit, new DateTime(2026, 3, 2, 8, 0, 0), new DateTime(2026, 3, 5, 8, 0, 0));
         decimal visit = kiss.Visits[0];
         decimal uj = await Db(async db =>
         {
             var e = new EGYSEG { BELSOKOD = "bfB", EGYSEGNEV = "FESZ rendelő B", AKTIVEGYSEG = "I", RENDSZERTIPUS = "E" };
             db.AddRange(e, new EGYSEG { BELSOKOD = "bfJ", EGYSEGNEV = "Járóbeteg ambulancia", AKTIVEGYSEG = "I", RENDSZERTIPUS = "J" },
                 new JAROBETEG { IF_JAROBETEG = visit, FI_KEZELO = 1, MODDATUM = DateTime.Now, NAPLOSZAM = 5 });
+            (await db.HISTORY.FindAsync(kiss.Visits[1])).HISTTIPUS = "F";
             await db.SaveChangesAsync();
             return e.ID_EGYSEG;
         });
@@ -226,5 +233,11 @@ public class BetegFelvTests(BetegFelvFactory web) : IClassFixture<BetegFelvFacto
         Assert.Equal(uj, (await Visit(visit)).FI_EGYSEG);
         var naplo = await Db(db => db.JAROBETEG.AsNoTracking().SingleAsync(j => j.IF_JAROBETEG == visit));
         Assert.Equal(2m, naplo.NAPLOSZAM);
+
+        // An inpatient stay has no outpatient row.
+        e = await Encrypt(b, uj, kiss.Visits[1]);
+        Assert.Equal("", Value(await Post(b, "OsztalyCsere", ("getDDDTDTBSH.ErtekD1", e[0]), ("getDDDTDTBSH.ErtekD2", e[1]),
+            ("getDDDTDTBSH.ErtekDt1", "2026-03-05"), ("getDDDTDTBSH.ErtekB1", "false"), ("getDDDTDTBSH.ErtekS1", "F"), ("idClass.Id", uj.ToString()))));
+        Assert.Equal(uj, (await Visit(kiss.Visits[1])).FI_EGYSEG);
     }
 }

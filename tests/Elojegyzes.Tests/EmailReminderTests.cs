@@ -97,7 +97,8 @@ public class EmailReminderTests(MailWebFactory web) : IClassFixture<MailWebFacto
         int[] ids = await OutboxAsync(
             Mail("kovacs.anna@example.hu", $"Ma A {mark}", DateTime.Today.AddHours(6)),
             Mail("nagy.bela@example.hu;szabo.cecil@example.hu", $"Ma B {mark}", DateTime.Today.AddHours(7)),
-            Mail("toth.dora@example.hu", $"Holnap C {mark}", DateTime.Today.AddDays(1).AddHours(6)));
+            Mail("toth.dora@example.hu", $"Holnap C {mark}", DateTime.Today.AddDays(1).AddHours(6)),
+            Mail("kiss.dani@example.hu;toth.dora@example.hu;", $"Ma D {mark}", DateTime.Today.AddHours(8)));
         using (var scope = web.Services.CreateScope())
         {
             var db = scope.ServiceProvider.GetRequiredService<EloDbContext>();
@@ -115,11 +116,12 @@ public class EmailReminderTests(MailWebFactory web) : IClassFixture<MailWebFacto
         string b = Assert.Single(Received($"Ma B {mark}"));
         Assert.Contains("X-Envelope-To: <nagy.bela@example.hu>, <szabo.cecil@example.hu>", b);
         Assert.Empty(Received($"Holnap C {mark}"));
+        Assert.Contains("X-Envelope-To: <kiss.dani@example.hu>, <toth.dora@example.hu>", Assert.Single(Received($"Ma D {mark}")));
 
         using (var scope = web.Services.CreateScope())
         {
             var rows = await scope.ServiceProvider.GetRequiredService<EloDbContext>().Email.OrderBy(e => e.Id).ToListAsync();
-            Assert.Equal(new[] { "N", "N", "I" }, rows.Select(r => r.Kuldes));
+            Assert.Equal(new[] { "N", "N", "I", "N" }, rows.Select(r => r.Kuldes));
             Assert.Equal(DateTime.Today.AddDays(1).AddHours(6), rows[2].SendDatum);
         }
     }

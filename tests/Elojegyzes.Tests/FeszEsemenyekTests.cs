@@ -241,6 +241,8 @@ public class FeszEsemenyekTests(FeszEsemenyekFactory web) : IClassFixture<FeszEs
         Assert.Contains("\"ertek\":\"OK\"", await NewVisit(browser, token, unit, anna, "02", DateTime.Now.AddDays(-5)));
         string refused = await NewVisit(browser, token, unit, anna, "02", DateTime.Now.AddDays(3));
         Assert.Contains("maximum 0 napot lehet vissza", JsonSerializer.Deserialize<JsonElement>(refused).GetProperty("ertek").GetString());
+        refused = await NewVisit(browser, token, unit, anna, "02", DateTime.Now.AddDays(-40));
+        Assert.Contains("maximum 30 napot lehet előre", JsonSerializer.Deserialize<JsonElement>(refused).GetProperty("ertek").GetString());
 
         var visits = JsonSerializer.Deserialize<JsonElement>(await Post(browser, token, "Refresh", ("idClass.Id", anna.Dolgozo.ToString()))).EnumerateArray().ToList();
         Assert.Equal(["Előzetes", "Időszakos"], visits.Select(v => v.GetProperty("kat").GetString()));

@@ -189,6 +189,8 @@ public class GyseTests(GyseWebFactory web) : IClassFixture<GyseWebFactory>
         Assert.Equal("Nem sikerült a mentés.", Gyseid(await s.Post("SaveSzakvelemeny", fields.Append(("SzakvelMentes.Bno", "")).ToArray())));
         Assert.Equal("", Gyseid(await s.Post("SaveSzakvelemeny", fields.Append(("SzakvelMentes.Bno", "M1710")).ToArray())));
         Assert.Equal(1L, await GyseWebFactory.Scalar("SELECT count(*) FROM szakvelemeny WHERE fi_beteg = @p AND fi_pupha_gyogysz = 2001 AND fi_bno = 4", ("p", (decimal)s.Patient)));
+        // The aid has no BNO codes of its own, so the worker's own codes are listed, marked as his.
+        Assert.Matches("<tr class=\"szakvBnoSor sajat\">\\s*<td>M1710</td>", await s.Post("BnoSzakvhoz", s.Chosen("401001")));
     }
 
     /// <summary>Issue #41: an aid whose support percentages are stored as whole numbers (80, 90) shows them in its data

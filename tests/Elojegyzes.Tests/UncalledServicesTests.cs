@@ -124,6 +124,7 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal("Tüdőgyulladás", rtgLap.BnoKodok.Single().BnoNev);
         var labLap = await diag.GetLaborKerolapAsync(labId);
         Assert.All(labLap.KertVizsgalatok, v => Assert.Equal(["CRP", "Vérkép"], v.Vizsgalat_I_S.Split(", ").Order()));
+        Assert.Equal(db.VIZSKER.AsNoTracking().Single(v => v.ID_VIZSKER == labId).KERES_DATUM, (await diag.GetLaborKeroLapAsync(beteg.PATID.ToString(), labId)).KerDatum);
 
         Assert.Equal(["HAS", "MKAS"], (await diag.GetRtgKeroLapAsync(beteg.PATID.ToString(), rtgId)).Vizsgalatok.Single().Vizsgalat_I_S.Split(", ").Order());
         Assert.Equal(new[] { (int)crp.TESTID, (int)vervetel.ID_CSOPORT }.Order(), (await diag.GetLaborBeutaloAsync(labId)).VizsgIds.Order());
@@ -331,6 +332,9 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         var tetel = Assert.Single(ds.EszrevetTetelekList(jegy.Id_Eszrevetel));
         Assert.Equal(("Javítva, kérem tesztelni", "Fejlesztő Ferenc"), (tetel.Szoveg, tetel.KezeloNev));
         Assert.Equal(2, db.Email.Count(e => e.EmailCim == "nora@localhost"));
+        ds.AddEszrevetTetel(new Elojegyzes.Bll.EszrevetTetelRec(0, jegy.Id_Eszrevetel, nyito.ID_KEZELO, "K", DateTime.Now, "Most nyomtat", komment.Id_Tetel, null), nyito.ID_KEZELO);
+        Assert.Contains("Most nyomtat", db.Email.Single(e => e.EmailCim == "ferenc@localhost").Body);
+        Assert.Empty(db.Email.Where(e => e.EmailCim == ""));
         Assert.Equal("", ds.EszrevetLezar(jegy.Id_Eszrevetel, nyito.ID_KEZELO));
         var lezart = ds.GetEszrevetel(jegy.Id_Eszrevetel);
         Assert.Equal(("K", "Nyitó Nóra", "Fejlesztő Ferenc"), (lezart.Tipus, lezart.lezaro, lezart.modosito));
@@ -364,7 +368,10 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal("", ms.TanitaSave(new TANITA { FI_HISTORY = esemeny.ID_HISTORY, MAGASSAG = 182, KORA = 46, TEST_TIPUS = 2, RUHA_SULYA = 1 }));
         decimal id = Assert.Single(ms.GetTANITAs(beteg.ID_BETEG)).idTanita;
         Assert.Equal(beteg.ID_BETEG, ms.History2Beteg(esemeny.ID_HISTORY));
+        var kultura = System.Globalization.CultureInfo.CurrentCulture;
+        System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("hu-HU");
         ms.SaveTanitaResult(id, string.Join(",", Enumerable.Range(0, 38).Select(i => i == 5 ? "81.4" : i == 11 ? "24.6" : i < 5 || i == 10 ? "x" : (i / 10m).ToString(System.Globalization.CultureInfo.InvariantCulture))) + "\r\n");
+        System.Globalization.CultureInfo.CurrentCulture = kultura;
         var lap = ms.TanitaPrintData(id);
         Assert.Equal(("Mérő Márk", "Élsportoló", 81.4m, 24.6m, 3.7m), (lap.betegNev, lap.testTipusNev, lap.WEIGHT.Value, lap.BMI.Value, lap.TRUNK_PREDICTED_MUSCLE_MASS.Value));
 
