@@ -5,7 +5,7 @@ using Microsoft.EntityFrameworkCore.Query;
 namespace Elojegyzes.Bll;
 
 /// <summary>
-/// List materialisers used by FESZService.40.
+/// List materialisers used by FESZService.NNSTech.
 /// </summary>
 public static class QueryableExtensions
 {
