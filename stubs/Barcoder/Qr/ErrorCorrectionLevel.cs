@@ -1,5 +1,5 @@
 // Stand-in for the Barcoder package (not served here). Elojegyzes only names this namespace in a
-// using line (AdminService.8.cs) and calls no QR member, so no QR encoder is provided; QR codes
+// using line (AdminService.Doksi.cs) and calls no QR member, so no QR encoder is provided; QR codes
 // in the project are made with QRCoder.
 namespace Barcoder.Qr
 {
