@@ -54,7 +54,7 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
     async Task<(HttpClient Browser, string Token)> OpenAsync(string user, Unit unit, Visit v)
     {
         var (browser, html) = await web.OpenWorkspaceAsync(user, unit.Id, v.Beteg);
-        Assert.Contains("id=\"lapok24\"", html);
+        Assert.Contains("id=\"lapokOep\"", html);
         return (browser, WebSignInTests.Token(html));
     }
 

@@ -52,7 +52,7 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
             return (beteg.ID_BETEG, h.ID_HISTORY);
         });
         var (browser, html) = await web.OpenWorkspaceAsync(user, unit, beteg);
-        Assert.Contains("id=\"i25Gombok\"", html);
+        Assert.Contains("id=\"valasztottGombok\"", html);
         return new Setup(unit, kezelo, beteg, hist, taj, browser, WebSignInTests.Token(html));
     }
 

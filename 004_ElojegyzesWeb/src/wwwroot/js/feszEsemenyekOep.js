@@ -2,7 +2,7 @@
 // open visit with its referrers and recall, the worker's EESZT referrals, earlier prescriptions and medical
 // aids, and EESZT prescriptions. The visit is the one whose examination sheet is open (#vizsgalatForm's
 // data-hist), as for the work restrictions (feszEsemenyekLapok.js).
-var feszLapok24 = (function (E) {
+var feszLapokOep = (function (E) {
     var root = function () { return document.getElementById("feszEsemenyek").dataset; };
     return {
         json: feszEs.json,
@@ -67,7 +67,7 @@ var feszOep = (function (E, L) {
         }
     };
     return api;
-})(Elo, feszLapok24);
+})(Elo, feszLapokOep);
 
 // Earlier prescriptions (_KorabbiReceptekTabla) and medical aids (_KorabbiGYSEkTabla) of the patient for the open
 // visit, and his EESZT prescriptions (_EesztReceptekLista). A new prescription or aid, or one written again, is
@@ -101,7 +101,7 @@ var feszRecept = (function (E, L) {
         ujGyse: function () { lap("/BRITERIO/Recept/GYSE"); }
     };
     return api;
-})(Elo, feszLapok24);
+})(Elo, feszLapokOep);
 // The names the earlier-prescription tables call.
 function receptKereses() { feszRecept.ujRecept(); }
 function KorabbiReceptUjra() { feszRecept.ujRecept(); }
@@ -146,4 +146,4 @@ var feszBeutalo = (function (E, L) {
         }
     };
     return api;
-})(Elo, feszLapok24);
+})(Elo, feszLapokOep);

@@ -1,15 +1,15 @@
-// Issue #25: the FESZ visit workspace's panels of the visit chosen in #i25Esemeny (FESZ/Esemenyek/FeszEsemenyek):
+// Issue #25: the FESZ visit workspace's panels of the visit chosen in #valasztottEsemeny (FESZ/Esemenyek/FeszEsemenyek):
 // specialist opinions, eLÜKER travel-cost requests, outside files, the eye-examination form, consultations,
-// confidential-record access. Partials go into #i25Panel.
-var fesz25 = (function (E) {
+// confidential-record access. Partials go into #valasztottPanel.
+var feszValasztott = (function (E) {
     var root = document.getElementById("feszEsemenyek");
     return {
         beteg: function () { return root.dataset.beteg; },
         egyseg: function () { return root.dataset.egyseg; },
         kezelo: function () { return root.dataset.kezelo; },
-        hist: function () { return document.getElementById("i25Esemeny").value; },
+        hist: function () { return document.getElementById("valasztottEsemeny").value; },
         taj: function () { var t = document.querySelector("#dolgozoAdatok .taj"); return t ? t.textContent.trim() : ""; },
-        panel: function (handler, data, hova) { return E.postPartial(handler, data || {}, hova || "#i25Panel"); },
+        panel: function (handler, data, hova) { return E.postPartial(handler, data || {}, hova || "#valasztottPanel"); },
         json: feszEs.json,
         // A handler of another page (same antiforgery cookie): /FESZ/Recept/Recept, /BRITERIO/Recept/GYSE.
         masik: function (url, handler, fd) {
@@ -42,7 +42,7 @@ var feszSzakv = (function (E, f) {
         }
     };
     return api;
-})(Elo, fesz25);
+})(Elo, feszValasztott);
 
 // eLÜKER travel-cost requests (NEAK): the list of a TAJ number, a new request.
 var feszEluker = (function (E, f) {
@@ -67,7 +67,7 @@ var feszEluker = (function (E, f) {
         }
     };
     return api;
-})(Elo, fesz25);
+})(Elo, feszValasztott);
 
 // Outside files of the patient: list, upload into the chosen visit.
 var feszKulso = (function (E, f) {
@@ -86,7 +86,7 @@ var feszKulso = (function (E, f) {
         }
     };
     return api;
-})(Elo, fesz25);
+})(Elo, feszValasztott);
 
 // The eye-examination form of the chosen visit: open, save, print view, print view kept for the PDF printouts.
 var feszSzem = (function (E, f) {
@@ -103,7 +103,7 @@ var feszSzem = (function (E, f) {
         }
     };
     return api;
-})(Elo, fesz25);
+})(Elo, feszValasztott);
 
 // Consultations of the chosen visit: list, new or edit, save.
 var feszKonz = (function (E, f) {
@@ -126,7 +126,7 @@ var feszKonz = (function (E, f) {
         }
     };
     return api;
-})(Elo, fesz25);
+})(Elo, feszValasztott);
 
 // Confidential visits: the confidentiality check of the chosen visit, the patient's open visits at the unit,
 // the AVB permission (code and password of someone with an AVB code).
@@ -135,7 +135,7 @@ var feszAvb = (function (E, f) {
         ellenoriz: function () {
             return Promise.all([f.json("BizalmasEllen", { "getNumberTwoRec.Ertek1": f.hist(), "getNumberTwoRec.Ertek2": 0 }),
                 f.json("AvbEllenorzes", { "getNumberTwoRec.Ertek1": f.egyseg(), "getNumberTwoRec.Ertek2": f.beteg() })]).then(function (r) {
-                var el = document.getElementById("i25Panel");
+                var el = document.getElementById("valasztottPanel");
                 el.innerHTML = '<p id="avbNyitott"></p><p id="avbBizalmas"></p><div id="avbPanel"></div>';
                 document.getElementById("avbNyitott").textContent = "Nyitott események az egységen: " + r[1];
                 document.getElementById("avbBizalmas").textContent = r[0] === "N" ? "Az esemény megtekinthető." : r[0];
@@ -150,4 +150,4 @@ var feszAvb = (function (E, f) {
         }
     };
     return api;
-})(Elo, fesz25);
+})(Elo, feszValasztott);
