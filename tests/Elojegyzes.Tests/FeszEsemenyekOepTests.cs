@@ -9,7 +9,7 @@ using Microsoft.Extensions.DependencyInjection;
 using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
-public class FeszEsemenyekOepFactory() : SuffixedWebFactory("_i24");
+public class FeszEsemenyekOepFactory() : SuffixedWebFactory("_oep");
 
 /// <summary>
 /// Issue #24, the FESZ visit workspace's panels (FESZ/Esemenyek/FeszEsemenyek): insurer codes with the

@@ -9,7 +9,7 @@ using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
 
-public class FeszEsemenyekSzakvFactory() : SuffixedWebFactory("_i25");
+public class FeszEsemenyekSzakvFactory() : SuffixedWebFactory("_szakv");
 
 /// <summary>
 /// Issue #25, the FESZ visit workspace's last panels (FESZ/Esemenyek/FeszEsemenyek), used as a signed-in doctor

@@ -16,7 +16,7 @@ namespace Elojegyzes.Tests;
 
 /// <summary>
 /// The program on a database of its own (ELOJEGYZES_WEBTEST_DB's database with the suffix after it,
-/// dropped first): issue #21 "_esemeny", #22 "_lapok", #23 "_fesz23".
+/// dropped first): "_esemeny", "_lapok", "_dolgozo", "_oep", "_szakv", "_pdf", "_xls" for the test classes that use it.
 /// </summary>
 public abstract class SuffixedWebFactory(string suffix) : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime
 {

@@ -9,7 +9,7 @@ using UglyToad.PdfPig;
 
 namespace Elojegyzes.Tests;
 
-public class PdfPrintoutsFactory() : SuffixedWebFactory("_i31");
+public class PdfPrintoutsFactory() : SuffixedWebFactory("_pdf");
 
 /// <summary>
 /// Issue #31, the PDF printouts (/Pdf/{action}, PdfController through ViewPdfController and the

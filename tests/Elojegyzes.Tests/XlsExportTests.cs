@@ -9,7 +9,7 @@ using Npgsql;
 
 namespace Elojegyzes.Tests;
 
-public class XlsExportFactory() : SuffixedWebFactory("_i32");
+public class XlsExportFactory() : SuffixedWebFactory("_xls");
 
 /// <summary>
 /// Issue #32, the Excel exports of api/Xls (XlsController) as a signed-in staff member calls them: JSON body,

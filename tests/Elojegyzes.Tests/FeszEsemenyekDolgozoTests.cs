@@ -11,14 +11,14 @@ using static Elojegyzes.Tests.FeszWorkspace;
 
 namespace Elojegyzes.Tests;
 
-public class FeszEsemenyek23Factory() : SuffixedWebFactory("_fesz23");
+public class FeszEsemenyekDolgozoFactory() : SuffixedWebFactory("_dolgozo");
 
 /// <summary>
 /// Issue #23, the FESZ visit workspace's panels of vaccinations, driving-licence fitness and hearing
 /// test, through the page's handlers as a signed-in occupational doctor uses them.
 /// </summary>
 [Collection("web")]
-public class FeszEsemenyek23Tests(FeszEsemenyek23Factory web) : IClassFixture<FeszEsemenyek23Factory>
+public class FeszEsemenyekDolgozoTests(FeszEsemenyekDolgozoFactory web) : IClassFixture<FeszEsemenyekDolgozoFactory>
 {
     static int nextId = 30000;
     static decimal NextId() => Interlocked.Add(ref nextId, 10);
