@@ -1,4 +1,4 @@
-// Members that group B's services (FESZServiceAsync, BetegserviceAsync, ListsService, FESZService.StatuszLapLezaras/.KorabbiVizsgText/.NNSTech)
+// Members that the services FESZServiceAsync, BetegserviceAsync, ListsService and FESZService.StatuszLapLezaras/.KorabbiVizsgText/.NNSTech
 // build or read on these models and that the models did not have. Each is an addition only: the
 // existing constructors and members are unchanged.
 
