@@ -8,14 +8,13 @@ namespace Elojegyzes;
 
 /// <summary>
 /// Reads that the side panels of the FESZ visit workspace (FESZ/Esemenyek/FeszEsemenyek) call:
-/// restrictions, diagnoses and procedures (issue #22), vaccinations, driving-licence restrictions and
-/// the EESZT licence (#23), insurer codes and EESZT referrals (#24). Written from their callers when
-/// the page came into the build (#21); their views and jobs come with those issues. Like the other
-/// FESZService reads, a failed query is logged and gives an empty answer.
+/// restrictions, diagnoses and procedures, vaccinations, driving-licence restrictions and
+/// the EESZT licence, insurer codes and EESZT referrals. Written from their callers when the page
+/// came into the build. Like the other FESZService reads, a failed query is logged and gives an empty answer.
 /// </summary>
 public partial class FESZService
 {
-    #region #22 restrictions, diagnoses, procedures
+    #region restrictions, diagnoses, procedures
 
     /// <summary>
     /// The restrictions of worker dolgozo's other examinations (all but vizsg), newest visit first, with
@@ -154,7 +153,7 @@ public partial class FESZService
 
     #endregion
 
-    #region #23 vaccinations, driving-licence restrictions, EESZT licence
+    #region vaccinations, driving-licence restrictions, EESZT licence
 
     /// <summary>
     /// The vaccinations of patient beteg that are not archived, newest first.
@@ -252,7 +251,7 @@ public partial class FESZService
 
     #endregion
 
-    #region #24 insurer codes, EESZT referrals
+    #region insurer codes, EESZT referrals
 
     /// <summary>
     /// The insurer (NEAK/OEP) codes of visit hist: the visit's referrer, doctors and log number

@@ -7,7 +7,7 @@ namespace Elojegyzes;
 
 /// <summary>
 /// The eye-examination form of a visit (SzemeszetiUrlap, one per visit) that the FESZ visit workspace
-/// opens, saves and keeps as its print view (FESZ/Esemenyek/FeszEsemenyek, issue #25). Errors are
+/// opens, saves and keeps as its print view (FESZ/Esemenyek/FeszEsemenyek). Errors are
 /// logged (LOGTABLE) and answered as a message.
 /// </summary>
 public class JaroService(EloDbContext Db, AdminService As)

@@ -154,7 +154,7 @@ END
 $$;
 
 -- View "KORLATOZASOK" (the naming convention leaves view names as ToView gives them; entity KORLATOZASOK, read by FESZService.GetKorlatozasok for the FESZ visit
--- workspace, issue #22): the restrictions of an examination (FE_KORLATOZAS) with the restriction
+-- workspace): the restrictions of an examination (FE_KORLATOZAS) with the restriction
 -- type's name and category; H_TYPE is the examination the caller filters by (FI_VIZSGALAT).
 CREATE OR REPLACE VIEW "KORLATOZASOK" AS
     SELECT k.id_korlatozas, coalesce(k.fi_korl_tipus, 0) AS fi_korl_tipus, coalesce(k.fi_vizsgalat, 0) AS fi_vizsgalat,
@@ -162,7 +162,7 @@ CREATE OR REPLACE VIEW "KORLATOZASOK" AS
     FROM fe_korlatozas k LEFT JOIN fe_korlatozas_tipus t ON t.id_korl_tipus = k.fi_korl_tipus;
 
 -- View "FE_MUNKAVALLALO_MUNKAKOR" (entity FE_MUNKAVALLALO_MUNKAKOR, read by FESZServiceAsync: the worker's
--- job roles of Admin/Betegfelv's worker branch (GetFeszEsemenyekBfelAsync, issue #11) and the record-card
+-- job roles of Admin/Betegfelv's worker branch (GetFeszEsemenyekBfelAsync) and the record-card
 -- lists): a worker (FE_MUNKAVALLALO) with each of his roles (FE_MUNKAKOR, linked by FI_MUNKAVALLALO as
 -- MunkasAsync joins them), the role's fitness type and validity. Unit, serial number and work-start
 -- date and time have no column in these tables: NULL.

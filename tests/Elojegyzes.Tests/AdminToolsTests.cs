@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 
 namespace Elojegyzes.Tests;
 
-/// <summary>Issue #14: the secret editor (Admin/SecretEdit) and the database comparison (Admin/DbCpmpare/DbCompare).</summary>
+/// <summary>The secret editor (Admin/SecretEdit) and the database comparison (Admin/DbCpmpare/DbCompare).</summary>
 [Collection("web")]
 public class AdminToolsTests(WebFactory web) : IClassFixture<WebFactory>
 {

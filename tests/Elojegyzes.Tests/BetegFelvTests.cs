@@ -11,7 +11,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// The program on a database of its own for issue #11 (the web test database's name + "_betegfelv", dropped first).
+/// The program on a database of its own (the web test database's name + "_betegfelv", dropped first).
 /// </summary>
 public class BetegFelvFactory : WebFactory, IAsyncLifetime
 {
@@ -35,7 +35,7 @@ public class BetegFelvFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #11: patient admission and event administration (Admin/Betegfelv/BetegFelv) through the page's
+/// Patient admission and event administration (Admin/Betegfelv/BetegFelv) through the page's
 /// handlers as a signed-in staff member with the right UjBetegFelv; ids go encrypted as the page's script
 /// sends them.
 /// </summary>

@@ -38,7 +38,7 @@ public class DefaultSablonFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #12: the default examination templates (Admin/DefaultSablon) through the page's handlers as
+/// The default examination templates (Admin/DefaultSablon) through the page's handlers as
 /// a signed-in staff member with the right defaultsablon. The unit has two bookable examination
 /// types, a visit form of two sections, two diagnoses and a procedure of its own; ids go encrypted
 /// as the page's script sends them.

@@ -38,7 +38,7 @@ public class DentalWebFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #19: a dental visit's procedures (Esemeny/FogaszatiKezeles: list, diagnosis from the BNO
+/// A dental visit's procedures (Esemeny/FogaszatiKezeles: list, diagnosis from the BNO
 /// picker, payment category, delete after confirmation) and its insurer data (Esemeny/OEP).
 /// Visits are made by hand, as no page makes them yet.
 /// </summary>

@@ -9,7 +9,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// Issue #29: the EESZT helper console (Admin/EesztSeged), the drug catalogue refresh
+/// The EESZT helper console (Admin/EesztSeged), the drug catalogue refresh
 /// (Admin/PuphaDownload) and the family history popup (EESZT/EHR/eCsaladiAnam/FoglEuEHR), through the
 /// program, with the EESZT agent stand-in (stubs/eeszt, started by .ci/run) answering the queue tables
 /// of the web test database. Its seed knows the EESZT user dr.kovacs.anna (password Anna-Eeszt-24) and

@@ -14,7 +14,7 @@ namespace Elojegyzes.Tests;
 public class FeszEsemenyekDolgozoFactory() : SuffixedWebFactory("_dolgozo");
 
 /// <summary>
-/// Issue #23, the FESZ visit workspace's panels of vaccinations, driving-licence fitness and hearing
+/// The FESZ visit workspace's panels of vaccinations, driving-licence fitness and hearing
 /// test, through the page's handlers as a signed-in occupational doctor uses them.
 /// </summary>
 [Collection("web")]
@@ -177,7 +177,7 @@ public class FeszEsemenyekDolgozoTests(FeszEsemenyekDolgozoFactory web) : IClass
         Assert.DoesNotContain("value=\"1\" checked", await Post(browser, token, "EesztJogsiKorlListView", ("getNumberRec.Ertek", id1)));
     }
 
-    /// <summary>Issue #41: two certificates saved (both sendable), one with the examination's result and one without; the
+    /// <summary>Two certificates saved (both sendable), one with the examination's result and one without; the
     /// EESZT agent stand-in takes both: the first listed with its EESZT id, the second refused, its status saying why.</summary>
     [Fact]
     public async Task SavedLicenceCertificatesAreAnsweredByTheEesztAgentAndListedWithTheirEesztIds()

@@ -16,7 +16,7 @@ namespace Elojegyzes.Tests;
 public class FeszEsemenyekLapokFactory() : SuffixedWebFactory("_lapok");
 
 /// <summary>
-/// Issue #22, the FESZ visit workspace's panels of one visit (FESZ/Esemenyek/FeszEsemenyek): work
+/// The FESZ visit workspace's panels of one visit (FESZ/Esemenyek/FeszEsemenyek): work
 /// restrictions, diagnoses, procedures, as a signed-in occupational doctor uses them through the page's
 /// handlers. Each test makes its own unit, doctor and worker.
 /// </summary>

@@ -12,7 +12,7 @@ namespace Elojegyzes.Tests;
 public class FeszEsemenyekOepFactory() : SuffixedWebFactory("_oep");
 
 /// <summary>
-/// Issue #24, the FESZ visit workspace's panels (FESZ/Esemenyek/FeszEsemenyek): insurer codes with the
+/// The FESZ visit workspace's panels (FESZ/Esemenyek/FeszEsemenyek): insurer codes with the
 /// referrers and the recall, EESZT referrals, earlier prescriptions and aids, EESZT prescriptions, as a
 /// signed-in occupational doctor uses them through the page's handlers. Each test makes its own unit, doctor
 /// and worker.
@@ -240,7 +240,7 @@ public class FeszEsemenyekOepTests(FeszEsemenyekOepFactory web) : IClassFixture<
         Assert.Contains("<td>BEU77000002</td>", talalt);
     }
 
-    /// <summary>Issue #41: a referral sent to the EESZT from a visit at one unit is found by the EESZT referral search
+    /// <summary>A referral sent to the EESZT from a visit at one unit is found by the EESZT referral search
     /// (BEU searchReferral, sent from the helper console) of the same patient's visit at another unit.</summary>
     [Fact]
     public async Task AReferralSentFromOneVisitIsFoundByTheSearchOfAnother()

@@ -12,7 +12,7 @@ namespace Elojegyzes.Tests;
 public class FeszEsemenyekSzakvFactory() : SuffixedWebFactory("_szakv");
 
 /// <summary>
-/// Issue #25, the FESZ visit workspace's last panels (FESZ/Esemenyek/FeszEsemenyek), used as a signed-in doctor
+/// The FESZ visit workspace's last panels (FESZ/Esemenyek/FeszEsemenyek), used as a signed-in doctor
 /// uses them through the page's handlers: specialist opinions, eLÜKER travel-cost requests (the stand-in
 /// stubs/Eluker must run on ElukerURL, localhost:5083), outside files, the eye-examination form, consultations,
 /// confidential visits. Each test makes its own unit, doctor, patient and visit.

@@ -85,7 +85,7 @@ public abstract class SuffixedWebFactory(string suffix) : WebApplicationFactory<
     }
 }
 
-/// <summary>The FESZ visit workspace's page and the form posts the tests of issues #21–#25 send to its handlers.</summary>
+/// <summary>The FESZ visit workspace's page and the form posts the workspace's tests send to its handlers.</summary>
 public static class FeszWorkspace
 {
     public const string Page = "/FESZ/Esemenyek/FeszEsemenyek";
@@ -109,7 +109,7 @@ public static class FeszWorkspace
 public class FeszEsemenyekFactory() : SuffixedWebFactory("_esemeny");
 
 /// <summary>
-/// Issue #21, the FESZ visit workspace (FESZ/Esemenyek/FeszEsemenyek), as a signed-in occupational
+/// The FESZ visit workspace (FESZ/Esemenyek/FeszEsemenyek), as a signed-in occupational
 /// doctor uses it through the page's handlers: open a worker, visits, the examination sheet, the
 /// mandatory examinations, closing. Each test makes its own unit, doctor and workers.
 /// </summary>

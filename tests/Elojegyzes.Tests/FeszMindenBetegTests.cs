@@ -14,7 +14,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// The program on a database of its own for issue #20 (the name of ELOJEGYZES_WEBTEST_DB's database
+/// The program on a database of its own (the name of ELOJEGYZES_WEBTEST_DB's database
 /// with "_fesz" after it, dropped first), so that it does not share one with the other web tests.
 /// </summary>
 public class FeszMindenBetegFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncLifetime

@@ -70,10 +70,10 @@ public class GyseWebFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #28: medical aids on /BRITERIO/Recept/GYSE: the worker's card, search on the PUPHAX tables,
+/// Medical aids on /BRITERIO/Recept/GYSE: the worker's card, search on the PUPHAX tables,
 /// the aid's form, a list of several aids, its save that queues the EESZT e-prescription (answered by
 /// the EESZT agent stand-in), the specialist opinion. Each test has its own staff member and a worker
-/// patient with a visit, made by hand (the visit page is #21's).
+/// patient with a visit, made by hand (the visit page is the FESZ visit workspace's).
 /// </summary>
 public class GyseTests(GyseWebFactory web) : IClassFixture<GyseWebFactory>
 {
@@ -193,7 +193,7 @@ public class GyseTests(GyseWebFactory web) : IClassFixture<GyseWebFactory>
         Assert.Matches("<tr class=\"szakvBnoSor sajat\">\\s*<td>M1710</td>", await s.Post("BnoSzakvhoz", s.Chosen("401001")));
     }
 
-    /// <summary>Issue #41: an aid whose support percentages are stored as whole numbers (80, 90) shows them in its data
+    /// <summary>An aid whose support percentages are stored as whole numbers (80, 90) shows them in its data
     /// popup cut to four characters, as from SQL Server's two decimals.</summary>
     [Fact]
     public async Task TheDataPopupOfAnAidWithWholeNumberPercentagesOpens()

@@ -4,7 +4,7 @@ using System.Text.RegularExpressions;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// Issue #13: the audit log (Administrator/DbLogView), the exception log (ErrorLogView), the Error
+/// The audit log (Administrator/DbLogView), the exception log (ErrorLogView), the Error
 /// table that the database logger fills (ErrorView) and LOGTABLE (LogTable), lists and details.
 /// </summary>
 [Collection("web")]

@@ -37,7 +37,7 @@ public class LookupTableFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #15: the lookup-table editor (Szotarak/Szotarak), patient ID-document types and the UI
+/// The lookup-table editor (Szotarak/Szotarak), patient ID-document types and the UI
 /// translations, through the program as a signed-in staff member with the pages' rights.
 /// </summary>
 public class LookupTableTests(LookupTableFactory web) : IClassFixture<LookupTableFactory>

@@ -38,7 +38,7 @@ public class MunkaadoFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #10: the employer dictionary (Admin/Munkaado), one test per level, through the page's
+/// The employer dictionary (Admin/Munkaado), one test per level, through the page's
 /// handlers as a signed-in staff member with the right MunkaadoPage. Ids that the page sends
 /// encrypted go as its script sends them: a key from /IdKey, CryptoJS AES, URL-safe.
 /// </summary>

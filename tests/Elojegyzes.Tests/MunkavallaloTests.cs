@@ -8,7 +8,7 @@ using Microsoft.Extensions.DependencyInjection;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// Issue #26: the worker data sheet (FESZ/Dolgozo/Munkavallalo) as a signed-in staff member uses it:
+/// The worker data sheet (FESZ/Dolgozo/Munkavallalo) as a signed-in staff member uses it:
 /// the worker of the Iid cookie (FE_DOLGOZO) loaded with his extra-data row through AppDataConnection
 /// (linq2db on the program's database), saved, deleted.
 /// </summary>

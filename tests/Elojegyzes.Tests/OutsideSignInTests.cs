@@ -17,7 +17,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// The program for issue #34 on a database of its own (the name of ELOJEGYZES_WEBTEST_DB's database
+/// The program on a database of its own (the name of ELOJEGYZES_WEBTEST_DB's database
 /// with "_outside" after it, dropped first), QR sign-in offered (HasQRLogin) and SSO allowed
 /// (Fejleszt:SSO_login = I). The SSO provider is the stand-in that stubs/Sso/start.sh starts.
 /// </summary>
@@ -64,7 +64,7 @@ public class OutsideSignInFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #34: QR sign-in for the mobile app (api/Mobile), the SSO modes of the sign-in page against
+/// QR sign-in for the mobile app (api/Mobile), the SSO modes of the sign-in page against
 /// the SSO stand-in, and the voice client's call with the FixedBearerToken scheme.
 /// </summary>
 [Collection("web")]

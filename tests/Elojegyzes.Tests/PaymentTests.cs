@@ -20,7 +20,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// The program on a database of its own for issue #33 (the name of ELOJEGYZES_WEBTEST_DB's database
+/// The program on a database of its own (the name of ELOJEGYZES_WEBTEST_DB's database
 /// with "_payment" after it, dropped first), with its log messages kept. Card payment goes to the
 /// SimplePay stand-in that stubs/SimplePay/start.sh starts (the Development settings point at it).
 /// </summary>
@@ -63,7 +63,7 @@ public class PaymentFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAs
 }
 
 /// <summary>
-/// Issue #33: card payment through api/Payment against the SimplePay stand-in — start (signed in,
+/// Card payment through api/Payment against the SimplePay stand-in — start (signed in,
 /// antiforgery), the browser's return (signature checked; unpaid ends on the Payment page) and the
 /// IPN (signature checked, signed answer).
 /// </summary>

@@ -12,10 +12,10 @@ namespace Elojegyzes.Tests;
 public class PdfPrintoutsFactory() : SuffixedWebFactory("_pdf");
 
 /// <summary>
-/// Issue #31, the PDF printouts (/Pdf/{action}, PdfController through ViewPdfController and the
+/// The PDF printouts (/Pdf/{action}, PdfController through ViewPdfController and the
 /// wkhtmltopdf stand-in of NReco.PdfGenerator), one test per printout group, each reading the PDF's
-/// text with PdfPig. Signed in as RootAdmin with the unit FESZ Rendelő; the rows below are those of the
-/// issue's try: two workers with visits, examination sheets, a restriction, requests, an opinion, a pro-forma.
+/// text with PdfPig. Signed in as RootAdmin with the unit FESZ Rendelő; the rows below give
+/// two workers with visits, examination sheets, a restriction, requests, an opinion, a pro-forma.
 /// </summary>
 [Collection("web")]
 public class PdfPrintoutsTests(PdfPrintoutsFactory web) : IClassFixture<PdfPrintoutsFactory>

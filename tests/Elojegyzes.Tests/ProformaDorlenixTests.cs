@@ -16,7 +16,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// Issue #30 (Proforma, DorlenixApi, DorlenixExample): the program as WebFactory starts it, on a
+/// For Proforma, DorlenixApi and DorlenixExample: the program as WebFactory starts it, on a
 /// database of its own (ELOJEGYZES_WEBTEST_DB's name + "_dorlenix", dropped first), reaching the
 /// Dorlenix stand-in (stubs/Dorlenix/start.sh) at ELOJEGYZES_DORLENIX_URL
 /// (default http://localhost:5081/ws_imxv1.asmx). The stand-in keeps what it is sent across runs,

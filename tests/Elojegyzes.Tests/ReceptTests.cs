@@ -81,11 +81,11 @@ public class ReceptWebFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #27: prescriptions on /FESZ/Recept/Recept with the local PUPHAX tables (UseLocalPuphax = I):
+/// Prescriptions on /FESZ/Recept/Recept with the local PUPHAX tables (UseLocalPuphax = I):
 /// search (name, substitutes, support group), drug data and dosage, BNO codes and EU points, save,
 /// specialist opinion, print with Code 128 barcodes, earlier prescriptions and writing one again,
 /// magistral formulas. Each test signs in as its own staff member with a visit of its own patient,
-/// made by hand as the issue's try does (the visit page is #21's).
+/// made by hand (the visit page is the FESZ visit workspace's).
 /// </summary>
 public class ReceptTests(ReceptWebFactory web) : IClassFixture<ReceptWebFactory>
 {

@@ -13,7 +13,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// Issue #17 (Rendido/RendidoOrvos, RendOrv, Rendidoorvosupd): the program as WebFactory starts it, on a
+/// For Rendido/RendidoOrvos, RendOrv and Rendidoorvosupd: the program as WebFactory starts it, on a
 /// database of its own (ELOJEGYZES_WEBTEST_DB's name + "_rendido", dropped first).
 /// </summary>
 public class RendidoWebFactory : WebFactory, IAsyncLifetime

@@ -12,7 +12,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// Issue #18 (booking popup, online booking): the program as WebFactory starts it, on a database of its
+/// For the booking popup and online booking: the program as WebFactory starts it, on a database of its
 /// own (ELOJEGYZES_WEBTEST_DB's name + "_foglalas", dropped first). ReservationService has no caller in the
 /// program yet: it is taken from the program's own services, on the stand-in's stored procedures.
 /// </summary>

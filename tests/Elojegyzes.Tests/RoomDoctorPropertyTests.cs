@@ -38,7 +38,7 @@ public class PropertyWebFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #16: the treatment-room and doctor property dictionaries (Szotarak/KezeloszobaTulajdonsagok,
+/// The treatment-room and doctor property dictionaries (Szotarak/KezeloszobaTulajdonsagok,
 /// Szotarak/OrvosTulajdonsagok) and the ticking of a room's (Szotarak/KezeloszobaProp, reached from
 /// Szotarak/Kezeloszoba) or a doctor's (Szotarak/OrvosProp, reached from Admin/KezeloList) properties.
 /// </summary>

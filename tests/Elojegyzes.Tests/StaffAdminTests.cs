@@ -13,7 +13,7 @@ using Npgsql;
 namespace Elojegyzes.Tests;
 
 /// <summary>
-/// Issue #8 (FelhasznaloToKezelo, KezeloKarb, KezeloList, OrvosKereso): the program as WebFactory
+/// For FelhasznaloToKezelo, KezeloKarb, KezeloList and OrvosKereso: the program as WebFactory
 /// starts it, on a database of its own (ELOJEGYZES_WEBTEST_DB's name + "_kezelo", dropped first).
 /// </summary>
 public class StaffAdminWebFactory : WebFactory, IAsyncLifetime

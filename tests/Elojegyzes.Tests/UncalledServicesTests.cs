@@ -39,7 +39,7 @@ public class UncalledServicesFactory : WebFactory, IAsyncLifetime
 }
 
 /// <summary>
-/// Issue #35: the service groups no page calls, run through the program's own services (each
+/// The service groups no page calls, run through the program's own services (each
 /// resolved from a request scope of the program, with an HttpContext whose session, from the
 /// program's session store, holds a signed-in staff member and unit, as sign-in leaves it) on data
 /// each test makes.

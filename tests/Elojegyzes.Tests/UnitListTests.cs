@@ -4,7 +4,7 @@ using Microsoft.Extensions.DependencyInjection;
 
 namespace Elojegyzes.Tests;
 
-/// <summary>Issue #9: the unit list for maintenance (Admin/EgysegKarbList) and the unit test list (Admin/EgysegList).</summary>
+/// <summary>The unit list for maintenance (Admin/EgysegKarbList) and the unit test list (Admin/EgysegList).</summary>
 [Collection("web")]
 public class UnitListTests(WebFactory web) : IClassFixture<WebFactory>
 {

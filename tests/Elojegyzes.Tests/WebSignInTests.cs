@@ -43,7 +43,7 @@ public class WebFactory : WebApplicationFactory<Elojegyzes.Web.Program>, IAsyncL
     public HttpClient Browser() => CreateClient(new WebApplicationFactoryClientOptions { AllowAutoRedirect = false, HandleCookies = true });
 
     /// <summary>
-    /// A staff member made by hand as the try does: sign-in user (password = RootAdmin's),
+    /// A staff member made by hand: sign-in user (password = RootAdmin's),
     /// KEZELO with the user name as BELEPOKOD, an active unit linked through EGYSKEZEL, and a role
     /// group holding the given rights (_JOGPAR codes). Returns the unit id.
     /// </summary>

@@ -12,7 +12,7 @@ namespace Elojegyzes.Tests;
 public class XlsExportFactory() : SuffixedWebFactory("_xls");
 
 /// <summary>
-/// Issue #32, the Excel exports of api/Xls (XlsController) as a signed-in staff member calls them: JSON body,
+/// The Excel exports of api/Xls (XlsController) as a signed-in staff member calls them: JSON body,
 /// the antiforgery token in the RequestVerificationToken header. Outside referrals (VIZSKER) and invoice
 /// templates (ELOSZLA) are made with SQL, the templates' items (ELOSZLATETEL with their amounts per currency)
 /// through the template editor's save; each workbook is opened with ClosedXML.

@@ -1,10 +1,10 @@
 -- Rows a job cannot run without, loaded once with a new schema (Program.PrepareDatabaseAsync).
--- Each insert skips a row that is already there, so the blocks of several issues can stand together.
+-- Each insert skips a row that is already there, so the blocks below can stand together.
 
 -- ID_OSZTO counters that AdminService.GetIdOszto bumps (its Single() fails without the row).
--- Lookup tables (issue #15): the new row of FE_JOGSI_TIPUS takes its key from here.
+-- Lookup tables: the new row of FE_JOGSI_TIPUS takes its key from here.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_JOGSI_TIPUS', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_JOGSI_TIPUS');
--- Employer dictionary (issue #10, Admin/Munkaado): new employers, sites, plants, job roles, exposures,
+-- Employer dictionary (Admin/Munkaado): new employers, sites, plants, job roles, exposures,
 -- protective equipment and measurements take their keys from here.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_MUNKAADO', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_MUNKAADO');
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_TELEPHELY', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_TELEPHELY');
@@ -13,20 +13,20 @@ INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_MUNKAKOR', 0 WHERE NOT EXISTS (SELEC
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_EXPOZICIO', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_EXPOZICIO');
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_VEDOFELSZERELES', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_VEDOFELSZERELES');
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_MERES', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_MERES');
--- Driving-licence fitness (issue #23, FESZ visit workspace): FESZService.JogsiSave takes a new FE_JOGSI key from here.
+-- Driving-licence fitness (FESZ visit workspace): FESZService.JogsiSave takes a new FE_JOGSI key from here.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_JOGSI', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_JOGSI');
 
--- FESZ visit workspace (issue #21): a new visit's examination row (FE_VIZSGALAT) takes its key from
+-- FESZ visit workspace: a new visit's examination row (FE_VIZSGALAT) takes its key from
 -- UserService.GetIdOszto("fe_vizsgalat", ...), which looks the counter up by that exact name.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'fe_vizsgalat', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'fe_vizsgalat');
--- Its work restrictions (issue #22): FESZService.SaveKorlatozasok takes the key of a new FE_KORLATOZAS row from here.
+-- Its work restrictions: FESZService.SaveKorlatozasok takes the key of a new FE_KORLATOZAS row from here.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'FE_KORLATOZAS', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'FE_KORLATOZAS');
--- Prescriptions (issue #27): a new magistral formula (ReceptService.SaveMagi, PUPHA_GYOGYSZ) and a specialist
+-- Prescriptions: a new magistral formula (ReceptService.SaveMagi, PUPHA_GYOGYSZ) and a specialist
 -- opinion (SaveSzakvelemeny, SZAKVELEMENY) take their key from here.
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'PUPHA_GYOGYSZ', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'PUPHA_GYOGYSZ');
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'SZAKVELEMENY', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'SZAKVELEMENY');
 
--- Services no page calls (issue #35): the lab-result import opens an outpatient event (HISTORY) for a
+-- Services no page calls: the lab-result import opens an outpatient event (HISTORY) for a
 -- request without one; reception books a patient to a unit (KARTONOZO).
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'HISTORY', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'HISTORY');
 INSERT INTO ID_OSZTO (TABLA, ID) SELECT 'KARTONOZO', 0 WHERE NOT EXISTS (SELECT 1 FROM ID_OSZTO WHERE TABLA = 'KARTONOZO');

@@ -1,4 +1,4 @@
-// Issue #22: the FESZ visit workspace's panels of the open visit (FESZ/Esemenyek/FeszEsemenyek):
+// The FESZ visit workspace's panels of the open visit (FESZ/Esemenyek/FeszEsemenyek):
 // work restrictions, diagnoses (BNO), procedures (OENO). The visit is the one whose examination sheet is
 // open (#vizsgalatForm's data-hist); its examination (ID_VIZSGALAT) is read by the page's Statusz handler.
 var feszKorl = (function (E) {

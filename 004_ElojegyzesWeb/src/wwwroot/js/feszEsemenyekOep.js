@@ -1,4 +1,4 @@
-// Issue #24: the FESZ visit workspace's panels (FESZ/Esemenyek/FeszEsemenyek): the insurer (OEP) codes of the
+// The FESZ visit workspace's panels (FESZ/Esemenyek/FeszEsemenyek): the insurer (OEP) codes of the
 // open visit with its referrers and recall, the worker's EESZT referrals, earlier prescriptions and medical
 // aids, and EESZT prescriptions. The visit is the one whose examination sheet is open (#vizsgalatForm's
 // data-hist), as for the work restrictions (feszEsemenyekLapok.js).

@@ -1,4 +1,4 @@
-// Issue #25: the FESZ visit workspace's panels of the visit chosen in #valasztottEsemeny (FESZ/Esemenyek/FeszEsemenyek):
+// The FESZ visit workspace's panels of the visit chosen in #valasztottEsemeny (FESZ/Esemenyek/FeszEsemenyek):
 // specialist opinions, eLÜKER travel-cost requests, outside files, the eye-examination form, consultations,
 // confidential-record access. Partials go into #valasztottPanel.
 var feszValasztott = (function (E) {

@@ -1757,7 +1757,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
         }
 
-        // Issue #25: the patient's outside files (the upload above stores them), with the upload form.
+        // The patient's outside files (the upload above stores them), with the upload form.
         public IActionResult OnPostKulsoAllomanyok()
         {
             if (!fe.As.GetJogok(new[] { "FeszEsemenyekPage", "nyomtatvanyexportimport", "kulsoallomany" }, true))
