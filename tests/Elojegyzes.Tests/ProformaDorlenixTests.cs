@@ -69,7 +69,7 @@ public class ProformaDorlenixTests(DorlenixWebFactory web) : IClassFixture<Dorle
         Assert.Equal("/", chosen.Headers.Location.OriginalString);
     }
 
-    /// <summary>A handler's ag&lt;string&gt; answer ("" = saved).</summary>
+    /// <summary>A handler's HandlerResult&lt;string&gt; answer ("" = saved).</summary>
     /// <summary>A template item and its amounts per currency as proforma.js posts them to EloszlaTetelCMentes: a JSON string of tetel and devizak, each itself JSON.</summary>
     internal static Task<HttpResponseMessage> SaveTetel(HttpClient browser, string token, object tetel, object devizak)
     {

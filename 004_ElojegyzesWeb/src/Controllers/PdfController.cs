@@ -134,18 +134,18 @@ namespace Elojegyzes.Web.Controllers
                         { SaveToDb = true, DontSendResponse = true };
                         await pdfresult.ExecuteResultAsync(this.ControllerContext);
 
-                        return new JsonResult(new bd<bool, string>(true, ""));
+                        return new JsonResult(new SuccessResult<bool, string>(true, ""));
                     }
                     catch (Exception ex)
                     {
-                        return new JsonResult(new bd<bool, string>(false, ex.Message))
+                        return new JsonResult(new SuccessResult<bool, string>(false, ex.Message))
                         {
                             StatusCode = 500
                         };
                     }
                 }
                 else
-                    return new JsonResult(new bd<bool, string>(false, ""));
+                    return new JsonResult(new SuccessResult<bool, string>(false, ""));
             }
 
         }

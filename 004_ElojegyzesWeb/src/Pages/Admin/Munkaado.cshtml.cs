@@ -100,20 +100,20 @@ namespace Elojegyzes.Web.Pages.Admin
         public JsonResult OnPostListTelephelyek()
         {
             // JSON handlers cannot redirect, so a failed rights check returns this fixed string
-            // instead of an ag-wrapped result. The client has to tell the two shapes apart.
+            // instead of a HandlerResult-wrapped result. The client has to tell the two shapes apart.
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             var list = se.GetMunkTelep(ErtekId);
             // An empty string means records exist and "Nincs record" means the list is empty. The
             // client relies on exactly these two values.
             var ret = list.Count > 0 ? "" : "Nincs record";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostIsUzemListEmpty()
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             var list = se.GetTelepUzemek(ErtekId);
             var ret = list.Count>0?"":"Nincs record";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostIsMunkakorListEmpty()
         {
@@ -124,21 +124,21 @@ namespace Elojegyzes.Web.Pages.Admin
             // argument order of GetTelepMunkakorok in OnPostTelepMunkakorok.
             var list=se.GetTelepMunkakorok(fe.As.GetValue(Ertek1,AsKey).Value, fe.As.GetValue(Ertek2, AsKey).Value);
             var ret= list.Count>0?"":"Nincs record";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostIsMunkakorMeresListEmpty()
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             var list = se.GetMunkakorMeresek(ErtekId);
             var ret = list.Count > 0 ? "" : "Nincs record";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostIsUzemExpListEmpty()
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             var list = se.GetUzemExpk(Id_uzem);
             var ret = list.Count > 0 ? "" : "Nincs record";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostIsVedofListEmpty()
         {
@@ -167,14 +167,14 @@ namespace Elojegyzes.Web.Pages.Admin
             }
            
             var ret = list.Count > 0 ? "" : "Nincs record";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostIsUzembejarListEmpty()
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             var list = se.GetUzemBejarasok(ErtekId);
             var ret = list.Count > 0 ? "" : "Nincs record";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         #endregion
 
@@ -205,10 +205,10 @@ namespace Elojegyzes.Web.Pages.Admin
             // The with expression copies the bound record and replaces only Id_munkaado. Any id
             // posted inside MunkaadoCreate is overridden by the id decoded from Ertek.
             MunkaadoCreate = MunkaadoCreate with { Id_munkaado = ErtekId };
-            // A null result from the save becomes an empty string, so ag never wraps null. What a
+            // A null result from the save becomes an empty string, so HandlerResult never wraps null. What a
             // non-empty string means is up to the client.
             string ret = se.SaveMunkaado(MunkaadoCreate) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //munkaado telephelyek
         public IActionResult OnPostTelephelyek()
@@ -237,7 +237,7 @@ namespace Elojegyzes.Web.Pages.Admin
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             // TelepEditRec is saved exactly as bound from the form. No id is overridden here.
             string ret = se.SaveTelep(TelepEditRec) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //telephely munkakorok
         public IActionResult OnPostTelepMunkakorok()
@@ -264,7 +264,7 @@ namespace Elojegyzes.Web.Pages.Admin
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             string ret = se.SaveMunkakor(Munkakor) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //telephelyek üzemei
         public IActionResult OnPostTelepUzemek()
@@ -293,7 +293,7 @@ namespace Elojegyzes.Web.Pages.Admin
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             string ret = se.SaveUzem(TelepUzem) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //uzemek expozíciói
         public IActionResult OnPostUzemExpList()
@@ -319,7 +319,7 @@ namespace Elojegyzes.Web.Pages.Admin
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             string ret = se.SaveExpozicio(ExpozicioRec) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //uzemek védőfelszerelései
         public IActionResult OnPostUzemVedFelszList()
@@ -354,7 +354,7 @@ namespace Elojegyzes.Web.Pages.Admin
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             string ret = se.SaveVedofelsz(Vedofelsz) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //uzemek méréseinek listája
         public IActionResult OnPostUzemMeresList()
@@ -405,7 +405,7 @@ namespace Elojegyzes.Web.Pages.Admin
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             // The measurement bound as Meres is saved through SaveMunkakorMeres.
             string ret = se.SaveMunkakorMeres(Meres) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //munkkörök védőfelszerelései
         public IActionResult OnPostMkVedfelszList()
@@ -462,7 +462,7 @@ namespace Elojegyzes.Web.Pages.Admin
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
             string ret = se.SaveUzemBejar(UzemBejar) ?? "";
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         //munkakör leírás megnyitás
         public IActionResult OnPostMkorLeirEdit()
@@ -477,10 +477,10 @@ namespace Elojegyzes.Web.Pages.Admin
         public JsonResult OnPostAzonosito()
         {
             if (!fe.As.GetJogok(new[] { "MunkaadoPage", "MunkaadoSzotar" })) return new JsonResult("a1s2d3");
-            // The string comes from SetFeAzonosito and is wrapped in ag the same way as the save
+            // The string comes from SetFeAzonosito and is wrapped in HandlerResult the same way as the save
             // results.
             string ret = se.SetFeAzonosito();
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
     }
 }

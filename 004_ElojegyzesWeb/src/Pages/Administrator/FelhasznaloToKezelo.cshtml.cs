@@ -59,12 +59,12 @@ public class FelhasznaloToKezeloModel : PageModel
     {
         String er;
         er = await us.GetUserRole((int)idClass.Id, "Administrators");
-        return new JsonResult(new bp<string>(er));
+        return new JsonResult(new RoleMaintenanceResult<string>(er));
     }
     public async Task<JsonResult> OnPostUserAdminAdd()
     {
         String er;
-        if (!fe.As.GetJogok("FelhToKez") && !fe.As.GetJogokRoot()) return new JsonResult(new bp<string>("Nem sikerült a szerepkör hozzáadása!"));
+        if (!fe.As.GetJogok("FelhToKez") && !fe.As.GetJogokRoot()) return new JsonResult(new RoleMaintenanceResult<string>("Nem sikerült a szerepkör hozzáadása!"));
         er = await us.UserRoleAdd((int)idClass.Id, "Administrators");
         if (er == "I")
         {
@@ -74,12 +74,12 @@ public class FelhasznaloToKezeloModel : PageModel
         {
             er = "Nem sikerült a szerepkör hozzáadása!";
         }
-        return new JsonResult(new bp<string>(er));
+        return new JsonResult(new RoleMaintenanceResult<string>(er));
     }
     public async Task<JsonResult> OnPostUserAdminDel()
     {
         String er;
-        if (!fe.As.GetJogok("FelhToKez") && !fe.As.GetJogokRoot()) return new JsonResult(new bp<string>("Nem sikerült a szerepkör törlése!"));
+        if (!fe.As.GetJogok("FelhToKez") && !fe.As.GetJogokRoot()) return new JsonResult(new RoleMaintenanceResult<string>("Nem sikerült a szerepkör törlése!"));
         er = await us.UserRoleDel((int)idClass.Id, "Administrators");
         if (er == "I")
         {
@@ -89,6 +89,6 @@ public class FelhasznaloToKezeloModel : PageModel
         {
             er = "Nem sikerült a szerepkör törlése!";
         }
-        return new JsonResult(new bp<string>(er));
+        return new JsonResult(new RoleMaintenanceResult<string>(er));
     }
 }

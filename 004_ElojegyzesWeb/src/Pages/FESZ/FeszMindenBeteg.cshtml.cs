@@ -281,8 +281,8 @@ namespace Elojegyzes.Web.Pages.FESZ
             if (!fe.As.GetJogok(new[] { "FeszMindenBetegPage" }, true)) return new JsonResult("a1s2d3");
           string melyik = "";
           melyik = fe.As.TajStoredP(tajcsereRec);
-          // The result of the stored procedure call goes back wrapped in cs<string>.
-          return new JsonResult(new cs<string>(melyik));
+          // The result of the stored procedure call goes back wrapped in StoredProcedureResult<string>.
+          return new JsonResult(new StoredProcedureResult<string>(melyik));
         }
         public IActionResult OnPostNapiBetegLista()
         {

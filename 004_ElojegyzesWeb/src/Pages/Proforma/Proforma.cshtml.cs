@@ -82,16 +82,16 @@ namespace Elojegyzes.Web.Pages.Proforma
             if (!fe.As.GetJogok(new[] { "proforma" }, true))
                 return new JsonResult("a1s2d3");
             string sav = pr.SaveEloszla(getEloszlaRec);
-            // Results are wrapped in ag so the client receives one consistent JSON shape for both
+            // Results are wrapped in HandlerResult so the client receives one consistent JSON shape for both
             // messages and data.
-            return new JsonResult(new ag<string>(sav));
+            return new JsonResult(new HandlerResult<string>(sav));
         }
         public JsonResult OnPostGetEloszlaTestidEgyseg()
         {
             if (!fe.As.GetJogok(new[] { "proforma" }, true))
                 return new JsonResult("a1s2d3");
             GetNNSSRec tes = pr.GetEloszlaTestidEgyseg(getNRec.Ertek.Value);
-            return new JsonResult(new ag<GetNNSSRec>(tes));
+            return new JsonResult(new HandlerResult<GetNNSSRec>(tes));
         }
         public IActionResult OnPostGetEloszlaTetel()
         {
@@ -140,7 +140,7 @@ namespace Elojegyzes.Web.Pages.Proforma
             GetEloszlaTetelSave tetel = JsonConvert.DeserializeObject<GetEloszlaTetelSave>(temp.tetel);
             List<GetEloszlaTetelDeviza> devizak = JsonConvert.DeserializeObject<List<GetEloszlaTetelDeviza>>(temp.devizak);
             string sav = pr.SaveEloszlaTetelC(tetel, devizak);
-            return new JsonResult(new ag<string>(sav));
+            return new JsonResult(new HandlerResult<string>(sav));
         }
         public IActionResult OnPostBetegProformaLista()
         {
@@ -272,7 +272,7 @@ namespace Elojegyzes.Web.Pages.Proforma
                 return new JsonResult("a1s2d3");
             ProformaRec proformaRec = Proforma;
             string dd = pr.SaveProforma(Proforma);
-            return new JsonResult(new ag<string>(dd));
+            return new JsonResult(new HandlerResult<string>(dd));
         }
         public async Task<JsonResult> OnPostImxToProformaAsync()
         {
@@ -307,13 +307,13 @@ namespace Elojegyzes.Web.Pages.Proforma
                 catch (Exception ex)
                 {
                     string hiba = "Hiba történt a partner létrehozásakor: " + ex.Message;
-                    return new JsonResult(new ag<string>(hiba));
+                    return new JsonResult(new HandlerResult<string>(hiba));
                 }
             }
             // An empty string in the result means the partner already existed or was created
             // without error.
             string sd = "";
-            return new JsonResult(new ag<string>(sd));
+            return new JsonResult(new HandlerResult<string>(sd));
         }
     }
 }

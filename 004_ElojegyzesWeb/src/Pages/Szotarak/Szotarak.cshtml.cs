@@ -319,9 +319,9 @@ namespace Elojegyzes.Web.Pages.Szotarak
                     txt = s.SaveSzotarak(m55, tabla);
                     break;
             }
-            // The text is wrapped in ag<string> so the client always gets the same JSON shape,
+            // The text is wrapped in HandlerResult<string> so the client always gets the same JSON shape,
             // including when txt is empty.
-            return new JsonResult(new ag<string>(txt));
+            return new JsonResult(new HandlerResult<string>(txt));
         }
         /// <summary>
         /// Adds a blank row to the top of the table being edited and renders it again. The body has
@@ -989,9 +989,9 @@ namespace Elojegyzes.Web.Pages.Szotarak
             }
             catch(Exception ex)
             {
-                // Only the exception message is sent back, wrapped in ag<string> like the save
+                // Only the exception message is sent back, wrapped in HandlerResult<string> like the save
                 // result. Nothing is logged here.
-                return Partial(null,new ag<string>(ex.Message));
+                return Partial(null,new HandlerResult<string>(ex.Message));
             }
         }
     }

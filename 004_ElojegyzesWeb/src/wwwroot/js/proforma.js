@@ -9,7 +9,7 @@
     function num(v) { return v === "" || v === null || v === undefined ? null : Number(v); }
     function str(v) { return v === "" ? null : v; }
 
-    // A handler's JSON answer: ag<string> ("" = saved), or the no-right marker.
+    // A handler's JSON answer: HandlerResult<string> ("" = saved), or the no-right marker.
     function saved(j, ok, okText) {
         if (j === "a1s2d3") { w.location.href = "/"; return; }
         var v = j && (j.value !== undefined ? j.value : j.Value);

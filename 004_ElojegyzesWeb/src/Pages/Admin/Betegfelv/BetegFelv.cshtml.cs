@@ -118,14 +118,14 @@ public class BetegFelvModel : PageModel
         if (!fe.As.GetJogok(["UjBetegFelv"])) return new JsonResult("a1s2d3");
         idoJavRec = new IdoJavRec(fe.As.GetValue(idoJavRecH.Id_History, fe.As.GetKey()).Value, idoJavRecH.ErkIdo, idoJavRecH.TavIdo);
         String er = fe.As.IdoJavSave(idoJavRec);
-        return new JsonResult(new ag<string>(er));
+        return new JsonResult(new HandlerResult<string>(er));
     }
     public JsonResult OnPostEsemZaras()
     {
         if (!fe.As.GetJogok(["UjBetegFelv"])) return new JsonResult("a1s2d3");
         getNumberRec = new GetNumberRec((int)fe.As.GetValue(getNumberRecH.Ertek, fe.As.GetKey()).Value);
         String er = fe.As.EsemZaras((decimal)getNumberRec.Ertek);
-        return new JsonResult(new ag<string>(er));
+        return new JsonResult(new HandlerResult<string>(er));
     }
     public ActionResult OnPostActionKervenyezoSelectView()
     {
@@ -151,7 +151,7 @@ public class BetegFelvModel : PageModel
             return Partial("~/Pages/Admin/Betegfelv/_IdoJav.cshtml");
         }
         HttpContext.Session.SetString("altmessage", er);
-        return new JsonResult(new ag<string>(er));
+        return new JsonResult(new HandlerResult<string>(er));
     }
     public ActionResult OnPostEsemUjranyitas()
     {
@@ -164,7 +164,7 @@ public class BetegFelvModel : PageModel
             );
         decimal ID_KEZELO = HttpContext.Session.Get<KezeloFullRec>("kezelofull").ID_KEZELO;
         string er = fe.As.EsemUjranyitas(getNNSRec.Ertek1.Value, ID_KEZELO, getNNSRec.Ertek3, getNNSRec.Ertek2.Value);
-        return new JsonResult(new ag<string>(er));
+        return new JsonResult(new HandlerResult<string>(er));
     }
     public ActionResult OnPostEsemVisszaallit()
     {
@@ -172,7 +172,7 @@ public class BetegFelvModel : PageModel
         getNumberRec = new GetNumberRec((int)fe.As.GetValue(getNumberRecH.Ertek, fe.As.GetKey()).Value);
         decimal ID_KEZELO = HttpContext.Session.Get<KezeloFullRec>("kezelofull").ID_KEZELO;
         String er = fe.As.EsemVisszaallit((decimal)getNumberRec.Ertek, ID_KEZELO);
-        return new JsonResult(new ag<string>(er));
+        return new JsonResult(new HandlerResult<string>(er));
     }
     public IActionResult OnPostOsztalyCsereView()
     {
@@ -196,7 +196,7 @@ public class BetegFelvModel : PageModel
             );
         String naploszam = fe.us.GetNaploszam((int)getDDDTDTBS.ErtekD1, getDDDTDTBS.ErtekDt1.Value, getDDDTDTBS.ErtekS1, HttpContext.Session.GetInt32("idkezelo").Value);
         String er = fe.As.OsztalyCsere(getDDDTDTBS.ErtekD2, idClass.Id.Value, naploszam, ID_KEZELO);
-        return new JsonResult(new ag<string>(er));
+        return new JsonResult(new HandlerResult<string>(er));
     }
 
 }

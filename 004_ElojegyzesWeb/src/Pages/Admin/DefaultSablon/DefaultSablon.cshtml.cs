@@ -75,7 +75,7 @@ namespace Elojegyzes.Web.Pages.Admin.DefaultSablon
         public JsonResult OnPostRovatTetelSave([FromBody] string e)
         {
             // JSON handlers answer a denied permission with this fixed string instead of a
-            // redirect, so callers get a bare string, not the ag wrapper.
+            // redirect, so callers get a bare string, not the HandlerResult wrapper.
             if (!As.GetJogok(["defaultsablon"], true)) return new JsonResult("a1s2d3");
             var key = As.GetKey();
             // The body is wrapped in brackets so one object or a comma-separated series both parse
@@ -85,7 +85,7 @@ namespace Elojegyzes.Web.Pages.Admin.DefaultSablon
             // Every identifier field is decoded with the same key; only Szoveg is taken as sent.
             var items = item.Select(x => new EloVizsRovatTetelSave(x.Szoveg, As.GetValue(x.idleiras, key), As.GetValue(x.vizsgid, key), As.GetValue(x.egyseg, key), As.GetValue(x.id, key))).ToList();
             string s = ds.GetEloVizsRovatTetelSave(items);
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostBnoTetelSave()
         {
@@ -95,7 +95,7 @@ namespace Elojegyzes.Web.Pages.Admin.DefaultSablon
             // key.
             get3NRec = new GetNumberThreeRec(As.GetValue(get3NRecH.Ertek1, key), As.GetValue(get3NRecH.Ertek2, key), As.GetValue(get3NRecH.Ertek3, key));
             var items = ds.GetEloVizsBNOTetelSave(get3NRec);
-            return new JsonResult(new ag<string>(items));
+            return new JsonResult(new HandlerResult<string>(items));
         }
         public JsonResult OnPostBnoTetelDel()
         {
@@ -103,7 +103,7 @@ namespace Elojegyzes.Web.Pages.Admin.DefaultSablon
             var key = As.GetKey();
             get3NRec = new GetNumberThreeRec(As.GetValue(get3NRecH.Ertek1, key), As.GetValue(get3NRecH.Ertek2, key), As.GetValue(get3NRecH.Ertek3, key));
             var items = ds.GetEloVizsBNOTetelDel(get3NRec);
-            return new JsonResult(new ag<string>(items));
+            return new JsonResult(new HandlerResult<string>(items));
         }
 
         public IActionResult OnPostGetEloVizsBeavTetel()
@@ -121,7 +121,7 @@ namespace Elojegyzes.Web.Pages.Admin.DefaultSablon
             var key = As.GetKey();
             get3NRec = new GetNumberThreeRec(As.GetValue(get3NRecH.Ertek1, key), As.GetValue(get3NRecH.Ertek2, key), As.GetValue(get3NRecH.Ertek3, key));
             var items = ds.GetEloVizsBeavTetelSave(get3NRec);
-            return new JsonResult(new ag<string>(items));
+            return new JsonResult(new HandlerResult<string>(items));
         }
         public JsonResult OnPostBeavTetelDel()
         {
@@ -129,7 +129,7 @@ namespace Elojegyzes.Web.Pages.Admin.DefaultSablon
             var key = As.GetKey();
             get3NRec = new GetNumberThreeRec(As.GetValue(get3NRecH.Ertek1, key), As.GetValue(get3NRecH.Ertek2, key), As.GetValue(get3NRecH.Ertek3, key));
             var items = ds.GetEloVizsBeavTetelDel(get3NRec);
-            return new JsonResult(new ag<string>(items));
+            return new JsonResult(new HandlerResult<string>(items));
         }
     }
 }

@@ -124,7 +124,7 @@ public class KezeloKarbModel : PageModel
         kezeloKarbEeszt = kezeloKarbEeszt with { ID_KEZELO = ErtekId };
 
         string hiba = ss.KezeloEesztSave(kezeloKarbEeszt);
-        return new JsonResult(new ag<string> (hiba));
+        return new JsonResult(new HandlerResult<string> (hiba));
     }
     public IActionResult OnPostKezeloApKat()
     {
@@ -137,7 +137,7 @@ public class KezeloKarbModel : PageModel
     {
         if (!ss.GetJogok("Kezelő_karb", true)) { return new JsonResult("a1s2d3"); }
         var hiba = ss.ApKategSave(IdsToSave, (decimal)ErtekId);
-        return new JsonResult(new ag<string> (hiba));
+        return new JsonResult(new HandlerResult<string> (hiba));
     }
     public IActionResult OnPostKezeloSzakv()
     {
@@ -150,7 +150,7 @@ public class KezeloKarbModel : PageModel
     {
         if (!ss.GetJogok("Kezelő_karb", true)) { return new JsonResult("a1s2d3"); }
         var hiba = ss.KezeloSzakvSave(IdsToSaveString, ErtekId);
-        return new JsonResult(new ag<string> (hiba));
+        return new JsonResult(new HandlerResult<string> (hiba));
     }
     public IActionResult OnPostNewSzakv()
     {
@@ -180,7 +180,7 @@ public class KezeloKarbModel : PageModel
             Id = ss.GetValue(ID_, s).Value
         };
         var hiba = ss.KezeloSzamlaSave(szamla);
-        return new JsonResult(new ag<string> (hiba));
+        return new JsonResult(new HandlerResult<string> (hiba));
     }
     public IActionResult OnPostKezeloWebext()
     {
@@ -196,7 +196,7 @@ public class KezeloKarbModel : PageModel
             IF_KEZELO = ErtekId
         };
         var hiba = ss.KezeloWebextSave(webext);
-        return new JsonResult(new ag<string>(hiba));
+        return new JsonResult(new HandlerResult<string>(hiba));
     }
     public IActionResult OnPostKezeloEgysegekView()
     {
@@ -246,7 +246,7 @@ public class KezeloKarbModel : PageModel
     {
         if (!ss.GetJogok("Kezelő_karb", true)) { return new JsonResult("a1s2d3"); }
         var hiba = ss.KezeloEgysegSave(IdsToSave, ErtekId);
-        return new JsonResult(new ag<string>(hiba));
+        return new JsonResult(new HandlerResult<string>(hiba));
     }
 
     public IActionResult OnPostKezeloSzerepkor()
@@ -277,7 +277,7 @@ public class KezeloKarbModel : PageModel
     public async Task<IActionResult> OnPostJogtetelFirst()
     {
         var chail = await uu.GetJogtetelFirstAsync((int)numberTwoRec.Ertek1);
-        return new JsonResult(new bv<List<GetJogtetelAct>>(chail));
+        return new JsonResult(new RoleRightsResult<List<GetJogtetelAct>>(chail));
     }
 
     public IActionResult OnPostKezeloNewSzerep()
@@ -293,7 +293,7 @@ public class KezeloKarbModel : PageModel
         if (!ss.GetJogok("Kezelő_karb", true)) { return new JsonResult("a1s2d3"); }
         var s = ss.GetKey();
         var hiba = uu.UjszerepkorToKezeloMore(ss.GetValue(Ertek1, s).Value, ss.GetValue(Ertek2, s).Value, Ertek3);
-        return new JsonResult(new ag<string>(hiba));
+        return new JsonResult(new HandlerResult<string>(hiba));
     }
 
     public JsonResult OnPostUjszerepkorToKezelo()
@@ -303,7 +303,7 @@ public class KezeloKarbModel : PageModel
         GetKezeloFullRec = HttpContext.Session.Get<KezeloFullRec>("kezelofull");
         var kezeloid = GetKezeloFullRec.ID_KEZELO;
         var hiba = uu.UjszerepkorToKezelo(ss.GetValue(Ertek1, s).Value, ss.GetValue(Ertek2, s).Value, ss.GetValue(Ertek3, s).Value, kezeloid);
-        return new JsonResult(new ag<string>(hiba));
+        return new JsonResult(new HandlerResult<string>(hiba));
 
     }
     public JsonResult OnPostDelszerepkorToKezelo()
@@ -314,7 +314,7 @@ public class KezeloKarbModel : PageModel
         var kezeloid = GetKezeloFullRec.ID_KEZELO;
         var s = ss.GetKey();
         var hiba = uu.DelszerepkorToKezelo(ss.GetValue(Ertek1, s).Value, ss.GetValue(Ertek2, s).Value, ss.GetValue(Ertek3, s).Value, kezeloid);
-        return new JsonResult(new ag<string> (hiba));
+        return new JsonResult(new HandlerResult<string> (hiba));
     }
     public IActionResult OnPostKiveteljog()
     {
@@ -338,7 +338,7 @@ public class KezeloKarbModel : PageModel
         var kezeloid = GetKezeloFullRec.ID_KEZELO;
         var s = ss.GetKey();
         var hiba = uu.ExtrajogSave((int)ss.GetValue(Ertek1, s).Value, (int)ss.GetValue(Ertek2, s).Value, GetNNSS.Ertek3, GetNNSS.Ertek4, (int)kezeloid);
-        return new JsonResult(new ag<string>(hiba));
+        return new JsonResult(new HandlerResult<string>(hiba));
     }
 
     public IActionResult OnPostNewKezelo()
@@ -355,7 +355,7 @@ public class KezeloKarbModel : PageModel
        
         HttpContext.Session.Remove("LogValue");
         var hiba = await uu.KezeloAvbSave(Avb);
-        return new JsonResult(new ag<string>(hiba));
+        return new JsonResult(new HandlerResult<string>(hiba));
 
     }
     public async Task<JsonResult> OnPostKezeloAvbPwdEll()
@@ -363,7 +363,7 @@ public class KezeloKarbModel : PageModel
         if (!ss.GetJogok("Kezelő_karb", true)) { return new JsonResult("a1s2d3"); }
         Avb = Avb with { Id_kezelo = ErtekId };
         var hiba = await uu.KezeloAvbPwdEll(Avb);
-        return new JsonResult(new ag<string>(hiba));
+        return new JsonResult(new HandlerResult<string>(hiba));
     }
     public async Task<JsonResult> OnPostKezeloJog()
     {
@@ -372,9 +372,9 @@ public class KezeloKarbModel : PageModel
         if (stringRec != null && stringRec.Ertek != null)
         {
             bool bb = ss.GetJogok(stringRec.Ertek, true);
-            if (bb) { return new JsonResult(new bw<string>("1")); } else { return new JsonResult(new bw<string>("0")); }
+            if (bb) { return new JsonResult(new PasswordCheckResult<string>("1")); } else { return new JsonResult(new PasswordCheckResult<string>("0")); }
         }
-        return new JsonResult(new bw<string>("X"));
+        return new JsonResult(new PasswordCheckResult<string>("X"));
     }
 
 
@@ -389,6 +389,6 @@ public class KezeloKarbModel : PageModel
             var key = Guid.NewGuid().ToString("N");
             _memoryCache.Set(cacheKey, key, TimeSpan.FromSeconds(10));
             
-            return new JsonResult(new bx<string>(key));
+            return new JsonResult(new KeyResult<string>(key));
         }
 }

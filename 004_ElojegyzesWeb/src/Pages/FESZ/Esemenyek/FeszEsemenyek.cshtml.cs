@@ -319,7 +319,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
 
             }
             HttpContext.Session.SetString("altmessage", fe.As.AltMessage ?? "");
-            return new JsonResult(new ag<string>(returning));
+            return new JsonResult(new HandlerResult<string>(returning));
         }
 
         public IActionResult OnPostSablonpartial()
@@ -419,7 +419,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             {
                 returning = "Hibás adat! Nem sikerült a mentés!";
             }
-            return new JsonResult(new ag<string>(returning));
+            return new JsonResult(new HandlerResult<string>(returning));
         }
         public async Task<IActionResult> OnPostKorlatozasstart()
         {
@@ -473,7 +473,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string returning = "";
             returning = fe.SaveKorlatozasok(getNumberTwoRec.Ertek1.Value, getNumberTwoRec.Ertek2.Value);
 
-            return new JsonResult(new ag<string>(returning));
+            return new JsonResult(new HandlerResult<string>(returning));
         }
         public JsonResult OnPostKorlatozasdel()
         {
@@ -484,7 +484,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string returning = "";
             returning = fe.DelKorlatozasok(getNumberTwoRec.Ertek1.Value);
 
-            return new JsonResult(new ag<string>(returning));
+            return new JsonResult(new HandlerResult<string>(returning));
         }
 
         public IActionResult OnPostKorlatozashelper()
@@ -647,7 +647,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string s = "";
             s = fe.SaveOenoInsert(get3Number1StringRec.Ertek2.Value, get3Number1StringRec.Ertek1.Value, GetKezeloFullRec.ID_KEZELO, get3Number1StringRec.Ertek4, get3Number1StringRec.Ertek3);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public IActionResult OnPostBnosearch()
         {
@@ -721,7 +721,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string s = "";
             s = fe.SaveBnoInsert(getNumberTwoRec.Ertek2.Value, getNumberTwoRec.Ertek1.Value, GetKezeloFullRec.ID_KEZELO);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostBnodel()
         {
@@ -732,7 +732,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string s = "";
             s = fe.BnoDel(getNumberTwoRec.Ertek1.Value);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
 
 
@@ -746,7 +746,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             Id_egyseg = HttpContext.Session.GetInt32("egyseg").Value;
             s = await fe.BnoStar(idClass.Id.Value, Id_egyseg);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public async Task<JsonResult> OnPostBnoStarLe()
         {
@@ -758,7 +758,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             Id_egyseg = HttpContext.Session.GetInt32("egyseg").Value;
             s = await fe.BnoStarLe(idClass.Id.Value, Id_egyseg);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public async Task<JsonResult> OnPostBeavStar()
         {
@@ -770,7 +770,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             Id_egyseg = HttpContext.Session.GetInt32("egyseg").Value;
             s = await fe.BeavStar(Id_egyseg, idClass.Id.Value);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public async Task<JsonResult> OnPostBeavStarLe()
         {
@@ -782,7 +782,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             Id_egyseg = HttpContext.Session.GetInt32("egyseg").Value;
             s = await fe.BeavStarLe(idClass.Id.Value, Id_egyseg);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostOenodel()
         {
@@ -793,7 +793,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string s = "";
             s = fe.OenoDel(getNumberTwoRec.Ertek1.Value);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostDiagtipMod()
         {
@@ -812,7 +812,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             {
                 s = fe.As.AltMessage;
             }
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostBeavjellegMod()
         {
@@ -831,7 +831,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             {
                 s = fe.As.AltMessage;
             }
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostBeavMennyMod()
         {
@@ -850,7 +850,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             {
                 s = fe.As.AltMessage;
             }
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
 
         public IActionResult OnPostEditorka()
@@ -960,7 +960,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
 
             s = fe.OltasokSave(OltasokSave);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostOltasokDel()
         {
@@ -971,7 +971,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string s = "";
             _ = fe.As.ExecuteSql("update OLTASOK set ARCHIV = 'I' where ID_OLTASOK = " + getNumberRec.Ertek);
             s = fe.As.AltMessage;
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public IActionResult OnPostJogsiQ()
         {
@@ -1050,7 +1050,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
 
             s = fe.JogsiSave(jogsiSave);
 
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostJogsiDel()
         {
@@ -1069,7 +1069,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             {
                 s = "A 'jogosítvány/engedély' korlátozáshoz van kapcsolva. Előbb azt kell törölni!";
             }
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         #region jogsi korlátozások
         public JsonResult OnPostJogsiKorlatozasnew()
@@ -1081,7 +1081,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string returning = "";
             returning = fe.SaveJogsiKorlatozasok(getNumberTwoRec.Ertek1.Value, getNumberTwoRec.Ertek2.Value);
 
-            return new JsonResult(new ag<string>(returning));
+            return new JsonResult(new HandlerResult<string>(returning));
         }
         public JsonResult OnPostJogsiKorlDel()
         {
@@ -1092,7 +1092,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             string s = "";
             fe.As.ExecuteSql("delete FE_JOGSI_KORLATOZAS where ID = " + getNumberRec.Ertek);
             s = fe.As.AltMessage;
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         public JsonResult OnPostJogsilDel()
         {
@@ -1107,7 +1107,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                 fe.As.ExecuteSql("delete FE_JOGSI where Id_jogsi = " + getNumberRec.Ertek);
             }
             s = fe.As.AltMessage;
-            return new JsonResult(new ag<string>(s));
+            return new JsonResult(new HandlerResult<string>(s));
         }
         #endregion
         public IActionResult OnPostReceptek()
@@ -1230,7 +1230,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = fe.SavcHallasgorbe(saveHallas);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostHallasgorbeGraph()
         {
@@ -1280,9 +1280,9 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             if (getNumberRec.Ertek == null)
             {
-                return new JsonResult(new ag<string>(""));
+                return new JsonResult(new HandlerResult<string>(""));
             }
-            return new JsonResult(new ag<string>(fe.BekorvPreLoad(getNumberRec.Ertek.Value)));
+            return new JsonResult(new HandlerResult<string>(fe.BekorvPreLoad(getNumberRec.Ertek.Value)));
         }
         public JsonResult OnPostBekuldIntPreLoad()
         {
@@ -1292,9 +1292,9 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             if (getNumberRec.Ertek == null)
             {
-                return new JsonResult(new ag<string>(""));
+                return new JsonResult(new HandlerResult<string>(""));
             }
-            return new JsonResult(new ag<string>(fe.BekuldIntPreLoad(getNumberRec.Ertek.Value)));
+            return new JsonResult(new HandlerResult<string>(fe.BekuldIntPreLoad(getNumberRec.Ertek.Value)));
         }
         public IActionResult OnPostBekuldoOrvosokList1()
         {
@@ -1331,7 +1331,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = fe.SaveOepKodok(OepKodok);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
 
         public IActionResult OnPostEesztJogositvanyokList()
@@ -1376,7 +1376,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = fe.SaveEesztJogsi(EesztJogositvany);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public IActionResult OnPostEesztJogsiKorlView()
         {
@@ -1409,7 +1409,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = es.VenKorlSave(rec);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostVisszarendelesDel()
         {
@@ -1419,7 +1419,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = fe.VisszarendelesDel(GISDSRec, HttpContext.Session.GetInt32("idkezelo").Value);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostSaveOepVisszrendido()
         {
@@ -1429,7 +1429,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = fe.SaveOepVisszrendido(GISDSRec, HttpContext.Session.GetInt32("idkezelo").Value);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public IActionResult OnPostEesztBeutaloKeresesList()
         {
@@ -1475,7 +1475,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                 return new JsonResult("a1s2d3");
             }
             string ret = fe.SaveEesztBeutalo(eesztBeutaloRec,HttpContext.Session.GetInt32("idkezelo").Value);
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostHistTipus()
         {
@@ -1484,7 +1484,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                 return new JsonResult("a1s2d3");
             }
             string ret = db.EGYSEG.Where(e => e.ID_EGYSEG == idClass.Id).Select(e => e.RENDSZERTIPUS).FirstOrDefault();
-            return new JsonResult(new Cpar<string>(ret));
+            return new JsonResult(new UnitSystemTypeResult<string>(ret));
         }
         public JsonResult OnPostHistTipusEll()
         {
@@ -1494,7 +1494,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = db.EGYSEG.Where(e => e.ID_EGYSEG == getNumberTwoRec.Ertek1).Select(e => e.RENDSZERTIPUS).FirstOrDefault();
             var tp = fe.GetHistoryTipus(getNumberTwoRec.Ertek1, getNumberTwoRec.Ertek2);
-            return new JsonResult(new Cpar<string, int>(ret, tp));
+            return new JsonResult(new UnitSystemTypeResult<string, int>(ret, tp));
         }
         public JsonResult OnPostHistlezarva()
         {
@@ -1503,7 +1503,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                 return new JsonResult("a1s2d3");
             }
             var ret = fe.GetHistlezarva(idClass.Id.Value, HttpContext.Session.GetInt32("idkezelo").Value);
-            return new JsonResult(new Bresz<ShortHistory>(ret));
+            return new JsonResult(new VisitStateResult<ShortHistory>(ret));
         }
         public IActionResult OnPostNewhistory()
         {
@@ -1535,7 +1535,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                 return new JsonResult("a1s2d3");
             }
             string ret = fe.LezarMegjSave(lezarasMegj,HttpContext.Session.GetInt32("idkezelo").Value);
-            return new JsonResult(new Bresz<string>(ret));
+            return new JsonResult(new VisitStateResult<string>(ret));
         }
         public async Task<JsonResult> OnPostFeszMegjEll()
         {
@@ -1544,7 +1544,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                 return new JsonResult("a1s2d3");
             }
             string ret = fe.FeszMegjEll(getNumberRec.Ertek.Value);
-            return new JsonResult(new Apar<string>(ret));
+            return new JsonResult(new VisitCheckResult<string>(ret));
         }
         public JsonResult OnPostSzolgatatasId()
         {
@@ -1554,7 +1554,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             int Szolgatatasid = fe.GetSzolgaltatasId(idClass.Id.Value);
             var dd = Szolgatatasid.ToString();
-            return new JsonResult(new Bresz<string>(dd));
+            return new JsonResult(new VisitStateResult<string>(dd));
         }
         public IActionResult OnPostPrevEsemenyDataView()
         {
@@ -1636,7 +1636,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                     _ = fe.As.F_setup("Zárás után törli az elöjegyzetteket") == "I";
                 }
             }
-            return new JsonResult(new ag<string>(returning));
+            return new JsonResult(new HandlerResult<string>(returning));
         }
         public async Task<JsonResult> OnPostKorabbiVizsgText()
         {
@@ -1710,7 +1710,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                 eljsonclass.care_to = eluker.TavozasIdo.Value.ToString("yyyy-MM-dd HH:mm");
             }
             eljsonclass.care_identifier = eluker.Esetanotosito;
-            return new JsonResult(new ag<string>(es.ElukerSave(eljsonclass)));
+            return new JsonResult(new HandlerResult<string>(es.ElukerSave(eljsonclass)));
         }
 
 
@@ -1724,14 +1724,14 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             try
             {
                 if (UploadedFile == null || UploadedFile.Length == 0)
-                    return new JsonResult(new bd<bool, string>(false, "Nincs kiválasztott fájl."));
+                    return new JsonResult(new SuccessResult<bool, string>(false, "Nincs kiválasztott fájl."));
 
                 // Ellenőrzések (Extension-ök és méret)
                 if (!FajlValidator.EngedelyezettKiterjesztes(UploadedFile.FileName))
-                    return new JsonResult(new bd<bool, string>(false, "Nem engedélyezett fájltípus! Engedélyezett kiterjesztések: " + FajlValidator.EngedelyezettKiterjesztesekSzoveg));
+                    return new JsonResult(new SuccessResult<bool, string>(false, "Nem engedélyezett fájltípus! Engedélyezett kiterjesztések: " + FajlValidator.EngedelyezettKiterjesztesekSzoveg));
 
                 if (UploadedFile.Length > 20971520)
-                    return new JsonResult(new bd<bool, string>(false, "A fájl mérete túl nagy (max 20MB)!"));
+                    return new JsonResult(new SuccessResult<bool, string>(false, "A fájl mérete túl nagy (max 20MB)!"));
 
                 using (var memoryStream = new MemoryStream())
                 {
@@ -1742,18 +1742,18 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                     if (!FajlValidator.TartalomErvenyes(UploadedFile.FileName, fileBytes))
                     {
                         fe.As.LogTableInsert("FormsImport", "Import error", "Fájltartalom nem egyezik a kiterjesztéssel: " + UploadedFile.FileName, fe.As.GetKezelo());
-                        return new JsonResult(new bd<bool, string>(false, "A fájl tartalma nem felel meg a kiterjesztésének, vagy sérült/nem támogatott fájl."));
+                        return new JsonResult(new SuccessResult<bool, string>(false, "A fájl tartalma nem felel meg a kiterjesztésének, vagy sérült/nem támogatott fájl."));
                     }
 
                     KAupload kAupload = new KAupload(megnev, filename, mime, "*", esem, beteg, kezelo, egyseg);
                     string uloz = fe.SaveKulsoAllomanyok(kAupload, fileBytes, HttpContext.Session.GetInt32("idkezelo").Value);
-                    return new JsonResult(new ag<string>(uloz));
+                    return new JsonResult(new HandlerResult<string>(uloz));
                 }
             }
             catch (Exception ex)
             {
                 fe.As.LogTableInsert("FormsImport", "Import error", ex.Message, fe.As.GetKezelo());
-                return new JsonResult(new bd<bool, string>(false, "Hiba történt a feltöltés során: " + ex.Message));
+                return new JsonResult(new SuccessResult<bool, string>(false, "Hiba történt a feltöltés során: " + ex.Message));
             }
         }
 
@@ -1801,7 +1801,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = js.SzemeszetiUrlapSave(szemeszetiUrlapDto);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnPostSzemeszetiUrlapSaveToPdf()
         {
@@ -1811,7 +1811,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             }
             string ret = js.SzemeszetiUrlapSaveToPdf(getNNS);
 
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public IActionResult OnPostKonziliumList()
         {
@@ -1834,7 +1834,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
         public JsonResult OnPostKonziliumSave()
         {
             string ret=ks.SaveKonzilium(konziliumRec, getDDDTDTBS.ErtekD1, getDDDTDTBS.ErtekD2);
-            return new JsonResult(new ag<string>(ret));
+            return new JsonResult(new HandlerResult<string>(ret));
         }
         public JsonResult OnGetJogsiKategoriaByFok(string fok)
         {

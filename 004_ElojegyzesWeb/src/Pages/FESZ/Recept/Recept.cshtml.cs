@@ -342,7 +342,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Recept
             decimal Id_Kezelo = GetKezeloFullRec.ID_KEZELO;
             var retval = re.SaveRecept(this.saveRecord, Id_Kezelo);
             if (retval == null) { retval = ""; }
-            return new JsonResult(new ag<string>(retval));
+            return new JsonResult(new HandlerResult<string>(retval));
         }
 
         public IActionResult OnPostEuIndSelectSzakv()
@@ -459,7 +459,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Recept
             int id_ossz = HttpContext.Session.GetInt32("egyseg").Value;
             var retval = re.SaveSzakvelemeny(this.SzakvelMentes, Id_Kezelo, id_ossz);
             if (retval == null) { retval = ""; }
-            return new JsonResult(new ag<string>(retval));
+            return new JsonResult(new HandlerResult<string>(retval));
         }
 
         public JsonResult OnPostSzakvOrvosPecset()
@@ -472,7 +472,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Recept
             var gympars_ = gympars;
             if (gympars_ == null) { gympars_ = ""; }
 
-            return new JsonResult(new ag<string>(gympars_));
+            return new JsonResult(new HandlerResult<string>(gympars_));
 
         }
 
@@ -551,7 +551,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Recept
             GetKezeloFullRec = HttpContext.Session.Get<KezeloFullRec>("kezelofull");
             decimal Id_Kezelo = GetKezeloFullRec.ID_KEZELO;
             var retval = re.SaveMagi(this.magiRec, Id_Kezelo);
-            return new JsonResult(new bu<string>(retval));
+            return new JsonResult(new PrescriptionResult<string>(retval));
 
         }
     }
