@@ -26,7 +26,7 @@ namespace Elojegyzes.Bll
     /// <summary>
     /// The slot (Id) and examination type (Id_vizs) that SetBetegElo books.
     /// </summary>
-    public class bsm
+    public class SlotAndExamType
     {
         public int Id { get; set; }
         public int Id_vizs { get; set; }
@@ -142,7 +142,7 @@ namespace Elojegyzes.Bll
     /// <summary>
     /// The doctor (O) or unit (E) whose opening hours RendidoOrvosAktivalas activates.
     /// </summary>
-    public class brw
+    public class OpeningHoursOwner
     {
         public decimal id { get; set; }
     }

@@ -184,7 +184,7 @@ namespace Elojegyzes.Bll
         /// later step still runs.
         /// </summary>
         public void RendidoOrvosAktivalas(List<RendidoOrvosRecord> rendidoorvos, decimal id, string tipus, decimal kezelo, string tip="O") {
-            brw br = new brw();
+            OpeningHoursOwner br = new OpeningHoursOwner();
             br.id = id;
             string vv = "";
             int u = 0;

@@ -57,16 +57,16 @@ namespace Elojegyzes.Bll
         public string SetBetegElo(int Id, int Id_vizs, int Perc, decimal Fi_orvos, decimal Fi_beteg,
                                    NaptarLapozgatRec naptarLapozgatRec, decimal kezelo)
         {
-            bsm bsm = new bsm { Id_vizs = Id_vizs, Id = Id };
+            SlotAndExamType slotAndExam = new SlotAndExamType { Id_vizs = Id_vizs, Id = Id };
             _ = Perc / 5;
 
             string v_tip = Db.ELVEGEZHETO_VIZSGALAT_TIPUSOK
-                .Where(v => v.ID_V_TIPUS == bsm.Id_vizs).Select(v => v.MEGNEV).FirstOrDefault();
+                .Where(v => v.ID_V_TIPUS == slotAndExam.Id_vizs).Select(v => v.MEGNEV).FirstOrDefault();
             // The stored text is the type id, a pipe, then the name, for example "12|" followed by
             // the name. If no type is found, the name part is empty.
-            v_tip = bsm.Id_vizs + "|" + v_tip;
+            v_tip = slotAndExam.Id_vizs + "|" + v_tip;
 
-            DateTime b = Db.Rendelesi_Nap.Where(r => r.Id == bsm.Id).Select(r => r.Kezd).FirstOrDefault();
+            DateTime b = Db.Rendelesi_Nap.Where(r => r.Id == slotAndExam.Id).Select(r => r.Kezd).FirstOrDefault();
             // The window is half-open. With a start of 08:00 and Perc 30, slots starting from
             // 08:00 up to but not including 08:30 are booked.
             DateTime b1 = b.AddMinutes(Perc);
@@ -101,7 +101,7 @@ namespace Elojegyzes.Bll
                         KEZD     = rec[i].Kezd,
                         VEGE     = rec[i].Vege,
                         FI_BETEG = Fi_beteg,
-                        FI_VIZSG = bsm.Id_vizs
+                        FI_VIZSG = slotAndExam.Id_vizs
                     };
                     if (naptarLapozgatRec.tipus == "O")
                     {
@@ -145,9 +145,9 @@ namespace Elojegyzes.Bll
                             }
                         }
 
-                        // The card row's slot is the booked head slot (bsm.Id); the examination
+                        // The card row's slot is the booked head slot (slotAndExam.Id); the examination
                         // type goes in through v_tip and the calendar record.
-                        DailyNewElojegyz dailyNewP = new DailyNewElojegyz(bsm.Id, (int)Fi_beteg,
+                        DailyNewElojegyz dailyNewP = new DailyNewElojegyz(slotAndExam.Id, (int)Fi_beteg,
                             v_tip, "N", "", "N", b);
                         string mess = this.DailyElojegyzesSave(dailyNewP, kezelo, naptarLapozgatRec.kezelo, naptarLapozgatRec, rec[0].Id);
 
