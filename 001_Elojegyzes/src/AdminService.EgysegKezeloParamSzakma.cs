@@ -5,11 +5,6 @@ using Microsoft.AspNetCore.Mvc.Rendering;
 using Microsoft.EntityFrameworkCore;
 using Newtonsoft.Json;
 using System.Net.Mail;
-using Colum = Elojegyzes.Data.Entities.EGYSKEZEL;
-using Colum2 = Elojegyzes.Data.Entities._PARAMETER; 
-using Colum3 = Elojegyzes.Data.Entities.EGYSPARAM;
-using Colum4 = Elojegyzes.Data.Entities.UJ_SZAKMAPAR;
-using Colum5 = Elojegyzes.Data.Entities.szakma;
 
 
 namespace Elojegyzes
@@ -47,7 +42,7 @@ namespace Elojegyzes
         // Egység karbantartó paraméter tábla rekord mentése
         public string EgyParamSave(List<EgysKarbParamRec> list, decimal Id_Kezelo)
         {
-            Colum3 e = new Colum3();
+            EGYSPARAM e = new EGYSPARAM();
             foreach (var attr in list)
             {
                 // Entries with no parameter selected are ignored.
@@ -58,7 +53,7 @@ namespace Elojegyzes
                     if (db.EGYSPARAM.Where(p => p.IF_EGYSEG == attr.If_Egyseg && p.IF_PARAM == attr.If_Param && p.ID != attr.Id).Select(p => p.IF_PARAM).Count() == 0)
                     {
                         e = db.EGYSPARAM.Find(attr.Id);
-                        if (e == null) { e = new Colum3(); }
+                        if (e == null) { e = new EGYSPARAM(); }
 
                         e.IF_EGYSEG = attr.If_Egyseg;
                         e.IF_PARAM = attr.If_Param;
@@ -237,7 +232,7 @@ namespace Elojegyzes
         // Egység karbantartó szakma tábla mentés
         public string EgysegSzakmaSave(int[] szakmaIds, decimal Fi_Egyseg)
         {
-            Colum4 r = new Colum4();
+            UJ_SZAKMAPAR r = new UJ_SZAKMAPAR();
             // Rows are only added here. Existing pairs for the unit are not removed, and a failure
             // returns at once, keeping rows saved earlier.
             foreach (int id in szakmaIds)
@@ -257,7 +252,7 @@ namespace Elojegyzes
                     // The entity just saved is still tracked by the context, so a fresh instance
                     // is needed before the next Add; re-adding the same one would not insert a
                     // second row.
-                    r = new Colum4();
+                    r = new UJ_SZAKMAPAR();
                 }
                 catch (DbUpdateException e)
                 {
