@@ -109,7 +109,7 @@ namespace Elojegyzes
             DateTime Vege = DateTime.Parse(lepes.ToString("yyyy.MM.dd") + " 23:59");
 
             // A null EgysegId never equals the unit id, so such slots are not counted.
-            decimal ossz = ll.Where(r => r.Kezd >= Kezd && r.Kezd <= Vege && (int?)r.EgysegId == (decimal?)(egysegId)).Count();
+            decimal ossz = ll.Where(r => r.Kezd >= Kezd && r.Kezd <= Vege && r.EgysegId == (decimal?)(egysegId)).Count();
 
             // Green means the unit has at least one slot that day and grey means none. No booking
             // ratio is used here.

@@ -49,11 +49,11 @@ namespace Elojegyzes
                     int l = doc.Szoveg.Length;
                     // Code page 1250 needs the code-pages encoding provider registered at startup,
                     // or GetEncoding throws.
-                    return Encoding.GetEncoding(1250).GetString((byte[])doc.Szoveg, 0, l);
+                    return Encoding.GetEncoding(1250).GetString(doc.Szoveg, 0, l);
                 }
                 else
                 {
-                    return ADVAPI32.Decrypt((byte[])doc.Szoveg, "<document-encryption-key>");
+                    return ADVAPI32.Decrypt(doc.Szoveg, "<document-encryption-key>");
                 }
             }
             else { return ""; }
@@ -75,11 +75,11 @@ namespace Elojegyzes
                 else if (crypt_ == "NONE")
                 {
                     int l = doksi.Length;
-                    return Encoding.GetEncoding(1250).GetString((byte[])doksi, 0, l);
+                    return Encoding.GetEncoding(1250).GetString(doksi, 0, l);
                 }
                 else
                 {
-                    return ADVAPI32.Decrypt((byte[])doksi, "<document-encryption-key>");
+                    return ADVAPI32.Decrypt(doksi, "<document-encryption-key>");
                 }
             }
             else { return ""; }
@@ -108,11 +108,11 @@ namespace Elojegyzes
                 else if (doc.crypt == "NONE")
                 {
                     int l = doc.Szoveg.Length;
-                    return Encoding.GetEncoding(1250).GetString((byte[])doc.Szoveg, 0, l);
+                    return Encoding.GetEncoding(1250).GetString(doc.Szoveg, 0, l);
                 }
                 else
                 {
-                    return ADVAPI32.Decrypt((byte[])doc.Szoveg, "<document-encryption-key>");
+                    return ADVAPI32.Decrypt(doc.Szoveg, "<document-encryption-key>");
                 }
             }
             else { return ""; }

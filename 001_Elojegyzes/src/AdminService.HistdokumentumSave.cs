@@ -39,7 +39,7 @@ namespace Elojegyzes
                 if (re != null && re.Ertek != null)
                 {
                     string doksi = Getdoksi((decimal)re.Ertek);
-                    return new HistdokumentumAll(doksi, (decimal?)re.Ertek, id_leiras, "");
+                    return new HistdokumentumAll(doksi, re.Ertek, id_leiras, "");
                 }
                 return new HistdokumentumAll("", 0M, 0M, "");
             }

@@ -179,7 +179,7 @@ namespace Elojegyzes
                 db.EESZT_KOMM_TIPUS.Add(et);
                 try
                 {
-                    this.fe.As.DbLog("EESZT_KOMM_TIPUS|" + kezelo.ToString(), "INSERT", JsonConvert.SerializeObject((object)et), "EesztKommTipus");
+                    this.fe.As.DbLog("EESZT_KOMM_TIPUS|" + kezelo.ToString(), "INSERT", JsonConvert.SerializeObject(et), "EesztKommTipus");
                     this.db.SaveChanges();
                 }
                 catch (DbUpdateException ex)
@@ -290,7 +290,7 @@ namespace Elojegyzes
             string fuggveny = "deleteEventEntry";
             try
             {
-                kezelo_user = GetEesztUser((decimal)kezelo);
+                kezelo_user = GetEesztUser(kezelo);
                 if (kezelo_user == "")
                 {
                     return fe.As.Cc("Nincs beállítva a kezelő EESZT kódja!") + kezelo_user;
@@ -311,7 +311,7 @@ namespace Elojegyzes
                 ek.PROBALKOZAS = 0;
                 db.EESZT_KOMMUNIKACIO.Add(ek);
 
-                this.fe.As.DbLog("EESZT_KOMMUNIKACIO|" + kezelo.ToString(), "INSERT", JsonConvert.SerializeObject((object)ek), "DeleteKatEventry");
+                this.fe.As.DbLog("EESZT_KOMMUNIKACIO|" + kezelo.ToString(), "INSERT", JsonConvert.SerializeObject(ek), "DeleteKatEventry");
                 db.SaveChanges();
                 return "";
 

@@ -753,7 +753,7 @@ namespace Elojegyzes
                 else
                 {
                     // With a null DARAB the lifted comparison is false, so no limit applies.
-                    if ((decimal?)ldw_beav[i].BEAVMENNY > k.DARAB)
+                    if (ldw_beav[i].BEAVMENNY > k.DARAB)
                     {
                         ls_hiba += ldw_beav[i].BEAVKOD + " - " + ldw_beav[i].BEAVNEV + " túl sok darabszám!!!!\n";
                         ll_minden_ok = false;

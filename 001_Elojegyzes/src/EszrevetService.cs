@@ -71,7 +71,7 @@ namespace Elojegyzes
             {
                 var szoveg = Encoding.UTF8.GetString(item.szoveg);
                 var Kezelonev = db.KEZELO_IMTODO.Where(k => k.ID_KEZELO == item.Fi_kezelo).Select(s => new { s.KEZELONEV }).FirstOrDefault().KEZELONEV;
-                ret.Add(new EszrevetTetelRec(item.IdTetel, item.Fi_eszrevetelek,(decimal)item.Fi_kezelo,item.Tipus,item.CreaDatum,szoveg,item.ParentId,Kezelonev));
+                ret.Add(new EszrevetTetelRec(item.IdTetel, item.Fi_eszrevetelek,item.Fi_kezelo,item.Tipus,item.CreaDatum,szoveg,item.ParentId,Kezelonev));
             }
 
             return ret;

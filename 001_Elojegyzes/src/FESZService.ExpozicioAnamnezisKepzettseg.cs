@@ -90,7 +90,7 @@ namespace Elojegyzes
                 FE_EXPOZICIO einfo = new FE_EXPOZICIO();
                 // ID_EXPOZICIO must have a value, or .Value throws before any lookup. Ids with no
                 // row are skipped without a message.
-                einfo = Db.FE_EXPOZICIO.Find((decimal)props[i].ID_EXPOZICIO.Value);
+                einfo = Db.FE_EXPOZICIO.Find(props[i].ID_EXPOZICIO.Value);
                 if (einfo != null)
                 {
                     einfo.IDOSZAK_E = props[i].IDOSZAK_E;

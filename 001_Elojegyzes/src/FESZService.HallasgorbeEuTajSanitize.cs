@@ -54,7 +54,7 @@ namespace Elojegyzes
             }
             else
             {
-                kezelo = (decimal)sor.Ertek1.Value;
+                kezelo = sor.Ertek1.Value;
             }
 
             JAROBETEG sor2 = new JAROBETEG();

@@ -149,7 +149,7 @@ namespace Elojegyzes.Bll
                             KARTONOZO k = Db.KARTONOZO.Where(k => k.id_kart == id_kart).SingleOrDefault();
                             if (k != null)
                             {
-                                k.FI_ELOJEGYZETT = (decimal)eloj.ID_ELOJEGYZETT;
+                                k.FI_ELOJEGYZETT = eloj.ID_ELOJEGYZETT;
                                 Db.SaveChanges();
                             }
                             // An empty string means success; callers get a localized message

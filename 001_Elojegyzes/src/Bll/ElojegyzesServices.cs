@@ -51,7 +51,7 @@ namespace Elojegyzes.Bll
                 rendid = rendez[i].Id_rend_fo.Value;
                 first = true;
 
-                while (i < rendez.Count() && ((decimal?)rendez[i].Id_rend_fo == rendid))
+                while (i < rendez.Count() && (rendez[i].Id_rend_fo == rendid))
                 {
                     // Yields 0 when no consultation day matches.
                     newId = Db.Rendelesi_Nap.Where(e => e.Kezd == rendez[i].Kezd && (decimal?)e.EgysegId == rendez[i].Id).Select(e => e.Id).FirstOrDefault();

@@ -346,243 +346,243 @@ namespace Elojegyzes.Web.Pages.Szotarak
                     // The blank row goes in at index 0 so it shows at the top. The rows already on
                     // screen, including unsaved edits, come back unchanged after it.
                     m1.Insert(0, new Elojegyzes.Data.Entities.FE_LEGZESFUNKCIO { ID_LEGZESFUNKCIO = 0, MEGNEV = "",KOD="",ARCHIV="N" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_LEGZESFUNKCIO.cshtml", (object)m1);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_LEGZESFUNKCIO.cshtml", m1);
                 case "FE_SZUROVIZSGALAT":
                     var m2 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_SZUROVIZSGALAT>>("[" + result + "]");
                     // Key 0 or "" marks the new row as a placeholder. The real key is whatever the
                     // user enters or the save assigns.
                     m2.Insert(0, new Elojegyzes.Data.Entities.FE_SZUROVIZSGALAT { ID_SZURO_VIZSG = 0, MEGNEV = "" ,ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_SZUROVIZSGALAT.cshtml", (object)m2);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_SZUROVIZSGALAT.cshtml", m2);
                 case "FE_JOGSI_TIPUS":
                     var m3 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_JOGSI_TIPUS>>("[" + result + "]");
                     // This is the only table whose new row gets its key up front, from GetIdOszto
                     // with the table and column name. The result is cast to decimal to match
                     // ID_JTIPUS.
                     m3.Insert(0, new Elojegyzes.Data.Entities.FE_JOGSI_TIPUS { ID_JTIPUS = (decimal)As.GetIdOszto("FE_JOGSI_TIPUS", "ID_JTIPUS"), NEV = "", ERVENYES = "I", KOD = "" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_JOGSI_TIPUS.cshtml", (object)m3);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_JOGSI_TIPUS.cshtml", m3);
                 case "FE_KORLATOZAS_TIPUS_KAT":
                     var m4 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_KORLATOZAS_TIPUS_KAT>>("[" + result + "]");
                     // Tables with an ERVENYES column start new rows as "I", while tables with
                     // ARCHIV mostly start them as "N". Some tables below leave ARCHIV as "".
                     m4.Insert(0, new Elojegyzes.Data.Entities.FE_KORLATOZAS_TIPUS_KAT { KAT = "", NEV = "", ERVENYES = "I" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_KORLATOZAS_TIPUS_KAT.cshtml", (object)m4);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_KORLATOZAS_TIPUS_KAT.cshtml", m4);
                 case "FE_V_JELLEG_TIP":
                     var m5 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_V_JELLEG_TIP>>("[" + result + "]");
                     // Every text field is set to "" and every number to 0, so the partial gets no
                     // nulls for these fields.
                     m5.Insert(0, new Elojegyzes.Data.Entities.FE_V_JELLEG_TIP { KOD = "", NEV = "", ERVENYES = "I",tipus="",NAP=0,IDEGEN_KOD="",seged="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_V_JELLEG_TIP.cshtml", (object)m5);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_V_JELLEG_TIP.cshtml", m5);
                 case "FE_MUNKAKOR_VEGZES_MODJA":
                     var m6 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_MUNKAKOR_VEGZES_MODJA>>("[" + result + "]");
                     m6.Insert(0, new Elojegyzes.Data.Entities.FE_MUNKAKOR_VEGZES_MODJA { ID_VGZES_MODJA="",NEV="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_VEGZES_MODJA.cshtml", (object)m6);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_VEGZES_MODJA.cshtml", m6);
                 case "FE_EREDMENY_KOD":
                     var m7 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_EREDMENY_KOD>>("[" + result + "]");
                     m7.Insert(0, new Elojegyzes.Data.Entities.FE_EREDMENY_KOD { KOD="",MEGNEV="",ARCHIV="N",OSAP_KOD="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_EREDMENY_KOD.cshtml", (object)m7);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_EREDMENY_KOD.cshtml", m7);
                 case "OLTASOK_ELLEN":
                     var m8 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.OLTASOK_ELLEN>>("[" + result + "]");
                     m8.Insert(0, new Elojegyzes.Data.Entities.OLTASOK_ELLEN { ID_ELLEN=0,kod="",MEGNEV="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_OLTASOK_ELLEN.cshtml", (object)m8);
+                    return Partial("~/Pages/Szotarak/Szotarak/_OLTASOK_ELLEN.cshtml", m8);
                 case "FE_SZEM_KODTABLA_KOZEL":
                     var m9 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_SZEM_KODTABLA_KOZEL>>("[" + result + "]");
                     m9.Insert(0, new Elojegyzes.Data.Entities.FE_SZEM_KODTABLA_KOZEL { KOD="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_SZEM_KODTABLA_KOZEL.cshtml", (object)m9);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_SZEM_KODTABLA_KOZEL.cshtml", m9);
                 case "FE_SZEM_KODTABLA":
                     var m10 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_SZEM_KODTABLA>>("[" + result + "]");
                     m10.Insert(0, new Elojegyzes.Data.Entities.FE_SZEM_KODTABLA { KOD="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_SZEM_KODTABLA.cshtml", (object)m10);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_SZEM_KODTABLA.cshtml", m10);
                 case "FE_JOGSI_KATEGORIA":
                     var m11 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_JOGSI_KATEGORIA>>("[" + result + "]");
                     m11.Insert(0, new Elojegyzes.Data.Entities.FE_JOGSI_KATEGORIA { ID_JOGSI_KATEGORIA="",MEGNEV="",ARCHIV="N",TIPUS="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_JOGSI_KATEGORIA.cshtml", (object)m11);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_JOGSI_KATEGORIA.cshtml", m11);
                 case "FE_MUNKAKOR_MUNKAIDO":
                     var m12 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_MUNKAKOR_MUNKAIDO>>("[" + result + "]");
                     m12.Insert(0, new Elojegyzes.Data.Entities.FE_MUNKAKOR_MUNKAIDO { ID_MUNKAIDO="",NEV="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_MUNKAIDO.cshtml", (object)m12);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_MUNKAIDO.cshtml", m12);
                 case "FE_MUNKAKOR_MUSZAK":
                     var m13 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_MUNKAKOR_MUSZAK>>("[" + result + "]");
                     m13.Insert(0, new Elojegyzes.Data.Entities.FE_MUNKAKOR_MUSZAK { ID_MUSZAK="",NEV="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_MUSZAK.cshtml", (object)m13);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_MUSZAK.cshtml", m13);
                 case "FE_MUNKAKOR_FIZIKAI":
                     var m14 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_MUNKAKOR_FIZIKAI>>("[" + result + "]");
                     m14.Insert(0, new Elojegyzes.Data.Entities.FE_MUNKAKOR_FIZIKAI { ID_FIZIKAI="",NEV="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_FIZIKAI.cshtml", (object)m14);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_FIZIKAI.cshtml", m14);
                 case "FE_MUNKAKOR_TULORA":
                     var m15 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_MUNKAKOR_TULORA>>("[" + result + "]");
                     m15.Insert(0, new Elojegyzes.Data.Entities.FE_MUNKAKOR_TULORA { ID_TULORA="",NEV="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_TULORA.cshtml", (object)m15);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_TULORA.cshtml", m15);
                 case "FE_MUNKAKOR_PSZICH":
                     var m16 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_MUNKAKOR_PSZICH>>("[" + result + "]");
                     m16.Insert(0, new Elojegyzes.Data.Entities.FE_MUNKAKOR_PSZICH { ID_PSZICH="",NEV="",ARCHIV="N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_PSZICH.cshtml", (object)m16);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_MUNKAKOR_PSZICH.cshtml", m16);
                 case "FE_FELETTES_TITULUS":
                     var m17 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FE_FELETTES_TITULUS>>("[" + result + "]");
                     m17.Insert(0, new Elojegyzes.Data.Entities.FE_FELETTES_TITULUS { ID_TITULUS = 0 ,MEGNEV = "", ARCHIV = "N"});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FE_FELETTES_TITULUS.cshtml", (object)m17);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FE_FELETTES_TITULUS.cshtml", m17);
                 case "_FEOR":
                     var m18 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._FEOR>>("[" + result + "]");
                     // Table names that start with an underscore map to partial files with a double
                     // underscore, because the files are named "_" plus the table name.
                     m18.Insert(0, new Elojegyzes.Data.Entities._FEOR { ID_FEOR = "",FOGLALKOZAS="",ARCHIV="N",OLD_ID="",OLD_NEV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/__FEOR.cshtml", (object)m18);
+                    return Partial("~/Pages/Szotarak/Szotarak/__FEOR.cshtml", m18);
                 case "_UTIKOLTSEG":
                     var m19 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._UTIKOLTSEG>>("[" + result + "]");
                     m19.Insert(0, new Elojegyzes.Data.Entities._UTIKOLTSEG { ID_UTIKOLSTEG = "",UTIKOLSTEGNEV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__UTIKOLTSEG.cshtml", (object)m19);
+                    return Partial("~/Pages/Szotarak/Szotarak/__UTIKOLTSEG.cshtml", m19);
                 case "_BALESETJELZ":
                     var m20 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._BALESETJELZ>>("[" + result + "]");
                     m20.Insert(0, new Elojegyzes.Data.Entities._BALESETJELZ { ID_BALESETJELZ = "",BALESETNEV="",ARCHIV="N" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__BALESETJELZ.cshtml", (object)m20);
+                    return Partial("~/Pages/Szotarak/Szotarak/__BALESETJELZ.cshtml", m20);
                 case "_CTKERES":
                     var m21 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._CTKERES>>("[" + result + "]");
                     m21.Insert(0, new Elojegyzes.Data.Entities._CTKERES { ID_CTKERES = "",CTKERESNEV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__CTKERES.cshtml", (object)m21);
+                    return Partial("~/Pages/Szotarak/Szotarak/__CTKERES.cshtml", m21);
                 case "_ELLJELLEG":
                     var m22 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._ELLJELLEG>>("[" + result + "]");
                     m22.Insert(0, new Elojegyzes.Data.Entities._ELLJELLEG { ID_ELLJELLEG = "",ELLJELLEGNEV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__ELLJELLEG.cshtml", (object)m22);
+                    return Partial("~/Pages/Szotarak/Szotarak/__ELLJELLEG.cshtml", m22);
                 case "_ELLATTIP":
                     var m23 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._ELLATTIP>>("[" + result + "]");
                     m23.Insert(0, new Elojegyzes.Data.Entities._ELLATTIP { ID_ELATTIP = "",ELLATTIPNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__ELLATTIP.cshtml", (object)m23);
+                    return Partial("~/Pages/Szotarak/Szotarak/__ELLATTIP.cshtml", m23);
                 case "_FIZIOKERES":
                     var m24 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._FIZIOKERES>>("[" + result + "]");
                     m24.Insert(0, new Elojegyzes.Data.Entities._FIZIOKERES { ID_FIZIOKERES = "",FIZIOKERESNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/__FIZIOKERES.cshtml", (object)m24);
+                    return Partial("~/Pages/Szotarak/Szotarak/__FIZIOKERES.cshtml", m24);
                 case "_GONDTIP":
                     var m25 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._GONDTIP>>("[" + result + "]");
                     m25.Insert(0, new Elojegyzes.Data.Entities._GONDTIP { ID_GONDTIP = 0, GONDTIPNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__GONDTIP.cshtml", (object)m25);
+                    return Partial("~/Pages/Szotarak/Szotarak/__GONDTIP.cshtml", m25);
                 case "GOND_KEZDOK":
                     var m26 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.GOND_KEZDOK>>("[" + result + "]");
                     m26.Insert(0, new Elojegyzes.Data.Entities.GOND_KEZDOK { KOD="",MEGNEV="",ARCHIV="" ,MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_GOND_KEZDOK.cshtml", (object)m26);
+                    return Partial("~/Pages/Szotarak/Szotarak/_GOND_KEZDOK.cshtml", m26);
                 case "GOND_VEGEOK":
                     var m27 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.GOND_VEGEOK>>("[" + result + "]");
                     m27.Insert(0, new Elojegyzes.Data.Entities.GOND_VEGEOK { KOD="",MEGNEV="",ARCHIV="" ,MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_GOND_VEGEOK.cshtml", (object)m27);
+                    return Partial("~/Pages/Szotarak/Szotarak/_GOND_VEGEOK.cshtml", m27);
                 case "_JARTOVSORS":
                     var m28 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._JARTOVSORS>>("[" + result + "]");
                     m28.Insert(0, new Elojegyzes.Data.Entities._JARTOVSORS { ID_JARTOVSORS = "",JARTOVSORSNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__JARTOVSORS.cshtml", (object)m28);
+                    return Partial("~/Pages/Szotarak/Szotarak/__JARTOVSORS.cshtml", m28);
                 case "_JARTERKAT":
                     var m29 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._JARTERKAT>>("[" + result + "]");
                     m29.Insert(0, new Elojegyzes.Data.Entities._JARTERKAT { ID_JARTERKAT = "",JARTERKATNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="",ARCHIV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__JARTERKAT.cshtml", (object)m29);
+                    return Partial("~/Pages/Szotarak/Szotarak/__JARTERKAT.cshtml", m29);
                 case "_KERESOKEP":
                     var m30 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._KERESOKEP>>("[" + result + "]");
                     m30.Insert(0, new Elojegyzes.Data.Entities._KERESOKEP { ID_KERESOKEP = "",KERESOKEPNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__KERESOKEP.cshtml", (object)m30);
+                    return Partial("~/Pages/Szotarak/Szotarak/__KERESOKEP.cshtml", m30);
                 case "_LABKERES":
                     var m31 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._LABKERES>>("[" + result + "]");
                     m31.Insert(0, new Elojegyzes.Data.Entities._LABKERES { ID_LABKERES = "",LABKERESNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/__LABKERES.cshtml", (object)m31);
+                    return Partial("~/Pages/Szotarak/Szotarak/__LABKERES.cshtml", m31);
                 case "_RONTGKERES":
                     var m32 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._RONTGKERES>>("[" + result + "]");
                     m32.Insert(0, new Elojegyzes.Data.Entities._RONTGKERES { ID_RONTGKERES = "",RONTGKERESNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__RONTGKERES.cshtml", (object)m32);
+                    return Partial("~/Pages/Szotarak/Szotarak/__RONTGKERES.cshtml", m32);
                 case "ALKOHOL":
                     var m33 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.ALKOHOL>>("[" + result + "]");
                     m33.Insert(0, new Elojegyzes.Data.Entities.ALKOHOL { ID_ALKOHOL=0,MEGNEV="",MOD_SOR="",TOLT_SOR=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_ALKOHOL.cshtml", (object)m33);
+                    return Partial("~/Pages/Szotarak/Szotarak/_ALKOHOL.cshtml", m33);
                 case "ESEM_STATUS":
                     var m34 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.ESEM_STATUS>>("[" + result + "]");
                     m34.Insert(0, new Elojegyzes.Data.Entities.ESEM_STATUS { KOD="",MEGNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_ESEM_STATUS.cshtml", (object)m34);
+                    return Partial("~/Pages/Szotarak/Szotarak/_ESEM_STATUS.cshtml", m34);
                 case "VIZITDIJ_JOGCIM":
                     var m35 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.VIZITDIJ_JOGCIM>>("[" + result + "]");
                     m35.Insert(0, new Elojegyzes.Data.Entities.VIZITDIJ_JOGCIM { KOD="",MEGNEV="",ARCHIV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_VIZITDIJ_JOGCIM.cshtml", (object)m35);
+                    return Partial("~/Pages/Szotarak/Szotarak/_VIZITDIJ_JOGCIM.cshtml", m35);
                 case "VIZITDIJ_FIZMOD":
                     var m36 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.VIZITDIJ_FIZMOD>>("[" + result + "]");
                     m36.Insert(0, new Elojegyzes.Data.Entities.VIZITDIJ_FIZMOD { KOD="",MEGNEV="",ARCHIV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_VIZITDIJ_FIZMOD.cshtml", (object)m36);
+                    return Partial("~/Pages/Szotarak/Szotarak/_VIZITDIJ_FIZMOD.cshtml", m36);
                 case "ELLATAS_HELYE":
                     var m37 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.ELLATAS_HELYE>>("[" + result + "]");
                     m37.Insert(0, new Elojegyzes.Data.Entities.ELLATAS_HELYE { KOD="",MEGNEV="",ARCHIV="",MOD_SOR="",TOLT_SOR=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_ELLATAS_HELYE.cshtml", (object)m37);
+                    return Partial("~/Pages/Szotarak/Szotarak/_ELLATAS_HELYE.cshtml", m37);
                 case "BEAV_JELLEG":
                     var m38 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.BEAV_JELLEG>>("[" + result + "]");
                     m38.Insert(0, new Elojegyzes.Data.Entities.BEAV_JELLEG { KOD="",MEGNEV="",ARCHIV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_BEAV_JELLEG.cshtml", (object)m38);
+                    return Partial("~/Pages/Szotarak/Szotarak/_BEAV_JELLEG.cshtml", m38);
                 case "ELLATAS_OKA":
                     var m39 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.ELLATAS_OKA>>("[" + result + "]");
                     m39.Insert(0, new Elojegyzes.Data.Entities.ELLATAS_OKA { KOD="",MEGNEV="",ARCHIV="" ,MOD_SOR="",TOLT_SOR=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_ELLATAS_OKA.cshtml", (object)m39);
+                    return Partial("~/Pages/Szotarak/Szotarak/_ELLATAS_OKA.cshtml", m39);
                 case "ELLATAS_TIPUSA":
                     var m40 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.ELLATAS_TIPUSA>>("[" + result + "]");
                     m40.Insert(0, new Elojegyzes.Data.Entities.ELLATAS_TIPUSA { KOD="",MEGNEV="",ARCHIV="",MOD_SOR="",TOLT_SOR=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_ELLATAS_TIPUSA.cshtml", (object)m40);
+                    return Partial("~/Pages/Szotarak/Szotarak/_ELLATAS_TIPUSA.cshtml", m40);
                 case "_HISTMINTA":
                     var m41 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._HISTMINTA>>("[" + result + "]");
                     m41.Insert(0, new Elojegyzes.Data.Entities._HISTMINTA { ID_HISTMINTA=0,MINTATIPUS="",MINTANEV="",MOD_SOR="",TOLT_SOR=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/__HISTMINTA.cshtml", (object)m41);
+                    return Partial("~/Pages/Szotarak/Szotarak/__HISTMINTA.cshtml", m41);
                 case "_JOGPAR":
                     var m42 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._JOGPAR>>("[" + result + "]");
                     m42.Insert(0, new Elojegyzes.Data.Entities._JOGPAR { IF_MODUL="",ID_JOGPAR="",JOGPARNEV="",AKTIV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__JOGPAR.cshtml", (object)m42);
+                    return Partial("~/Pages/Szotarak/Szotarak/__JOGPAR.cshtml", m42);
                 case "_KEZELO_MUNKAKOR":
                     var m43 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._KEZELO_MUNKAKOR>>("[" + result + "]");
                     m43.Insert(0, new Elojegyzes.Data.Entities._KEZELO_MUNKAKOR { ID_MUNKAKOR = "" ,MUNKAKOR="",ARCHIV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/__KEZELO_MUNKAKOR.cshtml", (object)m43);
+                    return Partial("~/Pages/Szotarak/Szotarak/__KEZELO_MUNKAKOR.cshtml", m43);
                 case "_LEIRAS":
                     var m44 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._LEIRAS>>("[" + result + "]");
                     m44.Insert(0, new Elojegyzes.Data.Entities._LEIRAS { ID_LEIRAS=0,FI_HISTMINTA=0,BELSOSRSZ=0,LEIRASNEV="",FORMATUM="",KOTELEZO="",KEPLET="",MODOSITHATO="",LELETVARO="",RVARO="",AP_NAPLO="",GY_VARO="",AMBLAP="",FI_KAT="",OBR="",OBX="",TORZS_ANAM="",NAPLOBA="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/__LEIRAS.cshtml", (object)m44);
+                    return Partial("~/Pages/Szotarak/Szotarak/__LEIRAS.cshtml", m44);
                 case "_RENPAR":
                     var m45 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities._RENPAR>>("[" + result + "]");
                     m45.Insert(0, new Elojegyzes.Data.Entities._RENPAR { ID_RENPAR="",RENPARNEV="",RENPARERTEK="" ,RENNUMERIC=0});
-                    return Partial("~/Pages/Szotarak/Szotarak/__RENPAR.cshtml", (object)m45);
+                    return Partial("~/Pages/Szotarak/Szotarak/__RENPAR.cshtml", m45);
                 case "AFA":
                     var m46 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.AFA>>("[" + result + "]");
                     m46.Insert(0, new Elojegyzes.Data.Entities.AFA { ID_AFA="",FI_AFATIPUS="",SZAZALEK=0,SZLAMOZG="",FSZLA="",AFABEVALL="",AFAOSZLOP=0,MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_AFA.cshtml", (object)m46);
+                    return Partial("~/Pages/Szotarak/Szotarak/_AFA.cshtml", m46);
                 case "BAZIS":
                     var m47 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.BAZIS>>("[" + result + "]");
                     // Every connection-related field starts empty. Nothing here is saved until the
                     // save handler runs.
                     m47.Insert(0, new Elojegyzes.Data.Entities.BAZIS { ID_BAZIS=0,ADATBAZIS="",DBMS_="",DATABASE_="",USERID_="",DBPASS_="",LOGID_="",LOGPASS_="",SERVERNAME_="",DBPARM_="" ,MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_BAZIS.cshtml", (object)m47);
+                    return Partial("~/Pages/Szotarak/Szotarak/_BAZIS.cshtml", m47);
                 case "ELO_MOD_EGYEDI":
                     var m48 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.ELO_MOD_EGYEDI>>("[" + result + "]");
                     m48.Insert(0, new Elojegyzes.Data.Entities.ELO_MOD_EGYEDI { ID_ELOMOD="",MEGNEVEZES="",RED=0,GREEN=0,BLUE=0,STATUS="",MOD_SOR="",TOLT_SOR=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_ELO_MOD_EGYEDI.cshtml", (object)m48);
+                    return Partial("~/Pages/Szotarak/Szotarak/_ELO_MOD_EGYEDI.cshtml", m48);
                 case "FIZMOD":
                     var m49 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.FIZMOD>>("[" + result + "]");
                     m49.Insert(0, new Elojegyzes.Data.Entities.FIZMOD { ID_FIZMOD="",FIZMODNEV="",HATARIDO=0,KESLELTET=0,PNZKEDV=0,SZLASZOV="",PARTNER_FUGGO="N",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="",ARCHIV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_FIZMOD.cshtml", (object)m49);
+                    return Partial("~/Pages/Szotarak/Szotarak/_FIZMOD.cshtml", m49);
                 case "INTEZMENY_ADATOK":
                     var m50 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.INTEZMENY_ADATOK>>("[" + result + "]");
                     m50.Insert(0, new Elojegyzes.Data.Entities.INTEZMENY_ADATOK { ID_INTEZMENY_ADATOK=0,NEV="",IRSZ="",VAROS="",CIM="",POSTACIM="",POSTAFIOK="",TEL="",FAX="",IKIR_REGIO="",IKIR_AZON="",LDAP_AZON="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_INTEZMENY_ADATOK.cshtml", (object)m50);
+                    return Partial("~/Pages/Szotarak/Szotarak/_INTEZMENY_ADATOK.cshtml", m50);
                 case "INTEZMENY":
                     var m51 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.INTEZMENY>>("[" + result + "]");
                     m51.Insert(0, new Elojegyzes.Data.Entities.INTEZMENY { ID_INTEZMENY=0,IRSZ="",VAROS="",KOZTERULET_NEV="",KOZTERULET_JELLEGE="",HAZSZAM="",EPULET="",SZINT="",AJTO="",ARCHIV="",NEV="",OTH=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_INTEZMENY.cshtml", (object)m51);
+                    return Partial("~/Pages/Szotarak/Szotarak/_INTEZMENY.cshtml", m51);
                 case "JOGCSOPORT":
                     var m52 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.JOGCSOPORT>>("[" + result + "]");
                     m52.Insert(0, new Elojegyzes.Data.Entities.JOGCSOPORT { ID_JOGCSOPORT=0,MEGNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV="" });
-                    return Partial("~/Pages/Szotarak/Szotarak/_JOGCSOPORT.cshtml", (object)m52);
+                    return Partial("~/Pages/Szotarak/Szotarak/_JOGCSOPORT.cshtml", m52);
                 case "MENUTIP":
                     var m53 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.MENUTIP>>("[" + result + "]");
                     m53.Insert(0, new Elojegyzes.Data.Entities.MENUTIP { KOD="",MEGNEV="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_MENUTIP.cshtml", (object)m53);
+                    return Partial("~/Pages/Szotarak/Szotarak/_MENUTIP.cshtml", m53);
                 case "SULYSZAM_FELOSZTASA":
                     var m54 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.SULYSZAM_FELOSZTASA>>("[" + result + "]");
                     m54.Insert(0, new Elojegyzes.Data.Entities.SULYSZAM_FELOSZTASA { ID_FELOSZT=0,TETEL="",SZAZ=0,SORSZ=0,KEPLET="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_SULYSZAM_FELOSZTASA.cshtml", (object)m54);
+                    return Partial("~/Pages/Szotarak/Szotarak/_SULYSZAM_FELOSZTASA.cshtml", m54);
                 case "SULYSZAM_FORINT":
                     var m55 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.SULYSZAM_FORINT>>("[" + result + "]");
                     // A new row's date starts as today, with no time part.
                     m55.Insert(0, new Elojegyzes.Data.Entities.SULYSZAM_FORINT { ID_SULY_FORINT=0,FORINT=0,DATUM=DateTime.Today,TIPUS="",MOD_SOR="",TOLT_SOR="",TOLT_SZOV=""});
-                    return Partial("~/Pages/Szotarak/Szotarak/_SULYSZAM_FORINT.cshtml", (object)m55);
+                    return Partial("~/Pages/Szotarak/Szotarak/_SULYSZAM_FORINT.cshtml", m55);
                 case "WEBKEZELO":
                     var m56 = JsonConvert.DeserializeObject<List<Elojegyzes.Data.Entities.WEBKEZELO>>("[" + result + "]");
                     // JELSZO_LEJARAT is the only field set to null, so a new row starts with no
                     // expiry date.
                     m56.Insert(0, new Elojegyzes.Data.Entities.WEBKEZELO { ID_WEBKEZELO=0,FELHASZNALO="",JELSZO="",PECSETSZAM="",NEV="",IRSZ="",VAROS="",CIM="",TEL="",FAX="",EMAIL="",ARCHIV="",JELSZO_LEJARAT=null,PRAXIS="",LASER="",FI_HAZIORV=0,USERTYPE="",FI_KEZELO=0});
-                    return Partial("~/Pages/Szotarak/Szotarak/_WEBKEZELO.cshtml", (object)m56);
+                    return Partial("~/Pages/Szotarak/Szotarak/_WEBKEZELO.cshtml", m56);
             }
             // An unknown table name renders a partial with no view name and no model.
             return Partial(null);

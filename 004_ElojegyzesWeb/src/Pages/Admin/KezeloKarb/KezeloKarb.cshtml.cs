@@ -136,14 +136,14 @@ public class KezeloKarbModel : PageModel
     public JsonResult OnPostKezeloApKatSave()
     {
         if (!ss.GetJogok("Kezelő_karb", true)) { return new JsonResult("a1s2d3"); }
-        var hiba = ss.ApKategSave(IdsToSave, (decimal)ErtekId);
+        var hiba = ss.ApKategSave(IdsToSave, ErtekId);
         return new JsonResult(new HandlerResult<string> (hiba));
     }
     public IActionResult OnPostKezeloSzakv()
     {
         if (!ss.GetJogok("Kezelő_karb", true)) { return RedirectToPage("/Index"); }
 
-        kezeloSzakvk = ss.KezeloSzakvizsgai((decimal)ErtekId);
+        kezeloSzakvk = ss.KezeloSzakvizsgai(ErtekId);
         return Partial("~/Pages/Admin/KezeloKarb/_KezeloSzakvizsga.cshtml", kezeloSzakvk);
     }
     public JsonResult OnPostKezeloSzakvSave()
