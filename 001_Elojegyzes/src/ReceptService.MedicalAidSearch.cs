@@ -95,15 +95,15 @@ namespace Elojegyzes
 
                 // Kategoria picks which fix-id column FixId is matched against. Any value other
                 // than 1, 2 or 3 ignores FixId.
-                if (gyseCriteriaDto.FixId != null && gyseCriteriaDto.Kategoria == 1)
+                if (gyseCriteriaDto.FixId != null && gyseCriteriaDto.Kategoria == (int)FixKategoria.NormativaFix)
                 {
                     criteria.Add(w => w.NORM_FIXID == (decimal)(gyseCriteriaDto.FixId.Value));
                 }
-                if (gyseCriteriaDto.FixId != null && gyseCriteriaDto.Kategoria == 2)
+                if (gyseCriteriaDto.FixId != null && gyseCriteriaDto.Kategoria == (int)FixKategoria.EuEmeltFix)
                 {
                     criteria.Add(w => w.EUEM_FIXID == (decimal)(gyseCriteriaDto.FixId.Value));
                 }
-                if (gyseCriteriaDto.FixId != null && gyseCriteriaDto.Kategoria == 3)
+                if (gyseCriteriaDto.FixId != null && gyseCriteriaDto.Kategoria == (int)FixKategoria.EuKiemeltFix)
                 {
                     criteria.Add(w => w.EUKIEM_FIXID == (decimal)(gyseCriteriaDto.FixId.Value));
                 }
