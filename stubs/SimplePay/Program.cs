@@ -1,5 +1,5 @@
 // Stand-in for SimplePay (OTP Mobil online card payment, API v2), the billing service that
-// 001_Elojegyzes/src/SimplePay and 004's PaymentController talk to. It does what the program calls
+// Elojegyzes/SimplePay and Elojegyzes.Web's PaymentController talk to. It does what the program calls
 // (POST /v2/start), shows the payment page the start reply links to, sends the browser back to the
 // merchant (?r=&s=) and produces the IPN. Every body is signed as SimplePay signs it: the "Signature"
 // header holds Base64(HMAC-SHA384(merchant's secret key, the exact JSON body)).

@@ -2,14 +2,14 @@
 # Stand-in for SimplePay (OTP Mobil card payment, API v2): builds stubs/SimplePay and starts it in
 # the background on localhost:5084 (ELOJEGYZES_SIMPLEPAY_PORT), unless something already answers
 # there. Merchant accounts come from the program's Development settings
-# (004_ElojegyzesWeb/src/appsettings.Development.json, section SimplePay; ELOJEGYZES_SIMPLEPAY_SETTINGS
+# (Elojegyzes.Web/appsettings.Development.json, section SimplePay; ELOJEGYZES_SIMPLEPAY_SETTINGS
 # names another file). Output and pid in /tmp/elojegyzes-simplepay-<port>; stop it with
 # kill "$(cat /tmp/elojegyzes-simplepay-5084/pid)". Installs nothing; running it again is harmless.
 set -euo pipefail
 cd "$(dirname "$0")"
 
 PORT=${ELOJEGYZES_SIMPLEPAY_PORT:-5084}
-SETTINGS=$(realpath "${ELOJEGYZES_SIMPLEPAY_SETTINGS:-../../004_ElojegyzesWeb/src/appsettings.Development.json}")
+SETTINGS=$(realpath "${ELOJEGYZES_SIMPLEPAY_SETTINGS:-../../Elojegyzes.Web/appsettings.Development.json}")
 DIR=/tmp/elojegyzes-simplepay-$PORT
 URL=http://localhost:$PORT
 
