@@ -48,18 +48,17 @@ public partial class ElojegyzesService
         for (int i = 0; i < vegeindex; i++)
         {
             // Only units with at least one free slot starting after Vege are reported; a unit whose
-            // slots are all taken is skipped before the Min below.
+            // slots are all taken gets no Min and is skipped.
             if (Db.RENDELESI_IDOK.Where(r => r.FI_EGYSEG == egys[i] && r.KEZD > Vege).Select(r => r.ID_RENDIDO).Count() > 0)
             {
                 // A slot counts as taken if a KARTONOZO row for the unit points at it through
                 // FI_RENDIDO; the earliest remaining start after Vege is kept.
-                var Szabad = Db.RENDELESI_IDOK.Where(r => r.FI_EGYSEG == egys[i] && r.KEZD > Vege && !Db.KARTONOZO.Where(t => t.IF_EGYSEG == egys[i] && t.ID_KARTONOZVA > Vege && t.FI_RENDIDO != null)
-                    .Select(t => t.FI_RENDIDO).ToList().Contains(r.ID_RENDIDO)).Select(r => r.KEZD);
-                if (!Szabad.Any())
+                var Utolso = Db.RENDELESI_IDOK.Where(r => r.FI_EGYSEG == egys[i] && r.KEZD > Vege && !Db.KARTONOZO.Where(t => t.IF_EGYSEG == egys[i] && t.ID_KARTONOZVA > Vege && t.FI_RENDIDO != null)
+                    .Select(t => t.FI_RENDIDO).ToList().Contains(r.ID_RENDIDO)).Select(r => (DateTime?)r.KEZD).Min();
+                if (Utolso == null)
                 {
                     continue;
                 }
-                var Utolso = Szabad.Min();
                 // SingleOrDefault throws if two EGYSEG rows share the ID, and gives null if none
                 // exists.
                 var Nev = Db.EGYSEG.Where(e => e.ID_EGYSEG == egys[i]).Select(e => e.EGYSEGNEV).SingleOrDefault();
