@@ -104,7 +104,7 @@ namespace Elojegyzes
             var jogparok = tetelek
                 .Join(db._JOGPAR, k => new { k.FI_MODUL, k.FI_JOGPAR }, h => new { FI_MODUL = h.IF_MODUL, FI_JOGPAR = h.ID_JOGPAR }, (k, h) => new { h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL })
                 .Distinct().ToList();
-            return modulJogok.Select(s => new GetJogtetelAct($"{s.MODULKOD}:{s.MODULNEV}:{s.JOGKOD}", s.JOGNEV, $"{s.MODULNEVMEG} alapú {s.JOGNEV}", true, "") { jogkod = s.JOGKOD })
+            return modulJogok.Select(s => new GetJogtetelAct(s.JOGKOD, s.JOGNEV, $"{s.MODULNEVMEG} alapú {s.JOGNEV}", true, "") { jogkod = s.JOGKOD })
                 .Concat(jogparok.Select(h => new GetJogtetelAct(h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL, true, "")))
                 .DistinctBy(t => t.kod).OrderBy(t => t.kod).ToList();
         }

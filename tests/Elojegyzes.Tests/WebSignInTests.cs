@@ -167,6 +167,38 @@ public class WebSignInTests(WebFactory web) : IClassFixture<WebFactory>
     }
 
     [Fact]
+    public async Task WithheldAndExtraRightsOfTheChosenUnitTakeEffect()
+    {
+        decimal unitA = await web.StaffAsync("kivetelijog", "Labor A", "FelhToKez", "ErrorView");
+        decimal unitB;
+        using (var scope = web.Services.CreateScope())
+        {
+            var db = scope.ServiceProvider.GetRequiredService<EloDbContext>();
+            decimal staff = db.KEZELO.Single(k => k.BELEPOKOD == "kivetelijog").ID_KEZELO;
+            var b = new EGYSEG { BELSOKOD = "kivetelijogB", EGYSEGNEV = "Labor B", AKTIVEGYSEG = "I" };
+            db.Add(b);
+            await db.SaveChangesAsync();
+            unitB = b.ID_EGYSEG;
+            db.Add(new EGYSKEZEL { IF_KEZELO = staff, IF_EGYSEG = unitB });
+            db.Add(new KEZELOJOGKIVETEL { FI_KEZELO = staff, FI_EGYSEG = unitA, FI_MODOSITO = staff, IF_MODUL = "H", IF_JOGPAR = "ErrorView", DATUM = DateTime.Now });
+            db.Add(new KEZELOJOGADD { FI_KEZELO = staff, FI_EGYSEG = unitA, FI_MODOSITO = staff, IF_MODUL = "H", IF_JOGPAR = "EgysegKarbList", DATUM = DateTime.Now });
+            db.Add(new EgysegMenuSzerk { If_menu = "F3", If_egyseg = unitA, Tipus = "fesz", ParentId = "", MenuName = "Hibanapló", MenuType = "item", Action = "/Administrator/ErrorView", Sorrend = 3, Modul = "fesz", IF_PARAM = "ErrorView" });
+            await db.SaveChangesAsync();
+        }
+
+        var inA = web.Browser();
+        string home = await SignInWithUnit(inA, "kivetelijog", unitA);
+        Assert.DoesNotContain("Hibanapló", home);
+        Assert.Contains("<a href=\"/Admin/EgysegKarbList\">Egységek</a>", home);
+        Assert.Equal(HttpStatusCode.Redirect, (await inA.GetAsync("/Administrator/ErrorView")).StatusCode);
+        Assert.Equal(HttpStatusCode.OK, (await inA.GetAsync("/Admin/EgysegKarbList")).StatusCode);
+
+        var inB = web.Browser();
+        await SignInWithUnit(inB, "kivetelijog", unitB);
+        Assert.Equal(HttpStatusCode.OK, (await inB.GetAsync("/Administrator/ErrorView")).StatusCode);
+    }
+
+    [Fact]
     public async Task StaffWithoutTheRightIsSentHomeWithTheCodesMessage()
     {
         decimal unit = await web.StaffAsync("jognelkul", "Szemészet B");

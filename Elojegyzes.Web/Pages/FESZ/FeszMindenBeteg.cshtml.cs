@@ -67,7 +67,7 @@ namespace Elojegyzes.Web.Pages.FESZ
         return Page();
       }
 
-        public IActionResult OnGetEgysegKival(int id)
+        public async Task<IActionResult> OnGetEgysegKivalAsync(int id)
         {
             if (!fe.As.GetJogok(new[] { "FeszMindenBetegPage" }, true)) return RedirectToPage("/Index");
 
@@ -75,6 +75,7 @@ namespace Elojegyzes.Web.Pages.FESZ
           // The unit id goes into the session before Load, because Load reads the unit back from
           // the session.
           HttpContext.Session.SetInt32("egyseg", id);
+          HttpContext.Session.Set("kezelojogfull", await fe.us.GetKezeloActualJogokAsync(id, HttpContext.Session.GetInt32("idkezelo").Value));
 
           Load();
 

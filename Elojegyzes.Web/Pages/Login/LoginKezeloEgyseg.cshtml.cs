@@ -9,8 +9,8 @@ namespace Elojegyzes.Web.Pages.Login
     /// <summary>
     /// Unit choice after sign-in (Login sends here a staff member with more than 9 units, the
     /// Box page below for fewer): the units are the EGYSKEZEL rows of the signed-in staff member
-    /// (session idkezelo) to active EGYSEG rows; the choice sets session egyseg and egysegnev and
-    /// leads to /Index. The sign-in hands over the user name encrypted with its 5-second key (c),
+    /// (session idkezelo) to active EGYSEG rows; the choice sets session egyseg, egysegnev and the
+    /// rights in that unit (kezelojogfull) and leads to /Index. The sign-in hands over the user name encrypted with its 5-second key (c),
     /// the QR sign-in in plain (userName): either must name the user signed in on this session.
     /// </summary>
     public class LoginKezeloEgysegModel : PageModel
@@ -53,7 +53,7 @@ namespace Elojegyzes.Web.Pages.Login
             return Page();
         }
 
-        public IActionResult OnPost()
+        public async Task<IActionResult> OnPostAsync()
         {
             int? idkezelo = HttpContext.Session.GetInt32("idkezelo");
             if (idkezelo == null)
@@ -68,6 +68,7 @@ namespace Elojegyzes.Web.Pages.Login
             }
             HttpContext.Session.SetInt32("egyseg", (int)egyseg.IF_EGYSEG);
             HttpContext.Session.SetString("egysegnev", egyseg.EGYSEGNEV ?? "");
+            HttpContext.Session.Set("kezelojogfull", await us.GetKezeloActualJogokAsync((int)egyseg.IF_EGYSEG, idkezelo.Value));
             return RedirectToPage("/Index");
         }
     }

@@ -136,6 +136,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
             if (egyseg > 0)
             {
                 HttpContext.Session.SetInt32("egyseg", egyseg);
+                HttpContext.Session.Set("kezelojogfull", await fe.us.GetKezeloActualJogokAsync(egyseg, HttpContext.Session.GetInt32("idkezelo").Value));
             }
             if (egyseg == 0)
             {
