@@ -27,11 +27,14 @@ namespace Elojegyzes
             {
                 return monday;
             }
-            // Existing slots of this unit lying wholly inside the target day are deleted only when
-            // there is more than one of them. The deleted rows are logged before SaveChanges.
+            // Existing slots of this unit lying wholly inside the target day are deleted, with their
+            // bookings, only when there is more than one of them. The deleted rows are logged
+            // before SaveChanges.
             if (db.RENDELESI_IDOK.Where(w => w.FI_EGYSEG == Fi_Egyseg && w.KEZD >= targetDate && w.VEGE <= targetDate.AddDays(1)).Count() > 1)
             {
                 List<RENDELESI_IDOK> recordsToRemove = db.RENDELESI_IDOK.Where(w => w.FI_EGYSEG == Fi_Egyseg && w.KEZD >= targetDate && w.VEGE <= targetDate.AddDays(1)).ToList();
+                var idsToDelete = recordsToRemove.Select(r => r.ID_RENDIDO).ToHashSet();
+                db.ELOJEGYZETTEK.RemoveRange(db.ELOJEGYZETTEK.Where(e => idsToDelete.Contains((decimal)e.FI_RENDIDO)).ToList());
                 db.RENDELESI_IDOK.RemoveRange(recordsToRemove);
                 try
                 {
@@ -189,6 +192,7 @@ namespace Elojegyzes
             }
 
             bool removed = false;
+            string ret = "";
             db.RENDELESI_IDOK.RemoveRange(recordsToRemove);
             try
             {
@@ -218,12 +222,12 @@ namespace Elojegyzes
                 string[] singleDayArray = new string[] { dayOfWeek };
                 // Regenerates a single week from Day for the selected weekdays.
                 if (removed)
-                    GenerateNewRendIdoSections(Id_Egyseg, 1, Osztas, BetegSzam, Fi_Elomod, KezdIdo, VegeIdo, Net, Day, selectedDaysOfWeek);
+                    ret = GenerateNewRendIdoSections(Id_Egyseg, 1, Osztas, BetegSzam, Fi_Elomod, KezdIdo, VegeIdo, Net, Day, selectedDaysOfWeek);
             }
 
 
 
-            return "";
+            return ret;
         }
 
         public List<RendIdoListRec> RendIdoCsopSzerk(decimal Id_Egyseg, DateTime? Kezd, DateTime? Vege)

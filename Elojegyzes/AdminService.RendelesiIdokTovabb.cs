@@ -82,11 +82,12 @@ namespace Elojegyzes
                             HashSet<decimal> idsToDelete = (from de in db.RENDELESI_IDOK where de.KEZD >= targetDate && de.VEGE < tergetEndDate && de.FI_EGYSEG == Id_Egyseg select de.ID_RENDIDO).ToHashSet();
 
 
-                            // Examinations linked to the slots are removed together with the slots
-                            // they point to.
+                            // Examinations and bookings linked to the slots are removed together
+                            // with the slots they point to.
                             var prevData = (from r in db.RENDELESI_IDOK_VIZSGALAT where idsToDelete.Contains(r.IF_RENDIDO) select r).ToList();
 
                             db.RENDELESI_IDOK_VIZSGALAT.RemoveRange(prevData);
+                            db.ELOJEGYZETTEK.RemoveRange(db.ELOJEGYZETTEK.Where(e => idsToDelete.Contains((decimal)e.FI_RENDIDO)).ToList());
 
                             // Then remove the RENDELESI_IDOK entries
                             var prevDataIdo = (from r in db.RENDELESI_IDOK where idsToDelete.Contains(r.ID_RENDIDO) select r).ToList();

@@ -529,8 +529,9 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
 
     /// <summary>
     /// Opening-hours calendar (AdminService, RENDELESI_IDOK): 20-minute slots generated for two
-    /// Mondays, listed and shown as one block a day, Monday's slots copied to Wednesday, a day's
-    /// slots and a single slot deleted (an unknown slot refused).
+    /// Mondays, listed and shown as one block a day, Monday's slots copied to Wednesday (over a
+    /// booked slot, whose booking goes with it), a day's slots and a single slot deleted (an
+    /// unknown slot refused).
     /// </summary>
     [Fact]
     public void AUnitsOpeningHoursAreGeneratedCopiedAndDeleted()
@@ -547,7 +548,12 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         var nap = Assert.Single(a.RendelesiIdokNaptar(s.Egyseg, hetfo, hetfo.AddDays(1)));
         Assert.Equal((hetfo.AddHours(8), hetfo.AddHours(9).AddSeconds(-1), 20), (nap.StartDate, nap.EndDate, nap.IntervalInMinutes));
 
+        var szerda = s.Db.RENDELESI_IDOK.Add(new RENDELESI_IDOK { FI_EGYSEG = s.Egyseg, KEZD = hetfo.AddDays(2).AddHours(8), VEGE = hetfo.AddDays(2).AddHours(8).AddMinutes(20), OSZTAS = 20, BETEG = 1, KIIRAS = "08:00" }).Entity;
+        s.Db.SaveChanges();
+        s.Db.Add(new ELOJEGYZETTEK { FI_RENDIDO = szerda.ID_RENDIDO, FI_BETEG = 1, TIPUS = "E" });
+        s.Db.SaveChanges();
         Assert.Equal("", a.SaveRendelesiIdokTovabb(s.Egyseg, 1, ["Wednesday"], hetfo, hetfo));
+        Assert.Empty(s.Db.ELOJEGYZETTEK.Where(e => e.FI_RENDIDO == szerda.ID_RENDIDO));
         Assert.Equal(new[] { hetfo.AddDays(2).AddHours(8), hetfo.AddDays(2).AddHours(8).AddMinutes(20), hetfo.AddDays(2).AddHours(8).AddMinutes(40) },
             a.RendelesiIdoList(s.Egyseg, hetfo).Where(i => i.Kezd.Date == hetfo.AddDays(2)).Select(i => i.Kezd));
 
