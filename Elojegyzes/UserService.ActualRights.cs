@@ -98,7 +98,7 @@ namespace Elojegyzes
             var modulJogok = (from k in tetelek
                     join m in db.MODULOK on new { k.EGYSEGMODUL, k.MODULNEV } equals new { EGYSEGMODUL = m.EGYSEGID, MODULNEV = m.MODULNEV }
                     join j in db.JOGOK on new { JOGKOD = k.JOGKOD } equals new { JOGKOD = j.JOGKOD }
-                    select new { m.MODULKOD, m.MODULNEV, j.JOGKOD, j.JOGNEV, m.MODULNEVMEG })
+                    select new { j.JOGKOD, j.JOGNEV, m.MODULNEVMEG })
                     .Distinct()
                     .ToList();
             var jogparok = tetelek

@@ -10,8 +10,9 @@ namespace Elojegyzes.Web.Pages.Login
     /// Unit choice after sign-in (Login sends here a staff member with more than 9 units, the
     /// Box page below for fewer): the units are the EGYSKEZEL rows of the signed-in staff member
     /// (session idkezelo) to active EGYSEG rows; the choice sets session egyseg, egysegnev and the
-    /// rights in that unit (kezelojogfull) and leads to /Index. The sign-in hands over the user name encrypted with its 5-second key (c),
-    /// the QR sign-in in plain (userName): either must name the user signed in on this session.
+    /// rights in that unit (kezelojogfull) and leads to /Index. The sign-in hands over the user
+    /// name encrypted with its 5-second key (c), the QR sign-in in plain (userName): either must
+    /// name the user signed in on this session.
     /// </summary>
     public class LoginKezeloEgysegModel : PageModel
     {
