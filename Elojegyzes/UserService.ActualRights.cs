@@ -88,26 +88,11 @@ namespace Elojegyzes
                 .Concat(jogparok.Select(h => new GetJogtetelAct(h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL, true, "")))
                 .DistinctBy(t => t.kod).OrderBy(t => t.kod).ToList();
         }
-        public async Task<List<GetJogtetelAct>> GetJogtetelActualAsync(int kezelo, int egyseg)
-        {
-
-            // As in GetJogtetelFirstAsync: the records are made after the queries (ordering by a
-            // member of a record made in the query could not be translated, so the role section
-            // got nothing), and the rights the role editor keeps in FI_JOGPAR (_JOGPAR) count too.
-            var tetelek = db.JOGTETELEK.Where(k => k.FI_JOGCSOPORT == db.KEZELOSZEREPKOROK.Where(s => s.FI_KEZELO == kezelo).Select(s => s.FI_JOGCSOPORT).FirstOrDefault());
-            var modulJogok = (from k in tetelek
-                    join m in db.MODULOK on new { k.EGYSEGMODUL, k.MODULNEV } equals new { EGYSEGMODUL = m.EGYSEGID, MODULNEV = m.MODULNEV }
-                    join j in db.JOGOK on new { JOGKOD = k.JOGKOD } equals new { JOGKOD = j.JOGKOD }
-                    select new { j.JOGKOD, j.JOGNEV, m.MODULNEVMEG })
-                    .Distinct()
-                    .ToList();
-            var jogparok = tetelek
-                .Join(db._JOGPAR, k => new { k.FI_MODUL, k.FI_JOGPAR }, h => new { FI_MODUL = h.IF_MODUL, FI_JOGPAR = h.ID_JOGPAR }, (k, h) => new { h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL })
-                .Distinct().ToList();
-            return modulJogok.Select(s => new GetJogtetelAct(s.JOGKOD, s.JOGNEV, $"{s.MODULNEVMEG} alapú {s.JOGNEV}", true, "") { jogkod = s.JOGKOD })
-                .Concat(jogparok.Select(h => new GetJogtetelAct(h.ID_JOGPAR, h.JOGPARNEV, h.IF_MODUL, true, "")))
-                .DistinctBy(t => t.kod).OrderBy(t => t.kod).ToList();
-        }
+        /// <summary>
+        /// The role group's rights, as GetJogtetelFirstAsync reads them; the unit's extra and withheld
+        /// rights are added by GetKezeloActualJogokAsync.
+        /// </summary>
+        public Task<List<GetJogtetelAct>> GetJogtetelActualAsync(int kezelo, int egyseg) => GetJogtetelFirstAsync(kezelo);
         /// kezelő szerepkörei(kiosztasnak)
         public List<GetKezeloSzerepkor> GetKezSzerep(int kezelo, int egyseg)
         {

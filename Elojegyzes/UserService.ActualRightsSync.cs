@@ -5,8 +5,7 @@ namespace Elojegyzes
     public partial class UserService
     {
         /// <summary>
-        /// The rights of the operator's role group (sync form of GetJogtetelActualAsync, which runs
-        /// its query synchronously).
+        /// The rights of the operator's role group (sync form of GetJogtetelActualAsync).
         /// </summary>
         public List<GetJogtetelAct> GetJogtetelActual(int kezelo, int egyseg)
         {
