@@ -120,11 +120,13 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
     public async Task AnOutsideFileIsUploadedIntoTheVisitAndListedAndOneWhoseContentIsNotItsExtensionIsRefused()
     {
         var s = await OpenAsync("kulso25");
-        async Task<string> Upload(string name, byte[] content, string mime)
+        async Task<string> Upload(string name, byte[] content, string mime, string sentName = null, string sentMime = null)
         {
             var form = new MultipartFormDataContent();
-            form.Add(new ByteArrayContent(content), "UploadedFile", name);
-            foreach (var (k, v) in new[] { ("megnev", "Lelet " + name), ("filename", name), ("mime", mime), ("esem", s.Hist.ToString()), ("beteg", s.Beteg.ToString()),
+            var file = new ByteArrayContent(content);
+            file.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue(mime);
+            form.Add(file, "UploadedFile", name);
+            foreach (var (k, v) in new[] { ("megnev", "Lelet " + name), ("filename", sentName ?? name), ("mime", sentMime ?? mime), ("esem", s.Hist.ToString()), ("beteg", s.Beteg.ToString()),
                 ("kezelo", s.Kezelo.ToString()), ("egyseg", s.Unit.ToString()), ("__RequestVerificationToken", s.Token) })
                 form.Add(new StringContent(v), k);
             var answer = await s.Browser.PostAsync(Page + "?handler=FormsImport", form);
@@ -138,6 +140,11 @@ public class FeszEsemenyekSzakvTests(FeszEsemenyekSzakvFactory web) : IClassFixt
         string list = await Post(s, "KulsoAllomanyok", ("getNumberRec.Ertek", s.Beteg.ToString()));
         Assert.Single(System.Text.RegularExpressions.Regex.Matches(list, "<tr data-file="));
         Assert.Contains("<td>Lelet lelet.pdf</td><td>lelet.pdf</td><td>application/pdf</td><td>15</td><td>" + s.Hist + "</td>", list);
+
+        // The checked file's own name and type are stored, whatever the form's name and type fields say.
+        Assert.Equal("", Value(await Upload("masik.pdf", "%PDF-1.4\n%%EOF\n"u8.ToArray(), "application/pdf", "masik.html", "text/html")));
+        list = await Post(s, "KulsoAllomanyok", ("getNumberRec.Ertek", s.Beteg.ToString()));
+        Assert.Contains("<td>Lelet masik.pdf</td><td>masik.pdf</td><td>application/pdf</td><td>15</td>", list);
     }
 
     [Fact]

@@ -1746,7 +1746,7 @@ namespace Elojegyzes.Web.Pages.FESZ.Esemenyek
                         return new JsonResult(new SuccessResult<bool, string>(false, "A fájl tartalma nem felel meg a kiterjesztésének, vagy sérült/nem támogatott fájl."));
                     }
 
-                    KAupload kAupload = new KAupload(megnev, filename, mime, "*", esem, beteg, kezelo, egyseg);
+                    KAupload kAupload = new KAupload(megnev, UploadedFile.FileName, UploadedFile.ContentType, "*", esem, beteg, kezelo, egyseg);
                     string uloz = fe.SaveKulsoAllomanyok(kAupload, fileBytes, HttpContext.Session.GetInt32("idkezelo").Value);
                     return new JsonResult(new HandlerResult<string>(uloz));
                 }
