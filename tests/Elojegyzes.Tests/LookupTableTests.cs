@@ -155,6 +155,19 @@ public class LookupTableTests(LookupTableFactory web) : IClassFixture<LookupTabl
     }
 
     [Fact]
+    public async Task RowsWithNumericKeysAreDeleted()
+    {
+        var browser = await SignedIn("szotar6", "SzotarPage");
+        string page = await browser.GetStringAsync("/Szotarak/Szotarak");
+        await PostRows(browser, Token(page), "SaveSzotar", "ALKOHOL", new { ID_ALKOHOL = 7, MEGNEV = "Alkalmi" }, new { ID_ALKOHOL = 8, MEGNEV = "Rendszeres" });
+        Assert.Equal(new[] { "Rendszeres" }, Values(await Delete(browser, page, "7", "ALKOHOL"), "MEGNEV"));
+
+        await PostRows(browser, Token(page), "SaveSzotar", "_GONDTIP", new { ID_GONDTIP = 0, GONDTIPNEV = "Otthoni ápolás" });
+        string key = Regex.Match(await Open(browser, page, "_GONDTIP"), "Menudel\\('([0-9]+)','_GONDTIP'\\)").Groups[1].Value;
+        Assert.Empty(Values(await Delete(browser, page, key, "_GONDTIP"), "GONDTIPNEV"));
+    }
+
+    [Fact]
     public async Task EveryTableOfTheListOpensTakesANewRowAndSaves()
     {
         var browser = await SignedIn("szotar4", "SzotarPage");

@@ -845,7 +845,7 @@ namespace Elojegyzes.Web.Pages.Szotarak
                         db.SaveChanges();
                         return Partial("~/Pages/Szotarak/Szotarak/__FIZIOKERES.cshtml", db._FIZIOKERES.ToList());
                     case "_GONDTIP":
-                        db._GONDTIP.Remove(db._GONDTIP.Find(getISRec.Ertek1));
+                        db._GONDTIP.Remove(db._GONDTIP.Find(Decimal.Parse(getISRec.Ertek1)));
                         db.SaveChanges();
                         return Partial("~/Pages/Szotarak/Szotarak/__GONDTIP.cshtml", db._GONDTIP.ToList());
                     case "GOND_KEZDOK":
@@ -877,7 +877,7 @@ namespace Elojegyzes.Web.Pages.Szotarak
                         db.SaveChanges();
                         return Partial("~/Pages/Szotarak/Szotarak/__RONTGKERES.cshtml", db._RONTGKERES.ToList());
                     case "ALKOHOL":
-                        db.ALKOHOL.Remove(db.ALKOHOL.Find(getISRec.Ertek1));
+                        db.ALKOHOL.Remove(db.ALKOHOL.Find(Decimal.Parse(getISRec.Ertek1)));
                         db.SaveChanges();
                         return Partial("~/Pages/Szotarak/Szotarak/_ALKOHOL.cshtml", db.ALKOHOL.ToList());
                     case "ESEM_STATUS":
