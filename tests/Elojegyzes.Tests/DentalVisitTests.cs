@@ -208,6 +208,9 @@ public class DentalVisitTests(DentalWebFactory web) : IClassFixture<DentalWebFac
         page = await Post(browser, "/Esemeny/OEP", fog, ("Id", id));
         Assert.Matches("<input type=\"checkbox\" data-val[^>]*name=\"IskolaFog\"", page);
         Assert.Contains("<span class=\"bekuldo\">B2002 Megyei Kórház</span>", page);
+
+        // A visit id with no visit opens the page with its own message.
+        Assert.Contains("Nincs kiválasztott esemény.", await Post(browser, "/Esemeny/OEP", fog, ("Id", (visit + 1000).ToString())));
     }
 
     [Fact]

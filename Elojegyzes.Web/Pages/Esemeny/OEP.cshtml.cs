@@ -198,6 +198,11 @@ namespace Elojegyzes.Web.Pages.Esemeny
                 }
             }
 
+            if (fogOEP == null)
+            {
+                return;
+            }
+
             if (fogOEP.Naploszam == null ||  fogOEP.Naploszam == "")
             {
                 Naploszam = uService.GetNaploszam((int)fogOEP.Id_egyseg, DateTime.Now, "J", (decimal)HttpContext.Session.GetInt32("idkezelo").Value);
