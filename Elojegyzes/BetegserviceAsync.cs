@@ -66,7 +66,7 @@ namespace Elojegyzes
             // binds as null), so an all-empty search returns every remaining row.
             if (!string.IsNullOrEmpty(szures.Nev))
             {
-                q = q.Where(k => k.BETEGNEV.StartsWith(szures.Nev) && k.BETEGNEV.EndsWith(szures.Nev));
+                q = q.Where(k => k.BETEGNEV.Contains(szures.Nev));
             }
             if (!string.IsNullOrEmpty(szures.Taj))
             {
@@ -143,7 +143,7 @@ namespace Elojegyzes
             }
             if (!string.IsNullOrEmpty(szures.Nev))
             {
-                q = q.Where(k => k.BETEGNEV.StartsWith(szures.Nev) && k.BETEGNEV.EndsWith(szures.Nev));
+                q = q.Where(k => k.BETEGNEV.Contains(szures.Nev));
             }
             if (!string.IsNullOrEmpty(szures.Taj))
             {

@@ -187,7 +187,7 @@ public class FeszMindenBetegTests(FeszMindenBetegFactory web) : IClassFixture<Fe
     }
 
     [Fact]
-    public async Task SearchByNameOrTajFindsThePatientAndAnUnknownNameNone()
+    public async Task SearchByNameOrAPartOfItOrTajFindsThePatientAndAnUnknownNameNone()
     {
         var (a, _) = await StaffAsync("kereso");
         await WorkerAsync("Keresett Kálmán", "300000001", new DateTime(1990, 5, 5));
@@ -197,11 +197,14 @@ public class FeszMindenBetegTests(FeszMindenBetegFactory web) : IClassFixture<Fe
             ("searchPropFesz.Taj", taj), ("searchPropFesz.Tel", ""), ("searchPropFesz.cim", ""), ("searchPropFesz.oadosz", "O"), ("searchPropFesz.statusz", "E")];
 
         string byName = await Post(browser, token, "Searchlekeres", Fields("Keresett Kálmán", ""));
+        string bySurname = await Post(browser, token, "Searchlekeres", Fields("Keresett", ""));
+        string byPart = await Post(browser, token, "Searchlekeres", Fields("Kálm", ""));
         string byTaj = await Post(browser, token, "Searchlekeres", Fields("", "300 000 002"));
         string none = await Post(browser, token, "Searchlekeres", Fields("Senki Sándor", ""));
 
         Assert.Contains("<td>300 000 001</td>", byName);
         Assert.DoesNotContain("Másik Márta", byName);
+        Assert.All(new[] { bySurname, byPart }, found => Assert.Contains("<td>300 000 001</td>", found));
         Assert.Contains("<td>Másik Márta</td>", byTaj);
         Assert.DoesNotContain("Keresett Kálmán", byTaj);
         Assert.Contains("Nincs találat.", none);
