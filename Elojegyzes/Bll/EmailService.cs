@@ -249,7 +249,7 @@ namespace Elojegyzes.Bll
                         // not attempted.
                         break;
                     }
-                    break;
+                    continue;
                 }
                 catch (Exception exc)
                 {

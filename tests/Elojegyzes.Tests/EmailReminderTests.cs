@@ -1,4 +1,5 @@
 using System.Collections.Concurrent;
+using Elojegyzes.Bll;
 using Elojegyzes.Data;
 using Elojegyzes.Data.Entities;
 using Elojegyzes.PostgresStandIn;
@@ -144,5 +145,23 @@ public class EmailReminderTests(MailWebFactory web) : IClassFixture<MailWebFacto
         Assert.Single(Received($"Jo cim {mark}"));
         using var scope = web.Services.CreateScope();
         Assert.Equal("I", (await scope.ServiceProvider.GetRequiredService<EloDbContext>().Email.FindAsync(ids[0])).Kuldes);
+    }
+
+    /// <summary>The stand-in takes 100 recipients a message and refuses the rest (452).</summary>
+    [Fact]
+    public async Task ABatchSendMarksAMailWithRefusedRecipientsTriedAndGoesOnWithTheNextOne()
+    {
+        string mark = Guid.NewGuid().ToString("N");
+        await OutboxAsync(
+            Mail(string.Join(";", Enumerable.Range(1, 102).Select(i => $"tag{i}@example.hu")), $"Korlevel {mark}", DateTime.Today.AddHours(6)),
+            Mail("szabo.cecil@example.hu", $"Utana {mark}", DateTime.Today.AddHours(6)));
+
+        using (var scope = web.Services.CreateScope())
+            scope.ServiceProvider.GetRequiredService<EmailService>().MailSendFor();
+
+        Assert.DoesNotContain("<tag101@example.hu>", Assert.Single(Received($"Korlevel {mark}")));
+        Assert.Single(Received($"Utana {mark}"));
+        using var read = web.Services.CreateScope();
+        Assert.Equal(new[] { "x", "N" }, await read.ServiceProvider.GetRequiredService<EloDbContext>().Email.OrderBy(e => e.Id).Select(e => e.Kuldes).ToListAsync());
     }
 }
