@@ -74,7 +74,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -99,7 +99,7 @@ namespace Elojegyzes
                         // kept without it.
                         db2.PUPHAX_ATCKONYV.Add(row);              // ID-val együtt kerül fel
                     }
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
 
                     // Only one table per session can have IDENTITY_INSERT ON at a time. It must be
                     // switched OFF here before the next identity table turns it ON on the same
@@ -124,7 +124,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -141,7 +141,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -158,7 +158,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -175,7 +175,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -192,7 +192,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -209,7 +209,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -228,7 +228,7 @@ namespace Elojegyzes
                         // target table.
                         db2.PUPHAX_EUJOGHOZZAR.Add(row);              // ID-val együtt kerül fel
                     }
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
 
                     db2.Database.ExecuteSqlRaw(
                         "SET IDENTITY_INSERT dbo.PUPHAX_EUJOGHOZZAR OFF");
@@ -248,7 +248,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -265,7 +265,7 @@ namespace Elojegyzes
                     {
                         db2.PUPHAX_ISOKONYV.Add(row);              // ID-val együtt kerül fel
                     }
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
 
                     db2.Database.ExecuteSqlRaw(
                         "SET IDENTITY_INSERT dbo.PUPHAX_ISOKONYV OFF");
@@ -285,7 +285,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -302,7 +302,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -319,7 +319,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -336,7 +336,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -353,7 +353,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -370,7 +370,7 @@ namespace Elojegyzes
                     {
                         db2.PUPHAX_ORVOSOK.Add(row);              // ID-val együtt kerül fel
                     }
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
 
                     db2.Database.ExecuteSqlRaw(
                         "SET IDENTITY_INSERT dbo.PUPHAX_ORVOSOK OFF");
@@ -390,7 +390,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
@@ -407,7 +407,7 @@ namespace Elojegyzes
                     }
 
                     // 3) Mentés
-                    await db2.SaveChangesAsync();
+                    inserted += await db2.SaveChangesAsync();
                     // Commit - exception would have been thrown if something is wrong
                     await tx2.CommitAsync();
                 }
