@@ -218,8 +218,8 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
     }
 
     /// <summary>
-    /// The patient portal's sign-in (LoginService, OtpService on WEBKEZELO): a portal user signs in
-    /// with the password (a wrong one refused), and with an e-mail one-time code (a wrong code
+    /// The patient portal's sign-in (LoginService, OtpService on WEBKEZELO): a portal user (the password
+    /// not kept as typed) signs in with the password (a wrong one refused), and with an e-mail one-time code (a wrong code
     /// counted, the right one accepted, a fourth code in an hour refused); the cookie names the
     /// user and the patient.
     /// </summary>
@@ -229,6 +229,7 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         using var s = SignedIn("portalos");
         var beteg = await Add(s, new BETEG { TAJ = "987654321", BETEGNEV = "Portál Piroska", SZULDAT = new DateTime(1990, 9, 9), MODDATUM = DateTime.Now });
         Assert.Equal("", s.Get<BetegService>().SaveWebKezelo(Blank<Elojegyzes.Bll.WebKezeloRec>() with { Fi_Beteg = beteg.ID_BETEG, FELHASZNALO = "piroska", JELSZO = "Jelszo-456", NEV = "Portál Piroska", EMAIL = "piroska@localhost", ARCHIV = "N", USERTYPE = "I" }, []));
+        Assert.NotEqual("Jelszo-456", s.Db.WEBKEZELO.Single(w => w.FELHASZNALO == "piroska").JELSZO);
         var http = s.Get<IHttpContextAccessor>().HttpContext;
         var login = s.Get<Elojegyzes.Bll.LoginService>();
 
