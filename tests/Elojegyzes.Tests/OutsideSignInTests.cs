@@ -146,6 +146,16 @@ public class OutsideSignInTests(OutsideSignInFactory web) : IClassFixture<Outsid
         string uuid = Attribute(login, "data-uuid=\"([^\"]+)\"");
         string device = Attribute(login, "id=\"sso-url\" href=\"([^\"]+)\"");
         Assert.EndsWith("uuid=" + uuid, device);
+        // The page's settings handler answers the settings the page shows, no other.
+        using (var scope = web.Services.CreateScope())
+        {
+            var db = scope.ServiceProvider.GetRequiredService<EloDbContext>();
+            db.SETUP.Add(new SETUP { ID = "SMTP jelszó", C_ERTEK = "titok" });
+            await db.SaveChangesAsync();
+        }
+        async Task<string> Setting(string name) => (await (await WebSignInTests.PostForm(browser, "/Identity/Account/Login?handler=Fsetup", login, ("Szoveg.Ertek", name)))
+            .Content.ReadFromJsonAsync<JsonElement>()).GetProperty("p_jelszo").GetString();
+        Assert.Equal(("I", ""), (await Setting("SSOM_login"), await Setting("SMTP jelszó")));
         async Task<string> Poll() => (await (await WebSignInTests.PostForm(browser, "/Identity/Account/Login?handler=SSOLogin", login, ("Szoveg.Ertek", uuid)))
             .Content.ReadFromJsonAsync<JsonElement>()).GetProperty("ertek").GetString();
         Assert.Equal("", await Poll());

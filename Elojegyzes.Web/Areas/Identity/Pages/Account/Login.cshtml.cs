@@ -660,13 +660,13 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
         }
 
         /// <summary>
-        /// Paraméter érték lekérdezése
+        /// Paraméter érték lekérdezése: only the settings this page itself shows before sign-in (SSO)
         /// </summary>
         /// <returns></returns>
         public JsonResult OnPostFsetup()
         {
             var ar = Szoveg.Ertek;
-            var jelszo = fe.As.F_setup(ar);
+            var jelszo = new[] { "SSOM_login", "SSOM_url", "SSO client_id", "SSO redirect_uri" }.Contains(ar) ? fe.As.F_setup(ar) : "";
             return new JsonResult(new { p_jelszo = jelszo });
         }
 
