@@ -191,6 +191,10 @@ public class OutsideSignInTests(OutsideSignInFactory web) : IClassFixture<Outsid
             var browser = web.Browser();
             string authorize = Attribute(await browser.GetStringAsync("/Identity/Account/Login"), "id=\"sso-valvivia\" href=\"([^\"]+)\"");
             var query = Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(new Uri(authorize).Query);
+            // The state does not carry the verifier of the challenge.
+            byte[] decoded = new byte[query["state"].ToString().Length];
+            Assert.False(Convert.TryFromBase64String(query["state"], decoded, out int n)
+                && Convert.ToBase64String(SHA256.HashData(decoded.AsSpan(0, n))).TrimEnd('=').Replace('+', '-').Replace('/', '_') == query["code_challenge"]);
             var back = await Provider.PostAsync(Sso + "/authorize",
                 Form([.. query.Select(q => (q.Key, q.Value.ToString())), ("username", "kiss.bela"), ("password", "sso-jelszo-bela")]));
             var answer = Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(back.Headers.Location.Query);

@@ -180,7 +180,9 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 {
                     Code_Verifier = GenerateCodeVerifier(45);
                     Code_Challenge = GenerateCodeChallenge(Code_Verifier);
-                    Code_State = Convert.ToBase64String(Encoding.UTF8.GetBytes(Code_Verifier));
+                    // A random state: the verifier stays in this browser's session under it.
+                    Code_State = GenerateCodeVerifier(45);
+                    HttpContext.Session.SetString("sso_verifier_" + Code_State, Code_Verifier);
                 }
                 SSOM_login = (SSOM_login == "VALVIVIA") && (fejleszt == "N") ? "" : SSOM_login;
                 if (!string.IsNullOrEmpty(ErrorMessage))
@@ -485,18 +487,14 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
             {
                 return null;
             }
-            try
+            // state: the verifier that the sign-in page kept in this session under state_ (mode I sends neither)
+            state = string.IsNullOrEmpty(state_) ? "" : HttpContext.Session.GetString("sso_verifier_" + state_);
+            if (state == null)
             {
-                byte[] raw = Convert.FromBase64String(state_);
-                state = Encoding.UTF8.GetString(raw);
-            }
-            catch (Exception ex)
-            {
-                fe.As.LogTableInsert("GetSsoTokenAsync", "Exception in decoding state_", ex.Message + "----" + ex.ToString());
+                fe.As.LogTableInsert("GetSsoTokenAsync", "Unknown state", state_);
                 return null;
             }
 
-            // state a visszakodolt state_
             // POST payload
             SSO_client_id = fe.As.F_setup("SSO client_id");
             var formData = new Dictionary<string, string>();
