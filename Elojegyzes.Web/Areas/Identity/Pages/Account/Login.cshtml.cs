@@ -434,14 +434,14 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
             if (SSO_client_id == "TEST_CLIENT_ID")
             {
                 client_id = "TEST_CLIENT_ID";
-                client_secret = "TEST_CLIENT_SECRET";
+                client_secret = Configuration["Sso:TestClientSecret"];
                 redirect_uri = "https://login-test.example/Index";
                 fe.As.LogTableInsert("OnPostGetSsoTokenAsync", "20", SSO_client_id);
             }
             else
             {
                 client_id = "LIVE_CLIENT_ID";
-                client_secret = "LIVE_CLIENT_SECRET";
+                client_secret = Configuration["Sso:LiveClientSecret"];
                 redirect_uri = "https://login.example/Index";
                 fe.As.LogTableInsert("OnPostGetSsoTokenAsync", "30", SSO_client_id);
             }
@@ -503,7 +503,7 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 formData = new Dictionary<string, string>
                     {
                         { "client_id", "TEST_CLIENT_ID" },
-                        { "client_secret", "TEST_CLIENT_SECRET" },
+                        { "client_secret", Configuration["Sso:TestClientSecret"] },
                         { "grant_type", "authorization_code" },
                         { "code", code_ },
                         { "redirect_uri", "https://login-test.example/Index" },
@@ -516,7 +516,7 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 formData = new Dictionary<string, string>
                     {
                         { "client_id", "LIVE_CLIENT_ID" },
-                        { "client_secret", "LIVE_CLIENT_SECRET" },
+                        { "client_secret", Configuration["Sso:LiveClientSecret"] },
                         { "grant_type", "authorization_code" },
                         { "code", code_ },
                         { "redirect_uri", "https://login.example/Index" },
