@@ -6,6 +6,7 @@ using Elojegyzes.Data.Entities;
 using static Elojegyzes.Models.UserModel;
 using Microsoft.AspNetCore.Identity;
 using Microsoft.AspNetCore.Mvc;
+using Microsoft.AspNetCore.RateLimiting;
 using Microsoft.Extensions.Caching.Memory;
 
 namespace Elojegyzes.Web.Controllers;
@@ -47,7 +48,9 @@ public class MobileController : Controller
         return Ok(new { Code = code });
     }
 
+    // Password tries count with the sign-in page's requests (rate policy login, per address).
     [HttpPost("qrlogin")]
+    [EnableRateLimiting("login")]
     public async Task<IActionResult> QRLogin([FromBody] MobileLoginRequest request)
     {
         if (string.IsNullOrEmpty(request?.Code) || string.IsNullOrEmpty(request?.Password))

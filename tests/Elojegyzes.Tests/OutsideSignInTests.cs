@@ -132,6 +132,14 @@ public class OutsideSignInTests(OutsideSignInFactory web) : IClassFixture<Outsid
         Assert.DoesNotContain(home.Headers.TryGetValues("Set-Cookie", out var cookies) ? cookies : Enumerable.Empty<string>(), c => c.StartsWith(".AspNetCore.Identity.Application"));
         Assert.Contains("<a href=\"/Administrator/FelhasznaloToKezelo\">Felhasználó - kezelő</a>", await home.Content.ReadAsStringAsync());
         Assert.Equal(HttpStatusCode.OK, (await browser.GetAsync("/Administrator/FelhasznaloToKezelo")).StatusCode);
+
+        // Wrong passwords from one address: past the sign-in page's limit (30 a minute) they are refused unread.
+        var guesser = new HttpClient(web.Server.CreateHandler(c => c.Connection.RemoteIpAddress = IPAddress.Parse("127.0.0.2"))) { BaseAddress = web.Server.BaseAddress };
+        code = (await (await guesser.PostAsync("/api/Mobile/generate-code", null)).Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetString();
+        var answers = new List<HttpStatusCode>();
+        for (int i = 0; i < 31; i++)
+            answers.Add((await guesser.PostAsJsonAsync("/api/Mobile/qrlogin", new { code, userName = "qrmobil", password = "rossz " + i, timestamp = now })).StatusCode);
+        Assert.Equal([.. Enumerable.Repeat(HttpStatusCode.BadRequest, 30), HttpStatusCode.TooManyRequests], answers);
     }
 
     [Fact]
