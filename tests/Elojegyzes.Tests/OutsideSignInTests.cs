@@ -132,6 +132,14 @@ public class OutsideSignInTests(OutsideSignInFactory web) : IClassFixture<Outsid
         Assert.DoesNotContain(home.Headers.TryGetValues("Set-Cookie", out var cookies) ? cookies : Enumerable.Empty<string>(), c => c.StartsWith(".AspNetCore.Identity.Application"));
         Assert.Contains("<a href=\"/Administrator/FelhasznaloToKezelo\">Felhasználó - kezelő</a>", await home.Content.ReadAsStringAsync());
         Assert.Equal(HttpStatusCode.OK, (await browser.GetAsync("/Administrator/FelhasznaloToKezelo")).StatusCode);
+
+        // Wrong passwords from one address: past the sign-in page's limit (30 a minute) they are refused unread.
+        var guesser = new HttpClient(web.Server.CreateHandler(c => c.Connection.RemoteIpAddress = IPAddress.Parse("127.0.0.2"))) { BaseAddress = web.Server.BaseAddress };
+        code = (await (await guesser.PostAsync("/api/Mobile/generate-code", null)).Content.ReadFromJsonAsync<JsonElement>()).GetProperty("code").GetString();
+        var answers = new List<HttpStatusCode>();
+        for (int i = 0; i < 31; i++)
+            answers.Add((await guesser.PostAsJsonAsync("/api/Mobile/qrlogin", new { code, userName = "qrmobil", password = "rossz " + i, timestamp = now })).StatusCode);
+        Assert.Equal([.. Enumerable.Repeat(HttpStatusCode.BadRequest, 30), HttpStatusCode.TooManyRequests], answers);
     }
 
     [Fact]
@@ -146,6 +154,16 @@ public class OutsideSignInTests(OutsideSignInFactory web) : IClassFixture<Outsid
         string uuid = Attribute(login, "data-uuid=\"([^\"]+)\"");
         string device = Attribute(login, "id=\"sso-url\" href=\"([^\"]+)\"");
         Assert.EndsWith("uuid=" + uuid, device);
+        // The page's settings handler answers the settings the page shows, no other.
+        using (var scope = web.Services.CreateScope())
+        {
+            var db = scope.ServiceProvider.GetRequiredService<EloDbContext>();
+            db.SETUP.Add(new SETUP { ID = "SMTP jelszó", C_ERTEK = "titok" });
+            await db.SaveChangesAsync();
+        }
+        async Task<string> Setting(string name) => (await (await WebSignInTests.PostForm(browser, "/Identity/Account/Login?handler=Fsetup", login, ("Szoveg.Ertek", name)))
+            .Content.ReadFromJsonAsync<JsonElement>()).GetProperty("p_jelszo").GetString();
+        Assert.Equal(("I", ""), (await Setting("SSOM_login"), await Setting("SMTP jelszó")));
         async Task<string> Poll() => (await (await WebSignInTests.PostForm(browser, "/Identity/Account/Login?handler=SSOLogin", login, ("Szoveg.Ertek", uuid)))
             .Content.ReadFromJsonAsync<JsonElement>()).GetProperty("ertek").GetString();
         Assert.Equal("", await Poll());
@@ -181,6 +199,10 @@ public class OutsideSignInTests(OutsideSignInFactory web) : IClassFixture<Outsid
             var browser = web.Browser();
             string authorize = Attribute(await browser.GetStringAsync("/Identity/Account/Login"), "id=\"sso-valvivia\" href=\"([^\"]+)\"");
             var query = Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(new Uri(authorize).Query);
+            // The state does not carry the verifier of the challenge.
+            byte[] decoded = new byte[query["state"].ToString().Length];
+            Assert.False(Convert.TryFromBase64String(query["state"], decoded, out int n)
+                && Convert.ToBase64String(SHA256.HashData(decoded.AsSpan(0, n))).TrimEnd('=').Replace('+', '-').Replace('/', '_') == query["code_challenge"]);
             var back = await Provider.PostAsync(Sso + "/authorize",
                 Form([.. query.Select(q => (q.Key, q.Value.ToString())), ("username", "kiss.bela"), ("password", "sso-jelszo-bela")]));
             var answer = Microsoft.AspNetCore.WebUtilities.QueryHelpers.ParseQuery(back.Headers.Location.Query);

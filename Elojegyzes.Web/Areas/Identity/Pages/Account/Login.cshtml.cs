@@ -180,7 +180,9 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 {
                     Code_Verifier = GenerateCodeVerifier(45);
                     Code_Challenge = GenerateCodeChallenge(Code_Verifier);
-                    Code_State = Convert.ToBase64String(Encoding.UTF8.GetBytes(Code_Verifier));
+                    // A random state: the verifier stays in this browser's session under it.
+                    Code_State = GenerateCodeVerifier(45);
+                    HttpContext.Session.SetString("sso_verifier_" + Code_State, Code_Verifier);
                 }
                 SSOM_login = (SSOM_login == "VALVIVIA") && (fejleszt == "N") ? "" : SSOM_login;
                 if (!string.IsNullOrEmpty(ErrorMessage))
@@ -432,14 +434,14 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
             if (SSO_client_id == "TEST_CLIENT_ID")
             {
                 client_id = "TEST_CLIENT_ID";
-                client_secret = "TEST_CLIENT_SECRET";
+                client_secret = Configuration["Sso:TestClientSecret"];
                 redirect_uri = "https://login-test.example/Index";
                 fe.As.LogTableInsert("OnPostGetSsoTokenAsync", "20", SSO_client_id);
             }
             else
             {
                 client_id = "LIVE_CLIENT_ID";
-                client_secret = "LIVE_CLIENT_SECRET";
+                client_secret = Configuration["Sso:LiveClientSecret"];
                 redirect_uri = "https://login.example/Index";
                 fe.As.LogTableInsert("OnPostGetSsoTokenAsync", "30", SSO_client_id);
             }
@@ -485,18 +487,14 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
             {
                 return null;
             }
-            try
+            // state: the verifier that the sign-in page kept in this session under state_ (mode I sends neither)
+            state = string.IsNullOrEmpty(state_) ? "" : HttpContext.Session.GetString("sso_verifier_" + state_);
+            if (state == null)
             {
-                byte[] raw = Convert.FromBase64String(state_);
-                state = Encoding.UTF8.GetString(raw);
-            }
-            catch (Exception ex)
-            {
-                fe.As.LogTableInsert("GetSsoTokenAsync", "Exception in decoding state_", ex.Message + "----" + ex.ToString());
+                fe.As.LogTableInsert("GetSsoTokenAsync", "Unknown state", state_);
                 return null;
             }
 
-            // state a visszakodolt state_
             // POST payload
             SSO_client_id = fe.As.F_setup("SSO client_id");
             var formData = new Dictionary<string, string>();
@@ -505,7 +503,7 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 formData = new Dictionary<string, string>
                     {
                         { "client_id", "TEST_CLIENT_ID" },
-                        { "client_secret", "TEST_CLIENT_SECRET" },
+                        { "client_secret", Configuration["Sso:TestClientSecret"] },
                         { "grant_type", "authorization_code" },
                         { "code", code_ },
                         { "redirect_uri", "https://login-test.example/Index" },
@@ -518,7 +516,7 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
                 formData = new Dictionary<string, string>
                     {
                         { "client_id", "LIVE_CLIENT_ID" },
-                        { "client_secret", "LIVE_CLIENT_SECRET" },
+                        { "client_secret", Configuration["Sso:LiveClientSecret"] },
                         { "grant_type", "authorization_code" },
                         { "code", code_ },
                         { "redirect_uri", "https://login.example/Index" },
@@ -660,13 +658,13 @@ namespace Elojegyzes.Web.Areas.Identity.Pages.Account
         }
 
         /// <summary>
-        /// Paraméter érték lekérdezése
+        /// Paraméter érték lekérdezése: only the settings this page itself shows before sign-in (SSO)
         /// </summary>
         /// <returns></returns>
         public JsonResult OnPostFsetup()
         {
             var ar = Szoveg.Ertek;
-            var jelszo = fe.As.F_setup(ar);
+            var jelszo = new[] { "SSOM_login", "SSOM_url", "SSO client_id", "SSO redirect_uri" }.Contains(ar) ? fe.As.F_setup(ar) : "";
             return new JsonResult(new { p_jelszo = jelszo });
         }
 
