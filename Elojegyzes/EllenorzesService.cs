@@ -178,6 +178,11 @@ namespace Elojegyzes
             {
                 return false;
             }
+            // A number with any other non-digit is rejected too, as TajFigyEll would throw on it.
+            if (!As_Taj.All(char.IsAsciiDigit))
+            {
+                return false;
+            }
 
             return TajFigyEll(As_Taj);
         }
@@ -185,7 +190,7 @@ namespace Elojegyzes
         /// <summary>
         /// Expects at least nine characters after spaces are removed. A shorter string makes
         /// Substring throw, and a non-digit in the first nine makes int.Parse throw. TajFigy checks
-        /// the length before calling this.
+        /// the length and the digits before calling this.
         /// </summary>
         public bool TajFigyEll(string As_Taj)
         {
@@ -237,7 +242,7 @@ namespace Elojegyzes
             string hiba = "";
             // Without an outpatient record, the closing is handed to fe.JarobetegKimaradt. Its
             // flag is 1 when an FE_VIZSGALAT row exists for the visit and 0 otherwise. Any text it
-            // returns stops the closing.
+            // returns stops the closing; otherwise the checks below read the record it saved.
             if (j == null)
             {
                 var huh = db.FE_VIZSGALAT.Where(hh => hh.FI_HISTORY == h.ID_HISTORY).Select(hh => hh.FI_HISTORY).FirstOrDefault();
@@ -253,6 +258,7 @@ namespace Elojegyzes
                 {
                     return hiba;
                 }
+                j = db.JAROBETEG.Where(j => j.IF_JAROBETEG == idhist).FirstOrDefault();
             }
             var eg = db.EGYSEG.Where(e => e.ID_EGYSEG == h.FI_EGYSEG).FirstOrDefault();
             // Units of type "F" only need a closing doctor (when unit parameter FL is "I") and an

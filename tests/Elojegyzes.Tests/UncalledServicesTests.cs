@@ -873,4 +873,23 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal(xml, ee.EesztKatEllenorXML(hist.ID_HISTORY, "EHR", "getDocument2", ido).KeresXML);
         Assert.Equal(["2", "1"], ee.KatEllenorBalOldaliLista("ATT-1").Select(v => v.Version));
     }
+
+    /// <summary>
+    /// Checks of EllenorzesService: a TAJ number with a letter is refused; the outpatient closing
+    /// check of a visit without an outpatient record makes the record and checks it.
+    /// </summary>
+    [Fact]
+    public async Task TajNumbersAndAnOutpatientClosingWithoutItsRecordAreChecked()
+    {
+        using var s = SignedIn("jarozaro");
+        var el = s.Get<EllenorzesService>();
+        Assert.True(el.TajFigy("123 456 788", "1"));
+        Assert.False(el.TajFigy("12345678A", "1"));
+
+        var beteg = await Add(s, new BETEG { TAJ = "123456788", BETEGNEV = "Járó János", SZULDAT = new DateTime(1970, 1, 1), MODDATUM = DateTime.Now });
+        var hist = await Add(s, new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = s.Egyseg, FI_KEZELOORVOS = s.Kezelo, FI_FELVIVO = s.Kezelo, HISTTIPUS = "J", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now });
+        Assert.Contains(" - Fizioterápiás kérés nincs kitöltve!", el.LezarasJaro(hist.ID_HISTORY));
+        Assert.True(s.Db.JAROBETEG.Any(j => j.IF_JAROBETEG == hist.ID_HISTORY));
+    }
+
 }
