@@ -42,11 +42,12 @@ namespace Elojegyzes
         {
             if (Id_Szakv != null)
             {
-                // First throws when no link row matches, and this call sits outside the try, so
-                // that exception reaches the caller instead of being logged. The staff member is
-                // part of the match: without it the first row of any staff member went.
+                // No matching link row (already deleted, e.g. a second click) gives the not-found
+                // message. The staff member is part of the match: without it the first row of any
+                // staff member went.
                 KEZELO_SZAK data = db.KEZELO_SZAK.Where(k => k.FI_SZAKVIZSGA == Id_Szakv && k.FI_KEZELO == Id_Kezelo)
-                    .First();
+                    .FirstOrDefault();
+                if (data == null) return N("Nem található a szakvizsga!");
                 db.KEZELO_SZAK.Remove(data);
                 try
                 {

@@ -183,6 +183,8 @@ public class StaffAdminTests(StaffAdminWebFactory web) : IClassFixture<StaffAdmi
         await b.Html(Karb, "DeleteSzakvizsga", ("Ertek", (await b.Encrypt(bela))[0]), ("stringRec.Ertek", "CS8"));
 
         Assert.Equal([anna], await Db(db => db.KEZELO_SZAK.Where(s => s.FI_SZAKVIZSGA == "CS8").Select(s => s.FI_KEZELO).ToListAsync()));
+        // A second click finds nothing to take: the message, not an error page.
+        Assert.Contains("Nem található a szakvizsga!", await b.Html(Karb, "DeleteSzakvizsga", ("Ertek", (await b.Encrypt(bela))[0]), ("stringRec.Ertek", "CS8")));
 
         Assert.Equal("", await b.Json(Karb, "KezeloSzakvSave", ("Ertek", (await b.Encrypt(anna))[0])));
         Assert.False(await Db(db => db.KEZELO_SZAK.AnyAsync(s => s.FI_KEZELO == anna)));
