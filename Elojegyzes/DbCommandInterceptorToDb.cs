@@ -140,8 +140,9 @@ public class DbCommandInterceptorToDb(
         }
         catch
         {
-            // Hiba esetén az eredeti olvasót adjuk tovább
-            return await base.ReaderExecutedAsync(command, eventData, result, cancellationToken);
+            // The original reader is already read (in part or whole), so it cannot be handed on:
+            // the error reaches the caller, as a failed log write does in LogCommand.
+            throw;
         }
     }
 

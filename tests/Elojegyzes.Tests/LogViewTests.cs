@@ -1,5 +1,14 @@
 using System.Net;
 using System.Text.RegularExpressions;
+using Elojegyzes.Data;
+using Elojegyzes.PostgresStandIn;
+using Microsoft.AspNetCore.Http;
+using Microsoft.AspNetCore.Http.Features;
+using Microsoft.AspNetCore.Session;
+using Microsoft.EntityFrameworkCore;
+using Microsoft.EntityFrameworkCore.Infrastructure;
+using Microsoft.Extensions.DependencyInjection;
+using Npgsql;
 
 namespace Elojegyzes.Tests;
 
@@ -73,5 +82,23 @@ public class LogViewTests(WebFactory web) : IClassFixture<WebFactory>
         string html = await detail.Content.ReadAsStringAsync();
         Assert.Contains("Teszt jogkereso</dd>", html);
         Assert.Contains("(Hiányzó jog(ok): EgysegKarbList)", html);
+    }
+
+    [Fact]
+    public async Task AMarkedSelectWhoseAuditRowCannotBeWrittenFailsInsteadOfAnsweringNoRows()
+    {
+        var session = web.Services.GetRequiredService<ISessionStore>()
+            .Create(Guid.NewGuid().ToString(), TimeSpan.FromMinutes(1), TimeSpan.FromMinutes(1), () => true, true);
+        session.SetString("LogValue", "Felhasznalo|RootAdmin");
+        var http = new DefaultHttpContext();
+        http.Features.Set<ISessionFeature>(new SessionFeature { Session = session });
+        // The audit log's database does not exist, so writing the row fails.
+        var noLog = new NpgsqlConnectionStringBuilder(WebFactory.ConnectionString);
+        noLog.Database += "_nincs_naplo";
+        var log = new PooledDbContextFactory<LogDbContext>((DbContextOptions<LogDbContext>)new DbContextOptionsBuilder<LogDbContext>().UsePostgresStandIn(noLog.ConnectionString).Options);
+        using var db = new EloDbContext((DbContextOptions<EloDbContext>)new DbContextOptionsBuilder<EloDbContext>().UsePostgresStandIn(WebFactory.ConnectionString)
+            .AddInterceptors(new DbCommandInterceptorToDb(log, new HttpContextAccessor { HttpContext = http })).Options);
+
+        await Assert.ThrowsAnyAsync<Exception>(() => db.Users.Where(u => u.UserName == "RootAdmin").ToListAsync());
     }
 }
