@@ -197,13 +197,14 @@ namespace Elojegyzes.Bll
             }
             catch (Exception ex)
             {
-                // The exception is recorded rather than rethrown, so one failed script does not
-                // stop the later scripts in the loop.
+                // The exception is recorded and rethrown, so the later scripts, which may rest on
+                // this one, do not run, and the caller sees the failure.
                 error = ex.GetType().Name + ": " + ex.Message;
                 if (ex.InnerException != null)
                     error += " | Inner: " + ex.InnerException.Message;
 
                 _logger.LogError(ex, "❌ Error executing migration " + scriptName);
+                throw;
             }
             finally
             {
