@@ -370,31 +370,31 @@ namespace Elojegyzes
 		{
 			IdClass _id = new IdClass() { Id = 0 };
 			_id = GetSqlOne<IdClass>(sql);
-			if (AltMessage == "") return (long)_id.Id;
+			if (AltMessage == "") return _id?.Id;
 			return null;
 		}
 		public int? GetSQLInt(string sql)
 		{
 			IdClass _id = GetSqlOne<IdClass>(sql);
-			if (AltMessage == "") return (int)_id.Id;
+			if (AltMessage == "") return _id?.Id;
 			return null;
 		}
 		public decimal? GetSQLDec(string sql)
 		{
 			GetNumberRec num = GetSqlOne<GetNumberRec>(sql);
-			if (AltMessage == "") return (decimal)num.Ertek;
+			if (AltMessage == "") return num?.Ertek;
 			return null;
 		}
 		public DateTime? GetSQLDateTime(string sql)
 		{
 			DtClass dt = GetSqlOne<DtClass>(sql);
-			if (AltMessage == "") return (DateTime)dt.Dt;
+			if (AltMessage == "") return dt?.Dt;
 			return null;
 		}
 		public string GetSQLString(string sql)
 		{
 			GetStringClass str = GetSqlOne<GetStringClass>(sql);
-			if (AltMessage == "") return str.Ertek;
+			if (AltMessage == "") return str?.Ertek;
 			return null;
 		}
 		public string SetRegistry(string kulcs, string ertek)
@@ -508,7 +508,7 @@ namespace Elojegyzes
 
 		public async Task<string> LogTableInsertAsync(string action, string info, string error, decimal kezelo)
 		{
-			if (kezelo == 0) kezelo = httpContextAccessor.HttpContext.Session.GetInt32("idkezelo").Value;
+			if (kezelo == 0) kezelo = GetKezelo();
 			LogInsert lnew = new LogInsert(action, info, error, kezelo);
 			db.ChangeTracker.Clear();
 			return await LogTableInsertAsync(lnew);

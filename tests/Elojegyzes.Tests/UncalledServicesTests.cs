@@ -892,4 +892,22 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.True(s.Db.JAROBETEG.Any(j => j.IF_JAROBETEG == hist.ID_HISTORY));
     }
 
+    /// <summary>
+    /// AdminService without a staff member in the session: a rights check over a list answers
+    /// false and the async log call writes its row; the one-value reads answer null for no row.
+    /// </summary>
+    [Fact]
+    public async Task AdminHelpersAnswerWithoutAStaffMemberOrARow()
+    {
+        using var s = SignedIn("nincskezelo");
+        var a = s.Get<AdminService>();
+        s.Get<IHttpContextAccessor>().HttpContext.Session.Remove("idkezelo");
+        Assert.False(a.GetJogok(["nincs_ilyen_jog", "ez_sincs"]));
+        Assert.Equal("", await a.LogTableInsertAsync("Teszt", "select", "aszinkron naplo", 0));
+        Assert.True(s.Db.LOGTABLE.Any(l => l.ERROR == "aszinkron naplo" && l.KEZELO == 0));
+
+        Assert.Equal(7, a.GetSQLInt("SELECT 7 AS id"));
+        Assert.Null(a.GetSQLInt("SELECT 7 AS id WHERE 1 = 0"));
+        Assert.Null(a.GetSQLString("SELECT 'x' AS ertek WHERE 1 = 0"));
+    }
 }
