@@ -874,4 +874,41 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal(xml, ee.EesztKatEllenorXML(hist.ID_HISTORY, "EHR", "getDocument2", ido).KeresXML);
         Assert.Equal(["2", "1"], ee.KatEllenorBalOldaliLista("ATT-1").Select(v => v.Version));
     }
+
+    /// <summary>
+    /// Checks of EllenorzesService: a TAJ number with a letter is refused; the outpatient closing
+    /// check of a visit without an outpatient record makes the record and checks it.
+    /// </summary>
+    [Fact]
+    public async Task TajNumbersAndAnOutpatientClosingWithoutItsRecordAreChecked()
+    {
+        using var s = SignedIn("jarozaro");
+        var el = s.Get<EllenorzesService>();
+        Assert.True(el.TajFigy("123 456 788", "1"));
+        Assert.False(el.TajFigy("12345678A", "1"));
+
+        var beteg = await Add(s, new BETEG { TAJ = "123456788", BETEGNEV = "Járó János", SZULDAT = new DateTime(1970, 1, 1), MODDATUM = DateTime.Now });
+        var hist = await Add(s, new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = s.Egyseg, FI_KEZELOORVOS = s.Kezelo, FI_FELVIVO = s.Kezelo, HISTTIPUS = "J", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now });
+        Assert.Contains(" - Fizioterápiás kérés nincs kitöltve!", el.LezarasJaro(hist.ID_HISTORY));
+        Assert.True(s.Db.JAROBETEG.Any(j => j.IF_JAROBETEG == hist.ID_HISTORY));
+    }
+
+    /// <summary>
+    /// AdminService without a staff member in the session: a rights check over a list answers
+    /// false and the async log call writes its row; the one-value reads answer null for no row.
+    /// </summary>
+    [Fact]
+    public async Task AdminHelpersAnswerWithoutAStaffMemberOrARow()
+    {
+        using var s = SignedIn("nincskezelo");
+        var a = s.Get<AdminService>();
+        s.Get<IHttpContextAccessor>().HttpContext.Session.Remove("idkezelo");
+        Assert.False(a.GetJogok(["nincs_ilyen_jog", "ez_sincs"]));
+        Assert.Equal("", await a.LogTableInsertAsync("Teszt", "select", "aszinkron naplo", 0));
+        Assert.True(s.Db.LOGTABLE.Any(l => l.ERROR == "aszinkron naplo" && l.KEZELO == 0));
+
+        Assert.Equal(7, a.GetSQLInt("SELECT 7 AS id"));
+        Assert.Null(a.GetSQLInt("SELECT 7 AS id WHERE 1 = 0"));
+        Assert.Null(a.GetSQLString("SELECT 'x' AS ertek WHERE 1 = 0"));
+    }
 }
