@@ -547,7 +547,7 @@ namespace Elojegyzes
 
                 save1.FELHASZNALO = wkezelo.FELHASZNALO;
                 // Kept as the SHA-256 the portal's sign-in (LoginService) compares, not as typed.
-                save1.JELSZO = wkezelo.JELSZO == null ? null : Convert.ToHexString(SHA256.HashData(System.Text.Encoding.UTF8.GetBytes(wkezelo.JELSZO))).ToLowerInvariant();
+                save1.JELSZO = wkezelo.JELSZO == null ? null : LoginService.ComputeSha256Hash(wkezelo.JELSZO);
                 save1.NEV = wkezelo.NEV;
                 save1.IRSZ = wkezelo.IRSZ;
                 save1.VAROS = wkezelo.VAROS;

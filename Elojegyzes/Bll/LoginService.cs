@@ -152,7 +152,7 @@ namespace Elojegyzes.Bll
             return await _context.WEBKEZELO.FirstOrDefaultAsync(x => x.ID_WEBKEZELO == id);
         }
 
-        private static string ComputeSha256Hash(string rawData)
+        internal static string ComputeSha256Hash(string rawData)
         {
             using SHA256 sha256Hash = SHA256.Create();
             // ComputeHash - retruns byte array
