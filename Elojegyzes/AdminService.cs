@@ -293,7 +293,8 @@ namespace Elojegyzes
 		{
 			try
 			{
-				using DbConnection cn = db.Database.GetDbConnection();
+				// The context's own connection, so it is not disposed here.
+				DbConnection cn = db.Database.GetDbConnection();
 				if (cn.State != ConnectionState.Open)
 				{
 					cn.Open();

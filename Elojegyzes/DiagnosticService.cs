@@ -308,8 +308,8 @@ namespace Elojegyzes
             decimal sorszam = 1;
             // K_SORSZ is a per-day sequence: the highest K_SORSZ among requests whose KERES_DATUM
             // falls on today, plus one, or 1 when today has none yet. For example, if today's
-            // highest is 41, this save gets 42. In this method the number is assigned on update as
-            // well as on insert, so an edited request gets today's next number.
+            // highest is 41, this save gets 42. Only a new request gets it (as KERES_DATUM), so an
+            // edited one keeps its number.
             if (db.VIZSKER.Any(w => w.KERES_DATUM.Date == DateTime.Today.Date)) { sorszam = db.VIZSKER.Where(w => w.KERES_DATUM.Date == DateTime.Today.Date).Select(s => s.K_SORSZ).Max() + 1; }
             var save = new VIZSKER();
             if (s.Id_Vizsker != 0)
@@ -324,10 +324,6 @@ namespace Elojegyzes
             // requester.
             save.KEZ_ID_KEZELO = s.Kero_Id_Kezelo != 0 ? s.Kero_Id_Kezelo : Kezelo;
             save.ID_KEZELO = Kezelo;
-            // KERES_DATUM is reset to now on every save, including edits. GetRtgBeutaloNewAsync
-            // orders by this column, so re-saving an older request can change which request it
-            // returns for the same history id.
-            save.KERES_DATUM = DateTime.Now;
             save.MINTA_DATUM = s.VizsgIdeje;
             save.ID_EGYSEG = s.Id_Egyseg;
             save.SURGOS = s.Surgos;
@@ -364,10 +360,11 @@ namespace Elojegyzes
             // Every save sets MINTA_OK back to "N". Re-saving a request that was marked "I" or "T"
             // (see DiagnDel) turns it back into a plain request.
             save.MINTA_OK = "N";
-            save.K_SORSZ = sorszam;
 
             if (NewRecord)
             {
+                save.KERES_DATUM = DateTime.Now;
+                save.K_SORSZ = sorszam;
                 db.VIZSKER.Add(save);
             }
 

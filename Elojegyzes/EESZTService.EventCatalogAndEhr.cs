@@ -110,7 +110,7 @@ namespace Elojegyzes
                 EESZT_KOMMUNIKACIO ek = new EESZT_KOMMUNIKACIO();
                 ek.FI_HISTORY = hist;
                 ek.FI_KEZELO = item.kezelo_orvos.Value;
-                ek.EESZT_USER = EesztKommTipus(modul, fv, item.kezelo_orvos.Value);
+                ek.EESZT_USER = user;
                 ek.EESZT_PASS = "";
                 ek.EESZT_TOKEN = "";
                 ek.MODUL = modul;
@@ -169,7 +169,7 @@ namespace Elojegyzes
                 EESZT_KOMMUNIKACIO ek = new EESZT_KOMMUNIKACIO();
                 ek.FI_HISTORY = hist;
                 ek.FI_KEZELO = item.kezelo_orvos.Value;
-                ek.EESZT_USER = EesztKommTipus(modul, fv, item.kezelo_orvos.Value);
+                ek.EESZT_USER = user;
                 ek.EESZT_PASS = "";
                 ek.EESZT_TOKEN = "";
                 ek.MODUL = modul;

@@ -89,7 +89,7 @@ namespace Elojegyzes
                             foggrupp += " utolsó alkalom:" + lastdate.ToString("yyyy.MM.dd") + "\n\r";
                         }
                         decimal darab_chk = (decimal)n.Fi_BNO;
-                        darab_chk = (decimal)kodok.MINIDO.Value;
+                        darab_chk = kodok.MINIDO ?? 0;
                         var dij_chk = (decimal)n.Menny;
                         // A MAX1 of zero or less means the code has no quantity limit.
                         if (n.Menny > kodok.MAX1 && kodok.MAX1 > 0)

@@ -88,43 +88,43 @@ namespace Elojegyzes
 
         public string SavcHallasgorbe(SaveHallas s)
         {
-            FE_HALLASGORBE sor = new FE_HALLASGORBE();
-            decimal ids = 0;
-            if (s.id_hallas > 0)
-            {
-                sor = Db.FE_HALLASGORBE.Find(s.id_hallas)!;
-            }
-            sor.DATUM = s.datum; 
-            sor.FI_BETEG = s.fi_beteg;
-
-            sor.B125 = s.b125 != null ? decimal.Parse(s.b125) : null;
-            sor.B250 = s.b250 != null ? decimal.Parse(s.b250) : null;
-            sor.B500 = s.b500 != null ? decimal.Parse(s.b500) : null;
-            sor.B1000 = s.b1000 != null ? decimal.Parse(s.b1000) : null;
-            sor.B1500 = s.b1500 != null ? decimal.Parse(s.b1500) : null;
-            sor.B2000 = s.b2000 != null ? decimal.Parse(s.b2000) : null;
-            sor.B3000 = s.b3000 != null ? decimal.Parse(s.b3000) : null;
-            sor.B4000 = s.b4000 != null ? decimal.Parse(s.b4000) : null;
-            sor.B6000 = s.b6000 != null ? decimal.Parse(s.b6000) : null;
-            sor.B8000 = s.b8000 != null ? decimal.Parse(s.b8000) : null;
-            sor.J125 = s.j125 != null ? decimal.Parse(s.j125) : null;
-            sor.J250 = s.j250 != null ? decimal.Parse(s.j250) : null;
-            sor.J500 = s.j500 != null ? decimal.Parse(s.j500) : null;
-            sor.J1000 = s.j1000 != null ? decimal.Parse(s.j1000) : null;
-            sor.J1500 = s.j1500 != null ? decimal.Parse(s.j1500) : null;
-            sor.J2000 = s.j2000 != null ? decimal.Parse(s.j2000) : null;
-            sor.J3000 = s.j3000 != null ? decimal.Parse(s.j3000) : null;
-            sor.J4000 = s.j4000 != null ? decimal.Parse(s.j4000) : null;
-            sor.J6000 = s.j6000 != null ? decimal.Parse(s.j6000) : null;
-            sor.J8000 = s.j8000 != null ? decimal.Parse(s.j8000) : null;
-
-            if (sor.ID_HALLAS == 0)
-            {
-                Db.FE_HALLASGORBE.Add(sor);
-            }
-
             try
             {
+                FE_HALLASGORBE sor = new FE_HALLASGORBE();
+                decimal ids = 0;
+                if (s.id_hallas > 0)
+                {
+                    sor = Db.FE_HALLASGORBE.Find(s.id_hallas)!;
+                }
+                sor.DATUM = s.datum; 
+                sor.FI_BETEG = s.fi_beteg;
+
+                sor.B125 = s.b125 != null ? decimal.Parse(s.b125) : null;
+                sor.B250 = s.b250 != null ? decimal.Parse(s.b250) : null;
+                sor.B500 = s.b500 != null ? decimal.Parse(s.b500) : null;
+                sor.B1000 = s.b1000 != null ? decimal.Parse(s.b1000) : null;
+                sor.B1500 = s.b1500 != null ? decimal.Parse(s.b1500) : null;
+                sor.B2000 = s.b2000 != null ? decimal.Parse(s.b2000) : null;
+                sor.B3000 = s.b3000 != null ? decimal.Parse(s.b3000) : null;
+                sor.B4000 = s.b4000 != null ? decimal.Parse(s.b4000) : null;
+                sor.B6000 = s.b6000 != null ? decimal.Parse(s.b6000) : null;
+                sor.B8000 = s.b8000 != null ? decimal.Parse(s.b8000) : null;
+                sor.J125 = s.j125 != null ? decimal.Parse(s.j125) : null;
+                sor.J250 = s.j250 != null ? decimal.Parse(s.j250) : null;
+                sor.J500 = s.j500 != null ? decimal.Parse(s.j500) : null;
+                sor.J1000 = s.j1000 != null ? decimal.Parse(s.j1000) : null;
+                sor.J1500 = s.j1500 != null ? decimal.Parse(s.j1500) : null;
+                sor.J2000 = s.j2000 != null ? decimal.Parse(s.j2000) : null;
+                sor.J3000 = s.j3000 != null ? decimal.Parse(s.j3000) : null;
+                sor.J4000 = s.j4000 != null ? decimal.Parse(s.j4000) : null;
+                sor.J6000 = s.j6000 != null ? decimal.Parse(s.j6000) : null;
+                sor.J8000 = s.j8000 != null ? decimal.Parse(s.j8000) : null;
+
+                if (sor.ID_HALLAS == 0)
+                {
+                    Db.FE_HALLASGORBE.Add(sor);
+                }
+
                 As.DbLog("FE_HALLASGORBE" + "|" + sor.ID_HALLAS.ToString(), "save", JsonConvert.SerializeObject(sor), "SavcHallasgorbe");
                 Db.SaveChanges();
             }

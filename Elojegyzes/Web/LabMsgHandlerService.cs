@@ -935,9 +935,9 @@ namespace Elojegyzes.Web
             try
             {
                 byte[] encryptedText = As.EncryptDocument(text);
-                // CRYPT is "NONE" for text under eight characters and "AES256" otherwise, so
-                // "negatív" (7) gives "NONE".
-                string cryptValue = text.Length < 8 ? "NONE" : "AES256";
+                // CRYPT is "NONE" for text of eight characters or fewer, which EncryptDocument leaves
+                // plain, and "AES256" otherwise, so "negatív" (7) gives "NONE".
+                string cryptValue = text.Length <= 8 ? "NONE" : "AES256";
                 
                 Db.Database.ExecuteSqlRaw(
                     "UPDATE DOKUMENTUM SET SZOVEG_NEW = {0}, CRYPT = {1}, TIPUS = 'U' WHERE ID_DOKUMENTUM = {2}",
@@ -959,11 +959,13 @@ namespace Elojegyzes.Web
                     .Where(w => w.ID_DOKUMENTUM == documentId)
                     .Select(s => s.SZOVEG_NEW)
                     .FirstOrDefault();
+                string crypt = Db.DOKUMENTUM.Where(w => w.ID_DOKUMENTUM == documentId).Select(s => s.CRYPT).FirstOrDefault();
 
                 if (encryptedData != null && encryptedData.Length > 0)
                 {
-                    // Text is always read back as AES256; an empty or missing blob yields "".
-                    return As.GetDoksi(encryptedData, "AES256");
+                    // Text is read back as its CRYPT says (a short one is plain); an empty or missing
+                    // blob yields "".
+                    return As.GetDoksi(encryptedData, crypt);
                 }
                 return "";
             }
@@ -1162,7 +1164,7 @@ namespace Elojegyzes.Web
                     return;
 
                 byte[] encryptedText = As.EncryptDocument(leletszov);
-                string cryptValue = leletszov.Length < 8 ? "NONE" : "AES256";
+                string cryptValue = leletszov.Length <= 8 ? "NONE" : "AES256";
 
                 if (existingDoc != null)
                 {
@@ -1515,15 +1517,8 @@ namespace Elojegyzes.Web
         {
             try
             {
-                string cryptValue = "";
-                if (text.Length < 8)
-                {
-                    cryptValue = "NONE";
-                }
-                else
-                {
-                    cryptValue = "AES256";
-                }
+                // The blob is stored as given (plain or gzip bytes), never encrypted.
+                string cryptValue = "NONE";
 
                 string type = docType;
                 // A type given as "prefix|TYPE" uses the part after the first '|'. LELETSZOV and

@@ -185,6 +185,19 @@ public class DentalVisitTests(DentalWebFactory web) : IClassFixture<DentalWebFac
         Assert.DoesNotContain("B1001", found);
         string bekuldo = Regex.Match(found, "name=\"idbek\" value=\"([0-9]+)\"").Groups[1].Value;
 
+        // Searching at the same time as another sign-in, each page lists its own search's referrers.
+        var masodik = web.Browser();
+        await WebSignInTests.SignInWithUnit(masodik, "oeporvos", unit);
+        string masodikOldal = await Post(masodik, "/Esemeny/OEP", await masodik.GetStringAsync($"{Page}?id={id}"), ("Id", id));
+        var keresesek = await Task.WhenAll(Enumerable.Range(0, 20).Select(i => i % 2 == 0
+            ? Post(browser, "/Esemeny/OEP?handler=Bekkod", page, ("Id", id), ("Bekkod", "Megyei"), ("Lepes", "1"))
+            : Post(masodik, "/Esemeny/OEP?handler=Bekkod", masodikOldal, ("Id", id), ("Bekkod", "Városi"), ("Lepes", "1"))));
+        for (int i = 0; i < keresesek.Length; i++)
+        {
+            string talalat = Regex.Match(keresesek[i], "<table id=\"bekuldok\">(.*?)</table>", RegexOptions.Singleline).Groups[1].Value;
+            Assert.Equal((i % 2 == 0, i % 2 == 1), (talalat.Contains("B2002"), talalat.Contains("B1001")));
+        }
+
         var saved = await WebSignInTests.PostForm(browser, "/Esemeny/OEP?handler=Mentes", page, ("Id", id),
             ("fogOEP_temp.Id_Bekuldo", bekuldo), ("fogOEP_doki.Id_Bekorv", "202"), ("Kezeloorvos", masik.ToString()),
             ("fogOEP.Naploszam", naplo), ("fogOEP.Bizalmas", "I"), ("ViszDate", "2027-03-01"), ("IskolaFog", "true"));

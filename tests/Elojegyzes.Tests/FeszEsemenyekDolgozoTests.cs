@@ -87,6 +87,8 @@ public class FeszEsemenyekDolgozoTests(FeszEsemenyekDolgozoFactory web) : IClass
 
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "SavetHallasgorbe", Teszt(0, "2026-01-10", ("j1000", "20"), ("b1000", "15"), ("j4000", "40"))));
         Assert.Equal("{\"value\":\"\"}", await Post(browser, token, "SavetHallasgorbe", Teszt(0, "2026-06-10", ("j1000", "25"), ("b4000", "45"))));
+        Assert.Equal("Hiba a mentés során!", Value(await Post(browser, token, "SavetHallasgorbe", Teszt(0, "2026-03-10", ("j1000", "húsz")))));
+        Assert.Equal("Hiba a mentés során!", Value(await Post(browser, token, "SavetHallasgorbe", Teszt(999999, "2026-03-10", ("j1000", "20")))));
         var ids = await web.Db(db => db.FE_HALLASGORBE.Where(h => h.FI_BETEG == beteg).OrderBy(h => h.DATUM).Select(h => h.ID_HALLAS).ToListAsync());
         Assert.Equal(2, ids.Count);
 

@@ -161,6 +161,7 @@ public class LookupTableTests(LookupTableFactory web) : IClassFixture<LookupTabl
         string page = await browser.GetStringAsync("/Szotarak/Szotarak");
         await PostRows(browser, Token(page), "SaveSzotar", "ALKOHOL", new { ID_ALKOHOL = 7, MEGNEV = "Alkalmi" }, new { ID_ALKOHOL = 8, MEGNEV = "Rendszeres" });
         Assert.Equal(new[] { "Rendszeres" }, Values(await Delete(browser, page, "7", "ALKOHOL"), "MEGNEV"));
+        Assert.NotEmpty(JsonDocument.Parse(await Delete(browser, page, "7", "ALKOHOL")).RootElement.GetProperty("value").GetString());
 
         await PostRows(browser, Token(page), "SaveSzotar", "_GONDTIP", new { ID_GONDTIP = 0, GONDTIPNEV = "Otthoni ápolás" });
         string key = Regex.Match(await Open(browser, page, "_GONDTIP"), "Menudel\\('([0-9]+)','_GONDTIP'\\)").Groups[1].Value;

@@ -114,6 +114,12 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         decimal rtgId = db.VIZSKER.Single(v => v.ID_EGYSEG == rtg.ID_EGYSEG).ID_VIZSKER;
         decimal labId = db.VIZSKER.Single(v => v.ID_EGYSEG == lab.ID_EGYSEG).ID_VIZSKER;
 
+        // Edited on a later day, the X-ray request keeps its daily number and request date.
+        await db.Database.ExecuteSqlAsync($"UPDATE VIZSKER SET KERES_DATUM = {DateTime.Today.AddDays(-1)}, K_SORSZ = 41 WHERE ID_VIZSKER = {rtgId}");
+        Assert.Equal("", diag.SaveRtgBeutalo(Request(rtg.ID_EGYSEG, "Köhög két hete") with { Id_Vizsker = rtgId }, [(int)bno.ID_BNO], [(int)mellkas.ID_EGYEDI, (int)has.ID_EGYEDI], s.Kezelo));
+        var szerkesztett = await db.VIZSKER.AsNoTracking().SingleAsync(v => v.ID_VIZSKER == rtgId);
+        Assert.Equal((41m, DateTime.Today.AddDays(-1)), (szerkesztett.K_SORSZ, szerkesztett.KERES_DATUM));
+
         var korabbi = await diag.KorabbiVizskers(beteg.PATID, "R");
         Assert.Equal(rtgId, Assert.Single(korabbi).Id);
         Assert.Equal("RTG01", korabbi[0].Intezet);
@@ -175,8 +181,19 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal((beteg.PATID, "J"), (esemeny.FI_BETEG, esemeny.HISTTIPUS));
         Assert.Equal("L", db.NAPIBETEG.Single(n => n.HREQUID == keres.ID_VIZSKER).JELZES);
         Assert.Equal("N", db.Set<SORSZAMOSZTO>().Find(keres.K_SORSZ).FOGLALT);
-        using var gzip = new System.IO.Compression.GZipStream(new MemoryStream(db.LELETSZOV.Single(l => l.FI_VIZSKER == keres.ID_VIZSKER).SZOVEG_NEW), System.IO.Compression.CompressionMode.Decompress);
+        var leletszov = db.LELETSZOV.Single(l => l.FI_VIZSKER == keres.ID_VIZSKER);
+        Assert.Equal("NONE", leletszov.CRYPT);
+        using var gzip = new System.IO.Compression.GZipStream(new MemoryStream(leletszov.SZOVEG_NEW), System.IO.Compression.CompressionMode.Decompress);
         Assert.Equal("Normál flóra" + Environment.NewLine + "Kórokozó nem tenyészett", new StreamReader(gzip).ReadToEnd());
+
+        // Two formatted reports, the first of eight characters: the request's document keeps both.
+        await s.Get<Elojegyzes.Web.LabMsgHandlerService>().HandleLabMessages([
+            "MSH|^~\\&|LIS|LAB|HIS|KLINIKA|20260115120000||ORU^R01|3|P|2.3", $"ORC|RE|{keres.K_SORSZ}^LAB", Obr(), "OBX|1|FT|FL_RTFTEXT||negatív.",
+            "MSH|^~\\&|LIS|LAB|HIS|KLINIKA|20260115130000||ORU^R01|4|P|2.3", $"ORC|RE|{keres.K_SORSZ}^LAB", Obr(), "OBX|1|FT|FL_RTFTEXT||Kontroll egy hét múlva"]);
+        var dokumentum = db.DOKUMENTUM.AsNoTracking().Single(d => d.TABLAID == keres.ID_VIZSKER);
+        string szoveg = s.Get<AdminService>().GetDoksi(dokumentum.SZOVEG_NEW, dokumentum.CRYPT);
+        Assert.StartsWith("negatív.", szoveg);
+        Assert.EndsWith("Kontroll egy hét múlva", szoveg);
     }
 
     /// <summary>
@@ -854,8 +871,8 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal("", ee.DeleteKatEventryMore($"{hist.ID_HISTORY}", ""));
         Assert.Equal("Nincs beállítva a kezelő EESZT kódja!", ee.ehrAddDoc(masik.ID_HISTORY));
         var sor = db.EESZT_KOMMUNIKACIO.Where(e => e.FI_HISTORY == hist.ID_HISTORY).OrderBy(e => e.ID_EESZT_KOMMUNIKACIO).ToList();
-        Assert.Equal(new[] { ("EHR", "EHRAddOrUpdateDoc", "X509", ""), ("EHR", "deleteDocument", "OTP", "DOC-9|2"), ("KAT", "addEventEntry", "X509", ""), ("KAT", "deleteEventEntry", "X509", "") },
-            sor.Select(e => (e.MODUL, e.FUGGVENY, e.KOMM_TIPUS, e.KERES)));
+        Assert.Equal(new[] { ("EHR", "EHRAddOrUpdateDoc", "X509", "", "E12345"), ("EHR", "deleteDocument", "OTP", "DOC-9|2", "E12345"), ("KAT", "addEventEntry", "X509", "", "X509"), ("KAT", "deleteEventEntry", "X509", "", "X509") },
+            sor.Select(e => (e.MODUL, e.FUGGVENY, e.KOMM_TIPUS, e.KERES, e.EESZT_USER)));
         Assert.Equal("KOMM-7", sor[2].KOMM_ID);
         Assert.Empty(db.EESZT_KOMMUNIKACIO.Where(e => e.FI_HISTORY == masik.ID_HISTORY));
 
@@ -877,7 +894,8 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
 
     /// <summary>
     /// Checks of EllenorzesService: a TAJ number with a letter is refused; the outpatient closing
-    /// check of a visit without an outpatient record makes the record and checks it.
+    /// check of a visit without an outpatient record makes the record and checks it; the dental
+    /// check runs for a code without a minimum time.
     /// </summary>
     [Fact]
     public async Task TajNumbersAndAnOutpatientClosingWithoutItsRecordAreChecked()
@@ -891,6 +909,11 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         var hist = await Add(s, new HISTORY { FI_BETEG = beteg.ID_BETEG, FI_EGYSEG = s.Egyseg, FI_KEZELOORVOS = s.Kezelo, FI_FELVIVO = s.Kezelo, HISTTIPUS = "J", ERKEZESIDO = DateTime.Now, MODDATUM = DateTime.Now });
         Assert.Contains(" - Fizioterápiás kérés nincs kitöltve!", el.LezarasJaro(hist.ID_HISTORY));
         Assert.True(s.Db.JAROBETEG.Any(j => j.IF_JAROBETEG == hist.ID_HISTORY));
+
+        // The dental check of a code with a recall period and no minimum time.
+        var kod = await Add(s, new BEAVFOG { KOD = "TA200", NEV = "Tömés", ARCHIV = "N", IK_HONAP = 6 });
+        await Add(s, new FOG_BEAVATK { FI_HISTORY = hist.ID_HISTORY, FI_BEAVFOG = kod.ID_BEAVFOG, FOGSZAM = "16", FELSZIN = "O", MENNY = 1, MEGJ = "", marado = "M" });
+        Assert.Equal(1, el.FogEllenorzes((int)hist.ID_HISTORY));
     }
 
     /// <summary>
@@ -910,5 +933,9 @@ public class UncalledServicesTests(UncalledServicesFactory web) : IClassFixture<
         Assert.Equal(7, a.GetSQLInt("SELECT 7 AS id"));
         Assert.Null(a.GetSQLInt("SELECT 7 AS id WHERE 1 = 0"));
         Assert.Null(a.GetSQLString("SELECT 'x' AS ertek WHERE 1 = 0"));
+
+        // The TAJ swap runs on the context's own connection, which later queries still use.
+        Assert.Equal("Nincs ilyen páciens!", a.TajStoredP(new TajcsereRec(-1, -2, "111111110", "222222220", 0, 0)));
+        Assert.Equal(7, a.GetSQLInt("SELECT 7 AS id"));
     }
 }

@@ -40,6 +40,9 @@ namespace Elojegyzes.Web.Pages.Esemeny
         public FogOEPRec fogOEP_doki { get; set; }
         [BindProperty]
         public int Kezeloorvos { get; set; }
+        // The lookup results of this request (OnPostBekorvkod / OnPostBekkod) for the page to list.
+        public IReadOnlyCollection<Tarolo.GetBekorvRec> getBekorv { get; set; }
+        public IReadOnlyCollection<Tarolo.GetBekuldoRec> getBekuldo { get; set; }
 
         public List<SelectListItem> Igen
         {
@@ -109,7 +112,7 @@ namespace Elojegyzes.Web.Pages.Esemeny
 				return RedirectToPage("/Index");
 			}
 
-			Data.Tarolo.getBekorv = await sService.GetBekorvAsync(Bekorvkod);
+			getBekorv = await sService.GetBekorvAsync(Bekorvkod);
            
             return Page();
         }
@@ -122,7 +125,7 @@ namespace Elojegyzes.Web.Pages.Esemeny
 		        return RedirectToPage("/Index");
 	        }
 	
-            Data.Tarolo.getBekuldo = await sService.GetBekuldoAsync(Bekkod);
+            getBekuldo = await sService.GetBekuldoAsync(Bekkod);
             return Page();
         }
        

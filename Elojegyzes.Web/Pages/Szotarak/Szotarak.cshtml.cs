@@ -991,7 +991,7 @@ namespace Elojegyzes.Web.Pages.Szotarak
             {
                 // Only the exception message is sent back, wrapped in HandlerResult<string> like the save
                 // result. Nothing is logged here.
-                return Partial(null,new HandlerResult<string>(ex.Message));
+                return new JsonResult(new HandlerResult<string>(ex.Message));
             }
         }
     }

@@ -84,11 +84,12 @@
 
     // Delete icon of a lookup-table row (Pages/Szotarak/Szotarak/_{TABLE}.cshtml): deletes the row by
     // its key ("id|modul" for _JOGPAR) and puts the table, read again, into #szotar. A failed delete
-    // (e.g. a row never saved) leaves the table as it is.
+    // (e.g. a row never saved) leaves the table as it is and shows the handler's { value } message.
     w.Menudel = function (kulcs, tabla) {
         return post("SzotarDel", { "getISRec.Ertek1": kulcs, "getISRec.Ertek2": tabla }).then(function (r) {
             return r.text().then(function (html) {
                 if (!r.ok) { showMessage("Nem sikerült a törlés."); return; }
+                if ((r.headers.get("Content-Type") || "").indexOf("json") >= 0) { showMessage(JSON.parse(html).value); return; }
                 d.querySelector("#szotar").innerHTML = html;
             });
         });

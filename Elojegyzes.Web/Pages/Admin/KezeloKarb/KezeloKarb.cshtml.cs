@@ -94,7 +94,7 @@ public class KezeloKarbModel : PageModel
         
         var a = kezeloKarb with { ID_KEZELO = kezeloId.Value };
         var hiba = ss.KezeloSave(ref a, isNewKezelo);
-       
+        if (hiba != "") { return new JsonResult(new HandlerResult<string>(hiba)); }
 
         kezeloKarb = ss.GetKezeloById(a.ID_KEZELO);
 
