@@ -955,17 +955,17 @@ namespace Elojegyzes.Web
         {
             try
             {
-                byte[] encryptedData = Db.DOKUMENTUM
+                var doc = Db.DOKUMENTUM
                     .Where(w => w.ID_DOKUMENTUM == documentId)
-                    .Select(s => s.SZOVEG_NEW)
+                    .Select(s => new { s.SZOVEG_NEW, s.CRYPT })
                     .FirstOrDefault();
-                string crypt = Db.DOKUMENTUM.Where(w => w.ID_DOKUMENTUM == documentId).Select(s => s.CRYPT).FirstOrDefault();
+                byte[] encryptedData = doc?.SZOVEG_NEW;
 
                 if (encryptedData != null && encryptedData.Length > 0)
                 {
                     // Text is read back as its CRYPT says (a short one is plain); an empty or missing
                     // blob yields "".
-                    return As.GetDoksi(encryptedData, crypt);
+                    return As.GetDoksi(encryptedData, doc.CRYPT);
                 }
                 return "";
             }
